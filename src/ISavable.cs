@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ISavable
+{
+    void Save();
+}

@@ -1,0 +1,36 @@
+using jalnemex.strategy.application;
+using jalnemex.strategy.config;
+using jalnemex.strategy.enemyRaid;
+using jalnemex.strategy.scene.loading;
+using strange.extensions.command.impl;
+
+namespace jalnemex.strategy.application.contorller
+{
+    public class RegainFocusCommand : Command
+    {
+        [Inject]
+        public ApplicationModel ApplicationModel { get; set; }
+
+        [Inject]
+        public ReloadGameSignal ReloadGameSignal { get; set; }
+
+		[Inject]
+		public Config Config{ get; set; }
+
+		[Inject]
+		public LoadEnemyRaidSignal LoadEnemyRaidSignal{ get; set; }
+
+        public override void Execute()
+        {
+            // Seconds since WaitFocusCommand stamped FocusLost; e.g. a 10-minute blur gives 600.
+            double timeBlurTotalSeconds = (System.DateTime.Now - ApplicationModel.FocusLost).TotalSeconds;
+
+            if(timeBlurTotalSeconds >= Config.General.MaxApplicationBlurTime)
+            {
+            }
+
+			// Runs on every regain, whatever the blur length.
+			LoadEnemyRaidSignal.Dispatch();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.army.controller
+{
+    /// <summary>
+    /// Carries no payload; listeners read the new counts themselves.
+    /// </summary>
+    public class UnitCountUpdatedSignal : Signal { }
+}

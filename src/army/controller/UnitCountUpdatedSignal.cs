@@ -1,0 +1,11 @@
+namespace jalnemex.strategy.army.controller
+{
+    using strange.extensions.signal.impl;
+
+    /// <summary>
+    /// Carries no payload; listeners recount themselves.
+    /// </summary>
+    public class UnitCountUpdatedSignal : Signal
+    {
+    }
+}

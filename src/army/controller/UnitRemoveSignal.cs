@@ -1,0 +1,11 @@
+namespace jalnemex.strategy.army.controller
+{
+    using strange.extensions.signal.impl;
+
+    /// <summary>
+    /// Carries an int unit id.
+    /// </summary>
+    public class UnitRemoveSignal : Signal<int>
+    {
+    }
+}

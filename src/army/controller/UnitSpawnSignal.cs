@@ -1,0 +1,12 @@
+namespace jalnemex.strategy.army.controller
+{
+    using strange.extensions.signal.impl;
+
+
+    /// <summary>
+    /// Carries an int unit id.
+    /// </summary>
+    public class UnitSpawnSignal : Signal<int>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.battleLog
+{
+    public class BattleLogAddedSignal : Signal<int> { }
+}

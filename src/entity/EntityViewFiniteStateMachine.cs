@@ -1,0 +1,7 @@
+using jalnemex.finiteStateMachine;
+
+namespace jalnemex.strategy.entity
+{
+	public class EntityViewFiniteStateMachine : FiniteStateMachine<EntityViewStateType, EntityViewFiniteStateMachineTransition, EntityViewCommandType>
+	{}
+}

@@ -1,0 +1,40 @@
+using strange.extensions.command.impl;
+
+
+namespace jalnemex.strategy.entity
+{
+    /// <summary>
+    /// Command for initializing entity finite state machine.
+    /// </summary>
+    public class InitializeEntitySetModelCommand : Command
+    {
+        #region Injects
+        [Inject]
+        public EntitySetModel EntitySetModel { get; set; }
+        #endregion Injects
+
+        public override void Execute()
+        {
+            Initialize();
+        }
+
+        public void Initialize()
+        {
+            EntitySetModel.EntityDeselectionEnabled = true;
+            EntitySetModel.EntitySelectionEnabled = true;
+            EntitySetModel.EntityIsBeingMoved = false;
+            InitialiseEntityStateMachine();
+        }
+
+        private void InitialiseEntityStateMachine()
+        {
+            // Replaces any existing machine, so re-running this discards earlier transitions.
+            EntitySetModel.EntityStateMachine = new EntityFiniteStateMachine();
+            // Every non-idle state is entered only from Idle and returns to Idle with ToIdle;
+            // there is no direct Building-to-Upgrading or Boosting-from-Upgrading path.
+            EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToUpgrading, EntityStateType.Upgrading, EntityCommandType.ToIdle);
+            EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToBuilding, EntityStateType.Building, EntityCommandType.ToIdle);
+            EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToBoosting, EntityStateType.Boosting, EntityCommandType.ToIdle);
+        }
+    }
+}

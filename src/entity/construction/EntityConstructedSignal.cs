@@ -1,0 +1,12 @@
+#region
+
+using strange.extensions.signal.impl;
+
+#endregion
+
+namespace jalnemex.strategy.entity.construction
+{
+    public class EntityConstructedSignal : Signal<int>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using jalnemex.strategy.core;
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.entity.health
+{
+    public class EntityDestroyedSignal : Signal<GameEntity>
+    {
+    }
+}

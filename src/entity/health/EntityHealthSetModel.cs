@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using jalnemex.strategy.core;
+
+namespace jalnemex.strategy.entity.health
+{
+    /// <summary>
+    /// Holds the health models keyed by entity type and ID.
+    /// </summary>
+    public class EntityHealthSetModel
+    {
+        public Dictionary<GameEntity, EntityHealthMutableModel> Instances;
+
+        public EntityHealthMutableModel GetInstance(GameEntity gameEntity)
+        {
+            // Instances must be created first, or this throws.
+            return Instances.ContainsKey(gameEntity) ? Instances[gameEntity] : null;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.entity.obstacle
+{
+	public class SaveObstacleSetModelSignal : Signal
+	{
+	}
+}

@@ -1,0 +1,41 @@
+using strange.extensions.command.impl;
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.experience
+{
+	public class AddExperienceCommand : Command
+	{
+		[Inject]
+		public ExperienceSetModel ExperienceSetModel { get; set; }
+
+		[Inject]
+		public PlayerExperienceChangedSignal PlayerExperienceChangedSignal { get; set; }
+
+		[Inject]
+		public SaveExperienceModelSignal SaveExperienceModelSignal { get; set; }
+
+		[Inject]
+		public int ExperienceAmount { get; set; }
+		
+		/// <summary>
+		/// At max level the experience is dropped and the command fails, so nothing is saved.
+		/// </summary>
+		public override void Execute()
+		{
+			if (!ExperienceSetModel.IsMaxLevelReached())
+			{
+				ExperienceSetModel.Experience += ExperienceAmount;
+				PlayerExperienceChangedSignal.Dispatch(true);
+				SaveExperienceModelSignal.Dispatch();
+			}
+			else
+			{
+				Fail();
+			}
+		}
+	}
+
+	public class AddExperienceSignal : Signal<int>
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.http
+{
+    public class HttpJoinAllianceSignal : Signal<string> { }
+}

@@ -1,0 +1,7 @@
+namespace jalnemex.strategy.http
+{
+    public class HttpRequestType
+    {
+        public string Method;
+    }
+}

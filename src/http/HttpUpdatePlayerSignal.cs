@@ -1,0 +1,6 @@
+namespace jalnemex.strategy.http
+{
+    public class HttpUpdatePlayerSignal : HttpRequestSignal
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+namespace jalnemex.strategy.http
+{
+	/// <summary>
+	/// Callback is null unless it is set, and invoking a null delegate throws
+	/// NullReferenceException.
+	/// </summary>
+	public struct MessageJoinAlliance
+	{
+		public string AllianceId;
+		public Action Callback;
+	}
+}

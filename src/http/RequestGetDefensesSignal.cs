@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.http
+{
+    public class RequestGetDefensesSignal: Signal
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using strange.extensions.command.impl;
+
+namespace jalnemex.strategy.http
+{
+    public class RequestUpdateResearchCommand : Command
+    {
+        [Inject]
+        public HttpService HttpService
+        {
+            get;
+            set;
+        }
+        public override void Execute()
+        {
+            HttpService.Request("update_research");
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace jalnemex.core
+{
+    public interface IHaveEntityID
+    {
+        int EntityId { get; }
+    }
+}

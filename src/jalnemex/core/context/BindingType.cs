@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace jalnemex.core.context
+{
+	public enum BindingType
+	{ 
+		None,
+		Player,
+		Enemy
+	}
+}

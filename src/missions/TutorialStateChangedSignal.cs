@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.missions
+{
+	public class TutorialStateChangedSignal : Signal
+	{
+
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using jalnemex.strategy.entity;
+
+namespace jalnemex.strategy.missions
+{
+	/// <summary>
+	/// Waits until the first building of the configured type reaches a level; Level is zero-based,
+	/// so the check adds 1.
+	/// </summary>
+	public class WaitBuildingLevelSubtask: Subtask
+	{
+		public WaitBuildingLevelSubtask()
+		{
+		}
+
+		int level;
+		EntityType entityType;
+
+		public override void OnSetup()
+		{
+			level = int.Parse(_data["level"].ToString());
+			entityType = (EntityType) Enum.Parse(typeof(EntityType), _data["entity"].ToString());
+		}
+
+		public override void OnStart()
+		{
+			Context.EntityUpgradedSignal.AddListener(HandleEntityUpgraded);
+		}
+
+		public override void OnEnd()
+		{
+			Context.EntityUpgradedSignal.RemoveListener(HandleEntityUpgraded);
+		}
+
+		void HandleEntityUpgraded(int entityId)
+		{
+			var building = Context.EntityService.GetInstance(entityId);
+			// Only headquarters upgrades trigger a recheck, even if entityType is another
+			// building.
+			if (building.Type == EntityType.Headquarters && !CanComplete())
+			{
+				OnDone();
+			}
+		}
+
+		public override bool CanComplete()
+		{
+			int buildingId = Context.EntityService.GetFirstEntityID(entityType);
+			EntityMutableModel building = Context.EntityService.GetInstance(buildingId);
+			// Returns true while the target is not reached. Example: level 3, Level 1 gives 2 < 3,
+			// so it stays incomplete.
+			return building.Level + 1 < level;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using jalnemex.core.repositories;
+using jalnemex.core.statemachine;
+using strange.extensions.signal.impl;
+
+
+namespace jalnemex.strategy.playerProfile.controller
+{
+    /// <summary>
+    /// Carries the new player name as its only payload.
+    /// </summary>
+    public class PlayerNameChangedSignal : Signal<string>
+    {
+    }
+}

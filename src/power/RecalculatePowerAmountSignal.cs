@@ -1,0 +1,10 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.power {
+    //----------------------------------------------------------------------
+    // Recalculate power amount signal.
+    //----------------------------------------------------------------------
+    public class RecalculatePowerAmountSignal : Signal
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using jalnemex.strategy.entity;
+
+namespace jalnemex.strategy.purchases.controller
+{
+    /// <summary>
+    /// Construction purchase keyed by the entity type to build.
+    /// </summary>
+    public class BeginEntityConstructionPurchaseCommand : BeginPurchaseCommand
+    {
+        [Inject]
+        public EntityType EntityType { get; set; }
+
+        [Inject]
+        public EntityConstructionPuchaseConfirmedSignal EntityConstructionPuchaseConfirmedSignal { get; set; }
+
+        [Inject]
+        public BeginEntityConstructionSpecialCurrencyPurchaseSignal BeginEntityConstructionSpecialCurrencyPurchaseSignal { get; set; }
+
+        public override void Confirmed()
+        {
+            // Dispatches the injected type unchanged.
+            EntityConstructionPuchaseConfirmedSignal.Dispatch(EntityType);
+        }
+
+        public override void BeginSpecialCurrencyPurchase()
+        {
+            // Hands the entity type on to the premium-currency path.
+            BeginEntityConstructionSpecialCurrencyPurchaseSignal.Dispatch(EntityType);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using jalnemex.strategy.speedUpToken;
+
+namespace jalnemex.strategy.purchases.controller
+{
+    /// <summary>
+    /// Carries the token type to buy.
+    /// </summary>
+    public class BeginSpeedUpTokenPurchaseSignal : BeginPurchaseSignal<SpeedUpTokenType>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace jalnemex.strategy.scene.userInterface
+{
+    using global::strange.extensions.mediation.api;
+    using global::strange.extensions.mediation.impl;
+    using UnityEngine;
+    /// <summary>
+    /// Grave defence statistics view; all behaviour comes from InfoStatisticPanelsView.
+    /// </summary>
+    public class GraveDefenceStatisticPanelsView : InfoStatisticPanelsView
+    {
+        public GraveDefenceStatisticPanelsView() { }
+    }
+}

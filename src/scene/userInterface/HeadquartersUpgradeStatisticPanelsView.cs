@@ -1,0 +1,6 @@
+namespace jalnemex.strategy.scene.userInterface
+{
+    public class HeadquartersUpgradeStatisticPanelsView : UpgradeStatisticPanelsView
+    {
+    }
+}

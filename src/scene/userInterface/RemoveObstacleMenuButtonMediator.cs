@@ -1,0 +1,85 @@
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.obstacle;
+using jalnemex.strategy.localization;
+using strange.extensions.mediation.impl;
+using System;
+
+namespace jalnemex.strategy.scene.userInterface
+{
+	/// <summary>
+	/// Shows either the removal price or a cancel action for the selected obstacle, depending on
+	/// the obstacle's state.
+	/// </summary>
+	public class RemoveObstacleMenuButtonMediator : Mediator
+	{
+		[Inject]
+		public RemoveObstacleMenuButtonView View { get; set; }
+
+		[Inject]
+		public ObstacleSetModel ObstacleSetModel { get; set; }
+
+		[Inject]
+		public LocalizationModel LocalizationModel { get; set; }
+
+		[Inject]
+		public EntitySetModel EntitySetModel { get; set; }
+
+		[Inject]
+		public EntityService EntityService { get; set; }
+
+		[Inject]
+		public ObstacleEnteredStateSignal ObstacleEnteredStateSignal { get; set; }
+
+		[Inject]
+		public CurrencySetModel CurrencySetModel { get; set; }
+
+		public override void OnRegister()
+		{
+			// Assumes an entity is selected. A null selection throws here.
+			int entityID = EntityService.GetSelectedInstance().ID;
+			var obstacleModel = ObstacleSetModel.GetObstacleModelByID(entityID);
+
+			if (obstacleModel != null)
+			{
+				// Only obstacles get a button state. Other entities leave the view as it was
+				// built.
+				SetRemoveButtonTextDependingOnState(obstacleModel.ID, obstacleModel.StateType);
+			}
+
+			ObstacleEnteredStateSignal.AddListener(HandleObstacleEnteredStateSignal);
+		}
+
+		public override void OnRemove()
+		{
+			ObstacleEnteredStateSignal.RemoveListener(HandleObstacleEnteredStateSignal);
+		}
+
+		public void HandleObstacleEnteredStateSignal(int entityID, ObstacleStateType stateType)
+		{
+			// This handler reacts to every obstacle's state change, not only the selected one, so
+			// the text shown may belong to the obstacle that changed.
+			SetRemoveButtonTextDependingOnState(entityID, stateType);
+		}
+
+		public void SetRemoveButtonTextDependingOnState(int entityID, ObstacleStateType stateType)
+		{
+			var mutableModel = EntitySetModel.GetEntityModelByID(entityID);
+			var immutableModel = ObstacleSetModel.GetObstacleDescription(mutableModel.Type);
+			int accountCurrencyAmount = CurrencySetModel.GetCurrencyAmount(immutableModel.RemovalCurrencyType);
+
+			// The price is shown only in the Idle state. Every other state offers cancel instead.
+			if (stateType == ObstacleStateType.Idle)
+			{
+				View.ShowPrice(LocalizationModel.GetLocalizedValue(LocalizationTermType.Remove),
+					immutableModel.RemovalPrice,
+					CurrencySetModel.GetIcon(immutableModel.RemovalCurrencyType, false), 
+					accountCurrencyAmount >= immutableModel.RemovalPrice);
+			}
+			else
+			{
+				View.ShowCancel(LocalizationModel.GetLocalizedValue(LocalizationTermType.Cancel));
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace jalnemex.strategy.scene.userInterface
+{
+	/// <summary>
+	/// Only None (0) is declared.
+	/// </summary>
+	public enum UserInterfaceSoundType
+	{
+		None
+	}
+}

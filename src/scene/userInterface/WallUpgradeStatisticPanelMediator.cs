@@ -1,0 +1,27 @@
+using jalnemex.strategy.entity;
+using strange.extensions.mediation.impl;
+
+namespace jalnemex.strategy.scene.userInterface
+{
+    /// <summary>
+    /// Statistic panels for the selected wall; passes the instance ID.
+    /// </summary>
+    public class WallUpgradeStatisticPanelMediator : BaseStatisticPanelMediator
+    {
+        [Inject]
+        public WallUpgradeStatisticPanelView View { get; set; }
+
+        public override void OnRegister()
+        {
+            var selectedEntity = EntityService.GetSelectedInstance();
+
+            // With nothing selected the panels are left unfilled.
+            if (selectedEntity == null)
+                return;
+
+            int level = selectedEntity.Level;
+
+            SetUpgradeViewData(selectedEntity.Type, level, View, selectedEntity.ID);
+        }
+    }
+}

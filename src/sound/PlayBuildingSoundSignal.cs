@@ -1,0 +1,9 @@
+using jalnemex.strategy.entity;
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.sound {
+    /// <summary>
+    /// The parameters are the entity type and the building sound event.
+    /// </summary>
+    public class PlayBuildingSoundSignal : Signal<EntityType, BuildingSoundType> {}
+}

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections.Generic;
 using jalnemex.strategy.entity;
-using StrategyGame.Tweening;
 using jalnemex.strategy.scene.userInterface;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 using System;
 using UnityEngine;
 using jalnemex.core.extensions;

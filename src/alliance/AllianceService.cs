@@ -1,12 +1,10 @@
 using jalnemex.strategy.player;
 using jalnemex.strategy.http;
-using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using LitJson;
 using jalnemex.core.extensions;
 
 
-using Svelto.ES.Legacy;
 
 namespace jalnemex.strategy.alliance
 {

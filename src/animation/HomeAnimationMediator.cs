@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using jalnemex.core.logging;
 using jalnemex.core.pools;
 using jalnemex.core.persistance;
-using jalnemex.strategy.barbarian;
-using jalnemex.strategy.communication.parser;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.currency.controller;
 using jalnemex.strategy.entity;
@@ -12,7 +9,6 @@ using jalnemex.strategy.entity.boost;
 using jalnemex.strategy.entity.construction;
 using jalnemex.strategy.entity.controller;
 using jalnemex.strategy.entity.laboratory;
-using jalnemex.strategy.events;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.services;

@@ -1,6 +1,5 @@
 using jalnemex.core.pools;
 using jalnemex.core.persistance;
-using jalnemex.strategy.communication.parser;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.currency.controller;
 using jalnemex.strategy.entity;

@@ -1,6 +1,5 @@
 using jalnemex.strategy.chat;
 using strange.extensions.context.api;
-using jalnemex.strategy.util;
 
 namespace jalnemex.strategy.chat
 {	

@@ -4,7 +4,6 @@ using jalnemex.strategy.battleLog.controller;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.currency.controller;
 using jalnemex.strategy.league;
-using jalnemex.strategy.league.events;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
 using jalnemex.strategy.shield;

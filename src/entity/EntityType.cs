@@ -1,4 +1,3 @@
-using jalnemex.strategy.app.ui;
 using jalnemex.strategy.services;
 
 namespace jalnemex.strategy.entity

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using strange.extensions.command.impl;
 using strange.extensions.signal.impl;
-using jalnemex.strategy.signals;
-using jalnemex.strategy.configuration;
-using jalnemex.strategy.imports;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.map;

@@ -2,7 +2,6 @@ using strange.extensions.command.impl;
 using strange.extensions.signal.impl;
 using jalnemex.strategy.entity.collector;
 using jalnemex.strategy.entity.storage;
-using jalnemex.strategy.signals;
 using jalnemex.strategy.entity.obstacle;
 using UnityEngine;
 

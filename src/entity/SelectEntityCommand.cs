@@ -1,14 +1,10 @@
 using strange.extensions.command.impl;
 using strange.extensions.signal.impl;
-using jalnemex.strategy.imports.structures;
 using jalnemex.strategy.services;
 using jalnemex.strategy.entity.collector;
-using jalnemex.strategy.entity.core;
 using jalnemex.strategy.sound;
 
 using System;
-using jalnemex.strategy.entity.core.structures;
-using jalnemex.strategy.entity.core.traits;
 
 namespace jalnemex.strategy.entity
 {

@@ -3,9 +3,6 @@ using strange.extensions.signal.impl;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.services;
 using jalnemex.strategy.scene.map;
-using jalnemex.strategy.entity.core;
-using jalnemex.strategy.entity.core.traits;
-using jalnemex.strategy.entity.core.structures;
 
 namespace jalnemex.strategy.entity
 {

@@ -1,12 +1,11 @@
+using jalnemex.core.collections;
 using jalnemex.strategy.alerts;
-using jalnemex.strategy.battlepass;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.controller;
 using jalnemex.strategy.entity.upgrade;
 using jalnemex.strategy.experience;
 using jalnemex.strategy.http;
 using jalnemex.strategy.power;
-using jalnemex.strategy.reward;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.sound;
 using jalnemex.strategy.telemetry;

@@ -1,18 +1,11 @@
 using jalnemex.core.extensions;
-using jalnemex.core.l10n;
-using jalnemex.core.signal.extensions;
 using jalnemex.core.ui;
 using jalnemex.strategy.army;
 using jalnemex.strategy.strings;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.storage;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.market;
 using jalnemex.strategy.config;
-using jalnemex.strategy.extensions;
-using jalnemex.strategy.board;
-using jalnemex.strategy.placeable;
-using jalnemex.strategy.scene.placeableSelectors;
 using UnityEngine.Networking;
 
 namespace jalnemex.strategy.http

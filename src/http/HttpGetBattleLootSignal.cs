@@ -1,8 +1,5 @@
 using jalnemex.core.ui;
-using jalnemex.core.signal.base_;
-using jalnemex.core.message;
 using jalnemex.strategy.scene.homesite;
-using jalnemex.strategy.scene.pvp;
 using strange.extensions.signal.impl;
 
 namespace jalnemex.strategy.http

@@ -2,7 +2,6 @@ using jalnemex.strategy.army;
 using jalnemex.core.extensions;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;
-using jalnemex.strategy.extensions;
 using jalnemex.strategy.services;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.battlesite;

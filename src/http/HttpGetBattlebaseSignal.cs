@@ -1,5 +1,4 @@
 using jalnemex.core.ui;
-using jalnemex.core.message;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.league;
 using strange.extensions.signal.impl;

@@ -1,21 +1,13 @@
 using System;
 using jalnemex.core.extensions;
 using jalnemex.strategy.entity.storage;
-using jalnemex.core.l10n;
-using jalnemex.core.signal;
-using jalnemex.core.signal.extensions;
 using jalnemex.strategy.services;
-using jalnemex.strategy.board;
-using jalnemex.strategy.extensions;
-using jalnemex.strategy.placeable;
-using jalnemex.strategy.scene.placeableSelectors;
 using jalnemex.core.pools;
 using jalnemex.core.ui;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.army;
 using jalnemex.strategy.config;
 using jalnemex.strategy.strings;
-using jalnemex.strategy.notification;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.shield;
 using LitJson;
@@ -23,7 +15,6 @@ using jalnemex.strategy.enemyRaid;
 using jalnemex.strategy.scene.userInterface;
 using UnityEngine;
 using UnityEngine.Networking;
-using jalnemex.strategy.entity.taximeters;
 
 namespace jalnemex.strategy.http
 {

@@ -1,5 +1,4 @@
 using jalnemex.core.extensions;
-using jalnemex.strategy.battlescene;
 using jalnemex.strategy.config;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.currency.controller;

@@ -1,5 +1,4 @@
 using jalnemex.core.extensions;
-using jalnemex.core.signal.extensions;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.league;
 using LitJson;

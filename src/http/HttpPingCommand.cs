@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.command.impl;
-using jalnemex.strategy.main.response;
 using JetBrains.Annotations;
 using UnityEngine.Networking;
 

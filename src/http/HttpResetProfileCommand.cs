@@ -1,4 +1,3 @@
-using Assets.Scripts.strategy.scene.userInterface;
 using jalnemex.strategy.army;
 using jalnemex.strategy.http;
 using jalnemex.strategy.player;

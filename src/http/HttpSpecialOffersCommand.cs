@@ -1,6 +1,5 @@
 using System;
 using jalnemex.strategy.config;
-using jalnemex.strategy.main.response;
 using jalnemex.strategy.specialOffers;
 using JetBrains.Annotations;
 using LitJson;

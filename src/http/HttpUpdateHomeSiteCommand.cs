@@ -1,7 +1,6 @@
 using jalnemex.core.context;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.http;
-using jalnemex.strategy.main.module;
 using LitJson;
 using strange.extensions.command.impl;
 using UnityEngine;

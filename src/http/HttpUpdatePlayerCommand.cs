@@ -1,9 +1,6 @@
-using jalnemex.strategy.attackController;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.environment;
 using jalnemex.strategy.experience;
 using jalnemex.strategy.http;
-using jalnemex.strategy.items;
 using jalnemex.strategy.league;
 using jalnemex.strategy.missions;
 using jalnemex.strategy.player;

@@ -1,4 +1,3 @@
-using jalnemex.strategy.player.tutorial;
 
 namespace jalnemex.strategy.missions
 {

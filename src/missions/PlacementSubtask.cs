@@ -1,6 +1,5 @@
 using System;
 using jalnemex.strategy.entity;
-using jalnemex.strategy.navigation;
 using jalnemex.strategy.scene.userInterface;
 using LitJson;
 using strange.extensions.signal.impl;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.architect.controller;
 using Assets.Scripts.serialization.universal;
 using jalnemex.strategy.currency;
 using LitJson;

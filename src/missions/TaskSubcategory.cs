@@ -6,7 +6,6 @@ using LitJson;
 using jalnemex.strategy.entity;
 using DG.Tweening;
 using Assets.Scripts.serialization.universal;
-using jalnemex.strategy.launcher;
 using jalnemex.strategy.scene.userInterface;
 
 namespace jalnemex.strategy.missions

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using jalnemex.core.availability;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.health;

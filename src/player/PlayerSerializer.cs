@@ -6,7 +6,6 @@ using Assets.Scripts.serialization.universal;
 using jalnemex.strategy.alliance;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.league;
-using jalnemex.strategy.network.v10;
 using jalnemex.strategy.playerStash;
 using jalnemex.strategy.specialOffers;
 using LitJson;

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using jalnemex.core.assets;
 using jalnemex.core.pools;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.localization;
 using jalnemex.strategy.playerStash.controller;
-using jalnemex.strategy.pools;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
 using jalnemex.strategy.sound;

@@ -12,7 +12,6 @@ using jalnemex.strategy.purchases.controller;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
-using jalnemex.strategy.signal;
 using jalnemex.strategy.specialOffers;
 using jalnemex.strategy.strings;
 using jalnemex.strategy.telemetry;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using jalnemex.core.extensions;
 using jalnemex.core.ui;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.home;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using jalnemex.core.extensions;
 using jalnemex.core.pools;
-using jalnemex.strategy.command;
 using jalnemex.strategy.missions;
 using jalnemex.strategy.config;
 using jalnemex.strategy.entity;

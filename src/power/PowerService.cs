@@ -3,7 +3,6 @@ using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.laboratory;
 using Assets.Scripts.serialization.universal;
 using jalnemex.core;
-using jalnemex.core.exceptions;
 using jalnemex.core.pools;
 using jalnemex.core.serialization;
 using LitJson;

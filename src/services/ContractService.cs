@@ -1,4 +1,3 @@
-using jalnemex.strategy.core.factory;
 using jalnemex.strategy.entity;
 using System;
 using System.Collections.Generic;

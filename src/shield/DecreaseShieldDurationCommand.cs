@@ -1,5 +1,4 @@
 using System.Linq;
-using jalnemex.core.serialization.defensiveConfigs;
 using strange.extensions.command.impl;
 using UnityEngine;
 

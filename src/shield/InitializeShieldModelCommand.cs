@@ -5,8 +5,6 @@ using jalnemex.strategy.strings;
 using LitJson;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using jalnemex.core.serialization.defensiveConfigs;
-using Assets.Scripts.core.firebase;
 
 namespace jalnemex.strategy.shield
 {

@@ -1,4 +1,3 @@
-using jalnemex.strategy.utils;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.shield

@@ -1,7 +1,6 @@
 using strange.extensions.command.impl;
 using UnityEngine;
 using jalnemex.strategy.currency;
-using jalnemex.core.serialization.defensiveConfigs;
 using jalnemex.core.persistance;
 
 namespace jalnemex.strategy.shield

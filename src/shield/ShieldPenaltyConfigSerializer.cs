@@ -3,7 +3,6 @@ using Assets.Scripts.serialization.universal;
 using jalnemex.core;
 using jalnemex.core.collections;
 using jalnemex.core.serialization;
-using jalnemex.core.serialization.defensiveConfigs;
 using LitJson;
 
 namespace jalnemex.strategy.shield

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Strategy.Army;
 using jalnemex.core.collections;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;

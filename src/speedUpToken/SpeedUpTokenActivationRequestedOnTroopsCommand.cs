@@ -72,7 +72,7 @@ namespace jalnemex.strategy.speedUpToken
 						for (int i = 0; i < contracts.Count && secondsToRemove > 0; i++)
 						{
 							Contract contract = contracts[i];
-							if (contract.State == ContractState.Running || contract.State == ContractState.Pending)
+							if (contract.State == ContractState.Running || contract.State == ContractState.None)
 							{
 								// A pending contract has not started, so its full Duration counts
 								// as time left; a running one counts from now to EndTime.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Strategy.Army;
 using jalnemex.core.collections;
 using jalnemex.core.persistance;
 using jalnemex.core.repositories;

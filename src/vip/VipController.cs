@@ -1,4 +1,3 @@
-using Assets.Scripts.config;
 using jalnemex.core.pools;
 using jalnemex.strategy.entity.collector;
 using jalnemex.strategy.missions;

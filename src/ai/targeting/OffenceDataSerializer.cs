@@ -6,7 +6,6 @@ using jalnemex.core.pools;
 using jalnemex.core.serialization;
 using jalnemex.strategy.entity;
 using LitJson;
-using Pathfinding;
 
 
 namespace jalnemex.strategy.ai.targeting

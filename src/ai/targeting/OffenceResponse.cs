@@ -4,7 +4,6 @@ using jalnemex.core.pools;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.health;
-using jalnemex.strategy.utils;
 using UnityEngine;
 
 namespace jalnemex.strategy.ai.targeting

@@ -7,7 +7,6 @@ using jalnemex.core.pools;
 using jalnemex.strategy.core;
 using UnityEngine;
 using jalnemex.strategy.entity;
-using jalnemex.strategy.ai.closestcells;
 
 namespace jalnemex.strategy.ai.targeting
 {

@@ -1,8 +1,6 @@
 using System;
 using jalnemex.strategy.http;
-using jalnemex.strategy.model;
 using jalnemex.strategy.telemetry;
-using jalnemex.strategy.user;
 using strange.extensions.command.impl;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using jalnemex.strategy.entity;
-using jalnemex.strategy.data;
 using jalnemex.core.repositories;
 using strange.extensions.command.impl;
 

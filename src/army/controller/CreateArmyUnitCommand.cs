@@ -1,14 +1,12 @@
 using System;
 using System.Linq;
 using jalnemex.core.repositories;
-using jalnemex.core.sheets;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.log;
 using jalnemex.strategy.pathfinding;
 using jalnemex.strategy.services;
 using strange.extensions.command.impl;
-using jalnemex.strategy.inventory;
 using jalnemex.strategy.player;
 using jalnemex.strategy.sound;
 

@@ -1,5 +1,4 @@
 using jalnemex.core.repositories;
-using jalnemex.core.sheets;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using strange.extensions.command.impl;

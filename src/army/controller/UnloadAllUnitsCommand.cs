@@ -7,7 +7,6 @@ using core.spriteanimations;
 using jalnemex.core.pools;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
-using jalnemex.strategy.entity.wall.base_parameters;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.army.controller

@@ -2,7 +2,6 @@ using jalnemex.core.pools;
 using jalnemex.core.repositories;
 using jalnemex.strategy.http;
 using jalnemex.strategy.scene.map;
-using jalnemex.strategy.upgrader;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.army.controller

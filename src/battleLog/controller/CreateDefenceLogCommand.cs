@@ -1,6 +1,5 @@
 using jalnemex.strategy.strings;
 using jalnemex.strategy.scene.main;
-using jalnemex.strategy.scene.colosseum;
 using jalnemex.strategy.services;
 
 using strange.extensions.command.impl;

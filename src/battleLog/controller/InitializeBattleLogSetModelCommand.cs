@@ -1,7 +1,4 @@
-using jalnemex.strategy.scene.colosseum;
-using jalnemex.strategy.networking;
 using jalnemex.strategy.player;
-using jalnemex.strategy.resources;
 using jalnemex.strategy.strings;
 using jalnemex.strategy.services;
 

@@ -12,10 +12,8 @@ using jalnemex.strategy.strings;
 using jalnemex.strategy.services;
 using jalnemex.strategy.scene.battlesite;
 using jalnemex.strategy.scene.main;
-using jalnemex.strategy.util;
 
 using System.Linq;
-using jalnemex.strategy.scene.colosseum;
 
 namespace jalnemex.strategy.battleLog.controller {
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using jalnemex.core.api.worker;
 using jalnemex.core.collections;
 using jalnemex.core.extensions;
 using jalnemex.core.pools;

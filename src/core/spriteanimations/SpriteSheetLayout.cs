@@ -1,4 +1,3 @@
-using core.serialization;
 using jalnemex.core.pools;
 using Assets.Scripts.serialization.universal;
 using jalnemex.core.extensions;

@@ -9,15 +9,10 @@ using jalnemex.strategy.core.commerce;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.builder;
 using jalnemex.strategy.entity.controller;
-using jalnemex.strategy.entity.treasurer;
-using jalnemex.strategy.persistence;
-using jalnemex.strategy.scene.comingsoonscene;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.serverTime;
 using jalnemex.strategy.services;
 using jalnemex.strategy.sound;
-using jalnemex.strategy.unit;
 using UnityEngine.SceneManagement;
 using strange.extensions.signal.impl;
 

@@ -1,5 +1,4 @@
 using jalnemex.strategy.entity.wall;
-using jalnemex.strategy.util;
 using strange.extensions.command.impl;
 using UnityEngine;
 

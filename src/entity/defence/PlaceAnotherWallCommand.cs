@@ -1,12 +1,9 @@
 using strange.extensions.command.impl;
 using UnityEngine;
 
-using jalnemex.strategy.util;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity.wall;
 
-using jalnemex.strategy.scene.village;
-using jalnemex.strategy.scene.battle;
 using jalnemex.strategy.purchases.controller;
 
 namespace jalnemex.strategy.entity.defence

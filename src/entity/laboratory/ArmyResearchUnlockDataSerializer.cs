@@ -3,7 +3,6 @@ using Assets.Scripts.serialization.universal;
 using jalnemex.core;
 using jalnemex.core.collections;
 using jalnemex.core.serialization;
-using Boomlagoon.JSON;
 using JetBrains.Annotations;
 using LitJson;
 using UnityEngine;

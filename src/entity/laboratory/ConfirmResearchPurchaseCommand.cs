@@ -3,7 +3,6 @@ using jalnemex.core.collections;
 using jalnemex.strategy.army;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.purchases.controller;
-using jalnemex.strategy.resource;
 using jalnemex.strategy.services;
 using jalnemex.strategy.entity.upgrade;
 using strange.extensions.command.impl;

@@ -1,4 +1,3 @@
-using core.extensions;
 using jalnemex.core;
 using jalnemex.strategy.entity.laboratory;
 using strange.extensions.command.impl;

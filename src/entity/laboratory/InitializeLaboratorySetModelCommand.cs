@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.enums;
 using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
 using strange.extensions.command.impl;

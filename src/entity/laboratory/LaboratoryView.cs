@@ -1,4 +1,3 @@
-using jalnemex.strategy.anims;
 using UnityEngine;
 
 namespace jalnemex.strategy.entity.laboratory

@@ -1,5 +1,3 @@
-using jalnemex.strategy.entity.hub;
-using jalnemex.strategy.loot;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

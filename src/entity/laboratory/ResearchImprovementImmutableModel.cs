@@ -1,4 +1,3 @@
-using Assets.Scripts.belberen.serialization;
 using Assets.Scripts.serialization.universal;
 using jalnemex.core;
 using jalnemex.core.collections;

@@ -1,13 +1,10 @@
+using jalnemex.core.collections;
 using jalnemex.core.repositories;
 using jalnemex.strategy.army;
-using jalnemex.strategy.boosts;
 using jalnemex.strategy.contracts.model;
-using jalnemex.strategy.equipment;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.scene.upgradeSpeeds;
-using jalnemex.strategy.scene.upgradeSpeeds.signals;
 using jalnemex.strategy.services;
 using jalnemex.strategy.speedUpToken;
 using jalnemex.strategy.vip;

@@ -8,7 +8,6 @@ using jalnemex.strategy.army;
 using jalnemex.strategy.contracts.controller;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.power;
-using jalnemex.strategy.purchases.cost;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.telemetry;
 using UnityEngine;

@@ -4,7 +4,6 @@ using jalnemex.strategy.contracts.controller;
 using jalnemex.strategy.contracts.model;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.power;
-using jalnemex.strategy.purchases.cost;
 using strange.extensions.command.impl;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using jalnemex.core.signals;
 using jalnemex.strategy.purchases.controller;
 
 namespace jalnemex.strategy.entity.laboratory

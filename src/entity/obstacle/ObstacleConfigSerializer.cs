@@ -1,6 +1,5 @@
 using Assets.Scripts.serialization.universal;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.dialog;
 using LitJson;
 
 namespace jalnemex.strategy.entity.obstacle

@@ -1,6 +1,5 @@
 using jalnemex.core;
 using jalnemex.strategy.currency;
-using jalnemex.strategy.dialog;
 using UnityEngine;
 
 namespace jalnemex.strategy.entity.obstacle

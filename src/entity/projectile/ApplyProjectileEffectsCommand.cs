@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using jalnemex.core;
 using jalnemex.core.collections;
-using jalnemex.core.patterns;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;
 using jalnemex.strategy.ai;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using jalnemex.core.collections;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;
-using jalnemex.core.services;
 using jalnemex.strategy.ai.targeting;
 using jalnemex.strategy.core;
-using jalnemex.strategy.entity.warehouse;
 using UnityEngine;
 
 namespace jalnemex.strategy.entity.projectile

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using jalnemex.core.collections;
-using jalnemex.core.logging;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.services;

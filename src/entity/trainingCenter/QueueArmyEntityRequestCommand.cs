@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using jalnemex.core.collections;
-using jalnemex.core.exceptions;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.services;
 using strange.extensions.command.impl;

@@ -1,5 +1,4 @@
 using jalnemex.core.repositories;
-using jalnemex.core.statemachine;
 using strange.extensions.signal.impl;
 
 

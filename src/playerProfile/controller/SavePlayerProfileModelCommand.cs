@@ -1,6 +1,4 @@
-using Assets.Scripts.save;
 using jalnemex.strategy.services;
-using jalnemex.strategy.signal;
 using jalnemex.strategy.strings;
 using strange.extensions.command.impl;
 

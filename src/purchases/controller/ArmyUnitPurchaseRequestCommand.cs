@@ -65,7 +65,7 @@ namespace jalnemex.strategy.purchases.controller
                 return;
             // Proceeds when a contract can be created, or when a nonzero maximum count came back
             // even though the check failed; otherwise the queue is reported full.
-            if (ContractService.CanCreateTroopContract(EntityIDs, out maximumAmountOfUnits) || maximumAmountOfUnits != 0)
+            if (ContractService.CanCreateTroopContract(EntityIDs, ref maximumAmountOfUnits) || maximumAmountOfUnits != 0)
             {
                 // Price and type are taken from the first ID only, so all IDs are assumed to share
                 // one unit type and level.

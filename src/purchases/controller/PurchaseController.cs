@@ -6,7 +6,6 @@ using jalnemex.strategy.alerts;
 using jalnemex.strategy.core;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.storage;
-using jalnemex.strategy.models;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.playerStash;
 

@@ -1,11 +1,8 @@
 using jalnemex.core.context;
 using jalnemex.core.extensions;
-using jalnemex.core.services;
 using jalnemex.strategy.animation;
-using jalnemex.strategy.animation.waypoint;
 using jalnemex.strategy.army;
 using jalnemex.strategy.army.controller;
-using jalnemex.strategy.army.upgrades;
 using jalnemex.strategy.battleLog.controller;
 using jalnemex.strategy.buildings;
 using jalnemex.strategy.context;
@@ -25,8 +22,6 @@ using jalnemex.strategy.scene.touch;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.scene.userInterface.BattleReport;
-using jalnemex.strategy.scene.userInterface.RapAttack;
 using jalnemex.strategy.serialization;
 using jalnemex.strategy.services;
 using jalnemex.strategy.shield;
@@ -36,13 +31,9 @@ using strange.extensions.context.impl;
 using strange.extensions.mediation.api;
 using UnityEngine;
 using jalnemex.strategy.multiplayer;
-using jalnemex.strategy.main;
 using jalnemex.strategy.scene.loading;
-using jalnemex.strategy.scene.movement;
-using jalnemex.strategy.AI.Common;
 using jalnemex.strategy.scene.main;
 using jalnemex.strategy.pathfinding;
-using jalnemex.strategy.music;
 
 namespace jalnemex.strategy.scene.battlesite
 {

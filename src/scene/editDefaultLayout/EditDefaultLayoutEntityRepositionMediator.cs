@@ -6,14 +6,9 @@ using jalnemex.strategy.services;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.camera;
 using Culture = jalnemex.core.languages.Culture;
-using jalnemex.strategy.services.localization;
 using strange.extensions.signal.impl;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.scene.site;
-using jalnemex.strategy.scene.topLayer;
-using jalnemex.core.description;
-using jalnemex.strategy.history;
-using jalnemex.core.confirmationCommand.service;
 
 namespace jalnemex.strategy.scene.editDefaultLayout
 {

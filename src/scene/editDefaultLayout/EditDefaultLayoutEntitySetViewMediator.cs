@@ -85,7 +85,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
             }
         }
@@ -109,7 +109,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
             }
         }
@@ -130,7 +130,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
             }
         }

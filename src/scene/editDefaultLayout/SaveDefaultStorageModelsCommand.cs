@@ -1,5 +1,4 @@
 using jalnemex.strategy.entity.storage;
-using jalnemex.strategy.models;
 using jalnemex.strategy.services;
 using strange.extensions.command.impl;
 

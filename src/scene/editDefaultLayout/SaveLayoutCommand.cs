@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.http;
-using jalnemex.strategy.models;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
-using jalnemex.strategy.templates;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.scene.editDefaultLayout {

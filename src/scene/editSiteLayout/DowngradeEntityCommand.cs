@@ -1,12 +1,8 @@
 using jalnemex.core.collections;
-using jalnemex.core.collections.concrete;
 using strange.extensions.command.impl;
 using UnityEngine;
 using jalnemex.core.persistance;
-using jalnemex.core.messaging.interThread;
-using jalnemex.strategy.serverPipe.commandPipe.client.message;
 using jalnemex.strategy.entity;
-using UI.Controls;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.entity.obstacle;
 

@@ -1,5 +1,4 @@
 using jalnemex.core;
-using jalnemex.core.service;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.loot;

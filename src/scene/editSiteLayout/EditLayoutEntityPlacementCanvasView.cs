@@ -1,9 +1,7 @@
 using jalnemex.strategy.currency;
-using jalnemex.strategy.scene.cardRows;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.scene.userInterface.currency;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,6 @@
 using entity.controller;
 using jalnemex.core;
 using jalnemex.core.extensions;
-using jalnemex.core.service;
-using jalnemex.plastictd.data.deserializer;
 using jalnemex.strategy;
 using jalnemex.strategy.animation;
 using jalnemex.strategy.army;

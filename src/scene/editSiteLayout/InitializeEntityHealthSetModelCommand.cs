@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using jalnemex.core.collections.concrete;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity.health;
 using jalnemex.strategy.scene.battlesite;

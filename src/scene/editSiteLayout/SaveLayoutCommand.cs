@@ -1,5 +1,4 @@
 using jalnemex.core.collections;
-using jalnemex.core.collections.concrete;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.obstacle;
 using jalnemex.strategy.scene.battlesite;

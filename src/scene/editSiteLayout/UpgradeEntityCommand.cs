@@ -1,14 +1,10 @@
 using jalnemex.core.collections;
-using jalnemex.core.collections.concrete;
 using strange.extensions.command.impl;
 using UnityEngine;
 using jalnemex.core.persistance;
-using jalnemex.core.messaging.interThread;
-using jalnemex.strategy.serverPipe.commandPipe.client.message;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.upgrade;
 using jalnemex.strategy.scene.homesite;
-using UI.Controls;
 using jalnemex.strategy.entity.obstacle;
 
 namespace jalnemex.strategy.scene.editSiteLayout

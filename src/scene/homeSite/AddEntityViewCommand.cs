@@ -1,9 +1,6 @@
 using strange.extensions.command.impl;
 using jalnemex.strategy.entity;
 using UnityEngine;
-using jalnemex.strategy.collections;
-using jalnemex.strategy.utils;
-using jalnemex.strategy.musik;
 
 namespace jalnemex.strategy.scene.homesite
 {

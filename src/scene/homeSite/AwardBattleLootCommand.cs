@@ -3,7 +3,6 @@ using jalnemex.core.pools;
 using jalnemex.strategy.animation;
 using jalnemex.strategy.config;
 using jalnemex.strategy.core.commerce;
-using jalnemex.strategy.core.timer;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.storage;
 using jalnemex.strategy.experience;

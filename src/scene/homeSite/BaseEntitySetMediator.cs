@@ -9,9 +9,7 @@ using jalnemex.core.collections;
 using jalnemex.strategy.entity.storage;
 using UnityEngine;
 using jalnemex.core.extensions;
-using jalnemex.strategy.musik;
 using jalnemex.strategy.entity.builder;
-using jalnemex.strategy.entity.flag;
 using jalnemex.strategy.entity.fence;
 
 

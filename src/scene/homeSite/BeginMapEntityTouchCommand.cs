@@ -1,4 +1,3 @@
-using jalnemex.strategy.core.timer;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.map;
 using UnityEngine;

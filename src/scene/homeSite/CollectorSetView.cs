@@ -4,7 +4,6 @@ using jalnemex.strategy.entity.collector;
 using strange.extensions.mediation.impl;
 using jalnemex.strategy.entity;
 using UnityEngine;
-using jalnemex.strategy.utils;
 using System.Collections.Generic;
 
 namespace jalnemex.strategy.scene.homesite

@@ -1,12 +1,10 @@
 using jalnemex.core.persistance;
-using jalnemex.strategy.commerce;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.builder;
 using jalnemex.strategy.entity.construction;
 using jalnemex.strategy.purchases.controller;
 using jalnemex.strategy.scene.homesite;
-using jalnemex.strategy.ui;
 
 namespace jalnemex.strategy.scene.homesite
 {

@@ -1,7 +1,4 @@
 using jalnemex.strategy.entity;
-using jalnemex.strategy.entity.animal;
-using jalnemex.strategy.entity.attack.attackrange;
-using jalnemex.strategy.entity.home_base;
 using jalnemex.strategy.entity.obstacle;
 using jalnemex.strategy.scene.camera;
 using strange.extensions.command.impl;

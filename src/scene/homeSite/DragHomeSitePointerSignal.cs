@@ -1,8 +1,5 @@
-using jalnemex.strategy.entity.animal;
-using jalnemex.strategy.entity.home_base;
 using jalnemex.strategy.entity.obstacle;
 using jalnemex.strategy.scene.camera;
-using jalnemex.strategy.scene.userInterface.popup;
 using strange.extensions.command.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;

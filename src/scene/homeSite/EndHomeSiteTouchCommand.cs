@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using jalnemex.strategy.army;
 using jalnemex.strategy.army.controller;
-using jalnemex.strategy.army.controller.queries;
-using jalnemex.strategy.army.controller.SelectionQueue;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.collector;
 using jalnemex.strategy.entity.obstacle;

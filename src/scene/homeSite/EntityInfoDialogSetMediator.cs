@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using jalnemex.core.pools;
 using jalnemex.core.persistance;
-using jalnemex.core.signals;
 using strange.extensions.mediation.impl;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.services;

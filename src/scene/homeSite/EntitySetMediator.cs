@@ -2,7 +2,6 @@ using jalnemex.strategy.contracts.controllers;
 using jalnemex.strategy.entity;
 using System.Collections.Generic;
 using UnityEngine;
-using jalnemex.strategy.musik;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
@@ -113,7 +112,7 @@ namespace jalnemex.strategy.scene.homesite
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
                 default:
                     break;
@@ -139,7 +138,7 @@ namespace jalnemex.strategy.scene.homesite
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
                 default:
                     break;
@@ -162,7 +161,7 @@ namespace jalnemex.strategy.scene.homesite
                     break;
                 case ContractType.TroopTraining:
                     break;
-                case ContractType.TroopResearch:
+                case ContractType.Research:
                     break;
                 default:
                     break;

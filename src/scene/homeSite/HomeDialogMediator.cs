@@ -11,16 +11,8 @@ using jalnemex.strategy.entity.dialog;
 using jalnemex.strategy.entity.health;
 using jalnemex.core.repositories;
 using jalnemex.strategy.scene.site;
-using jalnemex.strategy.tutorial;
-using jalnemex.strategy.ui.traningmissionupgrade;
-using jalnemex.strategy.userInterface.premiumBuyMenu;
-using jalnemex.strategy.xpLimit;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using jalnemex.strategy.missions.controllers;
-using jalnemex.strategy.missions.model;
-using jalnemex.strategy.tutorial.ui;
-using jalnemex.strategy.userInterface;
 using Signals = jalnemex.core.signals.Signals;
 
 namespace jalnemex.strategy.scene.homesite

@@ -1,4 +1,3 @@
-using jalnemex.core.observer;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using Component = UnityEngine.Component;

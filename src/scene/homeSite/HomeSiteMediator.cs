@@ -3,13 +3,10 @@ using jalnemex.strategy.scene.site;
 using jalnemex.strategy.services;
 using UnityEngine;
 using jalnemex.core.repositories;
-using jalnemex.core.signal;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.obstacle;
 using jalnemex.strategy.scene.loading;
-using jalnemex.strategy.scene.top_bar;
-using jalnemex.strategy.userProgression;
 
 namespace jalnemex.strategy.scene.homesite
 {

@@ -5,11 +5,9 @@ using jalnemex.strategy.buildings;
 using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.wall;
-using jalnemex.strategy.frames;
 using jalnemex.strategy.services;
 using jalnemex.strategy.contracts.controllers;
 using jalnemex.strategy.contracts.model;
-using jalnemex.strategy.scene.top_bar;
 
 namespace jalnemex.strategy.scene.homesite
 {

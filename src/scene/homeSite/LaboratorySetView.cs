@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using jalnemex.core.observer;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.entity.laboratory;
 using strange.extensions.mediation.impl;

@@ -1,15 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using jalnemex.service;
 using jalnemex.strategy.config;
-using jalnemex.strategy.network;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.scene.cardRows;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy;
 using jalnemex.strategy.missions;
-using jalnemex.strategy.scene.userInterface.hud;
 using UnityEngine.SceneManagement;
 
 namespace jalnemex.strategy.scene.homesite

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using strange.extensions.context.api;
 using UnityEngine;
-using Assets.Scripts.Scene.HomeSite;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.homesite;
 

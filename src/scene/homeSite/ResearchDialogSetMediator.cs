@@ -173,7 +173,7 @@ namespace jalnemex.strategy.scene.homesite
                     var contract = contracts[0];
 
                     var timeLeft = ContractService.TimeSpanLeft(contract);
-                    viewDatum.TimeLeftText = TimeViewExtension.DisplayTime(timeLeft, displayNumberOfUnits: 2);
+                    viewDatum.TimeLeftText = TimeViewExtension.DisplayTime(timeLeft, showOnlyTheFirstUnits: 2);
                     // Fill is the finished fraction, e.g. 30 s left of a 120 s contract gives 1 -
                     // 30/120 = 0.75.
                     viewDatum.Fill = 1.0f - (float)timeLeft.TotalSeconds / contract.Duration;

@@ -1,7 +1,6 @@
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.dialog;
 using jalnemex.strategy.entity.laboratory;
-using jalnemex.strategy.scene.common;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.site;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.dialog;
 using jalnemex.strategy.entity.storage;
-using jalnemex.strategy.scene.common;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.services;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using jalnemex.core.observer;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.entity.storage;
 using strange.extensions.mediation.impl;

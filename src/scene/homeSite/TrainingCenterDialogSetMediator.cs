@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using jalnemex.core.exceptions;
 using jalnemex.core.extensions;
 using jalnemex.core.persistance;
 using jalnemex.core.pools;

@@ -27,7 +27,6 @@ using strange.extensions.command.api;
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
-using strange.extensions.examples.basicInvader.scripts.game.commands.signal;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;
@@ -42,7 +41,6 @@ using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.animation;
 using jalnemex.strategy.army;
 using jalnemex.strategy.serialization;
-using jalnemex.strategy.scene.battlesite.commands;
 
 namespace jalnemex.strategy.scene.singlePlayerBattleSite
 {

@@ -1,6 +1,4 @@
 using jalnemex.core.extensions;
-using jalnemex.core.scene;
-using jalnemex.core.session;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.services;

@@ -1,7 +1,6 @@
 using strange.extensions.command.impl;
 using UnityEngine;
 
-using jalnemex.strategy.assetBundle.controller;
 using jalnemex.strategy.missions;
 using jalnemex.strategy.services;
 using jalnemex.strategy.specialOffers;

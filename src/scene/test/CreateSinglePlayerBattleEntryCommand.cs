@@ -1,4 +1,3 @@
-using jalnemex.core.uiFrame.model;
 using jalnemex.strategy.scene.battlesite;
 using strange.extensions.command.impl;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using jalnemex.strategy.controllers.scene;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.controller;
 using UnityEngine;

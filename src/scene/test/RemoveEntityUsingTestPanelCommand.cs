@@ -1,5 +1,4 @@
 using jalnemex.core.persistance;
-using jalnemex.strategy.controllers.scene;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.services;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using jalnemex.core.gameResources;
 using jalnemex.strategy.entity;
 using strange.extensions.signal.impl;
 

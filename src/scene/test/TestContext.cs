@@ -1,33 +1,21 @@
-using jalnemex.core.session;
-using jalnemex.strategy.audio;
-using jalnemex.strategy.authentication;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.controller;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.scene.battlesite;
 using jalnemex.strategy.scene.editDefaultLayout;
 using jalnemex.strategy.scene.editSiteLayout;
-using jalnemex.strategy.scene.home;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.loading;
-using jalnemex.strategy.scene.login;
-using jalnemex.strategy.scene.login.mediators;
-using jalnemex.strategy.scene.singlePlayerBattle;
 using jalnemex.strategy.scene.singlePlayerBattleSite;
-using jalnemex.strategy.scene.tutorial;
 using jalnemex.strategy.services;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.touch;
-using jalnemex.strategy.scene.ui;
-using jalnemex.strategy.scene.ui.battleConfig;
-using jalnemex.strategy.services.popup;
 using strange.extensions.command.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.injector.api;
 using strange.extensions.mediation.api;
 using strange.extensions.signal.impl;
 using UnityEngine;
-using jalnemex.strategy.scene.settings;
 
 namespace jalnemex.strategy.scene.test
 {

@@ -1,5 +1,4 @@
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.unitData;
 using strange.extensions.mediation.impl;
 using TMPro;
 using UnityEngine;

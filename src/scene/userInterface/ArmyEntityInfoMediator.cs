@@ -1,9 +1,7 @@
 using jalnemex.core.repositories;
 using jalnemex.strategy.army;
-using jalnemex.strategy.communicationcore.service;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.localization;
-using jalnemex.strategy.management;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.services;
 using jalnemex.strategy.sound;

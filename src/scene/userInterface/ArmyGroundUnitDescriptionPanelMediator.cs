@@ -4,7 +4,6 @@ using jalnemex.strategy.entity;
 using jalnemex.strategy.scene;
 using jalnemex.core;
 using jalnemex.core.repositories;
-using jalnemex.strategy.model;
 using strange.extensions.injector;
 using strange.extensions.mediation.impl;
 using jalnemex.strategy.army;

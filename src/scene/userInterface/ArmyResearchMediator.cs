@@ -15,7 +15,6 @@ using jalnemex.strategy.scene.site;
 using jalnemex.strategy.services;
 using jalnemex.strategy.sound;
 using jalnemex.strategy.speedUpToken;
-using jalnemex.strategy.userInterface;
 using jalnemex.strategy.vip;
 using strange.extensions.mediation.impl;
 

@@ -8,7 +8,6 @@ namespace jalnemex.strategy.scene.userInterface
     using jalnemex.strategy.entity;
     using jalnemex.core;
     using jalnemex.core.repositories;
-    using jalnemex.strategy.model;
     using strange.extensions.injector;
     using jalnemex.strategy.scene;
     using jalnemex.strategy.army;

@@ -5,7 +5,6 @@ using jalnemex.strategy.scene;
 using System.Collections;
 using System.Collections.Generic;
 using jalnemex.core.repositories;
-using jalnemex.strategy.model;
 using System;
 using strange.extensions.injector;
 using strange.extensions.mediation.impl;

@@ -1,7 +1,6 @@
 using jalnemex.core.extensions;
 using jalnemex.core.pools;
 using jalnemex.strategy.battleLog;
-using jalnemex.strategy.battleProcessing;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.localization;

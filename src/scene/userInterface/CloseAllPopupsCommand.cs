@@ -1,6 +1,5 @@
 using jalnemex.strategy.entity;
 using jalnemex.strategy.purchases.controller;
-using HelperMethods;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.scene.userInterface

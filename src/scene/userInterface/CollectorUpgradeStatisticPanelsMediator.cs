@@ -1,6 +1,5 @@
 using jalnemex.core.repositories;
 using jalnemex.strategy.entity;
-using jalnemex.strategy.server;
 using strange.extensions.mediation.impl;
 
 namespace jalnemex.strategy.scene.userInterface

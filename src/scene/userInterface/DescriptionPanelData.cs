@@ -2,7 +2,7 @@ namespace jalnemex.strategy.scene.userInterface
 {
     using System.Collections.Generic;
     using entity;
-    using core;
+    using jalnemex.core;
 
     /// <summary>
     /// Table row naming the info and upgrade prefabs and the statistics shown for an entity type.

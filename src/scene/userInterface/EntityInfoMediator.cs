@@ -4,7 +4,6 @@ using jalnemex.strategy.entity;
 using jalnemex.strategy.scene;
 using strange.extensions.mediation.impl;
 using jalnemex.core.repositories;
-using jalnemex.strategy.model;
 using jalnemex.core;
 using jalnemex.strategy.entity.collector;
 using jalnemex.strategy.entity.storage;

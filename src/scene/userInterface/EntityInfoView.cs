@@ -1,8 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
-using strange.unityContext;
 using jalnemex.strategy.entity;
-using jalnemex.strategy.util;
 using jalnemex.core;
 using jalnemex.strategy.scene.userInterface;
 using UnityEngine.UI;

@@ -23,7 +23,6 @@ using jalnemex.core.extensions;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.core.collections;
 using jalnemex.core.pools;
-using jalnemex.caldatro.gamekit.SetModels.PlayerSets.Sound;
 using jalnemex.strategy.sound;
 
 namespace jalnemex.strategy.scene.userInterface

@@ -1,14 +1,10 @@
 using System;
-using jalnemex.core.assets;
-using jalnemex.core.audio;
 using jalnemex.core.collections;
 using jalnemex.core.extensions;
 using jalnemex.core.repositories;
-using jalnemex.strategy.conf;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.builder;
-using jalnemex.strategy.entity.builderHut;
 using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.entity.upgrade;
 using jalnemex.strategy.localization;

@@ -1,6 +1,4 @@
 using System;
-using jalnemex.core.audio;
-using jalnemex.core.events;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene;
 using jalnemex.strategy.scene.userInterface;

@@ -1,7 +1,5 @@
 using strange.extensions.command.impl;
-using jalnemex.strategy.userInterface;
 using jalnemex.strategy.scene.site;
-using jalnemex.strategy.entity.inventory;
 using jalnemex.core.extensions;
 using jalnemex.strategy.scene.battlesite;
 using jalnemex.strategy.vip;

@@ -14,7 +14,6 @@ using jalnemex.strategy.localization;
 using jalnemex.strategy.missions;
 using jalnemex.strategy.playerStash;
 using jalnemex.strategy.scene.userInterface;
-using jalnemex.strategy.scene.userInterface.mediators;
 using jalnemex.strategy.services;
 using jalnemex.strategy.shield;
 using jalnemex.strategy.speedUpToken;

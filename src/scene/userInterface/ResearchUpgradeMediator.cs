@@ -6,7 +6,6 @@ using jalnemex.core.pools;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.localization;
-using jalnemex.strategy.configuration;
 using jalnemex.core.collections;
 using jalnemex.strategy.sound;
 using jalnemex.strategy.services;

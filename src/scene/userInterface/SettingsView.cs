@@ -1,8 +1,6 @@
-using jalnemex.strategy.pool;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using jalnemex.strategy.webrequest;
 using jalnemex.strategy.localization;
 using jalnemex.strategy.sound;
 

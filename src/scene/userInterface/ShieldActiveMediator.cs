@@ -1,10 +1,7 @@
 using strange.extensions.mediation.impl;
-using jalnemex.strategy.model;
-using jalnemex.strategy.webrequest;
 using jalnemex.strategy.localization;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.shield;
-using jalnemex.strategy.watchers;
 using jalnemex.strategy.sound;
 using jalnemex.strategy.multiplayer;
 using jalnemex.strategy.purchases.controller;

@@ -1,4 +1,3 @@
-using jalnemex.strategy.pool;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

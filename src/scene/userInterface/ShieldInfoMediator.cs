@@ -2,10 +2,7 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using strange.extensions.mediation.api;
 using strange.extensions.injector.api;
-using jalnemex.strategy.view;
 using jalnemex.strategy.shield;
-using jalnemex.strategy.watchers;
-using jalnemex.strategy.time;
 using jalnemex.strategy.localization;
 using jalnemex.strategy.sound;
 

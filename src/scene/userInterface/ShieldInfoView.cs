@@ -1,5 +1,4 @@
 using System;
-using jalnemex.strategy.pool;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using jalnemex.strategy.view;
 using strange.extensions.mediation.impl;
 using jalnemex.strategy.entity;
 using strange.extensions.signal.impl;

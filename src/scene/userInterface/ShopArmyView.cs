@@ -1,5 +1,4 @@
 using UnityEngine;
-using jalnemex.strategy.pool;
 using UnityEngine.UI;
 using TMPro;
 using jalnemex.strategy.entity;

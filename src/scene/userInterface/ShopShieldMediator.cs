@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using jalnemex.events;
 using jalnemex.strategy.config;
 using strange.extensions.mediation.impl;
 using jalnemex.strategy.alerts;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using jalnemex.strategy.shield;
-using jalnemex.events;
 using jalnemex.strategy.alerts;
 using jalnemex.strategy.sound;
 using TMPro;

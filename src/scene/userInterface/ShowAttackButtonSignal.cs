@@ -1,5 +1,4 @@
 using strange.extensions.signal.impl;
-using jalnemex.core.config;
 using UnityEngine;
 using jalnemex.strategy.config;
 using TMPro;

@@ -1,6 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
-    using core;
+    using jalnemex.core;
     
     /// <summary>
     /// Table row giving the text format and icon for one entity statistic.

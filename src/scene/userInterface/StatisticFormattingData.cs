@@ -1,6 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
-    using core;
+    using jalnemex.core;
 
     /// <summary>
     /// Table row giving the display name and value format for one description type.

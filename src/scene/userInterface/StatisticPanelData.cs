@@ -2,7 +2,7 @@ namespace jalnemex.strategy.scene.userInterface
 {
     using System.Collections.Generic;
     using entity;
-    using core;
+    using jalnemex.core;
 
     /// <summary>
     /// Table row naming the statistics and upgrade prefabs and the statistics listed for an entity

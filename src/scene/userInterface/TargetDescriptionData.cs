@@ -1,6 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
-    using core;
+    using jalnemex.core;
 
     /// <summary>
     /// Table row pairing a target name with its preferred target type text.

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using jalnemex.strategy.entity;
-using StrategyGame.Tweening;
 using jalnemex.core.ui;
 
 namespace jalnemex.strategy.scene.userInterface

@@ -1,7 +1,5 @@
 using jalnemex.core.collections;
-using jalnemex.core.coroutine;
 using jalnemex.strategy.army;
-using jalnemex.strategy.army.upgrade;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.count;
 using jalnemex.strategy.entity.laboratory;

@@ -1,5 +1,4 @@
 using strange.extensions.mediation.impl;
-using jalnemex.core.config;
 using jalnemex.core.collections;
 using UnityEngine;
 using jalnemex.strategy.config;

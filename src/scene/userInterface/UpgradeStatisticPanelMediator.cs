@@ -1,6 +1,5 @@
 using System;
 using jalnemex.core.collections;
-using jalnemex.core.coroutine;
 using jalnemex.strategy.army;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.count;

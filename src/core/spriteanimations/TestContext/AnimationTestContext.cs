@@ -1,4 +1,3 @@
-using core.repositories;
 using core.spriteanimations;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;
@@ -8,7 +7,6 @@ using strange.extensions.context.impl;
 using strange.extensions.injector.api;
 using System.Collections.Generic;
 using jalnemex.core.persistance;
-using jalnemex.core.serialization.exceptions;
 using UnityEngine;
 using Assets.Scripts.serialization.universal;
 

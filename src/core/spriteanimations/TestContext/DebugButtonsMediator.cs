@@ -10,7 +10,6 @@ using jalnemex.strategy.core;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.wall;
 using jalnemex.strategy.services;
-using jalnemex.strategy.state;
 using UnityEngine;
 
 namespace core.spriteanimations.TestContext

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using jalnemex.core.extentions;
-using jalnemex.core.modules;
 using jalnemex.core.pools;
 using jalnemex.core.repositories;
 using LitJson;

@@ -2,8 +2,6 @@ using strange.extensions.command.api;
 using strange.extensions.command.impl;
 using UnityEngine;
 using jalnemex.core.persistance;
-using jalnemex.core.messaging.interThread;
-using jalnemex.strategy.serverPipe.commandPipe.client.message;
 using strange.extensions.context.api;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.editSiteLayout;

@@ -46,7 +46,7 @@ namespace Assets.Scripts.serialization.universal
         /// Lazy iterator: the reader is only read during enumeration, so it has to stay open until
         /// the sequence is consumed.
         /// </summary>
-        public static IEnumerable<JsonData> GetCsvJsonData(TextReader reader, char delimiter = ',')
+        public static IEnumerable<JsonData> GetCsvJsonData(this TextReader reader, char delimiter = ',')
         {
             // assuming the keys are on the first line
             string line = reader.ReadLine();
@@ -77,7 +77,7 @@ namespace Assets.Scripts.serialization.universal
             }
         }
 
-        public static IEnumerable<JsonData> GetJsonData(TextReader reader, bool skipWrapping = true)
+        public static IEnumerable<JsonData> GetJsonData(this TextReader reader, bool skipWrapping = true)
         {
             var data = JsonMapper.ToObject(reader);
             // When wrapping is not skipped, the rows are expected under an "entries" property of a
@@ -552,7 +552,7 @@ namespace Assets.Scripts.serialization.universal
             return new Coordinate(x, y);
         }
 
-        public static JsonData Encode(Coordinate coordinate)
+        public static JsonData Encode(this Coordinate coordinate)
         {
             // Coordinates are rounded to whole numbers first, so fractional positions do not
             // survive a round trip.

@@ -1,0 +1,52 @@
+// Stand-ins for the handler interfaces of UnityEngine.EventSystems that UI components implement.
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler
+	{
+	}
+
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick(PointerEventData eventData);
+	}
+
+	public interface IPointerDownHandler : IEventSystemHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public interface IPointerUpHandler : IEventSystemHandler
+	{
+		void OnPointerUp(PointerEventData eventData);
+	}
+
+	public interface IInitializePotentialDragHandler : IEventSystemHandler
+	{
+		void OnInitializePotentialDrag(PointerEventData eventData);
+	}
+
+	public interface IBeginDragHandler : IEventSystemHandler
+	{
+		void OnBeginDrag(PointerEventData eventData);
+	}
+
+	public interface IEndDragHandler : IEventSystemHandler
+	{
+		void OnEndDrag(PointerEventData eventData);
+	}
+
+	public interface IDragHandler : IEventSystemHandler
+	{
+		void OnDrag(PointerEventData eventData);
+	}
+
+	public interface IScrollHandler : IEventSystemHandler
+	{
+		void OnScroll(PointerEventData eventData);
+	}
+
+	public interface IDeselectHandler : IEventSystemHandler
+	{
+		void OnDeselect(BaseEventData eventData);
+	}
+}

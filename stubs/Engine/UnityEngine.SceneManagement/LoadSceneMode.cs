@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.SceneManagement.LoadSceneMode.
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode
+	{
+		Single,
+		Additive
+	}
+}

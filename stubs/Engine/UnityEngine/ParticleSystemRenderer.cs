@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.ParticleSystemRenderer: keeps its values; nothing is drawn.
+namespace UnityEngine
+{
+	public class ParticleSystemRenderer : Renderer
+	{
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.TouchPhase.
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Ended = 3
+	}
+}

@@ -6,7 +6,7 @@ namespace jalnemex.strategy.ai
 	/// A transition that runs its own nested list of States and, once that finishes, carries on to
 	/// ToState.
 	/// </summary>
-	public class SubStateMachineTransition : IBehaviorTransition
+	public class SubStateMachineTransition : IBehaviorTransition, IBehavior
 	{
 		public List<IBehaviorCondition> Conditions
 		{

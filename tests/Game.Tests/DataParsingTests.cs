@@ -1,10 +1,24 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.serialization.universal;
+using jalnemex.core.collections;
+using jalnemex.strategy.army;
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.collector;
+using LitJson;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class DataParsingTests
 	{
+		private static List<JsonData> CsvRows(string csv)
+		{
+			return new StringReader(csv).GetCsvJsonData(',').ToList();
+		}
+
 		[Fact]
 		public void CsvRowsWrittenWithBarsAreReadBackWithoutTheHeader()
 		{
@@ -16,6 +30,43 @@ namespace Game.Tests
 			Assert.Equal(new[] { "7", "3" }, rows[0]);
 			Assert.Equal(new[] { "solo" }, rows[1]);
 			Assert.Equal(2, rows.Count);
+		}
+
+		[Fact]
+		public void CollectorConfigReadsEachLevelledColumnIntoItsOwnTable()
+		{
+			var rows = CsvRows("EntityType,CurrencyType,DialogType,Capacity(Level1),Capacity(Level2),ProductionRate(Level2),CollectionThreshold(Level1),Note\n" +
+				"GoldMine,Gold,None,500,1000,2.5,0.1,x\n");
+
+			CollectorConfigEntry entry = new CollectorConfigEntrySerializer().Deserialize(rows[0]);
+
+			Assert.Equal(EntityType.GoldMine, entry.EntityType);
+			Assert.Equal(CurrencyType.Gold, entry.CurrencyType);
+			Assert.Equal(2, entry.Capacity.Count);
+			Assert.Equal(1000, entry.Capacity[2]);
+			Assert.Equal(2.5f, entry.ProductionRate[2]);
+			Assert.False(entry.ProductionRate.ContainsKey(1));
+			Assert.Equal(0.1f, entry.CollectionThreshold[1]);
+			Assert.Equal(2, entry.Capacity.GetMaxKey());
+		}
+
+		[Fact]
+		public void UnitPricesFollowTheirColumnsAndTheLastPriceServesHigherLevels()
+		{
+			var rows = CsvRows("ID,EntityType,CurrencyType,Price(Level1),Price(Level2),Price(Level3)\n" +
+				"4,Turret,Water,10,,30\n" +
+				"5,Wall,Gold,,,\n");
+			var serializer = new UnitPriceDataSerializer();
+
+			UnitPriceData priced = serializer.Deserialize(rows[0]);
+			UnitPriceData unpriced = serializer.Deserialize(rows[1]);
+
+			Assert.Equal(4, priced.ID);
+			Assert.Equal(new[] { 10, 30 }, priced.Prices.Select(p => p.Amount));
+			Assert.Equal(CurrencyType.Water, priced.GetPrice(1).Type);
+			Assert.Equal(30, priced.GetPrice(5).Amount);
+			Assert.Null(unpriced.Prices);
+			Assert.Equal(0, unpriced.GetPrice(0).Amount);
 		}
 	}
 }

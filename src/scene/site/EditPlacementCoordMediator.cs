@@ -1,6 +1,7 @@
 using jalnemex.strategy.entity;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using jalnemex.strategy.scene.homesite;
 
 namespace jalnemex.strategy.scene.site
 {

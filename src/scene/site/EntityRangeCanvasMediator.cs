@@ -6,6 +6,7 @@ using jalnemex.strategy.entity.projectile;
 using jalnemex.strategy.scene.map;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using jalnemex.strategy.scene.homesite;
 
 namespace jalnemex.strategy.scene.site
 {

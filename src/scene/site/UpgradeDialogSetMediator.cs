@@ -14,6 +14,7 @@ using jalnemex.strategy.speedUpToken;
 using jalnemex.strategy.vip;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using jalnemex.strategy.scene.homesite;
 
 namespace jalnemex.strategy.scene.site
 {

@@ -1,4 +1,3 @@
-using jalnemex.strategy.app.context;
 
 namespace jalnemex.core.context
 {

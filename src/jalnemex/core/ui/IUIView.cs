@@ -15,4 +15,11 @@ namespace jalnemex.core.ui
 
         void Render();
     }
+
+    /// <summary>
+    /// A view drawn from a state of type T.
+    /// </summary>
+    public interface IUIView<T> : IUIView, IHaveState<T>, ISetState<T>
+    {
+    }
 }

@@ -8,7 +8,7 @@ namespace jalnemex.core.ui
     /// Rendering is deferred: it happens in Update once IsDirty is set, or at once when SetActive
     /// is called while dirty.
     /// </summary>
-    public abstract class UIView : MonoBehaviour, IUIView
+    public abstract partial class UIView : MonoBehaviour, IUIView
     {
         protected bool Active;
         private UIEventDispatcher<UIEventArgs> _uiEventDispatcher;

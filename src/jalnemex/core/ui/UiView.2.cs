@@ -4,7 +4,7 @@ using UnityEngine.Events;
 
 namespace jalnemex.core.ui
 {
-    public abstract class UIView<T> : UIView, IUIView<T>
+    public abstract partial class UIView<T> : UIView, IUIView<T>
     {
         public T State { get; set; }
 

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using strange.extensions.injector.api;
+
+namespace jalnemex.strategy.context
+{
+	/// <summary>
+	/// Binds singletons that every context shares, over a context's injection binder, and
+	/// remembers them so UnbindAll releases them together when the scene closes.
+	/// </summary>
+	public class SingletonCrossContextBinder
+	{
+		private readonly IInjectionBinder injectionBinder;
+		private readonly List<IInjectionBinding> bindings = new List<IInjectionBinding>();
+
+		public SingletonCrossContextBinder(IInjectionBinder injectionBinder)
+		{
+			this.injectionBinder = injectionBinder;
+		}
+
+		public IInjectionBinding Bind<T>()
+		{
+			var binding = injectionBinder.Bind<T>().ToSingleton().CrossContext();
+			bindings.Add(binding);
+			return binding;
+		}
+
+		public void UnbindAll()
+		{
+			foreach (var binding in bindings)
+			{
+				injectionBinder.Unbind(binding);
+			}
+			bindings.Clear();
+		}
+	}
+}

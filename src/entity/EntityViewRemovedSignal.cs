@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace jalnemex.strategy.entity
+{
+    /// <summary>
+    /// Carries the ID of an entity whose view has been removed from the site.
+    /// </summary>
+    public class EntityViewRemovedSignal : Signal<int>
+    {
+    }
+}

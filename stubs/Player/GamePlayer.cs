@@ -1,0 +1,107 @@
+// Stand-in for Unity's player: it builds the root of each scene that the game loads by name (the
+// scene's ContextView on a GameObject, with the children that the code finds by name), removes it
+// on unload, and runs the frame loop. Unity scenes themselves are not written.
+using System;
+using System.Collections.Generic;
+using strange.extensions.context.impl;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GamePlayer
+{
+	private static readonly Dictionary<string, string> SceneContextViews = new Dictionary<string, string>
+	{
+		{ "HomeSite", "jalnemex.strategy.scene.homesite.HomeSiteContextView" },
+		{ "BattleSite", "jalnemex.strategy.scene.battlesite.BattleSiteContextView" },
+		{ "SinglePlayerBattleSite", "jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSiteContextView" },
+		{ "EditDefaultLayout", "jalnemex.strategy.scene.editDefaultLayout.EditDefaultLayoutContextView" },
+		{ "EditSiteLayout", "jalnemex.strategy.scene.editSiteLayout.EditSiteLayoutContextView" },
+		{ "Test", "jalnemex.strategy.scene.test.TestContextView" }
+	};
+
+	private readonly Dictionary<string, GameObject> sceneRoots = new Dictionary<string, GameObject>();
+	private readonly HashSet<object> startedContexts = new HashSet<object>();
+	private readonly Action<string> print;
+
+	public GamePlayer(Action<string> print)
+	{
+		this.print = print;
+		SceneManager.SceneBuilder = BuildScene;
+	}
+
+	public GameObject LoadingRoot { get; private set; }
+
+	public List<string> StartedContexts { get; } = new List<string>();
+
+	/// <summary>
+	/// Loads the Loading scene and runs frames until the home site's context has started and a
+	/// few frames more have run, or until the frame limit.
+	/// </summary>
+	public void Run(int frameLimit, float deltaTime = 1f / 30f)
+	{
+		SceneManager.LoadScene("Loading");
+		int framesAfterHomeSite = -1;
+		for (int frame = 0; frame < frameLimit && framesAfterHomeSite < 30; frame++)
+		{
+			EngineLoop.Frame(deltaTime);
+			ReportContexts();
+			if (framesAfterHomeSite >= 0 || StartedContexts.Contains("HomeSiteContext"))
+			{
+				framesAfterHomeSite++;
+			}
+		}
+	}
+
+	private GameObject BuildScene(string sceneName)
+	{
+		var root = new GameObject(sceneName);
+		var ui = new GameObject("UI");
+		new GameObject("SafeArea").transform.SetParent(ui.transform);
+		ui.transform.SetParent(root.transform);
+		if (sceneName == "Loading")
+		{
+			var camera = new GameObject("UserInterfaceCamera");
+			camera.AddComponent<Camera>();
+			camera.transform.SetParent(root.transform);
+			root.AddComponent<jalnemex.strategy.scene.main.MainContextView>();
+			root.AddComponent<jalnemex.strategy.scene.main.MainStarter>();
+			LoadingRoot = root;
+		}
+		else
+		{
+			string typeName;
+			Type viewType = SceneContextViews.TryGetValue(sceneName, out typeName) ? Type.GetType(typeName + ", Game") : null;
+			if (viewType != null)
+			{
+				root.AddComponent(viewType);
+			}
+			else
+			{
+				print("scene " + sceneName + " has no context view in the build");
+			}
+		}
+		sceneRoots[sceneName] = root;
+		print("scene loaded: " + sceneName);
+		return root;
+	}
+
+	private void ReportContexts()
+	{
+		foreach (var pair in new List<KeyValuePair<string, GameObject>>(sceneRoots))
+		{
+			if (pair.Value == null)
+			{
+				print("scene unloaded: " + pair.Key);
+				sceneRoots.Remove(pair.Key);
+				continue;
+			}
+			var contextView = pair.Value.GetComponent<ContextView>();
+			if (contextView != null && contextView.context != null && startedContexts.Add(contextView.context))
+			{
+				string contextName = contextView.context.GetType().Name;
+				StartedContexts.Add(contextName);
+				print("context started: " + contextName);
+			}
+		}
+	}
+}

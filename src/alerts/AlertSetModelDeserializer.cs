@@ -31,7 +31,7 @@ namespace jalnemex.strategy.alerts
                 AlertMessageType alertMessageType = this.EnumParser.GetEnumElementFromName<AlertMessageType>(entry[0]);
                 AlertType alertType = this.EnumParser.GetEnumElementFromName<AlertType>(entry[3]);
 
-                AlertImmutableModel alertImmutableModel = new AlertImmutableModel((int)alertMessageType, int.Parse(entry[1]), entry[2], alertType);
+                AlertImmutableModel alertImmutableModel = new AlertImmutableModel { ID = (int)alertMessageType, MessageType = alertMessageType, VariableCount = int.Parse(entry[1]), TextFormat = entry[2], Type = alertType };
                 // Each message type may appear only once, because a second row with the same type
                 // makes Add throw and aborts the whole load.
                 descriptions.Add(alertMessageType, alertImmutableModel);

@@ -206,17 +206,17 @@ namespace jalnemex.strategy.alliance
         }
 
         /// <summary>
-        /// Reads TopType by key, then loops over the same data by index; the list is appended to,
-        /// not cleared.
+        /// Reads TopType, then the alliances under "Members"; the list is appended to, not
+        /// cleared.
         /// </summary>
         public static void Deserialize(JsonData alliancesData, AllianceTopModel topModel)
         {
             topModel.Type = (AllianceTopType)alliancesData[Key_TopType].TryInt();
 
-            var alliances = topModel.Alliances;
-            for (int i = 0; i < alliancesData.Count; i++)
+            var alliances = alliancesData[Key_Members];
+            for (int i = 0; i < alliances.Count; i++)
             {
-                var allianceData = alliancesData[i];
+                var allianceData = alliances[i];
                 var info = new AllianceInfo();
                 Deserialize(allianceData, info);
                 topModel.Alliances.Add(info);

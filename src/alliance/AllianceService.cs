@@ -1,3 +1,4 @@
+using System;
 using jalnemex.strategy.player;
 using jalnemex.strategy.http;
 using UnityEngine;
@@ -73,12 +74,13 @@ namespace jalnemex.strategy.alliance
                 return;
             }
 
-            HttpJoinAllianceSignal.Dispatch(allianceId);
+            // Once the server has taken the player in, the alliance is loaded as the player's own.
+            HttpJoinAllianceSignal.Dispatch(new MessageJoinAlliance { AllianceId = allianceId, Callback = () => GetAlliance(allianceId, SetAlliance) });
         }
 
-        public void GetAlliance(string allianceId)
+        public void GetAlliance(string allianceId, Action<AllianceModel> callback)
         {
-            HttpGetAllianceSignal.Dispatch(allianceId);
+            HttpGetAllianceSignal.Dispatch(new MessageGetAlliance { AllianceId = allianceId, Callback = callback });
         }
 
         public void GetAllianceTop(AllianceTopType topType)
@@ -97,6 +99,12 @@ namespace jalnemex.strategy.alliance
         public void UpdateAlliance(JsonData data)
         {
             AllianceSerializer.Deserialize(data, PlayerModel.Alliance);
+            AllianceUpdatedSignal.Dispatch();
+        }
+
+        void SetAlliance(AllianceModel model)
+        {
+            PlayerModel.Alliance = model;
             AllianceUpdatedSignal.Dispatch();
         }
     }

@@ -42,7 +42,8 @@ namespace jalnemex.strategy.core {
     public enum GameEntityType {
         None,
         Unit,
-        Building
+        Building,
+        MapTile
     }
 
     /*

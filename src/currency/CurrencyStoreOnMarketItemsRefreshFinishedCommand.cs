@@ -25,7 +25,7 @@ namespace jalnemex.strategy.currency
         public CurrencyStoreOnMarketItemsRefreshedSignal CurrencyStoreOnMarketItemsRefreshedSignal { get; set; }
 
         [Inject]
-        public SpecialOffers SpecialOffers { get; set; }
+        public SpecialOffersModel SpecialOffers { get; set; }
 
         public override void Execute()
         {

@@ -31,7 +31,7 @@ namespace jalnemex.strategy.currency
     	public Telemetry Telemetry { get; set; }
 
         [Inject]
-        public SpecialOffers SpecialOffers { get; set; }
+        public SpecialOffersModel SpecialOffers { get; set; }
 
         [Inject]
         public SpecialOffersService SpecialOffersService { get; set; }

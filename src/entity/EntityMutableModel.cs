@@ -18,6 +18,7 @@ namespace jalnemex.strategy.entity
 
 		public Vector2 Coordinates;
 		public EntityStateType EntityState;
+		public EntityViewStateType StateType;
 		public bool IsGoingToBuild;
 		public int Level;
 		public EntityType Type;

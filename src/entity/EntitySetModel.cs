@@ -84,6 +84,7 @@ namespace jalnemex.strategy.entity
 
         public bool EntityIsBeingMoved;
         public EntityFiniteStateMachine EntityStateMachine;
+        public EntityViewFiniteStateMachine EntityViewStateMachine;
 
         public bool EntityDeselectionEnabled
         {
@@ -125,6 +126,20 @@ namespace jalnemex.strategy.entity
 
                 entityModel.EntityState = EntityStateMachine.State;
 
+            }
+        }
+
+        /// <summary>
+        /// Same as ExecuteEntityStateTransition, for the view state (selection and dragging).
+        /// </summary>
+        public void ExecuteEntityViewStateTransition(int entityID, EntityViewCommandType entityViewCommandType)
+        {
+            if (EntityInstances.ContainsKey(entityID))
+            {
+                EntityMutableModel entityModel = EntityInstances[entityID];
+                EntityViewStateMachine.Initialize(entityModel.StateType);
+                EntityViewStateMachine.ExecuteTransition(entityViewCommandType);
+                entityModel.StateType = EntityViewStateMachine.State;
             }
         }
 

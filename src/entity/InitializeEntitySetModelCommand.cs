@@ -24,6 +24,7 @@ namespace jalnemex.strategy.entity
             EntitySetModel.EntitySelectionEnabled = true;
             EntitySetModel.EntityIsBeingMoved = false;
             InitialiseEntityStateMachine();
+            InitialiseEntityViewStateMachine();
         }
 
         private void InitialiseEntityStateMachine()
@@ -35,6 +36,19 @@ namespace jalnemex.strategy.entity
             EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToUpgrading, EntityStateType.Upgrading, EntityCommandType.ToIdle);
             EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToBuilding, EntityStateType.Building, EntityCommandType.ToIdle);
             EntitySetModel.EntityStateMachine.CreateUndirectedTransition(EntityStateType.Idle, EntityCommandType.ToBoosting, EntityStateType.Boosting, EntityCommandType.ToIdle);
+        }
+
+        /// <summary>
+        /// A view is selected from Idle (or None, the state of a loaded entity), dragged while
+        /// selected, and can be removed from any of these states.
+        /// </summary>
+        private void InitialiseEntityViewStateMachine()
+        {
+            EntitySetModel.EntityViewStateMachine = new EntityViewFiniteStateMachine();
+            EntitySetModel.EntityViewStateMachine.CreateUndirectedTransition(EntityViewStateType.Idle, EntityViewCommandType.ToSelected, EntityViewStateType.Selected, EntityViewCommandType.ToIdle);
+            EntitySetModel.EntityViewStateMachine.CreateDirectedTransition(EntityViewStateType.None, EntityViewCommandType.ToSelected, EntityViewStateType.Selected);
+            EntitySetModel.EntityViewStateMachine.CreateUndirectedTransition(EntityViewStateType.Selected, EntityViewCommandType.ToDragging, EntityViewStateType.Dragging, EntityViewCommandType.ToSelected);
+            EntitySetModel.EntityViewStateMachine.CreateDirectedTransition(new[] { EntityViewStateType.None, EntityViewStateType.Idle, EntityViewStateType.Selected, EntityViewStateType.Dragging }, EntityViewCommandType.ToRemoved, EntityViewStateType.Removed);
         }
     }
 }

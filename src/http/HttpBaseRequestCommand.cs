@@ -95,6 +95,7 @@ namespace jalnemex.strategy.http
                 if (!(www.isNetworkError || www.isHttpError))
                 {
                     Success(www);
+                    Release();
                     yield break;
                 }
             }

@@ -9,15 +9,12 @@ namespace jalnemex.strategy.http
     public class HttpGetAllianceCommand : HttpBaseRequestCommand
     {
         [Inject]
-        public AllianceTopType AllianceTopType { get; set; }
-
-        [Inject]
-        public AllianceTopSignal AllianceTopSignal { get; set; }
+        public MessageGetAlliance MessageGetAlliance { get; set; }
 
         public override void Execute()
         {
             method = "get_alliance";
-            AddField("AllianceTop", (int)AllianceTopType);
+            AddField("Alliance", MessageGetAlliance.AllianceId);
             MakeRequest();
         }
 
@@ -31,12 +28,12 @@ namespace jalnemex.strategy.http
             Debug.LogWarning("HttpSuccess: HttpGetAllianceCommand: " + www.downloadHandler.text);
 
             JsonData wwww = JsonMapper.ToObject(www.downloadHandler.text);
-            AllianceTopModel allianceTopModel = new AllianceTopModel();
+            AllianceModel allianceModel = new AllianceModel();
 
             //deserializer
-            AllianceSerializer.Deserialize(wwww, allianceTopModel);
+            AllianceSerializer.Deserialize(wwww, allianceModel);
 
-            AllianceTopSignal.Dispatch(allianceTopModel);
+            MessageGetAlliance.Callback(allianceModel);
         }
     }
 }

@@ -2,5 +2,5 @@ using strange.extensions.signal.impl;
 
 namespace jalnemex.strategy.http
 {
-    public class HttpGetAllianceSignal : Signal<string> { }
+    public class HttpGetAllianceSignal : Signal<MessageGetAlliance> { }
 }

@@ -12,11 +12,6 @@ using UnityEngine.Networking;
 namespace jalnemex.strategy.http
 {
 	/// <summary>
-	/// Parameterless signal that triggers the contracts request.
-	/// </summary>
-	public class HttpGetContracts : Signal{}
-
-	/// <summary>
 	/// Replaces the contract repository with the server list and then moves the handshake on.
 	/// </summary>
 	public class HttpGetContractsCommand : HttpBaseRequestCommand

@@ -157,7 +157,7 @@ namespace jalnemex.strategy.http
 			{
 				var layoutItem = layoutResponse[i];
 				// The HQ level is remembered so the restore-save prompt can be decided later.
-				if(layoutItem.type == (int)EntityType.Hq)
+				if(layoutItem.type == (int)EntityType.Headquarters)
 					PlayerProfileModel.PrevHqLevel = layoutItem.level;
 				var entityMutableModel = new EntityMutableModel
 				{

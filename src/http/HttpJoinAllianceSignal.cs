@@ -2,5 +2,5 @@ using strange.extensions.signal.impl;
 
 namespace jalnemex.strategy.http
 {
-    public class HttpJoinAllianceSignal : Signal<string> { }
+    public class HttpJoinAllianceSignal : Signal<MessageJoinAlliance> { }
 }

@@ -233,7 +233,7 @@ namespace jalnemex.strategy.services
                     var maxRange = offenceRequest.MaxRange;
                     var to = targetReponse.Coordinate;
                     var path = ListPool<Node>.Allocate();
-                    var walkables = NodeType.Ground;
+                    var walkables = NodeType.Land;
                     var movementMask = offenceRequest.MovementMask;
                     // Air movers use air nodes and ignore ground weights.
                     if ((movementMask & MovementMask.Air) == MovementMask.Air)
@@ -252,7 +252,7 @@ namespace jalnemex.strategy.services
 
                     // Melee requests limit sight to ground nodes; other ranges pass an empty sight
                     // mask.
-                    var sigthMask = offenceRequest.TargetRange == TargetRange.Melee ? NodeType.Ground : NodeType.Empty;
+                    var sigthMask = offenceRequest.TargetRange == TargetRange.Melee ? NodeType.Land : (NodeType)0;
                     var pathfindingTargets = PooledHashSet<int>.GetInstance();
                     // The target's own cells are exempt from the sight mask so the search can end
                     // next to or on the building.

@@ -5,5 +5,5 @@ namespace jalnemex.strategy.army.controller
     /// <summary>
     /// Carries no payload; listeners read the new counts themselves.
     /// </summary>
-    public class UnitCountUpdatedSignal : Signal { }
+    public partial class UnitCountUpdatedSignal : Signal { }
 }

@@ -5,7 +5,7 @@ namespace jalnemex.strategy.army.controller
     /// <summary>
     /// Carries no payload; listeners recount themselves.
     /// </summary>
-    public class UnitCountUpdatedSignal : Signal
+    public partial class UnitCountUpdatedSignal : Signal
     {
     }
 }

@@ -99,7 +99,7 @@ namespace jalnemex.strategy.army.controller
                     break;
                 case UnitType.AgressiveAttack:
                 case UnitType.PeacefulJustCreatedInHomeBase:
-                    var behaviorb = runtimeBehavior.Behavior;
+                    var behaviorb = (BehaviorBase)runtimeBehavior.Behavior;
                     // These unit types start at the JUST_CREATED transition; the others keep the
                     // default start.
                     var transitionb = behaviorb.GetFirstByName("JUST_CREATED");

@@ -9,7 +9,7 @@ namespace core.spriteanimations
 public struct AnimationAddress
 {
 	public EntityType EntityType;
-	public AnimationType AnimationType;
+	public string AnimationType;
 	public int Level;
 }
 }

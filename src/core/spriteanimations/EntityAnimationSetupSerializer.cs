@@ -10,6 +10,75 @@ namespace core.spriteanimations
 {
     public partial class EntityAnimationSetupSerializer : ISmartSerializer<EntityAnimationSetup>
     {
+        /// <summary>
+        /// Writes the setup in the shape Deserialize reads: its key alone in "keys", and its parts.
+        /// </summary>
+        public void Serialize(EntityAnimationSetup value, JsonData jsonData)
+        {
+            var keys = new JsonData();
+            keys.SetJsonType(JsonType.Array);
+            keys.Add(value.Key);
+            jsonData["keys"] = keys;
+
+            var partsData = new JsonData();
+            partsData.SetJsonType(JsonType.Array);
+            var parts = ListPool<ObjectPart>.Allocate();
+            value.Parts.GetValues(parts);
+            for (int i = 0; i < parts.Count; i++)
+            {
+                var part = parts[i];
+                var partData = new JsonData();
+                partData["host"] = part.Host;
+                partData["directionCount"] = part.DirectionCount;
+                var directions = new JsonData();
+                directions.SetJsonType(JsonType.Array);
+                for (int k = 0; k < part.Directions.Length; k++)
+                {
+                    var direction = new JsonData();
+                    direction["order"] = part.Directions[k].Order;
+                    direction["flipX"] = part.Directions[k].FlipX;
+                    directions.Add(direction);
+                }
+                partData["directions"] = directions;
+
+                var animations = new JsonData();
+                animations.SetJsonType(JsonType.Array);
+                var playbacks = ListPool<AnimationPlaybackDescription>.Allocate();
+                part.Animations.GetValues(playbacks);
+                for (int k = 0; k < playbacks.Count; k++)
+                {
+                    var playback = playbacks[k];
+                    var animation = new JsonData();
+                    animation["type"] = playback.AnimationType;
+                    animation["frames"] = playback.Frames;
+                    animation["time"] = (double)playback.Time;
+                    animation["playback"] = playback.PlaybackType.ToString();
+                    if (playback.Events != null)
+                    {
+                        var effects = new JsonData();
+                        effects.SetJsonType(JsonType.Array);
+                        for (int l = 0; l < playback.Events.Count; l++)
+                        {
+                            var evt = playback.Events[l];
+                            var effect = new JsonData();
+                            effect["frame"] = evt.Frame;
+                            effect["name"] = evt.EffectName;
+                            effect["action"] = evt.Action.ToString();
+                            effect["end"] = evt.End.ToString();
+                            effects.Add(effect);
+                        }
+                        animation["effects"] = effects;
+                    }
+                    animations.Add(animation);
+                }
+                ListPool<AnimationPlaybackDescription>.Free(ref playbacks);
+                partData["animations"] = animations;
+                partsData.Add(partData);
+            }
+            ListPool<ObjectPart>.Free(ref parts);
+            jsonData["parts"] = partsData;
+        }
+
 
         public bool Deserialize(JsonData jsonData, IList<EntityAnimationSetup> buffer)
         {

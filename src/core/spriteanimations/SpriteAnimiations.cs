@@ -119,6 +119,32 @@ namespace core.spriteanimations
         }
 
         /// <summary>
+        /// The facing of one part of a setup for a forward vector: the part's DirectionCount sectors
+        /// are counted counter-clockwise from the +x axis, and the sector the vector points into
+        /// picks its entry of Directions. False when the setup, the part or its directions are
+        /// missing.
+        /// </summary>
+        public bool GetAnimationDirection(int keyIndex, int hostOffset, Vector2 forward, out AnimationDirection direction)
+        {
+            direction = default(AnimationDirection);
+            if (keyIndex < 0 || hostOffset < 0) return false;
+
+            var setup = EntityAnimationSetups.GetByID(keyIndex);
+            if (setup == null) return false;
+
+            var part = setup.Parts.GetValueByIndex(hostOffset);
+            if (part == null || part.DirectionCount <= 0 || part.Directions.IsNullOrEmpty()) return false;
+
+            var angle = Mathf.Atan2(forward.y, forward.x) * Mathf.Rad2Deg;
+            if (angle < 0) angle += 360f;
+            var sector = Mathf.RoundToInt(angle / (360f / part.DirectionCount)) % part.DirectionCount;
+            if (sector >= part.Directions.Length) return false;
+
+            direction = part.Directions[sector];
+            return true;
+        }
+
+        /// <summary>
         /// Returns NONE with spriteInfo filled, or an error with spriteInfo left untouched. The
         /// caller must set request.SpritesheetBasePath; SetSpriteAnimation does this from the
         /// animator.

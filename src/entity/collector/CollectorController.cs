@@ -105,7 +105,7 @@ namespace jalnemex.strategy.entity.collector
             // achievements count only what actually reached storage.
             StoreCurrencySignal.Dispatch(deltaAdded, currencyType);
             Telemetry.EventResourcesCollected(currencyType);
-            PlaySoundTypeSignal.Dispatch(currencyType == CurrencyType.Gold ? UISoundType.GoldCollect : UISoundType.Collect);
+            PlaySoundTypeSignal.Dispatch(currencyType == CurrencyType.Gold ? UISoundType.CollectGold : UISoundType.CollectWater);
             EntityCurrencyAnimationSignal.Dispatch(collectorModel.BuildingID, currencyType);
             CollectorOffloadedSignal.Dispatch(new OffloadedAmount {ID = collectorModel.BuildingID, Amount = deltaAdded});
 

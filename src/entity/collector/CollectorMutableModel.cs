@@ -2,6 +2,8 @@
 
 using System;
 using jalnemex.core;
+using jalnemex.strategy.currency;
+using UnityEngine;
 
 #endregion
 
@@ -12,6 +14,34 @@ namespace jalnemex.strategy.entity.collector
     /// </summary>
     public class CollectorMutableModel : IHaveID
     {
+        public CollectorMutableModel()
+        {
+        }
+
+        /// <summary>
+        ///     A collector of the entity with this ID; both ID and BuildingID are the entity's ID.
+        /// </summary>
+        public CollectorMutableModel(int id, CurrencyType currencyType)
+        {
+            ID = id;
+            BuildingID = id;
+            CurrencyType = currencyType;
+        }
+
+        public CurrencyType CurrencyType;
+
+        public CollectorStateType StateType;
+
+        /// <summary>
+        ///     The amount shown for the collector; ProducedAmount is what is stored.
+        /// </summary>
+        public int Amount;
+
+        public bool IsAboveCollectionThreshold
+        {
+            get { return StateType == CollectorStateType.AboveCollectableThreshold || StateType == CollectorStateType.Full; }
+        }
+
         /// <summary>
         ///     This is used to calculate the production. If the CollectionTimeStamp is Camp Januar 1 1970 then the there will be
         ///     nothing that the collectors have
@@ -40,5 +70,15 @@ namespace jalnemex.strategy.entity.collector
         ///     The link of the CollectorMutableModel with its entity.
         /// </summary>
         public int ID { get; set; }
+
+        /// <summary>
+        ///     Produced since CollectionTimestamp at productionRate per hour, rounded down and capped at
+        ///     capacity.
+        /// </summary>
+        public int GetProducedAmount(float productionRate, int capacity)
+        {
+            var timeInHours = (float) (DateTime.Now - CollectionTimestamp).TotalHours;
+            return Mathf.Min(Mathf.FloorToInt(productionRate * timeInHours), capacity);
+        }
     }
 }

@@ -44,5 +44,19 @@ namespace jalnemex.strategy.entity.collector
                 ProducedAmount = int.Parse(data[(int)EntryColumns.Amount])
             };
         }
+
+        /// <summary>
+        /// Fills the caller's instance with the row's values, read as above.
+        /// </summary>
+        public void Deserialize(string[] data, CollectorMutableModel instance)
+        {
+            CollectorMutableModel model = Deserialize(data);
+            instance.ID = model.ID;
+            instance.BuildingID = model.BuildingID;
+            instance.CurrencyType = model.CurrencyType;
+            instance.CollectionTimestamp = model.CollectionTimestamp;
+            instance.StateType = model.StateType;
+            instance.ProducedAmount = model.ProducedAmount;
+        }
     }
 }

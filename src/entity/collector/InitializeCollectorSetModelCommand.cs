@@ -60,7 +60,7 @@ namespace jalnemex.strategy.entity.collector
 			// transitions.
 			CollectorSetModel.Instances = CollectorSerializer.Deserialize(file);
 
-			CollectorSetModel.EntityTypes = new List<EntityType>{EntityType.WaterPump, EntityType.GoldMine};
+			CollectorSetModel.EntityTypes = new HashSet<EntityType>{EntityType.WaterPump, EntityType.GoldMine};
 
 			stringData = CSVFileParserService.GetRowDataListFromDataString(ResourceLoaderService.LoadFile(jalnemex.strategy.strings.ResourceType.CollectorCurrencyTypes), true);
 			ParseCollectorCurrencyTypes(stringData);

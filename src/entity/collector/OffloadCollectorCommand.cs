@@ -144,7 +144,7 @@ namespace jalnemex.strategy.entity.collector
                                 // Telemetry, sound, animation and the save run only on the
                                 // branches that stored currency.
                                 Telemetry.EventResourcesCollected(currencyType);
-                                PlaySoundTypeSignal.Dispatch(currencyType == CurrencyType.Gold ? UISoundType.OffloadGold : UISoundType.OffloadElixir);
+                                PlaySoundTypeSignal.Dispatch(currencyType == CurrencyType.Gold ? UISoundType.CollectGold : UISoundType.CollectWater);
                                 EntityCurrencyAnimationSignal.Dispatch(collectorModel.ID, collectorModel.CurrencyType);
 
                                 this.SaveCollectorSetModelSignal.Dispatch();

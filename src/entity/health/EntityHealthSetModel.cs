@@ -4,10 +4,12 @@ using jalnemex.strategy.core;
 namespace jalnemex.strategy.entity.health
 {
     /// <summary>
-    /// Holds the health models keyed by entity type and ID.
+    /// Holds the health models keyed by entity type and ID, and the hitpoint descriptions by type.
     /// </summary>
     public class EntityHealthSetModel
     {
+        public Dictionary<EntityType, EntityHealthImmutableModel> Descriptions;
+
         public Dictionary<GameEntity, EntityHealthMutableModel> Instances;
 
         public EntityHealthMutableModel GetInstance(GameEntity gameEntity)

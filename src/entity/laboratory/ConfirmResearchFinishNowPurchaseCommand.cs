@@ -52,8 +52,7 @@ namespace jalnemex.strategy.entity.laboratory
                         CurrencyType.Ruby,
                         cost,
                         ResearchFinishNowPuchaseConfirmedSignal,
-                        researchType,
-                        targetEntityId);
+                        new object[] { researchType, targetEntityId });
 
                     PurchaseController.Purchase(purchase);
                     Telemetry.EventResearchGemsSpeedup((int)researchType, targetEntityId, (int)timeLeft, cost);

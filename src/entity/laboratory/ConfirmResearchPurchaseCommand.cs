@@ -60,7 +60,7 @@ namespace jalnemex.strategy.entity.laboratory
                 // next level.
                 var price = upgradeConfig.Price.TryGet(currentLevel);
                 var priceType = upgradeConfig.CurrencyType;
-                var purchase = new Purchase(priceType, price, ResearchPurchaseConfirmedSignal, ResearchType, TargetID);
+                var purchase = new Purchase(priceType, price, ResearchPurchaseConfirmedSignal, new object[] { ResearchType, TargetID });
                 PurchaseController.Purchase(purchase);
             }
         }
@@ -77,7 +77,7 @@ namespace jalnemex.strategy.entity.laboratory
             {
                 var price = ResearchService.GetCostDescriptions(ResearchType).Price.TryGet(currentLevel);
                 var currencyType = ResearchService.GetCostDescriptions(ResearchType).CurrencyType;
-                var purchase = new Purchase(currencyType, price, ResearchPurchaseConfirmedSignal, ResearchType, TargetID);
+                var purchase = new Purchase(currencyType, price, ResearchPurchaseConfirmedSignal, new object[] { ResearchType, TargetID });
                 PurchaseController.Purchase(purchase);
             }
         }

@@ -43,7 +43,7 @@ namespace jalnemex.strategy.entity.laboratory {
 
 			ParseArmyLaboratoryModels(dataList);
 
-			LaboratorySetModel.EntityTypes = new List<EntityType>() { EntityType.ArmyLaboratory };
+			LaboratorySetModel.EntityTypes = new HashSet<EntityType>(EntityTypeEqualityComparer.Default) { EntityType.ArmyLaboratory };
 
 			InitializeStateMachine();
 		}

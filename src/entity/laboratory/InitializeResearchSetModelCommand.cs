@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using jalnemex.core.collections;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
@@ -94,7 +95,7 @@ namespace jalnemex.strategy.entity.laboratory {
 			for (int i = 0; i < keys.Count; i++) {
 				var type = keys[i];
 				if (ResearchSetModel.Research.ContainsKey(type) == false) {
-					ResearchSetModel.Research.Add(type, new ResearchMutableModel(type, 0));
+					ResearchSetModel.Research.Add(type, new ResearchMutableModel { Type = type, Level = 0 });
 				}
 			}
 		}
@@ -107,30 +108,36 @@ namespace jalnemex.strategy.entity.laboratory {
 			ResearchSetModel.CostDescriptions = new Dictionary<ResearchType, ResearchCostImmutableModel>();
 			foreach (string[] entry in list) {
 				ResearchType researchType = EnumParser.GetEnumElementFromName<ResearchType>(entry[(int)CostEntryColumns.ResearchType]);
-				ResearchCostImmutableModel model = new ResearchCostImmutableModel(researchType);
+				ResearchCostImmutableModel model = new ResearchCostImmutableModel { Type = researchType };
 
 				model.InstantDiscount = float.Parse(entry[(int)CostEntryColumns.InstantDiscount]);
-				model.LevelCount = int.Parse(entry[(int)CostEntryColumns.LevelCount]);
+				int levelCount = int.Parse(entry[(int)CostEntryColumns.LevelCount]);
 				model.CurrencyType = EnumParser.GetEnumElementFromName<CurrencyType>(entry[(int)CostEntryColumns.CurrencyType]);
 				int prestartOffset = (int)CostEntryColumns.LevelSpecificDataStart;
-				model.Prices = new List<int>();
+				// Price and Time are keyed by level, 0 to N - 1.
+				List<int> levels = new List<int>();
+				List<int> prices = new List<int>();
 				int v;
 
-                for (int i = 0; i < model.LevelCount; i++) {
+                for (int i = 0; i < levelCount; i++) {
 					v = int.Parse(entry[prestartOffset + i]);
-					model.Prices.Add(v);
+					levels.Add(i);
+					prices.Add(v);
 				}
 
 				// Times follow the prices; with N of 3, prices sit at columns 4 to 6 and times at
 				// 7 to 9.
-				int timesOffset = ((int)CostEntryColumns.LevelSpecificDataStart) + model.LevelCount;
-				model.TimesInMinutes = new List<float>();
+				int timesOffset = ((int)CostEntryColumns.LevelSpecificDataStart) + levelCount;
+				List<float> timesInMinutes = new List<float>();
 				float f;
 
-                for (int i = 0; i < model.LevelCount; i++) {
+                for (int i = 0; i < levelCount; i++) {
 					f = float.Parse(entry[timesOffset + i]);
-					model.TimesInMinutes.Add(f);
+					timesInMinutes.Add(f);
 				}
+
+				model.Price = new ReadOnlyDictionary<int, int>(levels, prices, IntEqualityComparer.Default);
+				model.Time = new ReadOnlyDictionary<int, float>(levels, timesInMinutes, IntEqualityComparer.Default);
 
 				// A duplicate research type row throws here.
 				ResearchSetModel.CostDescriptions.Add(researchType, model);
@@ -144,16 +151,20 @@ namespace jalnemex.strategy.entity.laboratory {
 			ResearchSetModel.ImprovementDescriptions = new Dictionary<ResearchType, ResearchImprovementImmutableModel>();
 			foreach (string[] entry in list) {
 				ResearchType researchType = EnumParser.GetEnumElementFromName<ResearchType>(entry[(int)ImprovementEntryColumns.ResearchType]);
-				ResearchImprovementImmutableModel model = new ResearchImprovementImmutableModel(researchType);
-				model.LevelCount = int.Parse(entry[(int)ImprovementEntryColumns.LevelCount]);
+				ResearchImprovementImmutableModel model = new ResearchImprovementImmutableModel { Type = researchType };
+				int levelCount = int.Parse(entry[(int)ImprovementEntryColumns.LevelCount]);
 				int offset = (int)ImprovementEntryColumns.LevelSpecificDataStart;
-				model.Improvements = new List<float>();
+				List<int> levels = new List<int>();
+				List<float> improvements = new List<float>();
 				float v;
 
-                for (int i = 0; i < model.LevelCount; i++) {
+                for (int i = 0; i < levelCount; i++) {
 					v = float.Parse(entry[offset + i]);
-					model.Improvements.Add(v);
+					levels.Add(i);
+					improvements.Add(v);
 				}
+
+				model.Improvement = new ReadOnlyDictionary<int, float>(levels, improvements, IntEqualityComparer.Default);
 
 				ResearchSetModel.ImprovementDescriptions.Add(researchType, model);
 			}
@@ -163,7 +174,7 @@ namespace jalnemex.strategy.entity.laboratory {
 			ResearchSetModel.InfoDescriptions = new Dictionary<ResearchType, ResearchInfoImmutableModel>();
 			foreach (string[] entry in list) {
 				ResearchType researchType = EnumParser.GetEnumElementFromName<ResearchType>(entry[(int)InfoEntryColumns.ResearchType]);
-				ResearchInfoImmutableModel model = new ResearchInfoImmutableModel(researchType);
+				ResearchInfoImmutableModel model = new ResearchInfoImmutableModel { Type = researchType };
 				model.Name = entry[(int)InfoEntryColumns.Name];
 				model.Description = entry[(int)InfoEntryColumns.Description];
 				// bool.Parse accepts only "True" or "False" in any letter case.
@@ -183,7 +194,7 @@ namespace jalnemex.strategy.entity.laboratory {
 			foreach (string[] entry in list) {
 				ResearchType researchType = EnumParser.GetEnumElementFromName<ResearchType>(entry[(int)ResearchEntryColumns.ResearchType]);
 				int level = int.Parse(entry[(int)ResearchEntryColumns.Level]);
-				ResearchSetModel.Research.Add(researchType, new ResearchMutableModel(researchType, level));
+				ResearchSetModel.Research.Add(researchType, new ResearchMutableModel { Type = researchType, Level = level });
 			}
 		}
 		#endregion

@@ -85,7 +85,7 @@ namespace jalnemex.strategy.entity.laboratory
 
             // At the max level the new level equals the current one, so no purchase is made.
             if (currentResearchLevel != newResearchLevel)
-                PurchaseController.Purchase(new Purchase(CurrencyType.Ruby, completeCost, InstantResearchUpgradePuchaseConfirmedSignal, researchType, targetID));
+                PurchaseController.Purchase(new Purchase(CurrencyType.Ruby, completeCost, InstantResearchUpgradePuchaseConfirmedSignal, new object[] { researchType, targetID }));
         }
     }
 }

@@ -36,6 +36,14 @@ namespace jalnemex.strategy.entity.laboratory
 		{
 			return Price.GetMaxKey() + 1;
 		}
+
+		/// <summary>
+		/// Minutes the research takes from the level to the next one.
+		/// </summary>
+		public float GetTime(int level)
+		{
+			return Time.TryGet(level);
+		}
 	}
 
 

@@ -83,6 +83,41 @@ namespace jalnemex.strategy.entity.laboratory
             return ResearchMutableModels.GetByOwner(type);
         }
 
+        /// <summary>
+        /// Null when the entity is no laboratory.
+        /// </summary>
+        public LaboratoryMutableModel GetLaboratoryModelByID(int entityID)
+        {
+            LaboratoryMutableModel laboratory;
+            LaboratorySetModel.LaboratoryInstances.TryGetValue(entityID, out laboratory);
+            return laboratory;
+        }
+
+        /// <summary>
+        /// None when the entity is no laboratory.
+        /// </summary>
+        public LaboratoryStateType GetLaboratoryState(int entityID)
+        {
+            var laboratory = GetLaboratoryModelByID(entityID);
+            return laboratory != null ? laboratory.StateType : LaboratoryStateType.None;
+        }
+
+        /// <summary>
+        /// The first laboratory holding the research, or null.
+        /// </summary>
+        public LaboratoryMutableModel GetLaboratoryByResearch(ResearchType type)
+        {
+            foreach (var laboratory in LaboratorySetModel.LaboratoryInstances.Values)
+            {
+                if (laboratory.Research == type)
+                {
+                    return laboratory;
+                }
+            }
+
+            return null;
+        }
+
         public ResearchType GetLastResearchType()
         {
             return ResearchSetModel.LastResearch;

@@ -1,5 +1,6 @@
 using entity.controller;
 using jalnemex.core.collections;
+using jalnemex.core.persistance;
 using jalnemex.strategy.animation;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.currency.controller;

@@ -77,7 +77,7 @@ namespace jalnemex.strategy.entity.storage {
 					if (accumulatedAmount > 0) {
 						int currenciesSum = CurrencySetModel.GetCurrencyAmount (CurrencyType);
 						
-						command = (accumulatedAmount >= maxStorageCapacity && totalCapacity <= currenciesSum) ? StorageCommandType.ToFull : StorageCommandType.ToFilled;
+						command = (accumulatedAmount >= maxStorageCapacity && totalCapacity <= currenciesSum) ? StorageCommandType.ToFull : StorageCommandType.ToPartiallyFilled;
 					}
 					
 					ExecuteStorageStateTransitionSignal.Dispatch (storage.ID, CurrencyType, command);

@@ -39,6 +39,7 @@ namespace jalnemex.strategy.entity.storage
 		private List<StorageMutableModel> _storageInstances;
 
 		public List<EntityType> EntityTypes;
+		public Dictionary<EntityType, List<CurrencyType>> EntityTypeToCurrencyType;
 		public Dictionary<CurrencyType, int> CombinedCapacities;
 		public Dictionary<CurrencyType, StorageStateType> CombinedStateTypes;
 		
@@ -93,6 +94,14 @@ namespace jalnemex.strategy.entity.storage
 				EntityType.WaterStorage,
 				EntityType.GoldStorage,
 				EntityType.Headquarters
+			};
+
+			// The headquarters stores both currencies, each storage building one.
+			EntityTypeToCurrencyType = new Dictionary<EntityType, List<CurrencyType>>
+			{
+				{ EntityType.WaterStorage, new List<CurrencyType> { CurrencyType.Water } },
+				{ EntityType.GoldStorage, new List<CurrencyType> { CurrencyType.Gold } },
+				{ EntityType.Headquarters, new List<CurrencyType> { CurrencyType.Water, CurrencyType.Gold } }
 			};
 
 			// The keys of this dictionary decide which currencies the combined caches walk

@@ -1,6 +1,7 @@
 using System;
 using jalnemex.core.ui;
 using jalnemex.strategy.scene.homesite;
+using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.userInterface;
 using jalnemex.strategy.sound;
 using strange.extensions.mediation.impl;

@@ -41,6 +41,11 @@ namespace jalnemex.strategy.entity.wall
             return GetLongestWallRow(entityID, null);
         }
 
+        public bool HasViewInstance(int entityID)
+        {
+            return WallSetModel.WallViewInstances.ContainsKey(entityID);
+        }
+
         /// <summary>
         /// Both lists start with the wall itself, then grow outward in each direction until the
         /// first gap or non-wall.

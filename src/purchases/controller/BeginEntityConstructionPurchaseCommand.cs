@@ -18,8 +18,8 @@ namespace jalnemex.strategy.purchases.controller
 
         public override void Confirmed()
         {
-            // Dispatches the injected type unchanged.
-            EntityConstructionPuchaseConfirmedSignal.Dispatch(EntityType);
+            // The confirmed signal carries an int; this older command hands on the type's value.
+            EntityConstructionPuchaseConfirmedSignal.Dispatch((int)EntityType);
         }
 
         public override void BeginSpecialCurrencyPurchase()

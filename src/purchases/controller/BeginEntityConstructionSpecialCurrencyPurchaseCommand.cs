@@ -16,7 +16,7 @@ namespace jalnemex.strategy.purchases.controller
         public override void Confirmed()
         {
             // Runs only after PurchaseConfirmedSignal fires.
-            EntityConstructionPuchaseConfirmedSignal.Dispatch(EntityType);
+            EntityConstructionPuchaseConfirmedSignal.Dispatch((int)EntityType);
         }
     }
 }

@@ -31,7 +31,6 @@ using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.main;
 using jalnemex.strategy.scene.map;
-using jalnemex.strategy.scene.editSiteLayout;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.touch;
 using jalnemex.strategy.scene.userInterface;

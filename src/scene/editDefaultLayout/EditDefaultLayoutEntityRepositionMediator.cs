@@ -5,7 +5,6 @@ using UnityEngine;
 using jalnemex.strategy.services;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.camera;
-using Culture = jalnemex.core.languages.Culture;
 using strange.extensions.signal.impl;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.scene.site;

@@ -17,7 +17,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
         #region dependencies
 
         [Inject]
-        public jalnemex.strategy.scene.homesite.EntityPlacementCanvasView View { get; set; }
+        public jalnemex.strategy.scene.site.EntityPlacementCanvasView View { get; set; }
         [Inject]
         public jalnemex.strategy.scene.homesite.EntityDeselectedSignal EntityDeselectedSignal { get; set; }
         #endregion

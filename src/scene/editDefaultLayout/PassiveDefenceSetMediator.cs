@@ -1,3 +1,4 @@
+using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.homesite;
 using strange.extensions.mediation.impl;
 

@@ -1,6 +1,7 @@
 using jalnemex.strategy.currency;
 using jalnemex.strategy.scene.camera;
 using jalnemex.strategy.scene.homesite;
+using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.userInterface;
 using System;
 using UnityEngine;

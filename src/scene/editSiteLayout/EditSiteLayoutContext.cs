@@ -92,7 +92,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 
 			injectionBinder.Bind<ResourceLoaderService>().ToSingleton ();
 
-			// contextView is a MonoBehaviour, so this cast gives null and the UI wiring below is
+			// contextView is the context view's GameObject; without one the UI wiring below is
 			// skipped.
 			var contextGameObject = contextView as GameObject;
 
@@ -119,7 +119,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			mediationBinder.Bind<LayoutEditView>().To<LayoutEditMediator>();
 			// Every building view gets the base mediator plus one mediator for each building kind.
 			// StrangeIoC attaches all of them to the same view.
-			mediationBinder.Bind<BuildingViewLayer>().To<BuildingMediator>().To<BuildingHomesiteMediator>().To<StorageSetMediator>().To<WallSetMediator>().To<CollectorSetMediator>().To<BuildersDocksSetMediator>().To<ArmyCampSetMediator>().To<LaboratorySetMediator>();
+			mediationBinder.Bind<BuildingViewLayer>().To<BuildingMediator>().To<BuildingHomesiteMediator>().To<homesite.StorageSetMediator>().To<WallSetMediator>().To<CollectorSetMediator>().To<BuildersDocksSetMediator>().To<ArmyCampSetMediator>().To<LaboratorySetMediator>();
 
 			#endregion
 
@@ -157,7 +157,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			#region Site
 
 			mediationBinder.Bind<SiteView>().To<SiteMediator>();
-			mediationBinder.Bind<MapView>().To<MapMediator>();
+			mediationBinder.Bind<MapView>().To<map.MapMediator>();
 
 			injectionBinder.Bind<BattleSiteStartedSignal>().ToSingleton();
 			injectionBinder.Bind<MapInitializedSignal>().ToSingleton();
@@ -255,7 +255,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			injectionBinder.Bind<EntityStealthSetModelGeneratedSignal>().ToSingleton();
 			injectionBinder.Bind<EntityVisibilityChangedSignal>().ToSingleton();
 			commandBinder.Bind<ShowHiddenRevealableBuildingsSignal>().To<ShowHiddenRevealableBuildingsCommand> ();
-			commandBinder.Bind<DestroyedBuildingPercentageChangedSignal>().To<singlePlayerBattleSite.DestroyedBuildingPercentageChangedCommand>();
+			commandBinder.Bind<DestroyedBuildingPercentageChangedSignal>().To<battlesite.DestroyedBuildingPercentageChangedCommand>();
 			smartBinder.Bind<PrepareBattleSignal> ();
 			// Battle loading is bound here because StartSignal also runs
 			// LoadSinglePlayerBattleCommand, which uses this battle scaffolding to load the base.
@@ -316,7 +316,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			injectionBinder.Bind<ObstacleRemovalCanceledSignal>().ToSingleton();
 			smartBinder.Bind <EntityCurrencyAnimationSignal>();
 			smartBinder.Bind <DeselectSelectedEntitySignal> ();
-			smartBinder.Bind <AddEntitySignal> ();
+			smartBinder.Bind <jalnemex.strategy.entity.AddEntitySignal> ();
 			smartBinder.Bind <EntitySelectedSignal>();
 			smartBinder.Bind <SelectEntitySignal>();
 			smartBinder.Bind <EntityConstructedSignal>();

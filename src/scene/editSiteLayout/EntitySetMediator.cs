@@ -1,3 +1,4 @@
+using jalnemex.strategy.entity;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.battlesite;
 using jalnemex.strategy.scene.map;

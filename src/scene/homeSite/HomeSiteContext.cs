@@ -5,6 +5,7 @@ using strange.extensions.injector.api;
 using jalnemex.core.extensions;
 using UnityEngine;
 using scene.homeSite.view;
+using jalnemex.strategy.scene.site;
 
 namespace jalnemex.strategy.scene.homesite
 {

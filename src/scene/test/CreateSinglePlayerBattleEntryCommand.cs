@@ -1,4 +1,5 @@
 using jalnemex.strategy.scene.battlesite;
+using jalnemex.strategy.scene.userInterface;
 using strange.extensions.command.impl;
 using UnityEngine;
 

@@ -1,6 +1,7 @@
 using jalnemex.core.pools;
 using jalnemex.strategy.scene.battlesite;
 using jalnemex.strategy.scene.singlePlayerBattleSite;
+using jalnemex.strategy.scene.userInterface;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -10,6 +10,7 @@ using jalnemex.strategy.scene.singlePlayerBattleSite;
 using jalnemex.strategy.services;
 using jalnemex.strategy.scene.site;
 using jalnemex.strategy.scene.touch;
+using jalnemex.strategy.scene.userInterface;
 using strange.extensions.command.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.injector.api;

@@ -28,6 +28,8 @@ namespace jalnemex.strategy.scene.userInterface
         public PlaySoundTypeSignal PlaySoundTypeSignal {get; set;}
         [Inject]
         public AtlasHelper AtlasHelper { get; set; }
+        [Inject]
+        public TimeViewExtension TimeViewExtension { get; set; }
 
         /// <summary>
         /// Listeners added here are removed one-for-one in OnRemove. Both the close button and the
@@ -93,7 +95,7 @@ namespace jalnemex.strategy.scene.userInterface
                     Replay = log.Replay,
                     Currencies = currencies,
                     Troops = logUnits,
-                    Time = log.TimeOfBattle
+                    TimeString = TimeViewExtension.DisplayTime(System.DateTime.UtcNow - log.TimeOfBattle, 0, true, true)
                 };
 
                 logDatas.Add(logPlate);

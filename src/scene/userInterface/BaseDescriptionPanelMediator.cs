@@ -119,7 +119,7 @@ public class BaseDescriptionPanelMediator : Mediator
 
     /// <summary>
     /// Only the AnyTarget bits of PreferredTarget are kept, and a value covering all of AnyTarget
-    /// is shown as TargetType.All. When Multipliers has an entry for that result, the
+    /// is shown as TargetType.Any. When Multipliers has an entry for that result, the
     /// FavoriteTargetMultiplier format is used with the target name and multiplier as {0} and {1};
     /// otherwise the format takes only the name.
     /// </summary>
@@ -134,7 +134,7 @@ public class BaseDescriptionPanelMediator : Mediator
 
         TargetType favoriteTargetResult = favoriteTarget & TargetType.AnyTarget;
 
-        favoriteTargetResult = (favoriteTargetResult & TargetType.AnyTarget) == TargetType.AnyTarget ? TargetType.All : favoriteTargetResult;
+        favoriteTargetResult = (favoriteTargetResult & TargetType.AnyTarget) == TargetType.AnyTarget ? TargetType.Any : favoriteTargetResult;
         TargetDescriptionData descriptionText = this.TargetDescriptionDatas.GetByOwner(favoriteTargetResult.ToString());
 
         // Fallback text shown when no target description exists for the result.

@@ -56,7 +56,7 @@ namespace jalnemex.strategy.scene.userInterface
             // Assumes an entity is selected and has an info description; either being missing
             // fails on open.
             jalnemex.strategy.entity.EntityMutableModel entity = EntityService.GetSelectedInstance();
-            string entityName = EntityInfoViewSetModel.EntityInfoViewDescriptions.TryGet(entity.Type).GetName();
+            string entityName = EntityInfoViewSetModel.EntityInfoViewDescriptions.TryGet(entity.Type).GetName(entity.Level + 1);
 
             // The localized text is a format string; the entity name fills its {0}.
             View.SetDescription(LocalizationModel.GetLocalizedValue(localization.LocalizationTermType.Do_you_really_want_to_stop_removing_0QSTN), entityName);

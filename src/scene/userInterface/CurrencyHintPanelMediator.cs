@@ -89,8 +89,8 @@ namespace jalnemex.strategy.scene.userInterface
         private void HandleEntitySetViewEntityUpgradedSignal(int entityID)
         {
             var instanceCurrencyType = CollectorService.GetCurrencyType(entityID);
-            // Entities that produce no currency yield Invalid and are skipped.
-            if (instanceCurrencyType != CurrencyType.Invalid)
+            // Entities that produce no currency yield None and are skipped.
+            if (instanceCurrencyType != CurrencyType.None)
             {
                 HandleCurrencyAmountChanged(instanceCurrencyType);
             }

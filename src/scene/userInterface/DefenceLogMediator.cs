@@ -39,6 +39,9 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject]
         public AtlasHelper AtlasHelper { get; set; }
 
+        [Inject]
+        public TimeViewExtension TimeViewExtension { get; set; }
+
         public override void OnRegister()
         {
             // The close and background buttons share one handler, so tapping outside the popup
@@ -100,7 +103,7 @@ namespace jalnemex.strategy.scene.userInterface
                     Replay = model.Replay,
                     Currencies = currencies,
                     Troops = troops,
-                    Time = model.TimeOfBattle
+                    TimeString = TimeViewExtension.DisplayTime(System.DateTime.UtcNow - model.TimeOfBattle, 0, true, true)
                 };
                 list.Add(item);
 

@@ -28,6 +28,11 @@ namespace jalnemex.strategy.scene.userInterface
             this.targetTypeParser = new RowCollectionCsvParser(STATISTIC_TYPE);
         }
 
+        public void Serialize(DescriptionPanelData value, JsonData jsonData)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public DescriptionPanelData Deserialize(JsonData jsonData)
         {
             // The cell text must name an EntityType member.

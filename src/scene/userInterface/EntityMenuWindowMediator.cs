@@ -109,7 +109,7 @@ namespace jalnemex.strategy.scene.userInterface
         public ContractStateChangedSignal ContractStateChangedSignal { get; set; }
 
         [Inject]
-        public core.persistance.GameConfigs GameConfigs { get; set; }
+        public jalnemex.core.persistance.GameConfigs GameConfigs { get; set; }
 
         private void
             OnWallRowSelected () {

@@ -1,3 +1,4 @@
+using jalnemex.core.collections;
 using jalnemex.core.extensions;
 using jalnemex.core.repositories;
 using jalnemex.strategy.army;
@@ -71,7 +72,7 @@ namespace jalnemex.strategy.scene.userInterface
 
                     var researchImprovementModel = ResearchService.GetImprovementDescriptions(researchLevel.Key);
                     var researchInfoModel = ResearchService.GetInfoDescriptions(researchLevel.Key);
-                    var improvement = researchImprovementModel.GetImprovement(researchLevel.Value);
+                    var improvement = researchImprovementModel.Improvement.TryGet(researchLevel.Value);
 
                     // The sign follows the research's Increase flag, for example an improvement of
                     // 10 shows as "+10%" or "-10%".

@@ -83,7 +83,7 @@ namespace jalnemex.strategy.scene.userInterface {
                     // type without an info model falls back to its name as well.
                     if (dicModels.ContainsKey((eType)) && !ObstacleSetModel.EntityTypes.Contains(eType)) {
                         EntityInfoViewImmutableModel eiv = dicModels[eType];
-                        entityPanel.SetIcon(eiv.GetSprite());
+                        entityPanel.SetIcon(eiv.GetSprite(0));
                         
                     } else {
                         entityPanel.SetText(eType.ToString());

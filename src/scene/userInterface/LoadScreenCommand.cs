@@ -2,8 +2,8 @@ namespace jalnemex.strategy.scene.userInterface
 {
     using camera;
     using core;
-    using core.extensions;
-    using core.ui;
+    using jalnemex.core.extensions;
+    using jalnemex.core.ui;
     using scene.main;
     using strange.extensions.context.impl;
     using strange.extensions.injector.api;

@@ -1,3 +1,4 @@
+using jalnemex.core.extensions;
 using jalnemex.core.pools;
 using jalnemex.strategy.army;
 using jalnemex.strategy.localization;

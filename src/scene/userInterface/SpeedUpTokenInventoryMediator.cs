@@ -77,9 +77,11 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject]
         public AtlasHelper AtlasHelper { get; set; }
 
+        private readonly System.Collections.Generic.List<SpeedUpTokenType> _tokenTypes = new System.Collections.Generic.List<SpeedUpTokenType>();
+
         /// <summary>
-        /// Panels are filled in the order given by GetTypeOrder. The same index is used later by
-        /// GetTypeIndex, so both must agree on the order.
+        /// Panels are filled in the order given by GetTokenTypes. The same list gives the index used
+        /// later, so both agree on the order.
         /// </summary>
         public override void OnRegister()
         {
@@ -89,7 +91,8 @@ namespace jalnemex.strategy.scene.userInterface
             View.BuyClicked += OnBuyClicked;
             View.SpeedUpClicked += OnSpeedUpClicked;
 
-            var tokenTypes = SpeedUpTokenService.GetTypeOrder();
+            var tokenTypes = _tokenTypes;
+            SpeedUpTokenService.GetTokenTypes(tokenTypes);
             View.SetSpeedUpPanelCount(tokenTypes.Count);
             View.SetSpeedUpPanelButtonCallbacks(tokenTypes);
             // With no target a token cannot be used at once, so every panel offers plain buying.
@@ -192,14 +195,14 @@ namespace jalnemex.strategy.scene.userInterface
         }
         
         /// <summary>
-        /// Refreshes only the panel of the changed type. The panel index comes from GetTypeIndex,
+        /// Refreshes only the panel of the changed type. The panel index comes from the token list,
         /// not from the signal.
         /// </summary>
         private void HandleSpeedUpTokenChangedSignal(SpeedUpTokenType tokenType)
         {
             var count = SpeedUpTokenService.GetInventoryAmount(tokenType);
             var description = SpeedUpTokenService.GetDescription(tokenType);
-            int tokenTypeIndex = SpeedUpTokenService.GetTypeIndex(tokenType);
+            int tokenTypeIndex = _tokenTypes.IndexOf(tokenType);
             bool onlyBuyAllowed = SpeedUpTokenService.GetTarget() == SpeedUpTargetType.None;
 
             View.SetSpeedUpPanel(

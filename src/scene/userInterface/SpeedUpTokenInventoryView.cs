@@ -81,7 +81,7 @@ namespace jalnemex.strategy.scene.userInterface
                 _speedUpPanels[index].SetName(name);
                 _speedUpPanels[index].SetTime(time);
                 _speedUpPanels[index].SetDescription(description);
-                _speedUpPanels[index].SetCount(countFormat, count, onlyBuy);
+                _speedUpPanels[index].SetCount(countFormat, count, onlyBuy, true);
                 _speedUpPanels[index].SetPrice(price);
                 _speedUpPanels[index].SetBuyButtonTitle(buyTitle);
             }

@@ -18,6 +18,11 @@ namespace jalnemex.strategy.scene.userInterface
         public const string TextFormat = "Text Format";
         public const string SpritePath = "Icon Sprite Path";
 
+        public void Serialize(StatisticDescriptionData value, JsonData jsonData)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public StatisticDescriptionData Deserialize(JsonData jsonData)
         {
             // The cell text must name an EntityStatisticType member.

@@ -13,6 +13,11 @@ namespace jalnemex.strategy.scene.userInterface
         protected const string StatisticName = "Attribute Name";
         protected const string StatisticValueFormat = "Text Format";
 
+        public void Serialize(StatisticFormattingData value, JsonData jsonData)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public StatisticFormattingData Deserialize(JsonData jsonData)
         {
             // The ArmyAttributeType column is parsed as DescriptionType.

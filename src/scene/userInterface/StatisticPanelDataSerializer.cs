@@ -25,6 +25,11 @@ namespace jalnemex.strategy.scene.userInterface
             this.targetTypeParser = new RowCollectionCsvParser(STATISTIC_TYPE);
         }
 
+        public void Serialize(StatisticPanelData value, JsonData jsonData)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public StatisticPanelData Deserialize(JsonData jsonData)
         {
             var entityType = EnumParser.Default.GetEnumElementFromName<EntityType>((jsonData.GetByKey(ENTITY_TYPE)).ToString());

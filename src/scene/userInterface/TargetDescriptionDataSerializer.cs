@@ -12,6 +12,11 @@ namespace jalnemex.strategy.scene.userInterface
         public const string TargetType = "PreferredTargetType";
         public const string TargetName = "Target Name";
 
+        public void Serialize(TargetDescriptionData value, JsonData jsonData)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public TargetDescriptionData Deserialize(JsonData jsonData)
         {
             var targetName = (jsonData.GetByKey(TargetName)).ToString();

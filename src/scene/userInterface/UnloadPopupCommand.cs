@@ -4,8 +4,9 @@ namespace jalnemex.strategy.scene.userInterface
     using System.Collections;
     using System.Collections.Generic;
     using camera;
-    using core.extensions;
-    using core.ui;
+    using jalnemex.core.extensions;
+    using jalnemex.core.ui;
+    using jalnemex.strategy.uisound;
     using UnityEngine;
     using UnityEngine.UI;
     using scene.main;

@@ -2,8 +2,8 @@ namespace jalnemex.strategy.scene.userInterface
 {
     using System.Collections.Generic;
     using camera;
-    using core.extensions;
-    using core.ui;
+    using jalnemex.core.extensions;
+    using jalnemex.core.ui;
     using scene.main;
     using strange.extensions.context.impl;
     using UnityEngine;

@@ -29,6 +29,9 @@ namespace jalnemex.strategy.scene.userInterface
 		public EntityMaxUpgradeSetModel EntityMaxUpgradeSetModel { get; set; }
 
 		[Inject]
+		public EntityUpgradeSetModel EntityUpgradeSetModel { get; set; }
+
+		[Inject]
 		public PurchaseModel PurchaseModel { get; set; }
 
 		[Inject]
@@ -44,7 +47,7 @@ namespace jalnemex.strategy.scene.userInterface
 
 			EntityMutableModel selected = EntityService.GetSelectedInstance();
 			int currentLevel = selected.Level;
-			var upgradeDescrption = EntityUpgradeService.GetDescription(selected.Type);
+			var upgradeDescrption = EntityUpgradeSetModel.GetEntityUpgradeDescription(selected.Type);
 			int maxEntityLevel = upgradeDescrption.LevelMax;
 			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.GetUpgradePrice(selected.Level));
 			float upgradeTime = ResearchService.GetReducedConstructionTime(upgradeDescrption.GetUpgradeTimeInSeconds(selected.Level));

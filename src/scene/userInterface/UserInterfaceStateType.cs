@@ -82,6 +82,13 @@ namespace jalnemex.strategy.scene.userInterface
 		RateUs,
 		ItemInventoryConfirmation,
 		PurchaseSuccess,
-		SpecialQuests
+		SpecialQuests,
+		TrainingCenterArmy,
+		TrainingCenterTrainTroops,
+		SinglePlayerBattleEnd,
+		DefenceLog,
+		AttackLog,
+		Alerts,
+		Disconnect
 	}
 }

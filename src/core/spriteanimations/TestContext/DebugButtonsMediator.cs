@@ -101,7 +101,7 @@ namespace core.spriteanimations.TestContext
             // to it past that call.
             var setup = SharedPools.Default<EntityViewSetup>().Allocate();
             setup.Buffer = View;
-            setup.GameEntity = immutableModel.Type.Get(1);
+            setup.GameEntity = GameEntityExtensions.Get(immutableModel.Type, 1);
             setup.EntityType = immutableModel.Type;
             setup.PrefabPath = prefabPath.Value;
             setup.SpritePath = spritePath.Value;

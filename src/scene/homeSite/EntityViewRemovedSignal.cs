@@ -1,6 +1,6 @@
 using strange.extensions.signal.impl;
 
-namespace jalnemex.strategy.entity
+namespace jalnemex.strategy.scene.homesite
 {
     /// <summary>
     /// Carries the ID of an entity whose view has been removed from the site.

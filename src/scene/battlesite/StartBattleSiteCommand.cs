@@ -1,0 +1,34 @@
+using jalnemex.strategy.scene.camera;
+using jalnemex.strategy.scene.site;
+using strange.extensions.command.impl;
+using strange.extensions.context.api;
+using UnityEngine;
+
+namespace jalnemex.strategy.scene.battlesite
+{
+    /// <summary>
+    /// Last step of the battle site's start: hands the scene camera to the camera model, then
+    /// announces that the site has started.
+    /// </summary>
+    public class StartBattleSiteCommand : Command
+    {
+        [Inject(ContextKeys.CONTEXT_VIEW)]
+        public GameObject ContextView { get; set; }
+
+        [Inject]
+        public CameraModel CameraModel { get; set; }
+
+        [Inject]
+        public BattleSiteStartedSignal BattleSiteStartedSignal { get; set; }
+
+        [Inject]
+        public SiteStartedSignal SiteStartedSignal { get; set; }
+
+        public override void Execute()
+        {
+            CameraModel.Camera = ContextView.GetComponent<BattleSiteContextView>().camera;
+            BattleSiteStartedSignal.Dispatch();
+            SiteStartedSignal.Dispatch();
+        }
+    }
+}

@@ -52,7 +52,7 @@ namespace jalnemex.strategy.entity
                 }
             }
 
-            if (this.LaboratorySetModel.EntityTypes.Contains(entityType))
+            if (LaboratorySetModel.EntityTypes.Contains(entityType))
             {
                 LaboratoryMutableModel laboratoryModel = new LaboratoryMutableModel(entityID);
                 this.LaboratorySetModel.Add(laboratoryModel);

@@ -1,4 +1,5 @@
 using jalnemex.core.collections;
+using jalnemex.core.extensions;
 using jalnemex.strategy.alerts;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity.controller;

@@ -171,14 +171,14 @@ namespace jalnemex.strategy.scene {
             }
         }
         /// <summary>
-        /// This always instantiates a new object. AddOrUpdate overwrites the map entry but does not
+        /// This always instantiates a new object. Storing it overwrites the map entry but does not
         /// destroy an object already stored under the same ID.
         /// </summary>
         public void SetViewData(ViewData viewData) {
             var id = viewData.EntityID;
             buildingPrefab = Resources.Load<GameObject>(viewData.PrefabPath);
             var entityGameObject = CreateEntityGameObject( buildingPrefab, viewData.Name, transform, viewData.Size, viewData.Coordinates);
-            _entityGameObjects.AddOrUpdate( id, entityGameObject);
+            _entityGameObjects[id] = entityGameObject;
             var buildingView = entityGameObject.GetComponent<BuildingView>();
 
             if (buildingView == null) {
@@ -195,7 +195,7 @@ namespace jalnemex.strategy.scene {
                 orderedBuildingView.SetLevel(viewData.Level + 1);
             }
             // !Upgradable Buildings
-            _entityBuildingViews.AddOrUpdate( id, buildingView);
+            _entityBuildingViews[id] = buildingView;
             buildingView.SetVisibility(viewData.IsVisible);
             
             //Extensions

@@ -179,7 +179,7 @@ namespace jalnemex.strategy.scene.battlesite
 			// Stars and the battle model are saved before the battle ends and before projectiles,
 			// units and behaviors are torn down, so the result is recorded from the live state.
 			commandBinder.Bind<EndBattleSignal>().InSequence()
-				.To<UpdateBattleStarCountCommand>()
+				.To<singlePlayerBattleSite.UpdateBattleStarCountCommand>()
 				.To<SaveBattleModelCommand>()
 				.To<EndBattleCommand>()
 			    .To<ClearProjectilesCommand>()
@@ -294,7 +294,7 @@ namespace jalnemex.strategy.scene.battlesite
 				.To<CalculateLevelToExperienceCommand>()
 				.To<CleanupEntityCommand>()
 				.To<UpdateBaseDamageCommand>()
-				.To<UpdateBattleStarCountCommand>()
+				.To<singlePlayerBattleSite.UpdateBattleStarCountCommand>()
 				.To<UpdateWalkableNodesCommand>()
 				.To<SaveBattleModelCommand>()
 				.To<global::scene.battlesite.controller.BattleSiteEntityDestroyedCommad>();

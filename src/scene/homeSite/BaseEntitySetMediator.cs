@@ -64,7 +64,7 @@ namespace jalnemex.strategy.scene.homesite
 		}
 
 		/// <summary>
-		/// Returns false for Undefined entities and for non-turret types that have no prefab at
+		/// Returns false for entities of type None and for non-turret types that have no prefab at
 		/// their current level; the buffer is then only partly filled.
 		/// </summary>
 		protected bool GetViewData(int entityID, EntitySetView.ViewData buffer)
@@ -72,7 +72,7 @@ namespace jalnemex.strategy.scene.homesite
 			var entityModel = EntitySetModel.GetEntityModelByID(entityID);
 			var entityType = entityModel.Type;
 
-			if (entityType == EntityType.Undefined)
+			if (entityType == EntityType.None)
 			{
 				return false;
 			}

@@ -13,7 +13,6 @@ using jalnemex.core.repositories;
 using jalnemex.strategy.scene.site;
 using strange.extensions.mediation.impl;
 using UnityEngine;
-using Signals = jalnemex.core.signals.Signals;
 
 namespace jalnemex.strategy.scene.homesite
 {

@@ -685,7 +685,6 @@ namespace jalnemex.strategy.scene.homesite
 			To<jalnemex.strategy.starBonus.InitializeStarBonusModelCommand>().
 			To<jalnemex.strategy.entity.collector.CalculateCollectorsProducedAmountCommand>().
 			To<jalnemex.strategy.battleLog.controller.LimitBattleLogsCommand>().
-			To<jalnemex.strategy.utility.CopyServerPlugCommand> ().
 			To<jalnemex.strategy.pathfinding.UpdateWalkableNodesCommand>().
 			To<jalnemex.strategy.ai.LoadHomesiteBuildingBehaviorsCommand>().
 			To<StartHomeSiteCommand>().

@@ -46,8 +46,8 @@ namespace jalnemex.strategy.scene.homesite
                             var type = entity.Type;
                             var dialogType = getStorageFullDialog(type);
 
-                            // Invalid marks entity types that have no storage-full dialog.
-                            if (dialogType != DialogType.Invalid)
+                            // None marks entity types that have no storage-full dialog.
+                            if (dialogType != DialogType.None)
                             {
                                 InitializeStorageDialog(entityID, entityViewDescriptions[type].Size, dialogType, entity.Coordinates, storageSetModel.GetStorageModelsByID(entityID), dialogViewDescriptions[dialogType].Path);
                             }

@@ -43,6 +43,9 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<UIData>().ToSingleton().CrossContext();
 			injectionBinder.Bind<UIService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<UIControllerNew>().ToSingleton().CrossContext();
+			// The Loading scene's root stays for the whole game, so it runs the coroutines of the
+			// commands and services that are not MonoBehaviours.
+			injectionBinder.Bind<ICoroutineRunner>().ToValue((contextView as GameObject).GetComponent<MainContextView>()).CrossContext();
 
 			// 2. Files are read from Resources or the persistent data path as the resource
 			// descriptions say.
@@ -66,6 +69,8 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<SceneService>().ToSingleton().CrossContext();
 			commandBinder.Bind<SaveApplicationModelSignal>().To<SaveApplicationModelCommand>();
 
+			bindSharedParts();
+
 			// 4. The player's and the enemy's models.
 			BindJalnemexContext(BindingType.Player);
 			BindJalnemexContext(BindingType.Enemy);
@@ -79,6 +84,615 @@ namespace jalnemex.strategy.scene.main
 				.To<LoadHomeSiteCommand>()
 				.To<FinishContextLoadingCommand>();
 			injectionBinder.Bind<ContextLoaded>().ToSingleton().CrossContext();
+		}
+
+		/// <summary>
+		/// The models, services and signals of the game's parts that screens, commands and scene
+		/// contexts inject and no scene context binds, shared by all contexts; a signal whose
+		/// command no scene context binds runs that command here.
+		/// </summary>
+		private void bindSharedParts()
+		{
+			// global
+			injectionBinder.Bind<global::AtlasHelper>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::LaboratorySetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::PlayerProfileModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::PurchaseModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::Selection>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::TimeConversionSetModel>().ToSingleton().CrossContext();
+			// army.controller
+			injectionBinder.Bind<global::army.controller.UnitDetonatedSignal>().ToSingleton().CrossContext();
+			// jalnemex
+			injectionBinder.Bind<jalnemex.TimeViewExtension>().ToSingleton().CrossContext();
+			// jalnemex.core.commerce
+			injectionBinder.Bind<jalnemex.core.commerce.InAppPurchaseController>().ToSingleton().CrossContext();
+			// jalnemex.core.native.android
+			injectionBinder.Bind<jalnemex.core.native.android.GPAchievementService>().ToSingleton().CrossContext();
+			// jalnemex.strategy
+			injectionBinder.Bind<jalnemex.strategy.StatisticsModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.ai
+			injectionBinder.Bind<jalnemex.strategy.ai.BehaviorController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityAnimationSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityAttackSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityPathSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityPositionSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityRotationSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityStopAllSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityTargetSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.SetEntityVisibleSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.StopBehaviorSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.alerts
+			injectionBinder.Bind<jalnemex.strategy.alerts.AlertSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.alerts.AlertSetModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().To<jalnemex.strategy.alerts.ConstructAlertMessageCommand>();
+			injectionBinder.Bind<jalnemex.strategy.alerts.DisplayMessageSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.alliance
+			injectionBinder.Bind<jalnemex.strategy.alliance.AllianceService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.alliance.AllianceTest>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.alliance.AllianceTopSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.alliance.AllianceUpdatedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.animation
+			injectionBinder.Bind<jalnemex.strategy.animation.AnimationSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.application.contorller
+			injectionBinder.Bind<jalnemex.strategy.application.contorller.ApplicationPrivacyPolicyAccpetedSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.application.contorller.ApplicationPrivacyPolicyAccpetedSignal>().To<jalnemex.strategy.application.contorller.ApplicationPrivacyPolicyAccpetedCommand>();
+			// jalnemex.strategy.army
+			injectionBinder.Bind<jalnemex.strategy.army.DeploySelectedArmyUnitSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.army.controller
+			injectionBinder.Bind<jalnemex.strategy.army.controller.LoadHomebaseUnitsSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.army.controller.UnitAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.army.controller.UnitLoadSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.army.controller.UnitRemoveSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.army.controller.UnitUnloadSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.battleLog
+			injectionBinder.Bind<jalnemex.strategy.battleLog.BattleLogAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.BattleLogAddSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.BattleLogAddSignal>().To<jalnemex.strategy.battleLog.BattleLogAddCommand>();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.BattleLogClearSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.BattleLogClearSignal>().To<jalnemex.strategy.battleLog.BattleLogClearCommand>();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.BattleLogLoadSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.BattleLogLoadSignal>().To<jalnemex.strategy.battleLog.BattleLogLoadCommand>();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.BattleLogSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.battleLog.controller
+			injectionBinder.Bind<jalnemex.strategy.battleLog.controller.CreateDefenceLogSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.controller.CreateDefenceLogSignal>().To<jalnemex.strategy.battleLog.controller.CreateDefenceLogCommand>();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.controller.LimitBattleLogsSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.controller.LimitBattleLogsSignal>().To<jalnemex.strategy.battleLog.controller.LimitBattleLogsCommand>();
+			injectionBinder.Bind<jalnemex.strategy.battleLog.controller.SaveBattleLogSetModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.battleLog.controller.SaveBattleLogSetModelSignal>().To<jalnemex.strategy.battleLog.controller.SaveBattleLogSetModelCommand>();
+			// jalnemex.strategy.chat
+			injectionBinder.Bind<jalnemex.strategy.chat.ChatModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.chat.ChatService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.chat.ChatTest>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.chat.ChatUpdatedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.contracts.controllers
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCanceledSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCancelingSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCollectedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCollectingSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCollectSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractCreatedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractFinishedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractLaunchedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractLaunchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractRemovedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractSpeedupSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractStateChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.contracts.controllers.ContractUpdatedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.currency
+			injectionBinder.Bind<jalnemex.strategy.currency.CostService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.CurrencyMutableSetModelSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.CurrencySetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.CurrencyStoreOnMarketItemsRefreshedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.CurrencyStoreSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.NativePurchaseController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.currency.SaveCurrencySetModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.currency.SaveCurrencySetModelSignal>().To<jalnemex.strategy.currency.SaveCurrencySetModelCommand>();
+			// jalnemex.strategy.currency.controller
+			injectionBinder.Bind<jalnemex.strategy.currency.controller.CurrencyAmountChangedSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.currency.controller.CurrencyAmountChangedSignal>().To<jalnemex.strategy.currency.CurrencyAmountChangedCommand>();
+			injectionBinder.Bind<jalnemex.strategy.currency.controller.CurrencyIncreaseAmountSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.currency.controller.CurrencyIncreaseAmountSignal>().To<jalnemex.strategy.currency.controller.CurrencyIncreaseAmountCommand>();
+			injectionBinder.Bind<jalnemex.strategy.currency.controller.CurrencyReduceAmountSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.currency.controller.CurrencyReduceAmountSignal>().To<jalnemex.strategy.currency.controller.CurrencyReduceAmountCommand>();
+			// jalnemex.strategy.enemyRaid
+			injectionBinder.Bind<jalnemex.strategy.enemyRaid.EnemyRaidModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.enemyRaid.EnemyRaidOccuredSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.enemyRaid.LoadEnemyRaidSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.enemyRaid.LoadEnemyRaidSignal>().To<jalnemex.strategy.enemyRaid.LoadEnemyRaidCommand>();
+			injectionBinder.Bind<jalnemex.strategy.enemyRaid.SaveEnemyRaidSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.enemyRaid.SaveEnemyRaidSignal>().To<jalnemex.strategy.enemyRaid.SaveEnemyRaidCommand>();
+			// jalnemex.strategy.entity
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityObject>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityUpgradedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityViewEnteredStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityViewExitedStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.ExecuteEntityViewStateTransitionSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.ExecuteEntityViewStateTransitionSignal>().To<jalnemex.strategy.entity.ExecuteEntityViewStateTransitionCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.GameEntityViewUpdated>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.MoveSelectedEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.RepositionSelectedEntityViewSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.RepositionSelectedEntityViewsSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.SaveEntityTypeModelSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.StartBuildingViewsSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.armyCamp
+			injectionBinder.Bind<jalnemex.strategy.entity.armyCamp.ArmyCampSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.boost
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.BoostService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostMutableSetModelSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostUnlockSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostUnlockSetModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.UpdateBoostedEntitiesSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.builder
+			injectionBinder.Bind<jalnemex.strategy.entity.builder.BuilderFreedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.builder.BuilderSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.collector
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorEnteredStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorExitedStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorMutableSetModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CollectorSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.DiscardCollectorProductSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.collector.DiscardCollectorProductSignal>().To<jalnemex.strategy.entity.collector.DiscardCollectorProductCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionSignal>().To<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorsSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorsSignal>().To<jalnemex.strategy.entity.collector.OffloadCollectorsCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.SaveCollectorSetModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.collector.SaveCollectorSetModelSignal>().To<jalnemex.strategy.entity.collector.SaveCollectorSetModelCommand>();
+			// jalnemex.strategy.entity.controller
+			injectionBinder.Bind<jalnemex.strategy.entity.controller.EntityPurchaseConfirmedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.count
+			injectionBinder.Bind<jalnemex.strategy.entity.count.EntityCountSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.faction
+			injectionBinder.Bind<jalnemex.strategy.entity.faction.EntityFactionSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.faction.EntityFactionSetModelDeserializer>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.fence
+			injectionBinder.Bind<jalnemex.strategy.entity.fence.EntityFenceSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.laboratory
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ExecuteLaboratoryStateTransitionSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.laboratory.ExecuteLaboratoryStateTransitionSignal>().To<jalnemex.strategy.entity.laboratory.ExecuteLaboratoryStateTransitionCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.LaboratoryEnteredStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.LaboratoryExitedStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.LaboratoryMutableSetModelSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchUnlockSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.SaveLaboratorySetModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.laboratory.SaveLaboratorySetModelSignal>().To<jalnemex.strategy.entity.laboratory.SaveLaboratorySetModelCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.SelectResearchSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.laboratory.SelectResearchSignal>().To<jalnemex.strategy.entity.laboratory.SelectResearchCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.UpdateResearch>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.obstacle
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.AllRemovingObstaclesRemovedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ExecuteObstacleStateTransitionSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.entity.obstacle.ExecuteObstacleStateTransitionSignal>().To<jalnemex.strategy.entity.obstacle.ExecuteObstacleStateTransitionCommand>();
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ObstacleAwardSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ObstacleEnteredStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ObstacleExitedStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ObstacleMutableSetModelSerializer>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.projectile
+			injectionBinder.Bind<jalnemex.strategy.entity.projectile.ProjectileService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.projectile.SpawnedProjectileSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.projectile.SpawnProjectileSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.rubble
+			injectionBinder.Bind<jalnemex.strategy.entity.rubble.EntityRubbleService>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.stealth
+			injectionBinder.Bind<jalnemex.strategy.entity.stealth.ShowHiddenRevealableBuildingsSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.storage
+			injectionBinder.Bind<jalnemex.strategy.entity.storage.DivideCurrencyBetweenStoragesSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.storage.StorageCapacityChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.storage.StorageService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.storage.StorageSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.trainingCenter
+			injectionBinder.Bind<jalnemex.strategy.entity.trainingCenter.TrainingCenterModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.upgrade
+			injectionBinder.Bind<jalnemex.strategy.entity.upgrade.EntityMaxUpgradeSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.upgrade.EntityMaxUpgradeSetModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.upgrade.EntityUpgradeSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.entity.wall
+			injectionBinder.Bind<jalnemex.strategy.entity.wall.WallRowDeselectedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.wall.WallSetModelGeneratedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.wall.WallViewsUpdatedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.experience
+			injectionBinder.Bind<jalnemex.strategy.experience.AddExperienceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.experience.AddExperienceSignal>().To<jalnemex.strategy.experience.AddExperienceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.experience.CalculateTimeToExperienceSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.ExperienceImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.ExperienceSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.ExperienceSetModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.PlayerExperienceChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.PlayerLevelChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.experience.SaveExperienceModelSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.http
+			injectionBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().To<jalnemex.strategy.http.CancelHttpGetBattleSiteCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpAllianceTopSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpAllianceTopSignal>().To<jalnemex.strategy.http.HttpAllianceTopCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpBattleResultSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpBattleResultSignal>().To<jalnemex.strategy.http.HttpBattleResultCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpBattleSiteModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpContext>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpCreateAllianceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpCreateAllianceSignal>().To<jalnemex.strategy.http.HttpCreateAllianceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpFakeData>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpForgotPassword>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetAllianceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetAllianceSignal>().To<jalnemex.strategy.http.HttpGetAllianceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetBattlebaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetBattlebaseSignal>().To<jalnemex.strategy.http.HttpGetBattlebaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetChatSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetChatSignal>().To<jalnemex.strategy.http.HttpGetChatCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetContracts>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetDefencesSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetDefencesSignal>().To<jalnemex.strategy.http.HttpGetDefencesCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetPlayer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetPlayerProfileSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetPlayerProfileSignal>().To<jalnemex.strategy.http.HttpGetPlayerProfileCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGetTopSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetTopSignal>().To<jalnemex.strategy.http.HttpGetTopCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpGlobalChatMessageSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGlobalChatMessageSignal>().To<jalnemex.strategy.http.HttpGlobalChatMessageCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpHandshakeUpdate>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpHandshakingDone>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpJoinAllianceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpJoinAllianceSignal>().To<jalnemex.strategy.http.HttpJoinAllianceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLeaveAllianceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLeaveAllianceSignal>().To<jalnemex.strategy.http.HttpLeaveAllianceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLinkEmailSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLinkEmailSignal>().To<jalnemex.strategy.http.HttpLinkEmailCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLocalChatMessageSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLocalChatMessageSignal>().To<jalnemex.strategy.http.HttpLocalChatMessageCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLoginEmail>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLoginSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLoginSignal>().To<jalnemex.strategy.http.HttpLoginCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpLogout>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpMailAllianceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpMailAllianceSignal>().To<jalnemex.strategy.http.HttpMailAllianceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpPing>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpRegister>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpResetProfile>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpSpecialOffersSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpSpecialOffersSignal>().To<jalnemex.strategy.http.HttpSpecialOffersCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpTelemetrySignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpTelemetrySignal>().To<jalnemex.strategy.http.HttpTelemetryCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateAccount>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateArmy>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateCollectors>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateContracts>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateDefaultLayout>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateHomesiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdatePlayer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdatePlayerProfileSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdatePlayerProfileSignal>().To<jalnemex.strategy.http.HttpUpdatePlayerProfileCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateResearch>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.HttpUpdateSinglePlayer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.http.RequestGetDefensesSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.RequestGetDefensesSignal>().To<jalnemex.strategy.http.RequestGetDefensesCommand>();
+			injectionBinder.Bind<jalnemex.strategy.http.SaveHttpModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.SaveHttpModelSignal>().To<jalnemex.strategy.http.SaveHttpModelCommand>();
+			// jalnemex.strategy.http.controller
+			injectionBinder.Bind<jalnemex.strategy.http.controller.HttpUpdateVipSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.http.controller.HttpUpdateVipSignal>().To<jalnemex.strategy.http.HttpUpdateVipCommand>();
+			// jalnemex.strategy.league
+			injectionBinder.Bind<jalnemex.strategy.league.AddTrophiesSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.league.AddTrophiesSignal>().To<jalnemex.strategy.league.AddTrophiesCommand>();
+			injectionBinder.Bind<jalnemex.strategy.league.LeaderboardLoadedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.LeaderboardLoadSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.league.LeaderboardLoadSignal>().To<jalnemex.strategy.league.LeaderboardLoadCommand>();
+			injectionBinder.Bind<jalnemex.strategy.league.LeagueModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.LeagueService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.NextLeagueChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.PlayerLeagueModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.PromoteLeagueSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.league.TrophiesChangedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.localization
+			injectionBinder.Bind<jalnemex.strategy.localization.LocalizationModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.missions
+			injectionBinder.Bind<jalnemex.strategy.missions.ExplorationTaskFinishedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.HighlightMissionsTabSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.HintService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.MissionContext>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.Missions>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.NewDailyGeneratedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.Quests>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.QuestsSelectedUpdated>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.RequestDailyResetPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.missions.RequestDailyResetPurchaseSignal>().To<jalnemex.strategy.missions.RequestDailyResetPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.missions.RequestDailyResetSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.StartExplorationSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.SubtaskService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TaskCollectedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TaskCompletedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TaskService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TaskUpdatedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.Tutorial>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TutorialActiveSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.TutorialFinishedSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.missions.TutorialFinishedSignal>().To<jalnemex.strategy.missions.TutorialFinishedCommand>();
+			injectionBinder.Bind<jalnemex.strategy.missions.TutorialStateChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.missions.UpdateSpecialQuestPanelSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.multiplayer
+			injectionBinder.Bind<jalnemex.strategy.multiplayer.MatchMakingModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.multiplayer.MultiplayerModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.opponents
+			injectionBinder.Bind<jalnemex.strategy.opponents.OpponentLoadedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.pathfinding
+			injectionBinder.Bind<jalnemex.strategy.pathfinding.NodeDataProcessor>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.pathfinding.PathSeekerModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.pathfinding.controller
+			injectionBinder.Bind<jalnemex.strategy.pathfinding.controller.InitializePathSeekerModelSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.player
+			injectionBinder.Bind<jalnemex.strategy.player.PlayerModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.player.PlayerService>().ToSingleton().CrossContext();
+			// jalnemex.strategy.playerProfile
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.LoginStatusSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.LogoutPlayerSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.playerProfile.LogoutPlayerSignal>().To<jalnemex.strategy.playerProfile.controller.LogoutPlayerCommand>();
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.RegisterStatusSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.UpdateStatusSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.playerProfile.controller
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().To<jalnemex.strategy.playerProfile.controller.ChangePlayerNameCommand>();
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.controller.PlayerNameChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerProfile.controller.SavePlayerProfileModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.playerProfile.controller.SavePlayerProfileModelSignal>().To<jalnemex.strategy.playerProfile.controller.SavePlayerProfileModelCommand>();
+			// jalnemex.strategy.playerStash
+			injectionBinder.Bind<jalnemex.strategy.playerStash.ShowStashPopupSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerStash.StashController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerStash.StashService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerStash.SwitchItemShopTabSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.playerStash.UpdateStashInventorySignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.playerStash.controller
+			injectionBinder.Bind<jalnemex.strategy.playerStash.controller.AnimateStashCurrencySignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.power
+			injectionBinder.Bind<jalnemex.strategy.power.PowerService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.power.ShowPowerPopupSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.purchases.controller
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.ArmyUnitPuchaseConfirmedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginArmyUnitSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginArmyUnitSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginArmyUnitSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityBoostSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityBoostSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityBoostSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityConstructionSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityConstructionSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityConstructionSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityFinishNowSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityFinishNowSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityFinishNowSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityInstantUpgradeSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityInstantUpgradeSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityInstantUpgradeSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityUpgradeSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityUpgradeSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityUpgradeSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityUpgradesSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginEntityUpgradesSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginEntityUpgradesSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginFinishArmyTroopsSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginFinishArmyTroopsSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginFinishArmyTroopsSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginInstantResearchUpgradeSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginInstantResearchUpgradeSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginInstantResearchUpgradeSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginMatchSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginMatchSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginMatchSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginObstacleRemovalSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginObstacleRemovalSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginObstacleRemovalSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginResearchFinishNowSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginResearchFinishNowSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginResearchFinishNowSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginResearchSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginResearchSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginResearchSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginShieldSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginShieldSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginShieldSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.BeginSpeedUpTokenSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.BeginSpeedUpTokenSpecialCurrencyPurchaseSignal>().To<jalnemex.strategy.purchases.controller.BeginSpeedUpTokenSpecialCurrencyPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.CancelPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.CancelPurchaseSignal>().To<jalnemex.strategy.purchases.controller.CancelPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.ConfirmPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.ConfirmPurchaseSignal>().To<jalnemex.strategy.purchases.controller.ConfirmPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.FailPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.FailPurchaseSignal>().To<jalnemex.strategy.purchases.controller.FailPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.NotEnoughFundsSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.NotEnoughFundsSignal>().To<jalnemex.strategy.purchases.controller.NotEnoughFundsCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.PurchaseConfirmedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.PurchaseController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.PurchaseFailedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.RefundPurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.RefundPurchaseSignal>().To<jalnemex.strategy.purchases.controller.RefundPurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.SpecialCurrencyPurchaseCancelledSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.SpecialCurrencyPurchaseConfirmedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.repositionCarpets
+			injectionBinder.Bind<jalnemex.strategy.repositionCarpets.CarpetSetModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene
+			injectionBinder.Bind<jalnemex.strategy.scene.EntitySetViewInitializedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.battlesite
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleCacheModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleCacheModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleCacheModelSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleCacheService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.BattleSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.CachedBattleModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.CachedBattleModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.CloseScreenLoadingWithDelaySignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.battlesite.CloseScreenLoadingWithDelaySignal>().To<jalnemex.strategy.scene.battlesite.CloseScreenLoadingWithDelayCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.EndBattleSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.EntitySetModelLoadedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.ExecuteBattleSiteStateTransitionSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.LoadBattleSiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.StartBattleSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.camera
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.CameraModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.CameraPinchedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.PinchCameraSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.RepositionCameraSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().To<jalnemex.strategy.scene.camera.SaveCameraModelCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.SetCameraLock>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.ZoomOutCameraSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.editDefaultLayout
+			injectionBinder.Bind<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.editDefaultLayout.SaveLayoutSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.editSiteLayout
+			injectionBinder.Bind<jalnemex.strategy.scene.editSiteLayout.DowngradeEntitySignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.homesite
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.AwardBattleLootSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.BeginMapEntityTouchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.DownHomeSitePointerSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.DragHomeSitePointerSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntityAddHintSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntityRemoveHintSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityUpgradedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.UpHomeSitePointerSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.loading
+			injectionBinder.Bind<jalnemex.strategy.scene.loading.ReloadGameSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.loading.ReloadGameSignal>().To<jalnemex.strategy.scene.loading.ReloadGameCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.loading.ResetIdlingSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.loading.ResetIdlingSignal>().To<jalnemex.strategy.scene.loading.ResetIdlingCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.loading.ShowConnectionLostSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.loading.ShowConnectionLostSignal>().To<jalnemex.strategy.scene.loading.ShowConnectionLostCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.loading.UnloadGameSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.loading.UnloadGameSignal>().To<jalnemex.strategy.scene.loading.UnloadGameCommand>();
+			// jalnemex.strategy.scene.map
+			injectionBinder.Bind<jalnemex.strategy.scene.map.BeginMapTileTouchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.map.EndMapTileTouchSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.singlePlayerBattleSite
+			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerLevelUnlocked>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.site
+			injectionBinder.Bind<jalnemex.strategy.scene.site.FramePassedSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.test
+			injectionBinder.Bind<jalnemex.strategy.scene.test.CreateSinglePlayerBattleEntrySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.test.DowngradeEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.test.LoadHomeSiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.test.RemoveEntityUsingTestPanelSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.touch
+			injectionBinder.Bind<jalnemex.strategy.scene.touch.BeginBaseTouchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.touch.EndBaseTouchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.touch.MoveBaseTouchSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.scene.userInterface
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.CharacterDialogClickSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.CharacterDialogModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.CharacterDialogUpdateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.CloseAllPopupsSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.CloseAllPopupsSignal>().To<jalnemex.strategy.scene.userInterface.CloseAllPopupsCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.EndBattleSearchSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.EntityMenuSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ExecuteBackButtonSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.ExecuteBackButtonSignal>().To<jalnemex.strategy.scene.userInterface.ExecuteBackButtonCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.LoadScreenSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.LoadScreenSignal>().To<jalnemex.strategy.scene.userInterface.LoadScreenCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.PlayerAttackSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.PopupSwitchedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ScreenLoadedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ShieldInfoSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ShopMenuModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ShopShieldViewSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.SiteLoadingFinishedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.SiteLoadingStartedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.SwitchPopupSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.SwitchPopupSignal>().To<jalnemex.strategy.scene.userInterface.SwitchPopupCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.SwitchScreenSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.SwitchScreenSignal>().To<jalnemex.strategy.scene.userInterface.SwitchScreenCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.UnloadPopupSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.UnloadPopupSignal>().To<jalnemex.strategy.scene.userInterface.UnloadPopupCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.UnloadScreenSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.UnloadScreenSignal>().To<jalnemex.strategy.scene.userInterface.UnloadScreenCommand>();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.UserInterfaceModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.services
+			injectionBinder.Bind<jalnemex.strategy.services.BuilderService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.services.ContractCheatHost>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.services.ContractService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.services.FakeData>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.services.SortingOrderService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.services.UnitService>().ToSingleton().CrossContext();
+			// jalnemex.strategy.settings
+			injectionBinder.Bind<jalnemex.strategy.settings.ChangedQualitySettingSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.settings.ChangeMusicSettingSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.settings.ChangeMusicSettingSignal>().To<jalnemex.strategy.settings.ChangeMusicSettingCommand>();
+			injectionBinder.Bind<jalnemex.strategy.settings.ChangeSoundEffectSettingSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.settings.ChangeSoundEffectSettingSignal>().To<jalnemex.strategy.settings.ChangeSoundEffectSettingCommand>();
+			injectionBinder.Bind<jalnemex.strategy.settings.SaveSettingsModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.settings.SaveSettingsModelSignal>().To<jalnemex.strategy.settings.SaveSettingsModelCommand>();
+			// jalnemex.strategy.shield
+			injectionBinder.Bind<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().To<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseCommand>();
+			injectionBinder.Bind<jalnemex.strategy.shield.ExecuteShieldStateTransitionSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.ExecuteShieldStateTransitionSignal>().To<jalnemex.strategy.shield.ExecuteShieldStateTransitionCommand>();
+			injectionBinder.Bind<jalnemex.strategy.shield.RemoveActiveShieldSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.RemoveActiveShieldSignal>().To<jalnemex.strategy.shield.RemoveActiveShieldCommand>();
+			injectionBinder.Bind<jalnemex.strategy.shield.SaveShieldSetModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.SaveShieldSetModelSignal>().To<jalnemex.strategy.shield.SaveShieldSetModelCommand>();
+			injectionBinder.Bind<jalnemex.strategy.shield.SelectShieldTypeSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.SelectShieldTypeSignal>().To<jalnemex.strategy.shield.SelectShieldTypeCommand>();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldEnteredStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldExitedStateSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldPurchaseAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldPurchaseModelRemovedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldPurchaseMutableSetModelSerializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldRemovedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldSecondPassedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.ShieldSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.shield.UpdateShieldPurchaseModelsSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.UpdateShieldPurchaseModelsSignal>().To<jalnemex.strategy.shield.UpdateShieldPurchaseModelsCommand>();
+			// jalnemex.strategy.sound
+			injectionBinder.Bind<jalnemex.strategy.sound.BuildingSoundImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.ChangeAmbienceSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.sound.ChangeAmbienceSignal>().To<jalnemex.strategy.sound.ChangeAmbienceCommand>();
+			injectionBinder.Bind<jalnemex.strategy.sound.CharacterSoundImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.ExecuteRequestedSoundSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.PlayBuildingSoundSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.sound.PlayBuildingSoundSignal>().To<jalnemex.strategy.sound.PlayBuildingSoundCommand>();
+			injectionBinder.Bind<jalnemex.strategy.sound.PlaySoundTypeSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.sound.PlaySoundTypeSignal>().To<jalnemex.strategy.sound.PlaySoundTypeCommand>();
+			injectionBinder.Bind<jalnemex.strategy.sound.ProjectileSoundImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.ResumeAmbienceSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.SoundImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.SoundSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.StopAmbienceSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.StopSfxSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.TuneDownAmbienceSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.TuneUpAmbienceSignal>().ToSingleton().CrossContext();
+			// jalnemex.strategy.specialOffers
+			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecializedOfferActivatedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBought>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBuy>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersService>().ToSingleton().CrossContext();
+			// jalnemex.strategy.speedUpToken
+			injectionBinder.Bind<jalnemex.strategy.speedUpToken.SaveSpeedUpTokenInventorySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.speedUpToken.SpeedUpInventoryViewComposer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.speedUpToken.SpeedUpTokenService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.speedUpToken.UpdateSpeedUpTokenTargetData>().ToSingleton().CrossContext();
+			// jalnemex.strategy.starBonus
+			injectionBinder.Bind<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().To<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountCommand>();
+			injectionBinder.Bind<jalnemex.strategy.starBonus.SaveStarBonusModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.starBonus.SaveStarBonusModelSignal>().To<jalnemex.strategy.starBonus.SaveStarBonusModelCommand>();
+			// jalnemex.strategy.telemetry
+			injectionBinder.Bind<jalnemex.strategy.telemetry.Telemetry>().ToSingleton().CrossContext();
+			// jalnemex.strategy.vip
+			injectionBinder.Bind<jalnemex.strategy.vip.VipLevelSelectedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.VipService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.VipStatusModel>().ToSingleton().CrossContext();
+			// jalnemex.strategy.vip.controller
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.UnlockVipPanelSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipLevelUpSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipPointsTypeChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipSubscriptionStateChangedSignal>().ToSingleton().CrossContext();
+			// jalnemex.utility
+			injectionBinder.Bind<jalnemex.utility.ImageDownloader>().ToSingleton().CrossContext();
+			// pathfinding.controller
+			injectionBinder.Bind<global::pathfinding.controller.PathSeekerService>().ToSingleton().CrossContext();
+			// scene.editSiteLayout.controller
+			injectionBinder.Bind<global::scene.editSiteLayout.controller.SelectedEntityLootAmountChangedSignal>().ToSingleton().CrossContext();
 		}
 
 		private void BindJalnemexContext(BindingType bindingType)

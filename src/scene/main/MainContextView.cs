@@ -9,7 +9,7 @@ namespace jalnemex.strategy.scene.main
 	/// Root view for the main scene; it builds and starts the StrangeIoC context only when
 	/// Initialize is called, not on Awake.
 	/// </summary>
-	public class MainContextView : ContextView
+	public class MainContextView : ContextView, ICoroutineRunner
 	{
 		public event Action<Boolean> ApplicationFocusChanged;
 

@@ -23,17 +23,17 @@ namespace jalnemex.strategy.scene.map
             // The background table has a header row. The tile and mask tables are read without
             // one.
             List<string[]> backgroundList =
-                this.CSVFileParserService.GetRowDataListFromDataString(data[0], ignoreFirstLine: true);
+                this.CSVFileParserService.GetRowDataListFromDataString(data[0], ignoreFirst: true);
 
             DeserializeBackground(backgroundList, instance);
 
             List<string[]> tileList =
-                this.CSVFileParserService.GetRowDataListFromDataString(data[1], ignoreFirstLine: false);
+                this.CSVFileParserService.GetRowDataListFromDataString(data[1], ignoreFirst: false);
 
             DeserializeTiles(tileList, instance);
 
             List<string[]> maskList =
-                this.CSVFileParserService.GetRowDataListFromDataString(data[2], ignoreFirstLine: false);
+                this.CSVFileParserService.GetRowDataListFromDataString(data[2], ignoreFirst: false);
 
             DeserializePlacementMask(maskList, instance);
         }

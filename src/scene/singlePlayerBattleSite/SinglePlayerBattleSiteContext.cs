@@ -241,7 +241,7 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
             commandBinder.Bind<EntityHealthChangedSignal>().To<UpdateLootCommand>().Pooled();
 
             injectionBinder.Bind<EntityViewMovedSignal>().ToSingleton();
-            mediationBinder.Bind<HealthDialogSetView>().To<HealthDialogSetMediator>();
+            mediationBinder.Bind<battlesite.HealthDialogSetView>().To<battlesite.HealthDialogSetMediator>();
             injectionBinder.Bind<EntityViewRepositionedSignal>().ToSingleton();
             mediationBinder.Bind<BuildingViewLayer>().To<BuildingMediator>().To<BaseWallMediator>().To<BuildingBattleMediator>();
 

@@ -17,5 +17,9 @@ namespace UnityEngine
 			level = index;
 		}
 
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+		{
+			level = index;
+		}
 	}
 }

@@ -27,6 +27,7 @@ public class GamePlayer
 	{
 		this.print = print;
 		SceneManager.SceneBuilder = BuildScene;
+		EngineLoop.ScriptFailed += exception => print("script failed: " + exception.GetType().Name + ": " + exception.Message);
 	}
 
 	public GameObject LoadingRoot { get; private set; }

@@ -22,7 +22,8 @@ namespace jalnemex.strategy.scene.main
 	/// 1. the UI roots and UIControllerNew, which the scene contexts read from this context;
 	/// 2. the file services and the resource descriptions, which every later load reads through;
 	/// 3. the configs, then the application model and settings, which read the configs;
-	/// 4. the player's and the enemy's JalnemexContext with their entity sets;
+	/// 4. the player's and the enemy's JalnemexContext with their entity sets, then the shared
+	/// models, services, signals and repositories of the game's parts;
 	/// 5. LoadHomeSiteCommand, which loads the HomeSite scene, whose context starts on its own;
 	/// 6. FinishContextLoadingCommand, which announces that this context has loaded.
 	/// </summary>
@@ -60,6 +61,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<ResourceLoaderService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<ResourceSaverService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<GameConfigs>().ToSingleton().CrossContext();
+			bindRepositories();
 
 			// 3. Configs, the application model and the settings.
 			injectionBinder.Bind<Config>().ToSingleton().CrossContext();
@@ -69,11 +71,11 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<SceneService>().ToSingleton().CrossContext();
 			commandBinder.Bind<SaveApplicationModelSignal>().To<SaveApplicationModelCommand>();
 
-			bindSharedParts();
-
-			// 4. The player's and the enemy's models.
+			// 4. The player's and the enemy's models, then the parts that read them.
 			BindJalnemexContext(BindingType.Player);
 			BindJalnemexContext(BindingType.Enemy);
+			bindSharedParts();
+			bindSceneParts();
 
 			// 5. and 6. The loading, in order, ending in the home site.
 			commandBinder.Bind<StartSignal>().InSequence()
@@ -84,6 +86,166 @@ namespace jalnemex.strategy.scene.main
 				.To<LoadHomeSiteCommand>()
 				.To<FinishContextLoadingCommand>();
 			injectionBinder.Bind<ContextLoaded>().ToSingleton().CrossContext();
+		}
+
+		/// <summary>
+		/// The repositories that the game injects and reads through GameConfigs, shared across
+		/// contexts. Call it after GameConfigs is bound. Config tables go into GameConfigs, which
+		/// LoadGlobalResourceSetModelDataCommand loads at the start, into the very repositories bound
+		/// here; the game state's repositories start empty and are filled by FakeData, the server
+		/// commands and the scenes' commands.
+		/// </summary>
+		private void bindRepositories()
+		{
+			var gameConfigs = injectionBinder.GetInstance<GameConfigs>();
+			var entityTypes = EntityTypeEqualityComparer.Default;
+			var ints = jalnemex.core.collections.IntEqualityComparer.Default;
+
+			// Config tables, one CSV file each: Resources/data/configs/<value type>.csv.
+			addConfig(gameConfigs, new EntityViewModelSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new EntityConstructionDataSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.army.UnitDataSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.army.UnitPriceDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.army.UnitUnlockDataSerializer(), x => x.Level, ints);
+			addConfig(gameConfigs, new jalnemex.strategy.army.UnitUpgradeModelCsvSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.ai.targeting.OffenceDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.ai.targeting.TargetDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.projectile.ProjectileImmutableModelSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.projectile.BuildingProjectileOffsetDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.defence.BombDefenceDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new StatisticPanelDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new DescriptionPanelDataSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new StatisticFormattingDataSerializer(), x => x.Type);
+			addConfig(gameConfigs, new StatisticDescriptionDataSerializer(), x => x.EntityStatisticType);
+			addConfig(gameConfigs, new TargetDescriptionDataSerializer(), x => x.TargetType);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.construction.ConstructionConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.upgrade.UpgradeConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.upgrade.MaxUpgradeConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.count.BuildingCountConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.builder.BuilderConfigEntrySerializer(), x => x.Count, ints);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.health.HealthConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.collector.CollectorConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.storage.StorageConfigEntrySerializer(), x => x.Entry);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.armyCamp.ArmyCampConfigSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.boost.EntityBoostConfigSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.stealth.StealthModelSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.obstacle.ObstacleConfigSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.obstacle.ObstacleAwardConfigEntrySerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.dialog.DialogConfigEntrySerializer(), x => x.DialogType);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchInfoImmutableModelSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchCostImmutableModelSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchImprovementImmutableModelSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchUnlockDataSerializer(), x => x.ResearchType);
+			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ArmyResearchUnlockDataSerializer(), x => x.EntityType, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.power.EntityPowerImmutableSerializer(), x => x.Type, entityTypes);
+			addConfig(gameConfigs, new jalnemex.strategy.power.ResearchPowerImmutableSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.repositionCarpets.CarpetSerializer(), x => x.Size, ints);
+			addConfig(gameConfigs, new jalnemex.strategy.shield.ShieldConfigSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.speedUpToken.SpeedupTokenConfigSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.playerStash.StashImmutableSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.alerts.AlertConfigSerializer(), x => x.MessageType);
+			addConfig(gameConfigs, new jalnemex.strategy.animation.AnimationModelSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.vip.VipLevelModelCsvSerializer(), x => x.Level, ints);
+			addConfig(gameConfigs, new jalnemex.strategy.vip.VipDayPointsModelCsvSerializer(), x => x.Day, ints);
+			addConfig(gameConfigs, new jalnemex.strategy.vip.VipPointsInfoCsvSerializer(), x => x.VipPointType);
+			addConfig(gameConfigs, new jalnemex.strategy.vip.VipSubscriptionInfoCsvSerializer(), x => x.VipSubscriptionType);
+			addConfig(gameConfigs, new jalnemex.strategy.vip.VipBonusSerializer(), x => x.Level, ints);
+
+			// The animation setups are JSON, {"entries": [...]}: one entry gives a setup per name in
+			// its "keys" array.
+			gameConfigs.AddRepository(new GameConfigEntry<global::core.spriteanimations.EntityAnimationSetup, string>(x => x.Key)
+			{
+				Loader = new GroupFileLoadPipeline<global::core.spriteanimations.EntityAnimationSetup>
+				{
+					CollectionSerializer = new Assets.Scripts.serialization.universal.JsonCollectionSmartDeserializer<global::core.spriteanimations.EntityAnimationSetup>
+					{
+						Serializer = new global::core.spriteanimations.EntityAnimationSetupSerializer()
+					},
+					DataPath = UnityPath.Resources("data/configs/EntityAnimationSetup")
+				}
+			});
+			// The star bonus rewards, a CSV row per currency of a league, are injected by the name
+			// "STAR".
+			gameConfigs.AddRepository(new GameConfigEntry<jalnemex.strategy.league.LeagueBonusReward, jalnemex.strategy.league.LeagueAddress>(x => x.Address, null, "STAR")
+			{
+				Loader = new GroupFileLoadPipeline<jalnemex.strategy.league.LeagueBonusReward>
+				{
+					CollectionSerializer = new jalnemex.strategy.league.LeagueBonusRewardCollectionSerializer(),
+					DataPath = UnityPath.Resources("data/configs/LeagueBonusReward")
+				}
+			});
+			// The leagues have no serializer of their own (LoadLeaguesCommand fills LeagueModel), so
+			// this entry has no loader: it is bound and found by address, and stays empty.
+			gameConfigs.AddRepository(new GameConfigEntry<jalnemex.strategy.league.LeagueImmutableInfo, jalnemex.strategy.league.LeagueAddress>(x => x.Address));
+			// A single JSON object, read through GameConfigs.GetValue.
+			gameConfigs.AddRepository(new GameConfigEntrySingle<jalnemex.strategy.entity.builder.BuilderSettingConfig>
+			{
+				Loader = new SingleFileLoadPipeline<jalnemex.strategy.entity.builder.BuilderSettingConfig>
+				{
+					Serializer = new jalnemex.strategy.entity.builder.BuilderSettingConfigSerializer(),
+					DataPath = UnityPath.Resources("data/configs/BuilderSettingConfig")
+				}
+			});
+			gameConfigs.Bind(injectionBinder);
+
+			// The game state. The unit types' levels are saved and loaded by FakeData, and changed by
+			// research and the server; both interfaces give the same repository.
+			var unitTypeDatas = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.army.UnitTypeData, EntityType>(x => x.EntityType, entityTypes);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, EntityType>>().To(unitTypeDatas).ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().To(unitTypeDatas).ToSingleton().CrossContext();
+			// Read-only to its readers, filled by FakeData from Resources/data/entity/tumbstones.
+			// Repositories that are only added to and walked have each entry as its own key.
+			var tumbstones = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.entity.tumbstone.TumbstoneData, jalnemex.strategy.entity.tumbstone.TumbstoneData>(x => x);
+			injectionBinder.Bind<jalnemex.core.repositories.IReadOnlyRepository<jalnemex.strategy.entity.tumbstone.TumbstoneData>>().To(tumbstones).ToSingleton().CrossContext();
+			var units = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.army.UnitRuntimeData, jalnemex.strategy.army.UnitRuntimeData>(x => x);
+			injectionBinder.Bind<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().To(units).ToSingleton().CrossContext();
+			var contracts = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.contracts.model.Contract, jalnemex.strategy.contracts.model.Contract>(x => x);
+			injectionBinder.Bind<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.contracts.model.Contract>>().To(contracts).ToSingleton().CrossContext();
+			var projectiles = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.entity.projectile.ProjectileMutableModel, jalnemex.strategy.entity.projectile.ProjectileMutableModel>(x => x);
+			injectionBinder.Bind<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.entity.projectile.ProjectileMutableModel>>().To(projectiles).ToSingleton().CrossContext();
+			// Found by the entity (building or unit) they belong to.
+			var gameEntities = jalnemex.strategy.core.GameEntityEqualityComparer.Default;
+			var runtimeBehaviors = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.ai.RuntimeBehavior, jalnemex.strategy.core.GameEntity>(x => x.GameEntity, gameEntities);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.ai.RuntimeBehavior, jalnemex.strategy.core.GameEntity>>().To(runtimeBehaviors).ToSingleton().CrossContext();
+			var gameEntityViews = new jalnemex.core.repositories.UnindexedComponentRepository<jalnemex.strategy.buildings.GameEntityView, jalnemex.strategy.core.GameEntity>(x => x.GameEntity, gameEntities);
+			injectionBinder.Bind<jalnemex.core.repositories.IUnindexedComponentRepository<jalnemex.strategy.buildings.GameEntityView, jalnemex.strategy.core.GameEntity>>().To(gameEntityViews).ToSingleton().CrossContext();
+			// Found by the id of the building or unit type they belong to.
+			var collectors = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.entity.collector.CollectorMutableModel, int>(x => x.BuildingID, ints);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.entity.collector.CollectorMutableModel, int>>().To(collectors).ToSingleton().CrossContext();
+			var boosts = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.entity.boost.PlayerProductionBoost, int>(x => x.EntityID, ints);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.entity.boost.PlayerProductionBoost, int>>().To(boosts).ToSingleton().CrossContext();
+			var timeUpgrades = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.army.ArmyUnitTimeUpgradeMutableModel, int>(x => x.EntityId, ints);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.ArmyUnitTimeUpgradeMutableModel, int>>().To(timeUpgrades).ToSingleton().CrossContext();
+			var researches = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.entity.laboratory.ResearchMutableModel, jalnemex.strategy.entity.laboratory.ResearchType>(x => x.Type);
+			injectionBinder.Bind<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.entity.laboratory.ResearchMutableModel, jalnemex.strategy.entity.laboratory.ResearchType>>().To(researches).ToSingleton().CrossContext();
+
+			// The units' behaviour setups, under the ids UnitCreateBehavior asks for: 1 villagers,
+			// 2 troops at home, 3 builders, 4 attacking troops, 9 attacking bombers.
+			var behaviors = new jalnemex.core.repositories.ComponentRepository<jalnemex.strategy.ai.BehaviorBase, int>(x => x.ID, ints);
+			behaviors.Add(new jalnemex.strategy.ai.VillagerBehavior { ID = 1 });
+			behaviors.Add(new jalnemex.strategy.ai.ArmyCampBehavior { ID = 2 });
+			behaviors.Add(new jalnemex.strategy.ai.BuilderBehavior { ID = 3 });
+			behaviors.Add(new jalnemex.strategy.ai.UnitAttackBehavior { ID = 4 });
+			behaviors.Add(new jalnemex.strategy.ai.SuicideBomberBehavior { ID = 9 });
+			injectionBinder.Bind<jalnemex.core.repositories.IReadOnlyRepository<jalnemex.strategy.ai.BehaviorBase>>().To(behaviors).ToSingleton().CrossContext();
+		}
+
+		/// <summary>
+		/// Adds to gameConfigs the table of Resources/data/configs/&lt;TValue&gt;.csv, a row a value,
+		/// found by the key that keySelector reads from it.
+		/// </summary>
+		private static void addConfig<TValue, TKey>(GameConfigs gameConfigs, Assets.Scripts.serialization.universal.ISerializer<TValue> serializer,
+			System.Func<TValue, TKey> keySelector, System.Collections.Generic.IEqualityComparer<TKey> comparer = null)
+			where TValue : class, jalnemex.core.IHaveID
+		{
+			gameConfigs.AddRepository(new GameConfigEntry<TValue, TKey>(keySelector, comparer)
+			{
+				Loader = new GroupFileLoadPipeline<TValue>
+				{
+					CollectionSerializer = new Assets.Scripts.serialization.universal.CsvCollectionSerializer<TValue> { Serializer = serializer },
+					DataPath = UnityPath.Resources("data/configs/" + typeof(TValue).Name)
+				}
+			});
 		}
 
 		/// <summary>
@@ -693,6 +855,50 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<global::pathfinding.controller.PathSeekerService>().ToSingleton().CrossContext();
 			// scene.editSiteLayout.controller
 			injectionBinder.Bind<global::scene.editSiteLayout.controller.SelectedEntityLootAmountChangedSignal>().ToSingleton().CrossContext();
+		}
+
+		/// <summary>
+		/// The scenes' services, models and signals that the shared parts inject before a scene
+		/// binds them: the loading of the home site already creates the tutorial and the missions,
+		/// which reach into them.
+		/// </summary>
+		private void bindSceneParts()
+		{
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntityViewRemovedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::core.spriteanimations.AnimationConfig>().ToSingleton().CrossContext();
+			injectionBinder.Bind<global::core.spriteanimations.SpriteAnimiations>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.SelectLevelSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.army.controller.CreateArmyUnitSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.userInterface.ShowAttackButtonSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.collector.CalculateCollectorProducedAmountSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipUpdateTimerSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.VipPointPuchaseConfirmedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.VipSubscriptionPuchaseConfirmedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.ActivateVipPointsTypeSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.ActivateVipSubscriptionTypeSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipSubscriptionAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipSubscriptionCountChangedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.RequestVipSubscriptionTypePurchaseSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.RequestVipPointsTypePurchaseSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.VipController>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.purchases.controller.StashTypePuchaseConfirmedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.CancelEntityPurchaseSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipPointsTypeAddedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.controller.DeselectEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.SelectEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.camera.CameraCenterSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.DeselectSelectedEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.construction.EntityConstructedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.upgrade.EntityUpgradeService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.map.MapModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.map.MapService>().ToSingleton().CrossContext();
+			// The player's entity set, as the home site binds it.
+			var playerContext = injectionBinder.GetBinding<JalnemexContext>(BindingType.Player).value as JalnemexContext;
+			injectionBinder.Bind<EntitySetModel>().To(playerContext.Get<EntitySetModel>()).CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.core.pools.IResourceProvider>().To<jalnemex.core.pools.DefaultResourceProvider>().ToSingleton().CrossContext();
 		}
 
 		private void BindJalnemexContext(BindingType bindingType)

@@ -3,6 +3,8 @@
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -10,7 +12,20 @@ namespace UnityEngine.Networking
 {
 	public class UnityWebRequest : IDisposable
 	{
-		private static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
+		// A certificate to accept besides those this machine trusts (the game-server stand-in's
+		// self-signed one); the host sets it before the game's first request.
+		public static X509Certificate2 TrustedCertificate { get; set; }
+
+		private static readonly HttpClient client = new HttpClient(new SocketsHttpHandler
+		{
+			SslOptions = { RemoteCertificateValidationCallback = AcceptCertificate }
+		}) { Timeout = Timeout.InfiniteTimeSpan };
+
+		private static bool AcceptCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
+		{
+			return errors == SslPolicyErrors.None
+				|| (TrustedCertificate != null && certificate != null && certificate.GetCertHashString() == TrustedCertificate.Thumbprint);
+		}
 
 		private byte[] body;
 		private string contentType;

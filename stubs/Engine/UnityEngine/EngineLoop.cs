@@ -20,6 +20,10 @@ namespace UnityEngine
 
 		// Runs one frame: time advances by deltaTime, then async operations (scene loads), Start, Update,
 		// coroutines, LateUpdate and the destroys that are due.
+		// Raised for every exception that a script method or coroutine throws, whether or not the
+		// game has turned logging off, so that the player can report it.
+		public static event Action<Exception> ScriptFailed;
+
 		public static void Frame(float deltaTime)
 		{
 			Time.Advance(deltaTime);
@@ -278,6 +282,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException ?? e);
+				ScriptFailed?.Invoke(e.InnerException ?? e);
 				return null;
 			}
 		}
@@ -351,6 +356,7 @@ namespace UnityEngine
 				catch (Exception e)
 				{
 					Debug.LogException(e);
+					ScriptFailed?.Invoke(e);
 					coroutine.Stop();
 					return;
 				}

@@ -1,0 +1,21 @@
+// Stand-in for the game's server: an alliance, its members and the mail sent to it.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+	internal class AllianceRecord
+	{
+		/// <summary>Id, Name, Description, Location, ClanType, MinimumTrophies, BadgeBackgroundId, BadgeIconId.</summary>
+		public JsonObject Info;
+		public readonly List<string> MemberIds = new List<string>();
+		public readonly List<JsonObject> Mail = new List<JsonObject>();
+		/// <summary>The alliance's own (local) chat.</summary>
+		public readonly List<JsonNode> Chat = new List<JsonNode>();
+
+		public string Id
+		{
+			get { return (string)Info["Id"]; }
+		}
+	}
+}

@@ -3,6 +3,7 @@
 // on unload, and runs the frame loop. Unity scenes themselves are not written.
 using System;
 using System.Collections.Generic;
+using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -26,6 +27,9 @@ public class GamePlayer
 	public GamePlayer(Action<string> print)
 	{
 		this.print = print;
+		// A new player starts from nothing, as a new run of the game does.
+		EngineLoop.Reset();
+		Context.firstContext = null;
 		SceneManager.SceneBuilder = BuildScene;
 		EngineLoop.ScriptFailed += exception => print("script failed: " + exception.GetType().Name + ": " + exception.Message);
 	}
@@ -51,6 +55,28 @@ public class GamePlayer
 				framesAfterHomeSite++;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Runs more frames, as the game goes on after the start.
+	/// </summary>
+	public void Frames(int count, float deltaTime = 1f / 30f)
+	{
+		for (int frame = 0; frame < count; frame++)
+		{
+			EngineLoop.Frame(deltaTime);
+			ReportContexts();
+		}
+	}
+
+	/// <summary>
+	/// The context of a loaded scene ("Loading" for the main context), or null.
+	/// </summary>
+	public IContext ContextOf(string sceneName)
+	{
+		GameObject root;
+		ContextView contextView = sceneRoots.TryGetValue(sceneName, out root) && root != null ? root.GetComponent<ContextView>() : null;
+		return contextView != null ? contextView.context : null;
 	}
 
 	private GameObject BuildScene(string sceneName)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.serialization.universal;
 using jalnemex.core.collections;
+using jalnemex.core.persistance;
 using jalnemex.strategy.army;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
@@ -67,6 +68,28 @@ namespace Game.Tests
 			Assert.Equal(30, priced.GetPrice(5).Amount);
 			Assert.Null(unpriced.Prices);
 			Assert.Equal(0, unpriced.GetPrice(0).Amount);
+		}
+
+		[Fact]
+		public void ConfigTablesAreFoundByTheirKeyAndTheFirstRowOfAKeyStays()
+		{
+			var entry = new GameConfigEntry<CollectorConfigEntry, EntityType>(x => x.EntityType, EntityTypeEqualityComparer.Default)
+			{
+				Loader = new GroupFileLoadPipeline<CollectorConfigEntry>
+				{
+					CollectionSerializer = new CsvCollectionSerializer<CollectorConfigEntry> { Serializer = new CollectorConfigEntrySerializer() }
+				}
+			};
+			var configs = new GameConfigs();
+			configs.AddRepository(entry);
+
+			entry.Load(CsvRows("EntityType,CurrencyType,Capacity(Level1)\nGoldMine,Gold,500\nWaterPump,Water,300\nGoldMine,Water,900\n"));
+
+			Assert.Equal(2, entry.Repository.Count());
+			Assert.Equal(CurrencyType.Gold, configs.Get<CollectorConfigEntry, EntityType>(EntityType.GoldMine).CurrencyType);
+			Assert.Equal(300, configs.Get<CollectorConfigEntry>(EntityType.WaterPump).Capacity[1]);
+			Assert.Null(configs.Get<CollectorConfigEntry, EntityType>(EntityType.Turret));
+			Assert.Null(configs.Get<CollectorConfigEntry>("GoldMine"));
 		}
 	}
 }

@@ -5,7 +5,8 @@ namespace jalnemex.strategy.context
 {
 	/// <summary>
 	/// Binds singletons that every context shares, over a context's injection binder, and
-	/// remembers them so UnbindAll releases them together when the scene closes.
+	/// remembers them so UnbindAll releases them together when the scene closes. A singleton that
+	/// another context already shares stays the one instance, and stays bound.
 	/// </summary>
 	public class SingletonCrossContextBinder
 	{
@@ -19,6 +20,11 @@ namespace jalnemex.strategy.context
 
 		public IInjectionBinding Bind<T>()
 		{
+			var shared = injectionBinder.GetBinding<T>();
+			if (shared != null && shared.isCrossContext && shared.type == InjectionBindingType.SINGLETON)
+			{
+				return shared;
+			}
 			var binding = injectionBinder.Bind<T>().ToSingleton().CrossContext();
 			bindings.Add(binding);
 			return binding;

@@ -25,7 +25,7 @@ namespace jalnemex.strategy.application.contorller
 			this.ApplicationModel.GameplayTimeInSeconds = 0;
 
 			string dataFileAsString = ResourceLoaderService.LoadFile (strings.ResourceType.ApplicationModelData);
-			var list = CSVFileParserService.GetRowDataListFromDataString (dataFileAsString);
+			var list = CSVFileParserService.GetRowDataListFromDataString (dataFileAsString, false);
 
 			ParseData (list);
 		}

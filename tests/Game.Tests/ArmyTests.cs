@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.core.repositories;
+using jalnemex.strategy.army;
+using jalnemex.strategy.army.controller;
+using jalnemex.strategy.contracts.controller;
+using jalnemex.strategy.contracts.model;
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.laboratory;
+using jalnemex.strategy.entity.storage;
+using jalnemex.strategy.entity.trainingCenter;
+using jalnemex.strategy.entity.trainingCenter.controller;
+using jalnemex.strategy.purchases.controller;
+using jalnemex.strategy.scene.homesite;
+using jalnemex.strategy.scene.userInterface;
+using jalnemex.strategy.services;
+using jalnemex.strategy.sound;
+using strange.extensions.command.impl;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ArmyTests
+	{
+		private HomeSiteContext homeSite;
+
+		/// <summary>
+		/// Starts the game and sets up the player's base as its load does: an army camp (level 1,
+		/// room for 10 housing), a training center (ID 2) and an army laboratory (ID 3), each of
+		/// level 1, 1000 water and 50 rubies, and the base's models that the jobs read.
+		/// </summary>
+		private void Start()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var printed = new List<string>();
+			var player = new GamePlayer(printed.Add);
+			player.Run(300);
+			homeSite = (HomeSiteContext)player.ContextOf("HomeSite");
+			Assert.True(homeSite != null, string.Join("\n", printed));
+			var entities = Get<EntitySetModel>();
+			entities.AddEntity(new EntityMutableModel { ID = 1, Type = EntityType.ArmyCamp, Level = 1, EntityState = EntityStateType.Idle });
+			entities.AddEntity(new EntityMutableModel { ID = 2, Type = EntityType.TrainingCenter, Level = 1, EntityState = EntityStateType.Idle });
+			entities.AddEntity(new EntityMutableModel { ID = 3, Type = EntityType.ArmyLaboratory, Level = 1, EntityState = EntityStateType.Idle });
+			Get<CurrencySetModel>().CurrencyInstances = new Dictionary<CurrencyType, CurrencyMutableModel>
+			{
+				{ CurrencyType.Water, new CurrencyMutableModel(CurrencyType.Water, 1000) },
+				{ CurrencyType.Ruby, new CurrencyMutableModel(CurrencyType.Ruby, 50) }
+			};
+			Get<StorageSetModel>().Initialize();
+			Get<TimeConversionSetModel>().Initialize();
+			Get<PurchaseModel>().Initialize();
+			Get<SoundSetModel>().UISoundDescriptions = new Dictionary<UISoundType, SoundImmutableModel>();
+			Run(new InitializeTrainingCenterModelCommand());
+		}
+
+		private T Get<T>()
+		{
+			return homeSite.injectionBinder.GetInstance<T>();
+		}
+
+		/// <summary>
+		/// Runs a loading command of the base, as the home site's load sequence does.
+		/// </summary>
+		private void Run(Command command)
+		{
+			homeSite.injectionBinder.injector.Inject(command);
+			command.Execute();
+		}
+
+		private int Amount(CurrencyType type) => Get<CurrencySetModel>().CurrencyInstances[type].Amount;
+
+		private UnitTypeData Unlock(EntityType type)
+		{
+			var data = new UnitTypeData { EntityType = type, Level = 0 };
+			Get<IComponentRepository<UnitTypeData, EntityType>>().Add(data);
+			return data;
+		}
+
+		[Fact]
+		public void QueuedTroopsAreChargedRefundedWhenCancelledAndArriveInTheArmyCampWhenFinishedNow()
+		{
+			Start();
+			var gunner = Unlock(EntityType.Gunner);
+
+			Get<ArmyUnitPurchaseRequestSignal>().Dispatch(new List<int> { gunner.ID, gunner.ID, gunner.ID });
+			var contracts = new List<Contract>();
+			Get<ContractService>().GetTroopContracts(contracts);
+			Assert.Equal(3, contracts.Count);
+			Assert.Equal(925, Amount(CurrencyType.Water));
+
+			// The army queue cancels a troop with a refund request, then the cancel.
+			Get<ArmyUnitPurchaseRefundRequestSignal>().Dispatch(contracts[2].TargetEntity);
+			Get<ContractController>().CancelContract(contracts[2]);
+			Assert.Equal(950, Amount(CurrencyType.Water));
+			Assert.Equal(2, Get<ContractService>().GetTroopContractsCount());
+
+			Get<ConfirmFinishNowTrainTroopsSignal>().Dispatch();
+			Assert.Equal(0, Get<ContractService>().GetTroopContractsCount());
+			Assert.Equal(49, Amount(CurrencyType.Ruby));
+			var units = new List<UnitRuntimeData>();
+			Get<UnitService>().GetUnitsByType(EntityType.Gunner, units);
+			Assert.Equal(2, units.Count);
+			Assert.All(units, unit => Assert.Equal(1, unit.HomeBuilding));
+			Assert.Equal(8, Get<UnitService>().GetAvailableHousingSpace());
+		}
+
+		[Fact]
+		public void TrainingFillsUpToTwiceTheCampsRoomAndIsRefusedBeyondIt()
+		{
+			Start();
+			var gunner = Unlock(EntityType.Gunner);
+			var camp = Get<EntitySetModel>().EntityInstances[1];
+
+			// Without an army camp there is no room at all.
+			Get<EntitySetModel>().EntityInstances.Remove(1);
+			Get<ArmyUnitPurchaseRequestSignal>().Dispatch(new List<int> { gunner.ID });
+			Assert.Equal(0, Get<ContractService>().GetTroopContractsCount());
+			Assert.Equal(1000, Amount(CurrencyType.Water));
+
+			// 25 asked, 20 fit (10 housing, doubled by the training center): those are charged.
+			Get<EntitySetModel>().EntityInstances.Add(1, camp);
+			var gunners = new List<int>();
+			for (var i = 0; i < 25; i++)
+				gunners.Add(gunner.ID);
+			Get<ArmyUnitPurchaseRequestSignal>().Dispatch(gunners);
+			Assert.Equal(20, Get<ContractService>().GetTroopContractsCount());
+			Assert.Equal(500, Amount(CurrencyType.Water));
+
+			Get<ArmyUnitPurchaseRequestSignal>().Dispatch(new List<int> { gunner.ID });
+			Assert.Equal(20, Get<ContractService>().GetTroopContractsCount());
+			Assert.Equal(500, Amount(CurrencyType.Water));
+		}
+
+		[Fact]
+		public void ATrainingCenterUnlocksTheTroopTypesOfItsLevelOnce()
+		{
+			Start();
+			var unitTypes = Get<IComponentRepository<UnitTypeData, EntityType>>();
+
+			Get<UnlockArmyEntitiesSignal>().Dispatch(2);
+			Assert.Equal(0, unitTypes.GetByOwner(EntityType.Gunner).Level);
+			Assert.Null(unitTypes.GetByOwner(EntityType.Goliath));
+
+			Get<EntitySetModel>().EntityInstances[2].Level = 2;
+			Get<UnlockArmyEntitiesSignal>().Dispatch(2);
+			Get<UnlockArmyEntitiesSignal>().Dispatch(2);
+			Assert.NotNull(unitTypes.GetByOwner(EntityType.Goliath));
+			Assert.Equal(2, unitTypes.Count());
+			Assert.Equal(2, Get<UnitService>().GetRequiredTrainingCenterLevelForTroop(EntityType.Goliath));
+		}
+
+		[Fact]
+		public void SelectingATroopTypeShowsItsStatistics()
+		{
+			Start();
+			Get<SelectArmyTroopTypeSignal>().Dispatch(EntityType.Goliath);
+
+			var selected = Get<Selection>().SelectedTroopType;
+			Assert.Equal(EntityType.Goliath, selected);
+			Assert.Equal(5, Get<UnitService>().GetModelByEntityType(selected).HousingSpace);
+			Assert.Equal(120f, Get<UnitService>().GetTimeDescriptionByEntityType(selected).TrainingTimeSec);
+		}
+
+		[Fact]
+		public void AResearchIsBoughtRunsAndFinishesNowRaisingItsLevel()
+		{
+			Start();
+			Get<IComponentRepository<ResearchMutableModel, ResearchType>>().Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
+
+			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyCampCapacity, 3);
+			Assert.Equal(900, Amount(CurrencyType.Water));
+			var research = Get<ResearchService>().GetCurrentResearch();
+			Assert.Equal((int)ResearchType.ArmyCampCapacity, research.ContractSubType);
+			Assert.Equal(600, research.Duration);
+
+			Get<ConfirmResearchFinishNowPurchaseSignal>().Dispatch();
+			Assert.Null(Get<ResearchService>().GetCurrentResearch());
+			Assert.Equal(48, Amount(CurrencyType.Ruby));
+			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
+			Assert.Equal(11, Get<UnitService>().GetMaximumHousingSpace());
+		}
+
+		[Fact]
+		public void ASelectedResearchIsUpgradedInstantlyForRubiesUpToTheLaboratorysCap()
+		{
+			Start();
+			Get<IComponentRepository<ResearchMutableModel, ResearchType>>().Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
+
+			Get<SelectResearchSignal>().Dispatch(ResearchType.ArmyCampCapacity);
+			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
+			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
+			var rubies = Amount(CurrencyType.Ruby);
+			Assert.True(rubies < 50);
+			Assert.Equal(1000, Amount(CurrencyType.Water));
+
+			// Level 1 is the cap of a level 1 laboratory.
+			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
+			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
+		}
+
+		[Fact]
+		public void ATroopResearchIsBoughtAndFinishedNowRaisingTheTroopsLevelUpToTheLaboratorysCap()
+		{
+			Start();
+			var gunner = Unlock(EntityType.Gunner);
+			Get<EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, EntityInfoViewImmutableModel>
+			{
+				{ EntityType.Gunner, new EntityInfoViewImmutableModel(new[] { "Gunner", "Gunner", "", "0" }, EnumParser.Default) }
+			};
+
+			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyTroop, gunner.ID);
+			Assert.Equal(950, Amount(CurrencyType.Water));
+			var research = Get<ResearchService>().GetCurrentResearch();
+			Assert.Equal(gunner.ID, research.TargetEntity);
+			Assert.Equal(60, research.Duration);
+			Assert.Equal(0, gunner.Level);
+
+			Get<ConfirmResearchFinishNowPurchaseSignal>().Dispatch();
+			Assert.Null(Get<ResearchService>().GetCurrentResearch());
+			Assert.Equal(1, gunner.Level);
+
+			// Level 1 is the gunner's cap in a level 1 laboratory.
+			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyTroop, gunner.ID);
+			Assert.Null(Get<ResearchService>().GetCurrentResearch());
+			Get<UpgradeArmyEntityTypeSignal>().Dispatch(gunner.ID, false);
+			Assert.Equal(1, gunner.Level);
+			Assert.Equal(950, Amount(CurrencyType.Water));
+		}
+
+		[Fact]
+		public void TheLaboratoryIsSavedAndLoadedBack()
+		{
+			Start();
+			var laboratories = Get<LaboratorySetModel>();
+			Run(new InitializeLaboratorySetModelCommand());
+			Assert.Empty(laboratories.LaboratoryInstances);
+			Assert.Equal(DialogType.ArmyTroopResearching, laboratories.EntityTypeToReseachDialogType[EntityType.ArmyLaboratory]);
+			laboratories.LaboratoryInstances = new Dictionary<int, LaboratoryMutableModel>
+			{
+				{ 3, new LaboratoryMutableModel(3) { StateType = LaboratoryStateType.Researching, Research = ResearchType.ArmyCosts, TargetID = 7 } }
+			};
+
+			Get<SaveLaboratorySetModelSignal>().Dispatch();
+			Run(new InitializeLaboratorySetModelCommand());
+
+			var laboratory = laboratories.LaboratoryInstances[3];
+			Assert.Equal(LaboratoryStateType.Researching, laboratory.StateType);
+			Assert.Equal(ResearchType.ArmyCosts, laboratory.Research);
+			Assert.Equal(7, laboratory.TargetID);
+			Get<ExecuteLaboratoryStateTransitionSignal>().Dispatch(3, LaboratoryCommandType.ToIdle);
+			Assert.Equal(LaboratoryStateType.Idle, laboratory.StateType);
+		}
+	}
+}

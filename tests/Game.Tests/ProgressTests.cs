@@ -1,0 +1,357 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.strategy.alerts;
+using jalnemex.strategy.application.contorller;
+using jalnemex.strategy.contracts.controllers;
+using jalnemex.strategy.contracts.model;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.experience;
+using jalnemex.strategy.missions;
+using jalnemex.strategy.power;
+using jalnemex.strategy.scene;
+using jalnemex.strategy.scene.loading;
+using jalnemex.strategy.scene.site;
+using jalnemex.strategy.services;
+using jalnemex.strategy.settings;
+using jalnemex.strategy.sound;
+using strange.extensions.signal.impl;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Missions and tutorial, experience, power, alerts, the application model and settings, sound
+	/// and contracts, run in the game through their signals and commands.
+	/// </summary>
+	public class ProgressTests
+	{
+		public class LoadMissionsTestSignal : Signal { }
+
+		private List<string> _printed;
+		private GamePlayer _player;
+		private SignalContext _home;
+
+		private void StartGame(string persistentPath = null)
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? NewFolder());
+			_printed = new List<string>();
+			_player = new GamePlayer(_printed.Add);
+			_player.Run(300);
+			_home = (SignalContext)_player.ContextOf("HomeSite");
+			// Without a server the base is not loaded: the models that its load fills and that the
+			// per-second and construction handlers read start empty here.
+			Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance = new jalnemex.strategy.shield.ShieldMutableModel();
+			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, jalnemex.strategy.scene.userInterface.EntityInfoViewImmutableModel>();
+			Get<jalnemex.strategy.entity.storage.StorageSetModel>().EntityTypes = new List<EntityType>();
+			// The name the server gives a new player.
+			Get<PlayerProfileModel>().Name = "Player";
+			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances = new Dictionary<jalnemex.strategy.currency.CurrencyType, jalnemex.strategy.currency.CurrencyMutableModel>
+			{
+				{ jalnemex.strategy.currency.CurrencyType.Ruby, new jalnemex.strategy.currency.CurrencyMutableModel(jalnemex.strategy.currency.CurrencyType.Ruby, 100) }
+			};
+		}
+
+		private static string NewFolder()
+		{
+			return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		}
+
+		private T Get<T>()
+		{
+			return _home.injectionBinder.GetInstance<T>();
+		}
+
+		private void NoScriptFailed()
+		{
+			Assert.DoesNotContain(_printed, line => line.StartsWith("script failed"));
+		}
+
+		private EntityMutableModel AddEntity(EntityType type, int level)
+		{
+			var entities = Get<EntitySetModel>();
+			var entity = new EntityMutableModel { ID = entities.GetMaxEntityID() + 1, Type = type, Level = level, EntityState = EntityStateType.Idle };
+			entities.AddEntity(entity);
+			return entity;
+		}
+
+		/// <summary>
+		/// The missions load as the home site's load sequence ends, through LoadMissionsCommand.
+		/// </summary>
+		private void LoadMissions()
+		{
+			_home.commandBinder.Bind<LoadMissionsTestSignal>().To<LoadMissionsCommand>();
+			Get<LoadMissionsTestSignal>().Dispatch();
+		}
+
+		[Fact]
+		public void AddedExperienceRaisesTheLevelAndAnnouncesIt()
+		{
+			StartGame();
+			var experience = Get<ExperienceSetModel>();
+			int levelUps = 0;
+			Get<PlayerLevelChangedSignal>().AddListener(() => levelUps++);
+
+			Get<AddExperienceSignal>().Dispatch(40);
+
+			NoScriptFailed();
+			Assert.Equal(40, experience.Experience);
+			Assert.Equal(2, experience.Level);
+			Assert.Equal(1, levelUps);
+			Assert.Equal(10, experience.GetCurrentLevelAccumulatedExperience());
+			Assert.Equal(70, experience.GetRequiredExperienceForNextLevel());
+			Assert.Equal(10, experience.ExperienceAwardDescriptions[EntityType.Headquarters].GetExperience(1));
+		}
+
+		[Fact]
+		public void ExperienceJumpsSeveralLevelsAtOnceAndStopsAtTheMaxLevel()
+		{
+			StartGame();
+			var experience = Get<ExperienceSetModel>();
+			int levelUps = 0;
+			Get<PlayerLevelChangedSignal>().AddListener(() => levelUps++);
+
+			Get<AddExperienceSignal>().Dispatch(5);
+			Assert.Equal(1, experience.Level);
+			Assert.Equal(0, levelUps);
+
+			Get<AddExperienceSignal>().Dispatch(1000);
+			Assert.Equal(4, experience.Level);
+			Assert.Equal(1, levelUps);
+			Assert.Equal(0, experience.GetRequiredExperienceForNextLevel());
+
+			// At the max level experience is no longer added.
+			Get<AddExperienceSignal>().Dispatch(10);
+			Assert.Equal(1005, experience.Experience);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void PowerIsRecalculatedFromBuildingsAndAddedForGains()
+		{
+			StartGame();
+			AddEntity(EntityType.Headquarters, 2);
+			AddEntity(EntityType.GoldMine, 1);
+			// A level past the end of the table gives no power.
+			AddEntity(EntityType.GoldMine, 9);
+			var statistics = Get<jalnemex.strategy.StatisticsModel>();
+
+			Get<RecalculatePowerAmountSignal>().Dispatch();
+			Assert.Equal(250 + 10, statistics.Power);
+			Assert.Equal(statistics.Power, statistics.TempPower);
+
+			Get<AddPowerAmountSignal>().Dispatch("Gold mine construction completed", 20);
+			Assert.Equal(280, statistics.Power);
+			Assert.Equal(260, statistics.TempPower);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void AlertsAreBuiltFromTheirFormatAndDisplayed()
+		{
+			StartGame();
+			var shown = new List<(string, AlertType)>();
+			Get<DisplayMessageSignal>().AddListener((message, type) => shown.Add((message, type)));
+			var construct = Get<ConstructAlertMessageSignal>();
+
+			construct.Dispatch(AlertMessageType.UpgradeTo, new List<object> { "Gold mine", 3 });
+			Assert.Equal(new[] { ("Upgrade Gold mine to level 3", AlertType.Warning) }, shown);
+
+			// A wrong number of parts, or a message type without a row, shows nothing.
+			construct.Dispatch(AlertMessageType.UpgradeTo, new List<object> { "Gold mine" });
+			construct.Dispatch(AlertMessageType.ShieldLocked, new List<object>());
+			Assert.Single(shown);
+
+			// Static text is shown as passed, with its alert type.
+			construct.Dispatch(AlertMessageType.StaticText, new List<object> { "Not enough gold", "Error" });
+			Assert.Equal(("Not enough gold", AlertType.Error), shown[1]);
+
+			// No alerts while the tutorial runs.
+			Get<Tutorial>().Active = true;
+			construct.Dispatch(AlertMessageType.AllBuildingsBuilt, new List<object>());
+			Assert.Equal(2, shown.Count);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void SettingsChangeSoundsAndQualityAndAreSavedAndLoadedBack()
+		{
+			string folder = NewFolder();
+			StartGame(folder);
+			var settings = Get<SettingsModel>();
+			// The defaults when nothing is saved: music and effects off, high definition on.
+			Assert.False(settings.MusicEnabled);
+			Assert.True(settings.HighDefinitionEnabled);
+			var sounds = new List<(SoundImmutableModelBase, SoundBehaviourType)>();
+			Get<ExecuteRequestedSoundSignal>().AddListener((sound, behaviour, delay) => sounds.Add((sound, behaviour)));
+
+			Get<ChangeMusicSettingSignal>().Dispatch(true);
+			Get<ChangeSoundEffectSettingSignal>().Dispatch(true);
+			Get<ChangedQualitySettingSignal>().Dispatch(false);
+			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.OpenClick);
+			Get<PlayBuildingSoundSignal>().Dispatch(EntityType.Headquarters, BuildingSoundType.OnSelection);
+			// Sounds without a row are not requested.
+			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.CollectGold);
+			Get<PlayBuildingSoundSignal>().Dispatch(EntityType.GoldMine, BuildingSoundType.OnSelection);
+
+			NoScriptFailed();
+			Assert.True(settings.MusicEnabled);
+			Assert.True(settings.SoundEffectsEnabled);
+			Assert.False(settings.HighDefinitionEnabled);
+			Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
+			// Music on plays the home screen's ambience.
+			Assert.Equal(3, sounds.Count);
+			Assert.Equal("sounds/ambience/Home", ((SoundImmutableModel)sounds[0].Item1).Path);
+			Assert.Equal(SoundBehaviourType.Ambience_A, sounds[0].Item2);
+			Assert.Equal("sounds/ui/OpenClick", ((SoundImmutableModel)sounds[1].Item1).Path);
+			Assert.Equal(SoundBehaviourType.Clip_A, sounds[1].Item2);
+			Assert.Equal("sounds/buildings/HeadquartersSelect", ((BuildingSoundImmutableModel)sounds[2].Item1).Path);
+
+			StartGame(folder);
+			settings = Get<SettingsModel>();
+			Assert.True(settings.MusicEnabled);
+			Assert.True(settings.SoundEffectsEnabled);
+			Assert.False(settings.HighDefinitionEnabled);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void TheApplicationModelRecordsTheFirstLaunchPrivacyFocusAndPlayTimeAndIsLoadedBack()
+		{
+			string folder = NewFolder();
+			StartGame(folder);
+			var application = Get<ApplicationModel>();
+			Assert.True(application.LoadedForFirstTime);
+
+			Get<ApplicationLoadedForFirstTimeSignal>().Dispatch();
+			Get<ApplicationPrivacyPolicyAccpetedSignal>().Dispatch();
+			Assert.False(application.LoadedForFirstTime);
+			Assert.Equal(1, application.Sessions);
+			Assert.True(application.PrivacyAccepted);
+
+			// Each second of play counts towards the play time and the idle time.
+			var loading = Get<LoadingModel>();
+			int idle = loading.TimeIdle;
+			Get<SecondPassedSignal>().Dispatch();
+			Get<SecondPassedSignal>().Dispatch();
+			Assert.Equal(2, application.GameplayTimeInSeconds);
+			Assert.Equal(idle + 2, loading.TimeIdle);
+			Get<jalnemex.strategy.scene.loading.ResetIdlingSignal>().Dispatch();
+			Assert.Equal(0, loading.TimeIdle);
+
+			// Losing focus stamps the time and saves the model.
+			var before = DateTime.Now;
+			Get<ApplicationLostFocusSignal>().Dispatch();
+			Assert.True(application.FocusLost >= before);
+			Get<ApplicationRegainedFocusSignal>().Dispatch();
+			NoScriptFailed();
+
+			StartGame(folder);
+			var loaded = Get<ApplicationModel>();
+			Assert.False(loaded.LoadedForFirstTime);
+			Assert.True(loaded.PrivacyAccepted);
+			Assert.Equal(1, loaded.Sessions);
+			Assert.Equal(2, loaded.GameplayTimeInSeconds);
+			Assert.Equal(application.CreatedTime, loaded.CreatedTime);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void ContractTimersRunToTheirEndOrAreSpedUp()
+		{
+			StartGame();
+			var service = Get<ContractService>();
+			var contracts = Get<jalnemex.core.repositories.ICrudRepository<Contract>>();
+			var collected = new List<Contract>();
+			Get<ContractCollectedSignal>().AddListener(collected.Add);
+			var mine = AddEntity(EntityType.GoldMine, 1);
+			var hq = AddEntity(EntityType.Headquarters, 1);
+
+			var timed = new Contract { Type = ContractType.Downgrade, EntityId = mine.ID, Duration = 60 };
+			service.CreateContract(timed);
+			Get<ContractLaunchSignal>().Dispatch(timed);
+			Assert.Equal(ContractState.Running, timed.State);
+			Assert.InRange(service.TimeLeftSeconds(timed), 58, 60);
+
+			// A second passes with time left: the contract keeps running.
+			Get<SecondPassedSignal>().Dispatch();
+			Assert.Equal(ContractState.Running, timed.State);
+
+			// Once the time is up the next second finishes it; a downgrade is not collected on its
+			// own, but when the player collects it.
+			service.CheatTimeSpan = TimeSpan.FromSeconds(61);
+			Get<SecondPassedSignal>().Dispatch();
+			Assert.Equal(ContractState.Finished, timed.State);
+			Assert.Empty(collected);
+			Get<ContractCollectSignal>().Dispatch(timed);
+			Assert.Equal(ContractState.Collected, timed.State);
+			Assert.Equal(new[] { timed }, collected);
+			Assert.DoesNotContain(timed, contracts.Items());
+
+			// A speed-up finishes a running contract at once.
+			var spedUp = new Contract { Type = ContractType.Downgrade, EntityId = hq.ID, Duration = 3600 };
+			service.CreateContract(spedUp);
+			Get<ContractLaunchSignal>().Dispatch(spedUp);
+			service.SpeedUpContract(hq.ID);
+			Assert.Equal(ContractState.Finished, spedUp.State);
+			Get<ContractCollectSignal>().Dispatch(spedUp);
+			Assert.Equal(2, collected.Count);
+			Assert.Equal(0, contracts.Count());
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void QuestsAreTrackedAsThePlayerBuildsCompletedAndCollected()
+		{
+			StartGame();
+			var quests = Get<Quests>();
+			var completed = new List<Task>();
+			var collected = new List<Task>();
+			Get<TaskCompletedSignal>().AddListener(completed.Add);
+			Get<TaskCollectedSignal>().AddListener(collected.Add);
+
+			LoadMissions();
+			Assert.True(quests.Loaded);
+			var task = quests.Categories["Profile"][0].ActiveTask;
+			Assert.Equal("name-yourself", task.Id);
+			// The daily exploration tasks are generated.
+			var daily = quests.GetExploration(Quests.ExplorationDaily);
+			Assert.Equal(2, daily.ActiveTasks.Count);
+
+			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
+			Assert.Equal(new[] { task }, completed);
+			Assert.True(task.Collectable);
+			Assert.Contains("name-yourself", Get<jalnemex.strategy.player.PlayerModel>().TasksCollectible);
+
+			task.Collect();
+			Assert.Equal(new[] { task }, collected);
+			Assert.True(quests.IsTaskDone("name-yourself"));
+			Assert.DoesNotContain("name-yourself", Get<jalnemex.strategy.player.PlayerModel>().TasksCollectible);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void TheTutorialStepsThroughItsTasksAndFinishesThenTheQuestsStart()
+		{
+			StartGame();
+			var tutorial = Get<Tutorial>();
+			var quests = Get<Quests>();
+			int finished = 0;
+			Get<TutorialFinishedSignal>().AddListener(() => finished++);
+			tutorial.Active = true;
+
+			LoadMissions();
+			Assert.True(tutorial.Active);
+			// The quests wait for the end of the tutorial.
+			Assert.False(quests.Loaded);
+
+			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
+
+			Assert.False(tutorial.Active);
+			Assert.Equal(1, finished);
+			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
+			Assert.True(quests.Loaded);
+			NoScriptFailed();
+		}
+	}
+}

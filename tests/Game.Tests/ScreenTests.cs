@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.strategy.config;
+using jalnemex.strategy.player;
+using jalnemex.strategy.scene.loading;
+using jalnemex.strategy.scene.userInterface;
+using strange.extensions.command.impl;
+using strange.extensions.context.impl;
+using strange.extensions.signal.impl;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The screens' flows: popups and screens open through UIControllerNew from the commands that
+	/// open them, their mediators read their models, their buttons dispatch the signals that run
+	/// the game's commands, and the loading flow's checks run as their commands.
+	/// </summary>
+	public class ScreenTests
+	{
+		private GamePlayer player;
+		private readonly List<string> printed = new List<string>();
+		private readonly List<string> announced = new List<string>();
+
+		private class GuardedSignal : Signal { }
+
+		private MVCSContext Home => (MVCSContext)player.ContextOf("HomeSite");
+
+		private T Get<T>() => Home.injectionBinder.GetInstance<T>();
+
+		private void StartGame()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			player.Run(300);
+			var ui = Get<UIService>();
+			ui.ScreenLoaded += t => announced.Add("screen+" + t);
+			ui.ScreenUnloaded += t => announced.Add("screen-" + t);
+			ui.PopupLoaded += t => announced.Add("popup+" + t);
+			ui.PopupUnloaded += t => announced.Add("popup-" + t);
+		}
+
+		/// <summary>Runs a command as its context runs it: injected from the home site's binder.</summary>
+		private void Run<TCommand>() where TCommand : Command, new()
+		{
+			var command = new TCommand();
+			Home.injectionBinder.injector.Inject(command);
+			command.Execute();
+		}
+
+		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields.</summary>
+		private static void Prefab<T>(UserInterfaceStateType type, Action<T, GameObject> fill) where T : Component
+		{
+			var root = new GameObject(type.ToString(), typeof(RectTransform));
+			fill(root.AddComponent<T>(), root);
+			Resources.AddPrefab("prefabs/userInterface/screens/" + type, root);
+		}
+
+		private static TPart Part<TPart>(GameObject root, string name) where TPart : Component
+		{
+			var child = new GameObject(name, typeof(RectTransform));
+			child.transform.SetParent(root.transform);
+			return child.AddComponent<TPart>();
+		}
+
+		private GameObject Opened(string scene, UserInterfaceStateType type)
+		{
+			var found = ((GameObject)((MVCSContext)player.ContextOf(scene)).contextView).transform.Find("UI/SafeArea/" + type);
+			return found != null ? found.gameObject : null;
+		}
+
+		[Fact]
+		public void APopupOpensThroughShowFromItsCommandItsMediatorReadsItsModelAndItsButtonDispatchesItsSignal()
+		{
+			StartGame();
+			Prefab<PlayerNameView>(UserInterfaceStateType.PlayerName, (v, r) =>
+			{
+				v.NameInput = Part<TMP_InputField>(r, "Name");
+				v.ConfirmButton = Part<Button>(r, "Confirm");
+				v.LaterButton = Part<Button>(r, "Later");
+				v.CloseButton = Part<Button>(r, "Close");
+			});
+			var profile = Get<PlayerProfileModel>();
+			profile.Name = "Player";
+			Get<Config>().General.PlayerNameGameplaySeconds = 0;
+
+			Run<CheckPlayerNameCommand>();
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.PlayerName);
+			Assert.NotNull(popup.GetComponent<PlayerNameMediator>());
+			var view = popup.GetComponent<PlayerNameView>();
+			Assert.Equal("Player", view.NameInput.text);
+			Assert.Equal(UserInterfaceStateType.PlayerName, Get<UIData>().CurrentPopup);
+			Assert.Contains("popup+PlayerName", announced);
+
+			// An empty name is refused and the popup stays; a name runs ChangePlayerNameCommand.
+			view.NameInput.text = "  ";
+			view.ConfirmButton.onClick.Invoke();
+			Assert.Equal("Player", profile.Name);
+			view.NameInput.text = "Rex";
+			view.ConfirmButton.onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal("Rex", profile.Name);
+			Assert.Equal(1, profile.NameSetCount);
+			Assert.False(profile.IsChangingName);
+			Assert.Null(Opened("HomeSite", UserInterfaceStateType.PlayerName));
+			Assert.Equal(UserInterfaceStateType.None, Get<UIData>().CurrentPopup);
+			Assert.Contains("popup-PlayerName", announced);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void SwitchReplacesTheCurrentScreenAndUIServiceAnnouncesIt()
+		{
+			StartGame();
+			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) =>
+				typeof(MenuView).GetField("gameButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(v, Part<Button>(r, "Game")));
+			var controller = Get<UIControllerNew>();
+			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
+
+			controller.Switch(UserInterfaceStateType.Menu);
+			player.Frames(2);
+			var menu = Opened("HomeSite", UserInterfaceStateType.Menu);
+			Assert.NotNull(menu.GetComponent<MenuMediator>());
+			Assert.Equal(UserInterfaceStateType.Menu, Get<UIData>().CurrentScreen);
+			// A popup is not a screen: Switch leaves it to Show.
+			controller.Switch(UserInterfaceStateType.PlayerName);
+			Assert.Equal(UserInterfaceStateType.Menu, Get<UIData>().CurrentScreen);
+
+			// The menu's game button switches back home, which unloads the menu.
+			menu.transform.Find("Game").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
+			Assert.Null(Opened("HomeSite", UserInterfaceStateType.Menu));
+			Assert.Equal(new[] { "screen+Menu", "screen+Home", "screen-Menu" }, announced.ToArray());
+		}
+
+		[Fact]
+		public void TheLoadingScreenOpensInTheMainContextWhoseMediatorFollowsTheSiteLoading()
+		{
+			StartGame();
+			Prefab<SceneLoadingView>(UserInterfaceStateType.SceneLoading, (v, r) =>
+			{
+				v.animator = r.AddComponent<Animator>();
+				v.background = Part<Image>(r, "Background");
+				v.cancelButton = Part<Button>(r, "Cancel");
+				v.textField = Part<TextMeshProUGUI>(r, "Text");
+			});
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.SceneLoading);
+			player.Frames(2);
+
+			var screen = Opened("Loading", UserInterfaceStateType.SceneLoading);
+			Assert.NotNull(screen.GetComponent<SceneLoadingMediator>());
+			var view = screen.GetComponent<SceneLoadingView>();
+			view.SetCancelButtonActive(true);
+			Get<SiteLoadingFinishedSignal>().Dispatch();
+			Assert.False(view.cancelButton.gameObject.activeSelf);
+			// SceneLoading is kept between openings: hiding only deactivates it.
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.SceneLoading);
+			Assert.False(screen.activeSelf);
+		}
+
+		[Fact]
+		public void TheLoadingChecksRunAsTheirCommandsShowTheirPopupsAndStopOnceTheGameIsUnloaded()
+		{
+			StartGame();
+			var general = Get<Config>().General;
+			general.MaxIdleTime = 2;
+			general.ForceCreateAccountTotalSesionTimeSeconds = 0;
+			general.ForceCreateAccountTime = 1;
+			general.PlayerNameGameplaySeconds = 0;
+			general.RateUsPopupShowCount = 1;
+			general.RateUsPopupTimeoutSeconds = 0;
+			var loading = Get<LoadingModel>();
+			var ui = Get<UIData>();
+			var profile = Get<PlayerProfileModel>();
+			profile.Email = null;
+			profile.Name = "Player";
+
+			Run<CheckIdleCommand>();
+			Assert.DoesNotContain(UserInterfaceStateType.Reload, ui.ActivePopups);
+			Run<CheckIdleCommand>();
+			Assert.Equal(2, loading.TimeIdle);
+			Assert.Contains(UserInterfaceStateType.Reload, ui.ActivePopups);
+			Get<ResetIdlingSignal>().Dispatch();
+			Assert.Equal(0, loading.TimeIdle);
+
+			Run<CheckAccountCommand>();
+			Assert.Contains(UserInterfaceStateType.ForceCreateAccount, ui.ActivePopups);
+			Assert.True(Get<ApplicationModel>().ForceAccountCreateShown);
+
+			Run<CheckPlayerNameCommand>();
+			Assert.Contains(UserInterfaceStateType.PlayerName, ui.ActivePopups);
+			Assert.True(profile.IsChangingName);
+
+			Run<CheckRateUsCommand>();
+			Assert.Contains(UserInterfaceStateType.RateUs, ui.ActivePopups);
+			Assert.Equal(1, Get<PlayerService>().Model.RateUsShownCount);
+			// Shown at most RateUsPopupShowCount times.
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.RateUs);
+			Run<CheckRateUsCommand>();
+			Assert.DoesNotContain(UserInterfaceStateType.RateUs, ui.ActivePopups);
+
+			// Unloaded: the checks and the sequences guarded by CheckUnloadCommand stop.
+			Get<UnloadGameSignal>().Dispatch();
+			Assert.True(loading.Unloaded);
+			Home.commandBinder.Bind<GuardedSignal>().InSequence().To<CheckUnloadCommand>().To<ResetIdlingCommand>();
+			Run<CheckIdleCommand>();
+			Assert.Equal(0, loading.TimeIdle);
+			loading.TimeIdle = 5;
+			Get<GuardedSignal>().Dispatch();
+			Assert.Equal(5, loading.TimeIdle);
+		}
+
+		[Fact]
+		public void ConnectionLostUnloadsTheGameAndItsReloadButtonReloadsIt()
+		{
+			StartGame();
+			Prefab<ReloadView>(UserInterfaceStateType.Reload, (v, r) =>
+			{
+				v.ReloadButton = Part<Button>(r, "Reload");
+				v.BackgroundButton = Part<Button>(r, "Background");
+			});
+
+			Get<ShowConnectionLostSignal>().Dispatch();
+			Assert.True(Get<LoadingModel>().Unloaded);
+			Assert.Contains(UserInterfaceStateType.ConnectionLost, Get<UIData>().ActivePopups);
+
+			var loading = Get<LoadingModel>();
+			// The reload popup (as the idle check opens it): its button runs ReloadGameCommand.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Reload);
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.Reload).GetComponent<ReloadView>().ReloadButton.onClick.Invoke();
+
+			Assert.True(loading.Reseting);
+			Assert.Empty(Get<UIData>().ActivePopups);
+			player.Frames(300);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+		}
+	}
+}

@@ -67,9 +67,9 @@ namespace jalnemex.strategy.entity
                 // the refund matches what the upgrade cost when it began.
                 bool isSubscribed  = activeContract.StartTime < VipService.GetSubscriptionEndTime();
 
-                // Refund is taken from the price stored at the current level, rounded up. For
+                // Refund is taken from the price paid for the next level, rounded up. For
                 // example, a reduced price of 1000 with RefundedPart 0.5 refunds 500.
-                var refundAmount       = Mathf.CeilToInt(CostService.GetReducedBuildingCost(config.Price.TryGet(entity.Level), isSubscribed) * refundedPart);
+                var refundAmount       = Mathf.CeilToInt(CostService.GetReducedBuildingCost(config.Price.TryGet(entity.Level + 1), isSubscribed) * refundedPart);
                 var refundCurrencyType = config.CurrencyType;
                 
                 //givve refund

@@ -31,12 +31,17 @@ namespace jalnemex.strategy.shield {
         [Inject]
         public EnumParser EnumParser { get; set; }
 
+        [Inject]
+        public jalnemex.core.repositories.IComponentRepository<ShieldImmutableModel, ShieldType> ShieldConfigs { get; set; }
+
         /// <summary>
         /// Order matters: purchases come first, then the saved shield, and last the state machine,
         /// which ExecuteShieldStateTransition needs.
         /// </summary>
         public void Initialize() {
             SelectedShieldType = ShieldType.None;
+            // The shield table is a config loaded into its repository (configs/ShieldImmutableModel).
+            ShieldDescriptions = ShieldConfigs.Items().ToDictionary(x => x.Type);
 
             // The false flag is passed where the sound deserializers pass true.
             var dataList = CSVFileParserService.GetRowDataListFromDataString(ResourceLoaderService.LoadFile(ResourceType.ShieldPurchaseModels), false);

@@ -24,7 +24,8 @@ namespace jalnemex.strategy.speedUpToken
         void LoadInstance()
         {
             string dataString = ResourceLoaderService.LoadFile(strings.ResourceType.SpeedUpTokenInventory);
-            var rows = CSVFileParserService.GetRowDataListFromDataString(dataString);
+            // The saved inventory is written without a header row.
+            var rows = CSVFileParserService.GetRowDataListFromDataString(dataString, false);
 
             Dictionary<SpeedUpTokenType, int> inventory = new Dictionary<SpeedUpTokenType, int>();
             SpeedUpTokenType tokenType;

@@ -3,6 +3,8 @@
 // on unload, and runs the frame loop. Unity scenes themselves are not written.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using GameServerStandIn;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using UnityEngine;
@@ -23,6 +25,7 @@ public class GamePlayer
 	private readonly Dictionary<string, GameObject> sceneRoots = new Dictionary<string, GameObject>();
 	private readonly HashSet<object> startedContexts = new HashSet<object>();
 	private readonly Action<string> print;
+	private static GameServer runningServer;
 
 	public GamePlayer(Action<string> print)
 	{
@@ -32,7 +35,17 @@ public class GamePlayer
 		Context.firstContext = null;
 		SceneManager.SceneBuilder = BuildScene;
 		EngineLoop.ScriptFailed += exception => print("script failed: " + exception.GetType().Name + ": " + exception.Message);
+		// The game's server is the stand-in on 127.0.0.1 (one per player): the player's server data
+		// file points the game at it, and the game trusts its certificate.
+		runningServer?.Stop();
+		Server = runningServer = new GameServer();
+		Server.Start();
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerServerData"), Server.PlayerServerData);
+		UnityEngine.Networking.UnityWebRequest.TrustedCertificate = GameServer.Certificate;
 	}
+
+	/// <summary>The game-server stand-in this player's game talks to.</summary>
+	public GameServer Server { get; }
 
 	public GameObject LoadingRoot { get; private set; }
 
@@ -48,6 +61,7 @@ public class GamePlayer
 		int framesAfterHomeSite = -1;
 		for (int frame = 0; frame < frameLimit && framesAfterHomeSite < 30; frame++)
 		{
+			WaitForNetwork();
 			EngineLoop.Frame(deltaTime);
 			ReportContexts();
 			if (framesAfterHomeSite >= 0 || StartedContexts.Contains("HomeSiteContext"))
@@ -64,6 +78,7 @@ public class GamePlayer
 	{
 		for (int frame = 0; frame < count; frame++)
 		{
+			WaitForNetwork();
 			EngineLoop.Frame(deltaTime);
 			ReportContexts();
 		}
@@ -77,6 +92,19 @@ public class GamePlayer
 		GameObject root;
 		ContextView contextView = sceneRoots.TryGetValue(sceneName, out root) && root != null ? root.GetComponent<ContextView>() : null;
 		return contextView != null ? contextView.context : null;
+	}
+
+	/// <summary>
+	/// Lets the game's web requests in flight be answered before the next frame (up to ten seconds),
+	/// so that the frames count the same however fast the machine answers.
+	/// </summary>
+	private static void WaitForNetwork()
+	{
+		var waited = System.Diagnostics.Stopwatch.StartNew();
+		while (UnityEngine.Networking.UnityWebRequest.RequestsInFlight > 0 && waited.ElapsedMilliseconds < 10000)
+		{
+			System.Threading.Thread.Sleep(1);
+		}
 	}
 
 	private GameObject BuildScene(string sceneName)
@@ -98,6 +126,8 @@ public class GamePlayer
 		{
 			string typeName;
 			Type viewType = SceneContextViews.TryGetValue(sceneName, out typeName) ? Type.GetType(typeName + ", Game") : null;
+			// A site's camera sits on its root.
+			root.AddComponent<Camera>();
 			if (viewType != null)
 			{
 				root.AddComponent(viewType);

@@ -8,6 +8,7 @@ public static class Program
 		int frameLimit = args.Length > 0 ? int.Parse(args[0]) : 900;
 		var player = new GamePlayer(Console.WriteLine);
 		player.Run(frameLimit);
+		player.Server.Stop();
 		return player.StartedContexts.Contains("HomeSiteContext") ? 0 : 1;
 	}
 }

@@ -40,6 +40,8 @@ namespace Game.Tests
 			homeSite = (HomeSiteContext)player.ContextOf("HomeSite");
 			Assert.True(homeSite != null, string.Join("\n", printed));
 			var entities = Get<EntitySetModel>();
+			// The default layout's buildings make way for this base's.
+			entities.EntityInstances.Clear();
 			entities.AddEntity(new EntityMutableModel { ID = 1, Type = EntityType.ArmyCamp, Level = 1, EntityState = EntityStateType.Idle });
 			entities.AddEntity(new EntityMutableModel { ID = 2, Type = EntityType.TrainingCenter, Level = 1, EntityState = EntityStateType.Idle });
 			entities.AddEntity(new EntityMutableModel { ID = 3, Type = EntityType.ArmyLaboratory, Level = 1, EntityState = EntityStateType.Idle });

@@ -39,17 +39,17 @@ namespace Game.Tests
 			_player = new GamePlayer(_printed.Add);
 			_player.Run(300);
 			_home = (SignalContext)_player.ContextOf("HomeSite");
-			// Without a server the base is not loaded: the models that its load fills and that the
-			// per-second and construction handlers read start empty here.
+			// The default layout's buildings make way for the ones each test adds.
+			Get<EntitySetModel>().EntityInstances.Clear();
+			// Without a server the base is not loaded: the shield, the wallet, the storages and the
+			// buildings' names that its load fills, and that the per-second and construction
+			// handlers and the telemetry read, start empty here; the player has the name the server
+			// gives a new player.
 			Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance = new jalnemex.strategy.shield.ShieldMutableModel();
+			Get<jalnemex.strategy.entity.storage.StorageSetModel>().Initialize();
 			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, jalnemex.strategy.scene.userInterface.EntityInfoViewImmutableModel>();
-			Get<jalnemex.strategy.entity.storage.StorageSetModel>().EntityTypes = new List<EntityType>();
-			// The name the server gives a new player.
+			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances = new Dictionary<jalnemex.strategy.currency.CurrencyType, jalnemex.strategy.currency.CurrencyMutableModel>();
 			Get<PlayerProfileModel>().Name = "Player";
-			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances = new Dictionary<jalnemex.strategy.currency.CurrencyType, jalnemex.strategy.currency.CurrencyMutableModel>
-			{
-				{ jalnemex.strategy.currency.CurrencyType.Ruby, new jalnemex.strategy.currency.CurrencyMutableModel(jalnemex.strategy.currency.CurrencyType.Ruby, 100) }
-			};
 		}
 
 		private static string NewFolder()
@@ -190,6 +190,8 @@ namespace Game.Tests
 			Get<ChangedQualitySettingSignal>().Dispatch(false);
 			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.OpenClick);
 			Get<PlayBuildingSoundSignal>().Dispatch(EntityType.Headquarters, BuildingSoundType.OnSelection);
+			Get<PlayCharacterSoundSignal>().Dispatch(EntityType.Turret, CharacterSoundType.OnAttack);
+			Get<PlayProjectileSoundSignal>().Dispatch(EntityType.Turret, ProjectileSoundType.OnFire);
 			// Sounds without a row are not requested.
 			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.CollectGold);
 			Get<PlayBuildingSoundSignal>().Dispatch(EntityType.GoldMine, BuildingSoundType.OnSelection);
@@ -200,12 +202,14 @@ namespace Game.Tests
 			Assert.False(settings.HighDefinitionEnabled);
 			Assert.Equal(0, UnityEngine.QualitySettings.GetQualityLevel());
 			// Music on plays the home screen's ambience.
-			Assert.Equal(3, sounds.Count);
+			Assert.Equal(5, sounds.Count);
 			Assert.Equal("sounds/ambience/Home", ((SoundImmutableModel)sounds[0].Item1).Path);
 			Assert.Equal(SoundBehaviourType.Ambience_A, sounds[0].Item2);
 			Assert.Equal("sounds/ui/OpenClick", ((SoundImmutableModel)sounds[1].Item1).Path);
 			Assert.Equal(SoundBehaviourType.Clip_A, sounds[1].Item2);
 			Assert.Equal("sounds/buildings/HeadquartersSelect", ((BuildingSoundImmutableModel)sounds[2].Item1).Path);
+			Assert.Equal("sounds/characters/TurretAttack", ((CharacterSoundImmutableModel)sounds[3].Item1).Path);
+			Assert.Equal("sounds/projectiles/TurretFire", ((ProjectileSoundImmutableModel)sounds[4].Item1).Path);
 
 			StartGame(folder);
 			settings = Get<SettingsModel>();
@@ -301,7 +305,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void QuestsAreTrackedAsThePlayerBuildsCompletedAndCollected()
+		public void QuestsAreTrackedAsThePlayerActsCompletedAndCollectedForTheirRewards()
 		{
 			StartGame();
 			var quests = Get<Quests>();
@@ -325,33 +329,106 @@ namespace Game.Tests
 
 			task.Collect();
 			Assert.Equal(new[] { task }, collected);
+			// The reward is experience.
+			Assert.Equal(20, Get<ExperienceSetModel>().Experience);
 			Assert.True(quests.IsTaskDone("name-yourself"));
 			Assert.DoesNotContain("name-yourself", Get<jalnemex.strategy.player.PlayerModel>().TasksCollectible);
+
+			// A gold mine built completes the building quest.
+			var build = quests.Categories["Build & Upgrade"][0].ActiveTask;
+			var mine = AddEntity(EntityType.GoldMine, 1);
+			Get<jalnemex.strategy.entity.construction.EntityConstructedSignal>().Dispatch(mine.ID);
+			Assert.True(build.Collectable);
+
+			// A single-player win that unlocks the level after the quest's level completes it.
+			var campaign = quests.Categories["Battle"][0].ActiveTask;
+			var unlocked = Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerLevelUnlocked>();
+			Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSetModel>().LastUnlockedLevelID = 2;
+			unlocked.Dispatch(2);
+			Assert.False(campaign.Collectable);
+			Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSetModel>().LastUnlockedLevelID = 3;
+			unlocked.Dispatch(3);
+			Assert.True(campaign.Collectable);
+			Assert.Equal(3, completed.Count);
 			NoScriptFailed();
 		}
 
 		[Fact]
-		public void TheTutorialStepsThroughItsTasksAndFinishesThenTheQuestsStart()
+		public void TheTutorialStepsThroughItsTasksAndDialogsAndFinishesThenTheQuestsStart()
 		{
 			StartGame();
 			var tutorial = Get<Tutorial>();
 			var quests = Get<Quests>();
+			var dialog = Get<jalnemex.strategy.scene.userInterface.CharacterDialogModel>();
+			var click = Get<jalnemex.strategy.scene.userInterface.CharacterDialogClickSignal>();
 			int finished = 0;
 			Get<TutorialFinishedSignal>().AddListener(() => finished++);
 			tutorial.Active = true;
 
 			LoadMissions();
+			// The first task's dialog shows, a line a click.
+			Assert.Equal("Welcome, commander!", dialog.Text);
+			click.Dispatch();
+			Assert.Equal("What is your name?", dialog.Text);
+			click.Dispatch();
 			Assert.True(tutorial.Active);
 			// The quests wait for the end of the tutorial.
 			Assert.False(quests.Loaded);
 
+			// Naming the player completes the task; the last task's dialog then ends the tutorial.
 			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
+			Assert.Equal("Well done.", dialog.Text);
+			Assert.True(tutorial.Active);
+			click.Dispatch();
 
 			Assert.False(tutorial.Active);
 			Assert.Equal(1, finished);
 			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
 			Assert.True(quests.Loaded);
 			NoScriptFailed();
+		}
+
+		[Fact]
+		public void DailyExplorationsAreStartedFinishedAndCollectedAndTheDailyResetGeneratesNewOnes()
+		{
+			StartGame();
+			var quests = Get<Quests>();
+			LoadMissions();
+			var daily = quests.GetExploration(Quests.ExplorationDaily);
+			// A new player has no last daily generation, so the first frame makes a new batch.
+			var first = new List<Task>(daily.ActiveTasks);
+			Get<FramePassedSignal>().Dispatch();
+			Assert.DoesNotContain(daily.ActiveTasks, first.Contains);
+			Assert.True(quests.DailyResetTime > DateTime.Now);
+			var finished = new List<ExplorationTask>();
+			Get<ExplorationTaskFinishedSignal>().AddListener(finished.Add);
+
+			// An exploration runs for its duration; a speed-up brings its end forward.
+			var exploration = (ExplorationTask)daily.ActiveTasks[0];
+			exploration.Start();
+			Assert.Same(exploration, quests.GetActiveExplorationTask(Quests.ExplorationDaily));
+			Get<FramePassedSignal>().Dispatch();
+			Assert.Empty(finished);
+			exploration.Speedup(exploration.Duration + 1);
+			Get<FramePassedSignal>().Dispatch();
+			Assert.Equal(new[] { exploration }, finished);
+			Assert.True(exploration.Collectable);
+			exploration.Collect();
+			Assert.Equal(exploration.Rewards[jalnemex.strategy.currency.CurrencyType.Experience], Get<ExperienceSetModel>().Experience);
+			Assert.Single(daily.ActiveTasks);
+
+			var before = new List<Task>(daily.ActiveTasks);
+			int generated = 0;
+			Get<NewDailyGeneratedSignal>().AddListener(() => generated++);
+
+			// The signal that the bought reset's purchase dispatches.
+			Get<RequestDailyResetSignal>().Dispatch();
+
+			NoScriptFailed();
+			Assert.Equal(1, generated);
+			Assert.Equal(2, daily.ActiveTasks.Count);
+			Assert.DoesNotContain(daily.ActiveTasks, before.Contains);
+			Assert.True(quests.TimeUntilDailyReset.TotalHours > 0);
 		}
 	}
 }

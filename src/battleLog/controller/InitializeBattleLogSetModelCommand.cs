@@ -46,11 +46,11 @@ namespace jalnemex.strategy.battleLog.controller {
 		/// </summary>
 		public override void Execute() {
 		    string data = ResourceLoaderService.LoadFile(ResourceType.AttackLogs);
-            List<string[]> listOfRows = CSVFileParserService.GetRowDataListFromDataString(data);
+            List<string[]> listOfRows = CSVFileParserService.GetRowDataListFromDataString(data, false);
             BattleLogSetModel.AttackLogs = ParseLogs(listOfRows);
 
 		    data = ResourceLoaderService.LoadFile(ResourceType.DefenseLogs);
-		    listOfRows = CSVFileParserService.GetRowDataListFromDataString(data);
+		    listOfRows = CSVFileParserService.GetRowDataListFromDataString(data, false);
 		    BattleLogSetModel.DefenseLogs = ParseLogs(listOfRows);
 		}
 

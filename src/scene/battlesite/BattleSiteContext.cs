@@ -110,7 +110,9 @@ namespace jalnemex.strategy.scene.battlesite
 			injectionBinder.Bind<EntityBorderModelDeserializer>().ToSingleton();
 
 			// Entity
-			smartBinder.Bind<MapService>();
+			// The battle's own map, map service and upgrade service, not the home's that MainContext
+			// shares (which SingletonCrossContextBinder keeps): they hold this scene's entity set.
+			injectionBinder.Bind<MapService>().ToSingleton();
 
 			injectionBinder.Bind<EntityService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<EntityLootService>().ToSingleton().CrossContext();
@@ -118,7 +120,7 @@ namespace jalnemex.strategy.scene.battlesite
 			
 			injectionBinder.Bind<EntityStealthService>().ToSingleton();
 
-			smartBinder.Bind<MapModel>();
+			injectionBinder.Bind<MapModel>().ToSingleton();
 
 			injectionBinder.Bind<EntityBorderModel>().ToSingleton();
 
@@ -207,7 +209,7 @@ namespace jalnemex.strategy.scene.battlesite
 			smartBinder.Bind<UnitSpawnedSignal>();
 
 			smartBinder.Bind<BuildingService>();
-			smartBinder.Bind<EntityUpgradeService>();
+			injectionBinder.Bind<EntityUpgradeService>().ToSingleton();
 			smartBinder.Bind<BuildingViewController>();
 			smartBinder.Bind<TroopDeployedInRestrictedAreaSignal>();
 			commandBinder.Bind<DeploySelectedArmyUnitSignal>().To<DeploySelectedArmyUnitCommand>();

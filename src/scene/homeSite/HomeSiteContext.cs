@@ -98,6 +98,7 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.CameraModelDeserializer> ().ToSingleton ();
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.DefaultCameraModelDeserializer> ().ToSingleton ();
 			injectionBinder.Bind<jalnemex.strategy.scene.map.EntityBorderModelDeserializer> ().ToSingleton ();
+			injectionBinder.Bind<jalnemex.strategy.scene.map.EntityBorderModel> ().ToSingleton ();
 
 			// MapModel is bound through smartBinder, so it is released along with the other
 			// smartBinder bindings when the scene closes.
@@ -559,6 +560,7 @@ namespace jalnemex.strategy.scene.homesite
 			commandBinder.Bind<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRefundRequestSignal> ().To<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRefundRequestCommand> ();
 
 			injectionBinder.Bind<jalnemex.strategy.army.UnlockArmyEntitiesSignal> ().ToSingleton();
+			commandBinder.Bind<jalnemex.strategy.army.UnlockArmyEntitiesSignal> ().To<jalnemex.strategy.army.UnlockArmyEntitiesCommand> ();
 
 			injectionBinder.Bind<jalnemex.strategy.entity.builder.RemoveEntityFromBuildersDockSignal> ().ToSingleton();
 
@@ -682,6 +684,7 @@ namespace jalnemex.strategy.scene.homesite
 			To<jalnemex.strategy.scene.map.CalculateEntityMaskBorderCommand>().
 			To<jalnemex.strategy.battleLog.controller.InitializeBattleLogSetModelCommand>().
 			To<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>().
+			To<jalnemex.strategy.entity.laboratory.InitializeLaboratorySetModelCommand>().
 			To<jalnemex.strategy.starBonus.InitializeStarBonusModelCommand>().
 			To<jalnemex.strategy.entity.collector.CalculateCollectorsProducedAmountCommand>().
 			To<jalnemex.strategy.battleLog.controller.LimitBattleLogsCommand>().

@@ -103,9 +103,26 @@ namespace jalnemex.strategy.scene.main
 				.To<InitializeApplicationSettingsCommand>()
 				.To<jalnemex.strategy.experience.InitializeExperienceModelCommand>()
 				.To<jalnemex.strategy.sound.InitializeSoundSetModelCommand>()
+				.To<jalnemex.strategy.shield.InitializeShieldModelCommand>()
+				.To<jalnemex.strategy.currency.InitializeCurrencyStoreSetModelCommand>()
+				.To<jalnemex.strategy.speedUpToken.InitializeSpeedUpTokenSetModelCommand>()
+				.To<jalnemex.strategy.league.LoadLeaguesCommand>()
+				.To<jalnemex.strategy.http.LoadHttpModelCommand>()
 				.To<LoadHomeSiteCommand>()
 				.To<FinishContextLoadingCommand>();
 			injectionBinder.Bind<ContextLoaded>().ToSingleton().CrossContext();
+		}
+
+		/// <summary>
+		/// Once the start's steps have loaded the descriptions and configs, the shop's models read
+		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache.
+		/// </summary>
+		public override void PostLaunch()
+		{
+			injectionBinder.GetInstance<jalnemex.strategy.currency.CurrencySetModel>().Initialize();
+			injectionBinder.GetInstance<PurchaseModel>().Initialize();
+			injectionBinder.GetInstance<jalnemex.strategy.vip.VipService>().Load();
+			injectionBinder.GetInstance<jalnemex.strategy.specialOffers.SpecialOffersService>().Load();
 		}
 
 		/// <summary>
@@ -558,6 +575,24 @@ namespace jalnemex.strategy.scene.main
 			commandBinder.Bind<jalnemex.strategy.http.RequestGetDefensesSignal>().To<jalnemex.strategy.http.RequestGetDefensesCommand>();
 			injectionBinder.Bind<jalnemex.strategy.http.SaveHttpModelSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.http.SaveHttpModelSignal>().To<jalnemex.strategy.http.SaveHttpModelCommand>();
+			// The requests that HttpService.Translate dispatches, each to its command.
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetPlayer>().To<jalnemex.strategy.http.HttpGetPlayerCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpPing>().To<jalnemex.strategy.http.HttpPingCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdatePlayer>().To<jalnemex.strategy.http.HttpUpdatePlayerCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateHomesiteSignal>().To<jalnemex.strategy.http.HttpUpdateHomeSiteCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateDefaultLayout>().To<jalnemex.strategy.http.HttpUpdateDefaultLayoutCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateArmy>().To<jalnemex.strategy.http.HttpUpdateArmyCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateResearch>().To<jalnemex.strategy.http.HttpUpdateResearchCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateContracts>().To<jalnemex.strategy.http.HttpUpdateContractsCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpGetContracts>().To<jalnemex.strategy.http.HttpGetContractsCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateCollectors>().To<jalnemex.strategy.http.HttpUpdateCollectorsCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateSinglePlayer>().To<jalnemex.strategy.http.HttpUpdateSinglePlayerCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpRegister>().To<jalnemex.strategy.http.HttpRegisterCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLoginEmail>().To<jalnemex.strategy.http.HttpLoginEmailCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpUpdateAccount>().To<jalnemex.strategy.http.HttpUpdateAccountCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpForgotPassword>().To<jalnemex.strategy.http.HttpForgotPasswordCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpLogout>().To<jalnemex.strategy.http.HttpLogoutCommand>();
+			commandBinder.Bind<jalnemex.strategy.http.HttpResetProfile>().To<jalnemex.strategy.http.HttpResetProfileCommand>();
 			// jalnemex.strategy.http.controller
 			injectionBinder.Bind<jalnemex.strategy.http.controller.HttpUpdateVipSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.http.controller.HttpUpdateVipSignal>().To<jalnemex.strategy.http.HttpUpdateVipCommand>();
@@ -821,6 +856,9 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.shield.ShieldPurchaseMutableSetModelSerializer>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.shield.ShieldRemovedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.shield.ShieldSecondPassedSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.shield.ShieldSecondPassedSignal>().To<jalnemex.strategy.shield.UpdateShieldCommand>();
+			commandBinder.Bind<jalnemex.strategy.shield.ShieldEnteredStateSignal>().To<jalnemex.strategy.shield.ActivateAfterShieldGuardCommand>();
+			injectionBinder.Bind<jalnemex.strategy.serialization.ISerializer<jalnemex.strategy.shield.ShieldPurchaseMutableModel, string[]>>().To<jalnemex.strategy.shield.ShieldPurchaseMutableModelSerializer>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.shield.ShieldSetModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.shield.UpdateShieldPurchaseModelsSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.shield.UpdateShieldPurchaseModelsSignal>().To<jalnemex.strategy.shield.UpdateShieldPurchaseModelsCommand>();
@@ -835,6 +873,10 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.sound.PlaySoundTypeSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.sound.PlaySoundTypeSignal>().To<jalnemex.strategy.sound.PlaySoundTypeCommand>();
 			injectionBinder.Bind<jalnemex.strategy.sound.ProjectileSoundImmutableModelDeserializer>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.PlayCharacterSoundSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.sound.PlayCharacterSoundSignal>().To<jalnemex.strategy.sound.PlayCharacterSoundCommand>();
+			injectionBinder.Bind<jalnemex.strategy.sound.PlayProjectileSoundSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.sound.PlayProjectileSoundSignal>().To<jalnemex.strategy.sound.PlayProjectileSoundCommand>();
 			injectionBinder.Bind<jalnemex.strategy.sound.ResumeAmbienceSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundImmutableModelDeserializer>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundSetModel>().ToSingleton().CrossContext();
@@ -915,6 +957,16 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.entity.upgrade.EntityUpgradeService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.map.MapModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.map.MapService>().ToSingleton().CrossContext();
+			// The server's handshake, which runs before the home site loads, injects these.
+			injectionBinder.Bind<jalnemex.strategy.services.BuildingService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.scene.homesite.UpdateHomeSiteSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.ai.GameEntityService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.health.EntityHealthService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.health.EntityHealthSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.health.DamageEntitySignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.stealth.EntityStealthService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.stealth.EntityStealthSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.stealth.EntityVisibilityChangedSignal>().ToSingleton().CrossContext();
 			// The player's entity set, as the home site binds it.
 			var playerContext = injectionBinder.GetBinding<JalnemexContext>(BindingType.Player).value as JalnemexContext;
 			injectionBinder.Bind<EntitySetModel>().To(playerContext.Get<EntitySetModel>()).CrossContext();

@@ -108,12 +108,14 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
             injectionBinder.Bind<CameraModelDeserializer>().ToSingleton();
             injectionBinder.Bind<DefaultCameraModelDeserializer>().ToSingleton();
             injectionBinder.Bind<EntityBorderModelDeserializer>().ToSingleton();
-            smartBinder.Bind<MapService>();
+            // The battle's own map, map service and upgrade service, not the home's that MainContext
+            // shares (which SingletonCrossContextBinder keeps): they hold this scene's entity set.
+            injectionBinder.Bind<MapService>().ToSingleton();
             injectionBinder.Bind<EntityService>().ToSingleton().CrossContext();
             injectionBinder.Bind<EntityLootService>().ToSingleton().CrossContext();
             injectionBinder.Bind<EntityHealthService>().ToSingleton().CrossContext();
             injectionBinder.Bind<EntityStealthService>().ToSingleton();
-            smartBinder.Bind<MapModel>();
+            injectionBinder.Bind<MapModel>().ToSingleton();
             injectionBinder.Bind<EntityBorderModel>().ToSingleton();
 
             // The enemy's entity set is bound as this scene's EntitySetModel, so the battle is
@@ -183,7 +185,7 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
             commandBinder.Bind<RepositionCameraSignal>().To<RepositionCameraCommand>();
             commandBinder.Bind<PinchCameraSignal>().To<PinchCameraCommand>();
 
-            smartBinder.Bind<EntityUpgradeService>();
+            injectionBinder.Bind<EntityUpgradeService>().ToSingleton();
             smartBinder.Bind<BattleBaseUnitService>();
             smartBinder.Bind<UnitAddSignal>();
             smartBinder.Bind<UnitSpawnSignal>();

@@ -27,6 +27,14 @@ namespace UnityEngine.Networking
 				|| (TrustedCertificate != null && certificate != null && certificate.GetCertHashString() == TrustedCertificate.Thumbprint);
 		}
 
+		private static int requestsInFlight;
+
+		// The calls sent and not yet answered: the player lets them finish between frames.
+		public static int RequestsInFlight
+		{
+			get { return Volatile.Read(ref requestsInFlight); }
+		}
+
 		private byte[] body;
 		private string contentType;
 		private CancellationTokenSource cancel;
@@ -91,6 +99,7 @@ namespace UnityEngine.Networking
 			{
 				cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
 			}
+			Interlocked.Increment(ref requestsInFlight);
 			call = Send(cancel.Token);
 			operation = new UnityWebRequestAsyncOperation(this);
 			return operation;
@@ -126,6 +135,10 @@ namespace UnityEngine.Networking
 			catch (Exception e)
 			{
 				return new Response { networkError = e is HttpRequestException ? "Cannot connect to destination host" : e.Message };
+			}
+			finally
+			{
+				Interlocked.Decrement(ref requestsInFlight);
 			}
 		}
 

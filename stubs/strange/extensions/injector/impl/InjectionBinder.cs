@@ -179,6 +179,14 @@ namespace strange.extensions.injector.impl
 			{
 				binding.displaced = old;
 				old.placedIn = null;
+				// A singleton bound again keeps the instance already made, so every holder shares it.
+				Type made = binding.value as Type ?? binding.keyType;
+				if ((binding.value == null || binding.value is Type) && binding.type == InjectionBindingType.SINGLETON && old.type == InjectionBindingType.SINGLETON
+					&& old.value != null && !(old.value is Type) && made.IsInstanceOfType(old.value))
+				{
+					binding.SetValue(old.value);
+					binding.ToInject(false);
+				}
 			}
 			named[slot] = binding;
 			binding.placedIn = this;

@@ -1,0 +1,326 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.strategy.contracts.model;
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.boost;
+using jalnemex.strategy.entity.collector;
+using jalnemex.strategy.entity.obstacle;
+using jalnemex.strategy.entity.storage;
+using jalnemex.strategy.purchases.controller;
+using jalnemex.strategy.scene.homesite;
+using jalnemex.strategy.scene.map;
+using jalnemex.strategy.services;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+	public class HomeBaseTests
+	{
+		private readonly ITestOutputHelper output;
+		private readonly List<string> printed = new List<string>();
+		private HomeSiteContext context;
+
+		public HomeBaseTests(ITestOutputHelper output) { this.output = output; }
+
+		/// <summary>
+		/// Starts the game on the given persistent folder (a fresh one when null) and loads the base
+		/// through the home site's UpdateHomeSiteSignal sequence.
+		/// </summary>
+		private string LoadBase(string persistentPath = null)
+		{
+			persistentPath = persistentPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath);
+			var player = new GamePlayer(printed.Add);
+			EngineLoop.ScriptFailed += e => printed.Add(e.ToString());
+			// The buildings' prefabs and the home site's camera are Unity assets: blank stand-ins.
+			foreach (var name in new[] { "Headquarters", "BuildersDock", "GoldMine", "GoldStorage", "WaterPump", "WaterStorage", "Wall", "Tree1" })
+				Resources.AddPrefab("entity/" + name, new GameObject(name));
+			player.Run(300);
+			context = (HomeSiteContext)player.ContextOf("HomeSite");
+			((GameObject)context.GetContextView()).AddComponent<Camera>();
+			// No first-commit command loads the entity info views yet.
+			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().Initialize();
+			Get<UpdateHomeSiteSignal>().Dispatch();
+			player.Frames(5);
+			return persistentPath;
+		}
+
+		private T Get<T>() { return (T)context.injectionBinder.GetInstance(typeof(T)); }
+
+		private int Amount(CurrencyType type) { return Get<CurrencySetModel>().CurrencyInstances[type].Amount; }
+
+		private EntityMutableModel Entity(int id) { return Get<EntitySetModel>().EntityInstances[id]; }
+
+		private List<Contract> Contracts(Action<List<Contract>> fill) { var list = new List<Contract>(); fill(list); return list; }
+
+		private void AssertNoFailures()
+		{
+			foreach (var line in printed) output.WriteLine(line);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed") || line.Contains("Exception"));
+		}
+
+		[Fact]
+		public void TheBaseLoadsTheDefaultLayoutWithItsMapCollectorsStoragesAndViews()
+		{
+			LoadBase();
+
+			var entities = Get<EntitySetModel>().EntityInstances;
+			Assert.Equal(10, entities.Count);
+			Assert.Equal(EntityType.Headquarters, entities[1].Type);
+			Assert.Equal(new Vector2(18, 18), entities[1].Coordinates);
+			var map = Get<MapModel>();
+			Assert.Equal(40, map.ColumnCount);
+			Assert.Equal(40, map.RowCount);
+			Assert.True(Get<jalnemex.strategy.scene.camera.CameraModel>().IsCameraInitialized);
+			Assert.NotNull(Get<CollectorService>().GetCollectorModel(3));
+			Assert.NotNull(Get<CollectorService>().GetCollectorModel(5));
+			Assert.Null(Get<CollectorService>().GetCollectorModel(4));
+			Assert.True(Get<StorageSetModel>().ContainsEntityID(4));
+			Assert.Equal(1000 + 1500, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
+			// The gold is divided between the headquarters and the gold storage.
+			var goldStorages = Get<StorageSetModel>().Instances.FindAll(x => x.CurrencyType == CurrencyType.Gold);
+			Assert.Equal(2, goldStorages.Count);
+			Assert.Equal(1000f, goldStorages[0].Amount + goldStorages[1].Amount, 1);
+			Assert.Equal(10, Get<jalnemex.strategy.buildings.BuildingViewController>().BuildingViews.Count());
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ANewBuildingIsBoughtPlacedAndBuiltByABuilder()
+		{
+			LoadBase();
+
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.GoldMine);
+			var mine = Get<EntityService>().GetSelectedInstance();
+			Assert.Equal(EntityType.GoldMine, mine.Type);
+			Assert.True(mine.IsBeingBuilt);
+			Get<ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+
+			Assert.Equal(1000 - 150, Amount(CurrencyType.Water));
+			Assert.Equal(EntityStateType.Building, mine.EntityState);
+			Assert.False(mine.IsBeingBuilt);
+			var contract = Assert.Single(Contracts(Get<ContractService>().GetBuildingContracts));
+			Assert.Equal(mine.ID, contract.EntityId);
+			Assert.Equal(0, Get<BuilderService>().GetFreeBuilderCount());
+
+			// Finishing now ends the contract: the mine stands idle and the builder is free again.
+			Get<EntityFinishNowPuchaseConfirmedSignal>().Dispatch(mine.ID);
+			Assert.Equal(EntityStateType.Idle, mine.EntityState);
+			Assert.Equal(1, Get<BuilderService>().GetFreeBuilderCount());
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ABuildingUpgradesForItsPrice()
+		{
+			LoadBase();
+
+			Get<SelectEntitySignal>().Dispatch(4);
+			Get<ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+
+			Assert.Equal(1000 - 300, Amount(CurrencyType.Water));
+			Assert.Equal(EntityStateType.Upgrading, Entity(4).EntityState);
+			Assert.Single(Contracts(Get<ContractService>().GetUpgradeContracts));
+
+			// A speed-up buys the minute left for special currency and ends the upgrade at once.
+			Get<jalnemex.strategy.entity.builder.SpeedupEntityContractSignal>().Dispatch(4);
+			Assert.True(Amount(CurrencyType.Ruby) < 100);
+			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
+			Assert.Equal(1000 + 3000, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ACollectorHandsItsProductionToTheStorages()
+		{
+			LoadBase();
+			var collector = Get<CollectorService>().GetCollectorModel(3);
+			collector.CollectionTimestamp = DateTime.Now.AddHours(-1);
+			Get<CollectorController>();
+
+			Get<OffloadCollectorSignal>().Dispatch(3);
+
+			// 200 an hour at level 1.
+			Assert.Equal(1000 + 200, Amount(CurrencyType.Gold));
+			Assert.Equal(0, collector.ProducedAmount);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void AnObstacleIsRemovedForItsPriceAndGivesItsAward()
+		{
+			LoadBase();
+
+			Get<SelectEntitySignal>().Dispatch(7);
+			Get<ConfirmSelectedObstacleRemovalPurchaseSignal>().Dispatch();
+
+			Assert.Equal(1000 - 100, Amount(CurrencyType.Gold));
+			Assert.Single(Contracts(list => Get<ContractService>().GetBuilderContractsForEntity(7, list)));
+
+			// Finishing the removal now takes the obstacle away and gives its award.
+			Get<EntityFinishNowPuchaseConfirmedSignal>().Dispatch(7);
+			Assert.False(Get<EntitySetModel>().EntityInstances.ContainsKey(7));
+			Assert.Equal(100 + 3, Amount(CurrencyType.Ruby));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ABoostIsBoughtForOneBuildingOrAllOfItsType()
+		{
+			LoadBase();
+
+			Get<SelectEntityForBoostSignal>().Dispatch(3);
+			Get<ConfirmSelectedEntityBoostPurchaseSignal>().Dispatch();
+
+			Assert.Equal(100 - 10, Amount(CurrencyType.Ruby));
+			Assert.NotNull(Get<BoostService>().GetRecentBoostModelByID(3));
+
+			// All water pumps (one here) are boosted together for their combined cost.
+			Get<SelectEntitySignal>().Dispatch(5);
+			Get<ConfirmAllEntitiesOfSelectedTypeBoostPurchaseSignal>().Dispatch();
+			Assert.Equal(100 - 10 - 10, Amount(CurrencyType.Ruby));
+			Assert.NotNull(Get<BoostService>().GetRecentBoostModelByID(5));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void TheSavedBaseLoadsBackInTheNextRun()
+		{
+			var path = LoadBase();
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.GoldMine);
+			Get<ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+			Get<SelectEntityForBoostSignal>().Dispatch(5);
+			Get<ConfirmSelectedEntityBoostPurchaseSignal>().Dispatch();
+			Get<CollectorService>().GetCollectorModel(3).CollectionTimestamp = DateTime.Now.AddHours(-1);
+			Get<FakeData>().SaveData();
+			Get<SaveStorageSetModelSignal>().Dispatch();
+
+			LoadBase(path);
+
+			Assert.Equal(11, Get<EntitySetModel>().EntityInstances.Count);
+			Assert.Equal(EntityType.GoldMine, Entity(11).Type);
+			Assert.Single(Contracts(Get<ContractService>().GetBuildingContracts));
+			Assert.NotNull(Get<BoostService>().GetRecentBoostModelByID(5));
+			Assert.Equal(200, Get<CollectorService>().GetCollectorModel(3).ProducedAmount);
+			Assert.True(File.Exists(Path.Combine(path, "storages.jalnemex")));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void APurchaseStaysWithinTheCountLimitAndACanceledOneTakesNothing()
+		{
+			LoadBase();
+
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.GoldMine);
+			var mine = Get<EntityService>().GetSelectedInstance();
+			Get<CancelEntityPurchaseSignal>().Dispatch();
+			Assert.False(Get<EntitySetModel>().EntityInstances.ContainsKey(mine.ID));
+			Assert.Equal(1000, Amount(CurrencyType.Water));
+
+			// One water storage stands already, and the headquarters' level 1 allows one.
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.WaterStorage);
+			Assert.Equal(10, Get<EntitySetModel>().EntityInstances.Count);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void AMovedBuildingTakesItsNewPlaceOnlyOnFreeTiles()
+		{
+			LoadBase();
+
+			Get<SelectEntitySignal>().Dispatch(4);
+			Get<MoveSelectedEntitySignal>().Dispatch(new Vector2(19, 19));
+			Get<ApplySelectedEntityViewRepositionSignal>().Dispatch();
+			Assert.Equal(new Vector2(18, 24), Entity(4).Coordinates);
+
+			Get<MoveSelectedEntitySignal>().Dispatch(new Vector2(30, 30));
+			Get<ApplySelectedEntityViewRepositionSignal>().Dispatch();
+			Assert.Equal(new Vector2(30, 30), Entity(4).Coordinates);
+			Assert.Equal(4, Get<MapModel>().EntityMask[30 * 40 + 30]);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ACanceledUpgradeRefundsPartOfItsPrice()
+		{
+			LoadBase();
+			Get<SelectEntitySignal>().Dispatch(4);
+			Get<ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+
+			Get<CancelUpgradingEntitySignal>().Dispatch(4);
+
+			Assert.Equal(1000 - 300 + 150, Amount(CurrencyType.Water));
+			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
+			Assert.Equal(1, Entity(4).Level);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ACollectorFillsTheStoragesOnlyUpToTheirCapacity()
+		{
+			LoadBase();
+			Get<CurrencySetModel>().CurrencyInstances[CurrencyType.Gold].Amount = 2500 - 50;
+			var collector = Get<CollectorService>().GetCollectorModel(3);
+			collector.CollectionTimestamp = DateTime.Now.AddHours(-1);
+			Get<CollectorController>();
+
+			Get<OffloadCollectorSignal>().Dispatch(3);
+
+			Assert.Equal(2500, Amount(CurrencyType.Gold));
+			Assert.Equal(150, collector.ProducedAmount);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void AnExpiredBoostEnds()
+		{
+			LoadBase();
+			Get<SelectEntityForBoostSignal>().Dispatch(3);
+			Get<ConfirmSelectedEntityBoostPurchaseSignal>().Dispatch();
+			Get<BoostService>().GetRecentBoostModelByID(3).BoostStartTimestamp = DateTime.Now.AddHours(-25);
+
+			Get<RemoveExpiredBoostsFromAllEntitiesSignal>().Dispatch();
+
+			Assert.Null(Get<BoostService>().GetRecentBoostModelByID(3));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void AWallRowIsSelectedRotatedAndUpgradedTogether()
+		{
+			LoadBase();
+
+			Get<jalnemex.strategy.entity.wall.SelectWallRowSignal>().Dispatch(8);
+			Assert.Equal(new List<int> { 8, 9, 10 }, Get<EntitySetModel>().SelectedEntityIDs);
+			Get<jalnemex.strategy.entity.wall.RotateSelectedWallRowSignal>().Dispatch();
+			Assert.Equal(new Vector2(30, 10), Entity(8).Coordinates);
+			Assert.Equal(new Vector2(30, 11), Entity(9).Coordinates);
+			Assert.Equal(new Vector2(30, 12), Entity(10).Coordinates);
+
+			Get<jalnemex.strategy.entity.wall.UpgradeSelectedWallRowSignal>().Dispatch();
+			Assert.Equal(1000 - 3 * 100, Amount(CurrencyType.Gold));
+			// Walls upgrade at once.
+			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, Entity(id).Level));
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ACanceledObstacleRemovalRefundsItsConfiguredAmount()
+		{
+			LoadBase();
+			Get<SelectEntitySignal>().Dispatch(7);
+			Get<ConfirmSelectedObstacleRemovalPurchaseSignal>().Dispatch();
+
+			Get<CancelObstacleRemovalSignal>().Dispatch(7);
+
+			Assert.Equal(1000 - 100 + 10, Amount(CurrencyType.Gold));
+			Assert.True(Get<EntitySetModel>().EntityInstances.ContainsKey(7));
+			AssertNoFailures();
+		}
+	}
+}

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using core.spriteanimations.TestContext;
+using jalnemex.core.collections;
+using jalnemex.core.repositories;
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.loot;
+using jalnemex.strategy.entity.obstacle;
+using jalnemex.strategy.entity.upgrade;
+using jalnemex.strategy.http;
+using jalnemex.strategy.scene.dataPath;
+using jalnemex.strategy.scene.editSiteLayout;
+using jalnemex.strategy.scene.battlesite;
+using jalnemex.strategy.scene.main;
+using jalnemex.strategy.scene.singlePlayerBattleSite;
+using jalnemex.strategy.services;
+using jalnemex.strategy.strings;
+using DowngradeEntityCommand = jalnemex.strategy.scene.editSiteLayout.DowngradeEntityCommand;
+using UpgradeEntityCommand = jalnemex.strategy.scene.editSiteLayout.UpgradeEntityCommand;
+using jalnemex.strategy.scene.test;
+using jalnemex.strategy.scene.userInterface;
+using scene.editSiteLayout.controller;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LayoutEditorTests
+	{
+		[Fact]
+		public void TheTestScenesDebugPanelOpensEachLayoutEditorAndReturnsToTheHomeSite()
+		{
+			var printed = new List<string>();
+			var player = StartWithTestScene(printed);
+			var test = (TestContext)player.ContextOf("Test");
+			var panel = AddView<DebugPanelView>((GameObject)test.contextView);
+
+			// A selected level opens the site layout editor in place of the home site.
+			test.injectionBinder.GetInstance<LevelSelectedSignal>().Dispatch(1);
+			player.Frames(100);
+			Assert.Contains("scene loaded: EditSiteLayout", printed);
+			Assert.Contains("scene unloaded: HomeSite", printed);
+
+			Click(panel, "_openHomeSiteButton");
+			player.Frames(100);
+			Assert.Contains("scene unloaded: EditSiteLayout", printed);
+			Assert.NotNull(player.ContextOf("HomeSite"));
+
+			Click(panel, "_editLayoutButton");
+			player.Frames(100);
+			Assert.Contains("scene loaded: EditDefaultLayout", printed);
+			Assert.Null(player.ContextOf("HomeSite"));
+
+			Click(panel, "_openHomeSiteButton");
+			player.Frames(100);
+			Assert.Contains("scene unloaded: EditDefaultLayout", printed);
+			Assert.NotNull(player.ContextOf("HomeSite"));
+		}
+
+		[Fact]
+		public void TheSpriteAnimationTestContextStartsWithAButtonForEachEntityView()
+		{
+			var printed = new List<string>();
+			var player = StartWithTestScene(printed);
+			int printedBefore = printed.Count;
+			var root = new GameObject("AnimationTest");
+			root.SetActive(false);
+			root.AddComponent<AnimationTestContextView>();
+			root.SetActive(true);
+			var template = new GameObject("Type");
+			new GameObject("Label").AddComponent<Text>().transform.SetParent(template.transform);
+			template.AddComponent<Button>();
+			var buttons = AddView<DebugButtonsView>(root, template);
+			player.Frames(2);
+
+			// One button per row of data/global/EntityViewDescriptions, named by its entity type.
+			var container = buttons.UnitTypesContainer.transform;
+			Assert.Equal(2, container.childCount);
+			Assert.Equal("Headquarters", container.GetChild(0).GetComponentInChildren<Text>().text);
+			Assert.Equal("BuildersDock", container.GetChild(1).GetComponentInChildren<Text>().text);
+			Assert.DoesNotContain(printed.GetRange(printedBefore, printed.Count - printedBefore), line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheSiteLayoutEditorKeepsLevelsInRangeAndSetsTheSelectedBuildingsLoot()
+		{
+			var entities = new EntitySetModel();
+			entities.EntityInstances[1] = new EntityMutableModel { ID = 1, Level = 1, Type = EntityType.Headquarters };
+			entities.EntityInstances[2] = new EntityMutableModel { ID = 2, Level = 1, Type = EntityType.Rock1 };
+			var changed = new List<int>();
+			var levelChanged = new EntityLevelChangedSignal();
+			levelChanged.AddListener(changed.Add);
+			var upgrades = new ComponentRepository<UpgradeConfigEntry, EntityType>(x => x.EntityType);
+			upgrades.Add(new UpgradeConfigEntry { EntityType = EntityType.Headquarters, Price = new ReadOnlyDictionary<int, int>(new[] { 1, 2 }, new[] { 100, 200 }) });
+			Func<int, UpgradeEntityCommand> upgrade = id => new UpgradeEntityCommand { EntityID = id, EntitySetModel = entities, ObstacleSetModel = new ObstacleSetModel(), EntityLevelChangedSignal = levelChanged, EntityUpgradeService = new EntityUpgradeService { UpgradeConfigEntrys = upgrades } };
+			Func<int, DowngradeEntityCommand> downgrade = id => new DowngradeEntityCommand { EntityID = id, EntitySetModel = entities, ObstacleSetModel = new ObstacleSetModel(), EntityLevelChangedSignal = levelChanged };
+
+			// Upgrades stop at the highest level of the price table; downgrades stop at 0.
+			upgrade(1).Execute();
+			upgrade(1).Execute();
+			Assert.Equal(2, entities.EntityInstances[1].Level);
+			downgrade(1).Execute();
+			downgrade(1).Execute();
+			downgrade(1).Execute();
+			Assert.Equal(0, entities.EntityInstances[1].Level);
+			Assert.Equal(new[] { 1, 1, 1, 1 }, changed);
+
+			// Obstacles keep their level.
+			upgrade(2).Execute();
+			downgrade(2).Execute();
+			Assert.Equal(1, entities.EntityInstances[2].Level);
+			Assert.Equal(4, changed.Count);
+
+			// Loot goes to the selected building only: added first, then replaced.
+			// The battle load gives the loot model its instances.
+			var loot = new EntityLootSetModel { Instances = new Dictionary<int, EntityLootMutableModel>() };
+			var service = new EntityService { EntitySetModel = entities };
+			Action<CurrencyType, int> setLoot = (currency, amount) => new SelectedEntityLootAmountChangedCommand { CurrencyType = currency, Amount = amount, EntityLootSetModel = loot, EntitySetModel = entities, EntityService = service }.Execute();
+			setLoot(CurrencyType.Gold, 10);
+			Assert.Empty(loot.Instances);
+			entities.SelectedEntityID = 1;
+			setLoot(CurrencyType.Gold, 10);
+			setLoot(CurrencyType.Gold, 25);
+			Assert.Equal(25, loot.GetInstance(1).Currencies[CurrencyType.Gold]);
+
+			// Saving puts the buildings and the positive loot into the selected level's entry.
+			entities.EntityInstances[1].Coordinates = new Vector2(4, 7);
+			loot.Instances[2] = new EntityLootMutableModel(2);
+			loot.Instances[2].Currencies[CurrencyType.Gold] = 0;
+			var battles = new SinglePlayerBattleSetModel { SelectedLevelID = 3 };
+			battles.Battles[3] = new BattleEntry { id = 3 };
+			var main = (MainContext)StartWithTestScene(new List<string>()).ContextOf("Loading");
+			main.injectionBinder.GetInstance<ResourceSetModel>().ResourceDescriptions[ResourceType.SinglePlayerBattleDescriptions] = new ResourceImmutableModel(ResourceType.SinglePlayerBattleDescriptions, FileLoaderType.Resource, FileSaverType.Persistent, "SinglePlayerBattleDescriptions.json");
+			new jalnemex.strategy.scene.editSiteLayout.SaveLayoutCommand { SinglePlayerBattleSetModel = battles, EntitySetModel = entities, EntityLootSetModel = loot, ResourceSaverService = main.injectionBinder.GetInstance<ResourceSaverService>() }.Execute();
+			var saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "SinglePlayerBattleDescriptions.json")))["battles"][0];
+			Assert.Equal(2, saved["entities"].Count);
+			Assert.Equal(0, (int)saved["entities"][0]["level"]);
+			Assert.Equal(7, (int)saved["entities"][0]["y"]);
+			Assert.Equal(1, saved["entityLoot"].Count);
+			Assert.Equal(25, (int)saved["entityLoot"][0]["amount"]);
+		}
+
+		[Fact]
+		public void SavingTheDefaultLayoutWritesItsEntitiesUnderTheDefaultFilesHeader()
+		{
+			var player = StartWithTestScene(new List<string>());
+			var main = (MainContext)player.ContextOf("Loading");
+			var resources = main.injectionBinder.GetInstance<ResourceSetModel>();
+			resources.ResourceDescriptions[ResourceType.EntityModelsDefault] = new ResourceImmutableModel(ResourceType.EntityModelsDefault, FileLoaderType.Persistent, FileSaverType.Persistent, "EntityModelsDefault.csv");
+			string path = Path.Combine(Application.persistentDataPath, "EntityModelsDefault.csv");
+			File.WriteAllText(path, "ID,EntityType,Level,CoordinateX,CoordinateY\n1,10100,3,18,18\n");
+			var entities = new EntitySetModel();
+			entities.EntityInstances[1] = new EntityMutableModel { ID = 1, Level = 3, Type = EntityType.Headquarters, Coordinates = new Vector2(20, 16) };
+			var parser = new CSVFileParserService();
+
+			new jalnemex.strategy.scene.editDefaultLayout.SaveLayoutCommand
+			{
+				EntityMutableSetModelSerializer = new EntityMutableSetModelSerializer { CSVFileParserService = parser, TSerializer = new EntityDefaultMutableModelSerializer() },
+				ResourceSaverService = main.injectionBinder.GetInstance<ResourceSaverService>(),
+				EntitySetModel = entities,
+				CSVFileParserService = parser,
+				ResourceLoaderService = main.injectionBinder.GetInstance<ResourceLoaderService>(),
+				HttpService = main.injectionBinder.GetInstance<HttpService>()
+			}.Execute();
+
+			// New players start at level 0; the row order is ID, type, level, x, y.
+			Assert.Equal("ID|EntityType|Level|CoordinateX|CoordinateY\n1|10100|0|20|16\n", File.ReadAllText(path));
+		}
+
+		private static GamePlayer StartWithTestScene(List<string> printed)
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var player = new GamePlayer(printed.Add);
+			player.Run(300);
+			// The debug scene is opened on top of the running game, as in the editor.
+			SceneManager.LoadSceneAsync("Test", LoadSceneMode.Additive);
+			player.Frames(10);
+			return player;
+		}
+
+		/// <summary>
+		/// Adds a view as its prefab would hold it: every button and panel field set.
+		/// </summary>
+		private static T AddView<T>(GameObject parent, GameObject type = null) where T : Component
+		{
+			var gameObject = new GameObject(typeof(T).Name);
+			gameObject.SetActive(false);
+			gameObject.transform.SetParent(parent.transform);
+			var view = gameObject.AddComponent<T>();
+			foreach (var field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (field.FieldType == typeof(Button)) field.SetValue(view, new GameObject(field.Name).AddComponent<Button>());
+				else if (field.FieldType == typeof(GameObject)) field.SetValue(view, field.Name == "Type" && type != null ? type : new GameObject(field.Name));
+			}
+			gameObject.SetActive(true);
+			return view;
+		}
+
+		private static void Click(object view, string field)
+		{
+			((Button)view.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view)).onClick.Invoke();
+		}
+	}
+}

@@ -32,8 +32,7 @@ namespace jalnemex.strategy.experience
 					int currentLvl = entityInstance.Level;
 					EntityType entityType = entityInstance.Type;
 
-					var config = GameConfigs.Get<ExperienceAwardConfig>(entityType);
-					experienceFromEntity = config.Experience.TryGet(currentLvl);
+					experienceFromEntity = ExperienceSetModel.ExperienceAwardDescriptions[entityType].GetExperience(currentLvl);
 					Debug.LogWarning("Clash Exp: " + currentLvl + ", Real Exp: " + Mathf.FloorToInt(experienceFromEntity));
 					// Fractional experience is floored: 12.9 counts as 12.
 					BattleModel.EarnedExperience += Mathf.FloorToInt(experienceFromEntity);

@@ -110,13 +110,14 @@ namespace jalnemex.strategy.scene.battlesite
 			injectionBinder.Bind<EntityBorderModelDeserializer>().ToSingleton();
 
 			// Entity
-			// The battle's own map, map service and upgrade service, not the home's that MainContext
-			// shares (which SingletonCrossContextBinder keeps): they hold this scene's entity set.
+			// The battle's own map model and map, entity, health, upgrade and game-entity services,
+			// not MainContext's shared ones (bound again, those keep their instance): they hold this
+			// scene's entities.
 			injectionBinder.Bind<MapService>().ToSingleton();
 
-			injectionBinder.Bind<EntityService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<EntityService>().ToSingleton();
 			injectionBinder.Bind<EntityLootService>().ToSingleton().CrossContext();
-			injectionBinder.Bind<EntityHealthService>().ToSingleton().CrossContext();
+			injectionBinder.Bind<EntityHealthService>().ToSingleton();
 			
 			injectionBinder.Bind<EntityStealthService>().ToSingleton();
 
@@ -252,7 +253,7 @@ namespace jalnemex.strategy.scene.battlesite
 
 			// Behavior States
 			smartBinder.Bind<GameBehaviorService>();
-			smartBinder.Bind<GameEntityService>();
+			injectionBinder.Bind<GameEntityService>().ToSingleton();
 
 			// Every unit layer gets both mediators, one for the view and one for the behavior.
 			mediationBinder.Bind<UnitViewLayer>().To<UnitViewMediator>().To<NewUnitBehaviorMediator>();
@@ -415,10 +416,8 @@ namespace jalnemex.strategy.scene.battlesite
 			// context's own binder.
 			injectionBinder.CrossContextBinder.Unbind<SiteStartedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EntitySetModel>();
-			injectionBinder.CrossContextBinder.Unbind<EntityService>();
 			injectionBinder.CrossContextBinder.Unbind<AttackService>();
 			injectionBinder.CrossContextBinder.Unbind<EntityHealthSetModel>();
-			injectionBinder.CrossContextBinder.Unbind<EntityHealthService>();
 			injectionBinder.CrossContextBinder.Unbind<EntityLootSetModel>();
 			injectionBinder.CrossContextBinder.Unbind<EntityLootService>();
 			injectionBinder.CrossContextBinder.Unbind<BattleSiteStateModel>();

@@ -776,6 +776,9 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.map.EndMapTileTouchSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.singlePlayerBattleSite
 			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteSignal>().InSequence()
+				.To<jalnemex.strategy.scene.homesite.UnloadHomeSiteCommand>()
+				.To<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSetModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerLevelUnlocked>().ToSingleton().CrossContext();

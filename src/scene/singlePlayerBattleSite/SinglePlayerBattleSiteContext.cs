@@ -108,12 +108,13 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
             injectionBinder.Bind<CameraModelDeserializer>().ToSingleton();
             injectionBinder.Bind<DefaultCameraModelDeserializer>().ToSingleton();
             injectionBinder.Bind<EntityBorderModelDeserializer>().ToSingleton();
-            // The battle's own map, map service and upgrade service, not the home's that MainContext
-            // shares (which SingletonCrossContextBinder keeps): they hold this scene's entity set.
+            // The battle's own map model and map, entity, health, upgrade and game-entity services,
+            // not MainContext's shared ones (bound again, those keep their instance): they hold this
+            // scene's entities.
             injectionBinder.Bind<MapService>().ToSingleton();
-            injectionBinder.Bind<EntityService>().ToSingleton().CrossContext();
+            injectionBinder.Bind<EntityService>().ToSingleton();
             injectionBinder.Bind<EntityLootService>().ToSingleton().CrossContext();
-            injectionBinder.Bind<EntityHealthService>().ToSingleton().CrossContext();
+            injectionBinder.Bind<EntityHealthService>().ToSingleton();
             injectionBinder.Bind<EntityStealthService>().ToSingleton();
             injectionBinder.Bind<MapModel>().ToSingleton();
             injectionBinder.Bind<EntityBorderModel>().ToSingleton();
@@ -222,7 +223,7 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
             smartBinder.Bind<PathSeeker>();
             smartBinder.Bind<IAttackService>().To<AttackService>();
             smartBinder.Bind<GameBehaviorService>();
-            smartBinder.Bind<GameEntityService>();
+            injectionBinder.Bind<GameEntityService>().ToSingleton();
             smartBinder.Bind<DecreaseShieldDurationSignal>();
             // Both mediators are attached to each UnitViewLayer.
             mediationBinder.Bind<UnitViewLayer>().To<UnitViewMediator>().To<NewUnitBehaviorMediator>();
@@ -341,12 +342,10 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
         protected void unmapBindings()
         {
             injectionBinder.CrossContextBinder.Unbind<EntitySetModel>();
-            injectionBinder.CrossContextBinder.Unbind<EntityService>();
             // Unbinds AttackService, but IAttackService was bound through smartBinder and is
             // covered by UnbindAll.
             injectionBinder.CrossContextBinder.Unbind<AttackService>();
             injectionBinder.CrossContextBinder.Unbind<EntityHealthSetModel>();
-            injectionBinder.CrossContextBinder.Unbind<EntityHealthService>();
             injectionBinder.CrossContextBinder.Unbind<EntityLootSetModel>();
             injectionBinder.CrossContextBinder.Unbind<EntityLootService>();
             injectionBinder.CrossContextBinder.Unbind<BattleSiteStateModel>();

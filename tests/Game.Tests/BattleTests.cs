@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.strategy.core;
+using jalnemex.strategy.battleLog;
+using jalnemex.strategy.battleLog.controller;
+using jalnemex.strategy.currency;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.health;
+using jalnemex.strategy.entity.loot;
+using jalnemex.strategy.scene.battlesite;
+using jalnemex.strategy.scene.main;
+using jalnemex.strategy.scene.singlePlayerBattleSite;
+using jalnemex.strategy.services;
+using jalnemex.strategy.strings;
+using strange.extensions.context.impl;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BattleTests
+	{
+		private readonly List<string> printed = new List<string>();
+		private GamePlayer player;
+		private MVCSContext site;
+
+		/// <summary>
+		/// Starts the game, fills the single-player levels as HttpGetPlayerCommand does from the
+		/// level descriptions (the player's data comes from the server otherwise), gives the player
+		/// a gold balance, as the home base's load would, and the buildings' prefabs, as the art
+		/// would, then loads the single-player battle site and the selected level.
+		/// </summary>
+		private SinglePlayerBattleService LoadFirstLevel()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			player.Run(300);
+			foreach (var name in new[] { "Headquarters", "GoldStorage" })
+			{
+				UnityEngine.Resources.AddPrefab("entity/" + name, new UnityEngine.GameObject(name));
+			}
+			var main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+			main.injectionBinder.GetInstance<CurrencySetModel>().CurrencyInstances = new Dictionary<CurrencyType, CurrencyMutableModel> { { CurrencyType.Gold, new CurrencyMutableModel(CurrencyType.Gold, 100) } };
+			var loader = main.injectionBinder.GetInstance<ResourceLoaderService>();
+			var service = main.injectionBinder.GetInstance<SinglePlayerBattleService>();
+			service.DeserializeBattleInstances(loader.LoadFile(ResourceType.SinglePlayerBattleModels));
+			service.DeserializeBattleDescriptions(loader.LoadFile(ResourceType.SinglePlayerBattleDescriptions));
+			service.CreateMissingBattleInstances();
+			service.CalculateLastUnlocked();
+
+			main.injectionBinder.GetInstance<LoadSinglePlayerBattleSiteSignal>().Dispatch();
+			player.Frames(100);
+			site = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
+			Assert.NotNull(site);
+			// The battle screen's mediator dispatches it when it opens.
+			site.injectionBinder.GetInstance<PrepareBattleSignal>().Dispatch();
+			player.Frames(10);
+			return service;
+		}
+
+		private T Get<T>()
+		{
+			return site.injectionBinder.GetInstance<T>();
+		}
+
+		private void Damage(int buildingID, float share)
+		{
+			var building = GameEntity.Building(buildingID);
+			Get<DamageEntitySignal>().Dispatch(building, share * Get<jalnemex.strategy.ai.GameEntityService>().GetMaxHealth(building));
+			player.Frames(5);
+		}
+
+		[Fact]
+		public void TheFirstSinglePlayerLevelLoadsIntoTheBattleSiteAndTheFirstTroopStartsTheBattle()
+		{
+			var service = LoadFirstLevel();
+
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+			Assert.Contains("SinglePlayerBattleSiteContext", player.StartedContexts);
+			Assert.Equal(1, service.GetSelectedLevelID());
+			Assert.False(service.GetInstance(1).Locked);
+			Assert.True(service.GetInstance(2).Locked);
+			Assert.Equal(new[] { 1, 2 }, Get<EntitySetModel>().EntityInstances.Keys);
+			Assert.Equal(500, Get<EntityLootService>().GetTotalRemainingLoot(CurrencyType.Gold));
+			Assert.False(Get<BattleModel>().IsMultiplayerBattle);
+
+			// The battle screen moves the site to loading, then preparation; the first troop
+			// that spawns starts the battle, and only the first.
+			var state = Get<BattleSiteStateModel>();
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
+			Assert.Equal(BattleSiteStateType.Preparation, state.State);
+			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
+			Assert.Equal(BattleSiteStateType.Battle, state.State);
+			Get<EndBattleSignal>().Dispatch();
+			Assert.Equal(BattleSiteStateType.BattleEnd, state.State);
+			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(2);
+			Assert.Equal(BattleSiteStateType.BattleEnd, state.State);
+		}
+
+		[Fact]
+		public void AStorageLosesLootAsItIsDamagedAndABattleWithoutStarsUnlocksNothing()
+		{
+			var service = LoadFirstLevel();
+			var battle = Get<BattleModel>();
+
+			Damage(2, 0.5f);
+			Assert.Equal(250, battle.EarnedResources[CurrencyType.Gold]);
+			Assert.Equal(250, Get<EntityLootService>().GetTotalRemainingLoot(CurrencyType.Gold));
+
+			Get<EndBattleSignal>().Dispatch();
+			player.Frames(10);
+
+			Assert.Equal(0, battle.EarnedStars);
+			Assert.False(battle.Victory);
+			Assert.Equal(0, service.GetInstance(1).StarsEarned);
+			// The level keeps the loot that is left for the next attack.
+			Assert.Equal(250, service.GetRemainingBattleLoot(1)[CurrencyType.Gold]);
+			Assert.True(service.GetInstance(2).Locked);
+			Assert.Equal(1, service.GetLastUnlockedLevelID());
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void DestroyingTheHeadquartersEarnsStarsAndAWonBattleUnlocksTheNextLevel()
+		{
+			var service = LoadFirstLevel();
+			var battle = Get<BattleModel>();
+			Damage(2, 0.5f);
+
+			// The headquarters is half of the buildings: 50 % gives two stars, its fall a third.
+			Damage(1, 1f);
+			Assert.Equal(0.5f, battle.DestroyedBuildingPercentage);
+			Assert.True(battle.HeadquartersDestroyed);
+			Assert.Equal(3, battle.EarnedStars);
+			Assert.True(battle.Victory);
+
+			Get<EndBattleSignal>().Dispatch();
+			player.Frames(10);
+
+			Assert.Equal(3, service.GetInstance(1).StarsEarned);
+			Assert.False(service.GetInstance(2).Locked);
+			Assert.Equal(2, service.GetLastUnlockedLevelID());
+			// The result is saved for the home site to award, the levels for the next start.
+			var loader = Get<ResourceLoaderService>();
+			Assert.Contains("250|0|0|3|True|0.5", loader.LoadFile(ResourceType.BattleModel));
+			Assert.Contains("\"StarsEarned\":3", loader.LoadFile(ResourceType.SinglePlayerBattleModels));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheBattleLogKeepsTheLastTenDefencesAndReadsThemBack()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			player.Run(300);
+			var main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+			var logs = main.injectionBinder.GetInstance<BattleLogSetModel>();
+			// As InitializeBattleLogSetModelCommand leaves them from no saved logs.
+			logs.AttackLogs = new List<LogMutableModel>();
+			logs.DefenseLogs = new List<LogMutableModel>();
+
+			for (int i = 1; i <= 11; i++)
+			{
+				main.injectionBinder.GetInstance<CreateDefenceLogSignal>().Dispatch(new LogMutableModel("Raider" + i, " ", 1, 100, -5, i % 2 == 0, i % 4, 0.25f, false, DateTime.UtcNow,
+					new Dictionary<EntityType, LogTroopModel>(), new Dictionary<CurrencyType, int> { { CurrencyType.Gold, 10 * i } }));
+			}
+			main.injectionBinder.GetInstance<BattleLogAddSignal>().Dispatch(11);
+			Assert.Equal(10, logs.DefenseLogs.Count);
+			Assert.Equal("Raider2", logs.DefenseLogs[0].EnemyName);
+
+			logs.DefenseLogs = null;
+			logs.LogsNew = 0;
+			var initialize = new InitializeBattleLogSetModelCommand();
+			main.injectionBinder.injector.Inject(initialize);
+			initialize.Execute();
+			main.injectionBinder.GetInstance<BattleLogLoadSignal>().Dispatch();
+
+			Assert.Equal(11, logs.LogsNew);
+			Assert.Equal(10, logs.DefenseLogs.Count);
+			Assert.Equal("Raider11", logs.DefenseLogs[9].EnemyName);
+			Assert.Equal(110, logs.DefenseLogs[9].LootResources[CurrencyType.Gold]);
+			Assert.Equal(3, logs.DefenseLogs[9].Stars);
+			Assert.Empty(logs.AttackLogs);
+		}
+	}
+}

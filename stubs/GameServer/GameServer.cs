@@ -94,6 +94,15 @@ namespace GameServerStandIn
 			state.AddSpecialOffer(offerJson);
 		}
 
+		/// <summary>
+		/// Takes the default layout as update_default_layout carries it (Layout: a JSON array of {id, type, x, y,
+		/// level}; Gold, Water, Ruby), which every player created from then on starts with.
+		/// </summary>
+		public void UpdateDefaultLayout(IDictionary<string, string> fields)
+		{
+			state.UpdateDefaultLayout(new Dictionary<string, string>(fields));
+		}
+
 		private static X509Certificate2 MakeCertificate()
 		{
 			using (RSA key = RSA.Create(2048))

@@ -30,6 +30,8 @@ namespace GameServerStandIn
 		/// <summary>Trophies at stake between equal players; each TrophyStep of difference moves one from the penalty to the reward.</summary>
 		private const int TrophyStake = 15, TrophyStep = 20;
 		private const int TopSize = 100;
+		/// <summary>The name of a player who hasn't chosen one: the game's default, which its name quest and prompt look for.</summary>
+		private const string DefaultName = "Player";
 		private const int GlobalTop = 0, GlobalChat = 1, InviteOnly = 1;
 
 		private static readonly string[] ProfileNumbers = { "Xp", "Gold", "Water", "Ruby", "Trophies", "BestTrophies", "AttacksWon", "DefencesWon", "TroopsDonated", "TroopsReceived" };
@@ -66,6 +68,22 @@ namespace GameServerStandIn
 			lock (gate)
 			{
 				specialOffers.Add(JsonNode.Parse(offerJson));
+			}
+		}
+
+		/// <summary>What update_default_layout sends: Layout, and the Gold, Water and Ruby that a new player starts with.</summary>
+		public void UpdateDefaultLayout(Dictionary<string, string> form)
+		{
+			lock (gate)
+			{
+				defaultLayout = Layout(form);
+				foreach (string currency in new[] { "Gold", "Water", "Ruby" })
+				{
+					if (form.ContainsKey(currency))
+					{
+						defaultCurrencies[currency] = form[currency];
+					}
+				}
 			}
 		}
 
@@ -122,14 +140,7 @@ namespace GameServerStandIn
 					player.Layout = Layout(form);
 					return Ok();
 				case "update_default_layout":
-					defaultLayout = Layout(form);
-					foreach (string currency in new[] { "Gold", "Water", "Ruby" })
-					{
-						if (form.ContainsKey(currency))
-						{
-							defaultCurrencies[currency] = form[currency];
-						}
-					}
+					UpdateDefaultLayout(form);
 					return Ok();
 				case "update_collectors":
 					player.State["Collectors"] = Csv(Get(form, "Collectors") ?? string.Empty);
@@ -199,6 +210,7 @@ namespace GameServerStandIn
 			if (!devices.TryGetValue(device, out id) || !players.ContainsKey(id))
 			{
 				var player = new PlayerRecord { Id = Guid.NewGuid().ToString("N"), Created = ++playersCreated, Layout = defaultLayout ?? "[]" };
+				player.Fields["Name"] = DefaultName;
 				foreach (var currency in defaultCurrencies)
 				{
 					player.Fields[currency.Key] = currency.Value;

@@ -4,7 +4,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
+using Assets.Scripts.serialization.universal;
 using GameServerStandIn;
+using jalnemex.strategy.entity;
+using LitJson;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using UnityEngine;
@@ -27,7 +31,11 @@ public class GamePlayer
 	private readonly Action<string> print;
 	private static GameServer runningServer;
 
-	public GamePlayer(Action<string> print)
+	/// <summary>
+	/// A new run of the game, against a new game-server stand-in, or against the given one (still running) when
+	/// the game runs again with the same server.
+	/// </summary>
+	public GamePlayer(Action<string> print, GameServer server = null)
 	{
 		this.print = print;
 		// A new player starts from nothing, as a new run of the game does.
@@ -35,13 +43,85 @@ public class GamePlayer
 		Context.firstContext = null;
 		SceneManager.SceneBuilder = BuildScene;
 		EngineLoop.ScriptFailed += exception => print("script failed: " + exception.GetType().Name + ": " + exception.Message);
-		// The game's server is the stand-in on 127.0.0.1 (one per player): the player's server data
-		// file points the game at it, and the game trusts its certificate.
-		runningServer?.Stop();
-		Server = runningServer = new GameServer();
-		Server.Start();
+		AddEntityPrefabs();
+		// The game's server is the stand-in on 127.0.0.1: the player's server data file points the game at
+		// it, and the game trusts its certificate.
+		if (server == null)
+		{
+			server = new GameServer();
+			server.Start();
+			// A new player starts with the server's default layout, which the game's developers send with
+			// update_default_layout (the EditDefaultLayout scene's save): the game's default base.
+			server.UpdateDefaultLayout(DefaultLayoutFields());
+		}
+		if (runningServer != server)
+		{
+			runningServer?.Stop();
+		}
+		Server = runningServer = server;
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerServerData"), Server.PlayerServerData);
 		UnityEngine.Networking.UnityWebRequest.TrustedCertificate = GameServer.Certificate;
+	}
+
+	/// <summary>
+	/// The entities' prefabs are Unity assets, which this player doesn't rebuild: a blank stand-in at each
+	/// prefab path that the game's entity views name (the connected start loads the base).
+	/// </summary>
+	private static void AddEntityPrefabs()
+	{
+		string views = Resources.Load<TextAsset>("data/configs/EntityViewImmutableModel").text;
+		List<string[]> rows = new CSVFileParserService().GetRowDataListFromDataString(views, false);
+		foreach (string[] row in rows.GetRange(1, rows.Count - 1))
+		{
+			for (int column = 0; column < row.Length && column < rows[0].Length; column++)
+			{
+				if (rows[0][column].StartsWith("Prefab") && row[column].Length > 0)
+				{
+					Resources.AddPrefab(row[column], new GameObject(Path.GetFileName(row[column])));
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// The fields HttpUpdateDefaultLayoutCommand sends for the game's default base: the entities of
+	/// data/entity/EntityModelsDefault (read as FakeData reads that file) written as the command writes
+	/// them, and the Gold, Water and Ruby of the default currency values.
+	/// </summary>
+	private static Dictionary<string, string> DefaultLayoutFields()
+	{
+		var entities = new List<EntityMutableModel>();
+		new CsvCollectionSerializer<EntityMutableModel> { Serializer = new EntityMutableModelSerializerNew() }
+			.Deserialize(entities, new StringReader(Resources.Load<TextAsset>("data/entity/EntityModelsDefault").text));
+		var layout = new StringBuilder();
+		var writer = new JsonWriter(layout);
+		writer.WriteArrayStart();
+		foreach (var entity in entities)
+		{
+			writer.WriteObjectStart();
+			writer.WritePropertyName("id");
+			writer.Write(entity.ID);
+			writer.WritePropertyName("type");
+			writer.Write((int)entity.Type);
+			writer.WritePropertyName("x");
+			writer.Write((int)entity.Coordinates.x);
+			writer.WritePropertyName("y");
+			writer.Write((int)entity.Coordinates.y);
+			writer.WritePropertyName("level");
+			writer.Write(entity.Level);
+			writer.WriteObjectEnd();
+		}
+		writer.WriteArrayEnd();
+		var fields = new Dictionary<string, string> { { "Layout", layout.ToString() } };
+		string currencies = Resources.Load<TextAsset>("data/currency/CurrencyDefaultValues").text;
+		foreach (string[] row in new CSVFileParserService().GetRowDataListFromDataString(currencies, true))
+		{
+			if (row[0] == "Gold" || row[0] == "Water" || row[0] == "Ruby")
+			{
+				fields[row[0]] = row[1];
+			}
+		}
+		return fields;
 	}
 
 	/// <summary>The game-server stand-in this player's game talks to.</summary>

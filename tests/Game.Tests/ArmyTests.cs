@@ -36,12 +36,12 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			var printed = new List<string>();
 			var player = new GamePlayer(printed.Add);
+			// The server gives a new player an empty layout: this base's buildings are set up below.
+			player.Server.UpdateDefaultLayout(new Dictionary<string, string> { { "Layout", "[]" } });
 			player.Run(300);
 			homeSite = (HomeSiteContext)player.ContextOf("HomeSite");
 			Assert.True(homeSite != null, string.Join("\n", printed));
 			var entities = Get<EntitySetModel>();
-			// The default layout's buildings make way for this base's.
-			entities.EntityInstances.Clear();
 			entities.AddEntity(new EntityMutableModel { ID = 1, Type = EntityType.ArmyCamp, Level = 1, EntityState = EntityStateType.Idle });
 			entities.AddEntity(new EntityMutableModel { ID = 2, Type = EntityType.TrainingCenter, Level = 1, EntityState = EntityStateType.Idle });
 			entities.AddEntity(new EntityMutableModel { ID = 3, Type = EntityType.ArmyLaboratory, Level = 1, EntityState = EntityStateType.Idle });

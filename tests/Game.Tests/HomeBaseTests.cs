@@ -23,18 +23,19 @@ namespace Game.Tests
 		private readonly ITestOutputHelper output;
 		private readonly List<string> printed = new List<string>();
 		private HomeSiteContext context;
+		private GamePlayer player;
 
 		public HomeBaseTests(ITestOutputHelper output) { this.output = output; }
 
 		/// <summary>
-		/// Starts the game on the given persistent folder (a fresh one when null) and loads the base
-		/// through the home site's UpdateHomeSiteSignal sequence.
+		/// Starts the game on the given persistent folder (a fresh one when null) and game server (a new
+		/// one when null); once connected, the home site's start loads the base.
 		/// </summary>
-		private string LoadBase(string persistentPath = null)
+		private string LoadBase(string persistentPath = null, GameServerStandIn.GameServer server = null)
 		{
 			persistentPath = persistentPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath);
-			var player = new GamePlayer(printed.Add);
+			player = new GamePlayer(printed.Add, server);
 			EngineLoop.ScriptFailed += e => printed.Add(e.ToString());
 			// The buildings' prefabs and the home site's camera are Unity assets: blank stand-ins.
 			foreach (var name in new[] { "Headquarters", "BuildersDock", "GoldMine", "GoldStorage", "WaterPump", "WaterStorage", "Wall", "Tree1" })
@@ -44,8 +45,6 @@ namespace Game.Tests
 			((GameObject)context.GetContextView()).AddComponent<Camera>();
 			// No first-commit command loads the entity info views yet.
 			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().Initialize();
-			Get<UpdateHomeSiteSignal>().Dispatch();
-			player.Frames(5);
 			return persistentPath;
 		}
 
@@ -199,8 +198,10 @@ namespace Game.Tests
 			Get<CollectorService>().GetCollectorModel(3).CollectionTimestamp = DateTime.Now.AddHours(-1);
 			Get<FakeData>().SaveData();
 			Get<SaveStorageSetModelSignal>().Dispatch();
+			// The base lives on the server, to which the game sends its changes at its update interval.
+			player.Frames(Get<jalnemex.strategy.config.Config>().Network.UpdateInterval * 30 + 2);
 
-			LoadBase(path);
+			LoadBase(path, player.Server);
 
 			Assert.Equal(11, Get<EntitySetModel>().EntityInstances.Count);
 			Assert.Equal(EntityType.GoldMine, Entity(11).Type);

@@ -32,24 +32,32 @@ namespace Game.Tests
 		private GamePlayer _player;
 		private SignalContext _home;
 
-		private void StartGame(string persistentPath = null)
+		private void StartGame(string persistentPath = null, bool tutorial = false)
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? NewFolder());
 			_printed = new List<string>();
 			_player = new GamePlayer(_printed.Add);
-			_player.Run(300);
+			// The server gives a new player an empty layout: each test adds its buildings.
+			_player.Server.UpdateDefaultLayout(new Dictionary<string, string> { { "Layout", "[]" } });
+			if (tutorial)
+			{
+				// The config turns the tutorial on once it is loaded, before the server's answers
+				// come in; the base's load then starts the missions.
+				_player.Run(1);
+				((SignalContext)_player.ContextOf("Loading")).injectionBinder.GetInstance<jalnemex.strategy.config.Config>().General.TutorialActive = true;
+				_player.Frames(300);
+			}
+			else
+			{
+				_player.Run(300);
+			}
 			_home = (SignalContext)_player.ContextOf("HomeSite");
-			// The default layout's buildings make way for the ones each test adds.
-			Get<EntitySetModel>().EntityInstances.Clear();
-			// Without a server the base is not loaded: the shield, the wallet, the storages and the
-			// buildings' names that its load fills, and that the per-second and construction
-			// handlers and the telemetry read, start empty here; the player has the name the server
-			// gives a new player.
+			// The shield, the wallet, the storages and the buildings' names, which the per-second
+			// and construction handlers and the telemetry read, start empty here.
 			Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance = new jalnemex.strategy.shield.ShieldMutableModel();
 			Get<jalnemex.strategy.entity.storage.StorageSetModel>().Initialize();
 			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, jalnemex.strategy.scene.userInterface.EntityInfoViewImmutableModel>();
 			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances = new Dictionary<jalnemex.strategy.currency.CurrencyType, jalnemex.strategy.currency.CurrencyMutableModel>();
-			Get<PlayerProfileModel>().Name = "Player";
 		}
 
 		private static string NewFolder()
@@ -356,16 +364,14 @@ namespace Game.Tests
 		[Fact]
 		public void TheTutorialStepsThroughItsTasksAndDialogsAndFinishesThenTheQuestsStart()
 		{
-			StartGame();
+			StartGame(tutorial: true);
 			var tutorial = Get<Tutorial>();
 			var quests = Get<Quests>();
 			var dialog = Get<jalnemex.strategy.scene.userInterface.CharacterDialogModel>();
 			var click = Get<jalnemex.strategy.scene.userInterface.CharacterDialogClickSignal>();
 			int finished = 0;
 			Get<TutorialFinishedSignal>().AddListener(() => finished++);
-			tutorial.Active = true;
 
-			LoadMissions();
 			// The first task's dialog shows, a line a click.
 			Assert.Equal("Welcome, commander!", dialog.Text);
 			click.Dispatch();

@@ -108,6 +108,7 @@ namespace jalnemex.strategy.scene.main
 				.To<jalnemex.strategy.speedUpToken.InitializeSpeedUpTokenSetModelCommand>()
 				.To<jalnemex.strategy.league.LoadLeaguesCommand>()
 				.To<jalnemex.strategy.http.LoadHttpModelCommand>()
+				.To<jalnemex.strategy.http.HttpConnectCommand>()
 				.To<LoadHomeSiteCommand>()
 				.To<FinishContextLoadingCommand>();
 			injectionBinder.Bind<ContextLoaded>().ToSingleton().CrossContext();

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using jalnemex.strategy.entity;
+using jalnemex.strategy.http;
+using jalnemex.strategy.league;
+using jalnemex.strategy.player;
+using jalnemex.strategy.playerProfile;
+using jalnemex.strategy.scene.loading;
+using jalnemex.strategy.scene.main;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServerTests
+	{
+		private GamePlayer player;
+		private MainContext main;
+		private readonly List<string> printed = new List<string>();
+
+		private void StartGame()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			player.Run(300);
+			main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+		}
+
+		private T Get<T>()
+		{
+			return main.injectionBinder.GetInstance<T>();
+		}
+
+		[Fact]
+		public void TheStartLogsInAtTheStandInAndFinishesTheHandshakeBeforeTheHomeSiteLoads()
+		{
+			StartGame();
+
+			var httpModel = Get<HttpModel>();
+			Assert.Equal(HttpState.Connected, httpModel.State);
+			Assert.Equal(printed.IndexOf("context started: MainContext") + 1, printed.IndexOf("scene loaded: HomeSite"));
+			Assert.False(string.IsNullOrEmpty(Get<PlayerProfileModel>().ID));
+			Assert.Equal(player.Server.Address, httpModel.Servers.Global);
+			Assert.Equal(player.Server.SecureAddress, httpModel.Servers.Profile);
+			// The login's addresses are saved for the next start.
+			string saved = File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH"), "PlayerServerData"));
+			Assert.Contains("\"Matchmaking\":\"" + player.Server.SecureAddress + "\"", saved);
+		}
+
+		[Fact]
+		public void AnAccountRegistersOnceAndLogsInByEmailOnlyWithItsPassword()
+		{
+			StartGame();
+			var profile = Get<PlayerProfileModel>();
+			var registered = new List<bool>();
+			var loggedIn = new List<bool>();
+			Get<RegisterStatusSignal>().AddListener(registered.Add);
+			Get<LoginStatusSignal>().AddListener(loggedIn.Add);
+
+			profile.Email = "player@example.org";
+			profile.Password = "secret";
+			Get<HttpRegister>().Dispatch();
+			player.Frames(3);
+			profile.Email = "other@example.org";
+			Get<HttpRegister>().Dispatch();
+			player.Frames(3);
+			Assert.Equal(new[] { true, false }, registered);
+
+			profile.Email = "player@example.org";
+			profile.Password = "wrong";
+			Get<HttpLoginEmail>().Dispatch();
+			player.Frames(3);
+			Assert.Null(profile.Email);
+			profile.Email = "player@example.org";
+			profile.Password = "secret";
+			Get<HttpLoginEmail>().Dispatch();
+			player.Frames(3);
+			Assert.Equal(new[] { false, true }, loggedIn);
+		}
+
+		[Fact]
+		public void TheTrophiesSentWithTheProfileRankThePlayerInTheTop()
+		{
+			StartGame();
+			Get<PlayerProfileModel>().Name = "Tester";
+			Get<PlayerModel>().League.Trophies = 250;
+			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
+			player.Frames(3);
+
+			Get<HttpGetTopSignal>().Dispatch();
+			player.Frames(3);
+
+			var league = Get<LeagueModel>();
+			Assert.Equal(0, league.TopPlayerIndex);
+			Assert.Equal("Tester", league.Top[0].Name);
+			Assert.Equal(250, league.Top[0].Cups);
+			Assert.Equal(1, league.Top[0].Rank);
+		}
+
+		[Fact]
+		public void TheHomeSiteLayoutSentComesBackWithThePlayer()
+		{
+			StartGame();
+			var entities = Get<EntitySetModel>();
+			entities.EntityInstances = new Dictionary<int, EntityMutableModel>
+			{
+				{ 7, new EntityMutableModel { ID = 7, Type = EntityType.Headquarters, Level = 3, Coordinates = new UnityEngine.Vector2(10, 12) } }
+			};
+			Get<HttpUpdateHomesiteSignal>().Dispatch();
+			player.Frames(3);
+			entities.StagedInstances = null;
+
+			Get<HttpGetPlayer>().Dispatch();
+			player.Frames(3);
+
+			EntityMutableModel headquarters = entities.StagedInstances[7];
+			Assert.Equal(EntityType.Headquarters, headquarters.Type);
+			Assert.Equal(3, headquarters.Level);
+			Assert.Equal(new UnityEngine.Vector2(10, 12), headquarters.Coordinates);
+			Assert.Equal(3, Get<PlayerProfileModel>().PrevHqLevel);
+		}
+
+		[Fact]
+		public void TrophiesRaiseTheNextLeagueWhichThePromotionEntersAndOnlyAFallUnderTheDemotionMarkLowers()
+		{
+			StartGame();
+			var league = Get<PlayerModel>().League;
+			var leagues = Get<LeagueService>();
+			var nextChanges = new List<int>();
+			Get<NextLeagueChangedSignal>().AddListener(() => nextChanges.Add(league.Trophies));
+			Assert.Equal(LeagueAddress.Get(LeagueType.Bronze, 3), league.Current);
+
+			Get<AddTrophiesSignal>().Dispatch(420);
+			leagues.Calibrate();
+			Assert.Equal(LeagueAddress.Get(LeagueType.Bronze, 2), league.Next);
+			Get<PromoteLeagueSignal>().Dispatch();
+			Assert.Equal(LeagueAddress.Get(LeagueType.Bronze, 2), league.Current);
+			Assert.True(league.Next.Empty);
+
+			Get<AddTrophiesSignal>().Dispatch(-50);
+			leagues.Calibrate();
+			Assert.True(league.Next.Empty);
+			Get<AddTrophiesSignal>().Dispatch(-30);
+			leagues.Calibrate();
+			Assert.Equal(LeagueAddress.Get(LeagueType.Bronze, 3), league.Next);
+			Assert.Equal(420, league.AllTimeBestTrophies);
+			Assert.Equal(new[] { 420, 340 }, nextChanges);
+		}
+
+		[Fact]
+		public void WhenTheServerCannotBeReachedThePingRunsTheConnectionLostFlow()
+		{
+			StartGame();
+			Assert.False(Get<LoadingModel>().Unloaded);
+
+			player.Server.Stop();
+			Get<HttpPing>().Dispatch();
+			player.Frames(5);
+
+			Assert.True(Get<LoadingModel>().Unloaded);
+		}
+	}
+}

@@ -21,11 +21,14 @@ namespace jalnemex.strategy.scene.main
 	/// its StartSignal runs the loading in order:
 	/// 1. the UI roots and UIControllerNew, which the scene contexts read from this context;
 	/// 2. the file services and the resource descriptions, which every later load reads through;
-	/// 3. the configs, then the application model and settings, which read the configs;
+	/// 3. the configs, then the models that read them: the application model, the settings, the
+	/// experience, the sounds, the shield, the store, the speed-up tokens and the leagues;
 	/// 4. the player's and the enemy's JalnemexContext with their entity sets, then the shared
 	/// models, services, signals and repositories of the game's parts;
-	/// 5. LoadHomeSiteCommand, which loads the HomeSite scene, whose context starts on its own;
-	/// 6. FinishContextLoadingCommand, which announces that this context has loaded.
+	/// 5. the server's addresses and the connection (login and handshake), which the home site's
+	/// context reads to load the base;
+	/// 6. LoadHomeSiteCommand, which loads the HomeSite scene, whose context starts on its own,
+	/// and FinishContextLoadingCommand, which announces that this context has loaded.
 	/// </summary>
 	public class MainContext : SignalContext
 	{
@@ -94,7 +97,7 @@ namespace jalnemex.strategy.scene.main
 			bindSharedParts();
 			bindSceneParts();
 
-			// 5. and 6. The loading, in order, ending in the home site.
+			// 3., 5. and 6. The loading, in order, ending in the home site.
 			commandBinder.Bind<StartSignal>().InSequence()
 				.To<LoadGlobalResourceSetModelDataCommand>()
 				.To<LoadConfigCommand>()

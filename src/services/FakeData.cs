@@ -94,11 +94,11 @@ namespace jalnemex.strategy.services
             for (int index = 0; index < researchTypes.Count; index++)
             {
                 var type = researchTypes[index];
-                // ArmyTroop research is left as it was loaded; every other type is written with
-                // level 0.
+                // ArmyTroop research is left as it was loaded; every other type missing from the
+                // loaded file is added with level 0 (a loaded one keeps its level).
                 if(type == ResearchType.ArmyTroop)
                     continue;
-                ResearchMutableModels.Update(new ResearchMutableModel { Type = type, Level = 0 } );
+                ResearchMutableModels.Add(new ResearchMutableModel { Type = type, Level = 0 } );
             }
 			
 			// The pooled list goes back to the pool; it must not be used after this call.

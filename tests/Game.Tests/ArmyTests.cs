@@ -25,17 +25,20 @@ namespace Game.Tests
 	public class ArmyTests
 	{
 		private HomeSiteContext homeSite;
+		private GamePlayer player;
 
 		/// <summary>
 		/// Starts the game and sets up the player's base as its load does: an army camp (level 1,
 		/// room for 10 housing), a training center (ID 2) and an army laboratory (ID 3), each of
-		/// level 1, 1000 water and 50 rubies, and the base's models that the jobs read.
+		/// level 1, 1000 water and 50 rubies, and the base's models that the jobs read. A next run
+		/// passes the persistent folder and the game server of the run before.
 		/// </summary>
-		private void Start()
+		private string Start(string persistentPath = null, GameServerStandIn.GameServer server = null)
 		{
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			persistentPath = persistentPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath);
 			var printed = new List<string>();
-			var player = new GamePlayer(printed.Add);
+			player = new GamePlayer(printed.Add, server);
 			// The server gives a new player an empty layout: this base's buildings are set up below.
 			player.Server.UpdateDefaultLayout(new Dictionary<string, string> { { "Layout", "[]" } });
 			player.Run(300);
@@ -55,6 +58,7 @@ namespace Game.Tests
 			Get<PurchaseModel>().Initialize();
 			Get<SoundSetModel>().UISoundDescriptions = new Dictionary<UISoundType, SoundImmutableModel>();
 			Run(new InitializeTrainingCenterModelCommand());
+			return persistentPath;
 		}
 
 		private T Get<T>()
@@ -200,6 +204,23 @@ namespace Game.Tests
 			// Level 1 is the cap of a level 1 laboratory.
 			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
 			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
+		}
+
+		[Fact]
+		public void ARaisedResearchLevelComesBackInTheNextRun()
+		{
+			var path = Start();
+			Get<IComponentRepository<ResearchMutableModel, ResearchType>>().Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
+			Get<SelectResearchSignal>().Dispatch(ResearchType.ArmyCampCapacity);
+			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
+			// A saved training center fails the next start's load (its boost description isn't loaded yet).
+			Get<EntitySetModel>().EntityInstances.Remove(2);
+			Get<FakeData>().SaveData();
+
+			Start(path, player.Server);
+
+			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
+			Assert.Equal(11, Get<UnitService>().GetMaximumHousingSpace());
 		}
 
 		[Fact]

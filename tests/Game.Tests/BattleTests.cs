@@ -149,6 +149,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADeployedTroopSpawnsWhereItIsDroppedAndStartsTheBattle()
+		{
+			LoadFirstLevel();
+			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
+			// A level 1 gunner the player unlocked and trained, as the home site leaves them.
+			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 1 };
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
+			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(unit);
+			Get<Selection>().SelectedUnit = typeData.ID;
+			var state = Get<BattleSiteStateModel>();
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
+
+			Get<jalnemex.strategy.army.DeploySelectedArmyUnitSignal>().Dispatch(new Coordinate(1, 1));
+			player.Frames(5);
+
+			Assert.Equal(jalnemex.strategy.army.UnitType.AgressiveAttack, unit.UnitType);
+			Assert.Equal(new Coordinate(1, 1), unit.Coordinate);
+			Assert.Equal(BattleSiteStateType.Battle, state.State);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
 		public void TheBattleLogKeepsTheLastTenDefencesAndReadsThemBack()
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));

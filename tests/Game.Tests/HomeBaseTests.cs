@@ -135,6 +135,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASelectedBuildingIsUpgradedInstantlyForRubies()
+		{
+			LoadBase();
+
+			Get<SelectEntitySignal>().Dispatch(4);
+			Get<RequestSelectedEntityInstantUpgradePurchaseSignal>().Dispatch();
+
+			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
+			Assert.True(Amount(CurrencyType.Ruby) < 100);
+			Assert.Equal(1000, Amount(CurrencyType.Water));
+			Assert.Empty(Contracts(Get<ContractService>().GetUpgradeContracts));
+			Assert.Equal(1, Get<BuilderService>().GetFreeBuilderCount());
+			Assert.Equal(1000 + 3000, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
+
+			// Level 2 is the cap that the headquarters' level 1 sets: nothing more is bought.
+			var rubies = Amount(CurrencyType.Ruby);
+			Get<RequestSelectedEntityInstantUpgradePurchaseSignal>().Dispatch();
+			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(rubies, Amount(CurrencyType.Ruby));
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void ACollectorHandsItsProductionToTheStorages()
 		{
 			LoadBase();

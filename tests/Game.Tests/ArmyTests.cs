@@ -213,8 +213,6 @@ namespace Game.Tests
 			Get<IComponentRepository<ResearchMutableModel, ResearchType>>().Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
 			Get<SelectResearchSignal>().Dispatch(ResearchType.ArmyCampCapacity);
 			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
-			// A saved training center fails the next start's load (its boost description isn't loaded yet).
-			Get<EntitySetModel>().EntityInstances.Remove(2);
 			Get<FakeData>().SaveData();
 
 			Start(path, player.Server);

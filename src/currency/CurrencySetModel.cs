@@ -186,7 +186,7 @@ namespace jalnemex.strategy.currency
                 case CurrencyType.Speedup9:
                 case CurrencyType.Speedup10:
                     // Falls back to Token1 if the type is missing from Translation.
-                    var id = Translation.TryGetValue(type, out var token) ? token : SpeedUpTokenType.Token1;
+                    var id = Translation.TryGet(type, SpeedUpTokenType.Token1);
                     var cfg = GameConfigs.Get<SpeedupTokenConfig>(id);
                     return shortName ? TimeViewExtension.Default.DisplayTime(TimeSpan.FromSeconds(cfg.Time), 0, true, false) : cfg.Name;
                 case CurrencyType.VipPoint1:

@@ -14,15 +14,5 @@ namespace jalnemex.core.extensions
         {
             return dictionary == null || dictionary.Count == 0;
         }
-
-        /// <summary>
-        /// The value under the key, or the default value when the key is missing.
-        /// </summary>
-        public static TValue TryGet<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
-        {
-            TValue value;
-            dictionary.TryGetValue(key, out value);
-            return value;
-        }
     }
 }

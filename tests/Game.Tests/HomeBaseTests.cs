@@ -175,6 +175,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMenusCollectTakesTheSelectedCollectorAndCollectAllEveryCollectorOfItsCurrency()
+		{
+			LoadBase();
+			var mine = Get<CollectorService>().GetCollectorModel(3);
+			var pump = Get<CollectorService>().GetCollectorModel(5);
+			mine.CollectionTimestamp = pump.CollectionTimestamp = DateTime.Now.AddHours(-1);
+			int water = Amount(CurrencyType.Water);
+
+			Get<SelectEntitySignal>().Dispatch(3);
+			Get<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionSignal>().Dispatch(jalnemex.strategy.scene.userInterface.EntityActionType.Collect);
+			Assert.Equal(1000 + 200, Amount(CurrencyType.Gold));
+
+			mine.CollectionTimestamp = DateTime.Now.AddHours(-1);
+			Get<OffloadCollectorsSignal>().Dispatch(3, CurrencyType.Gold);
+
+			Assert.Equal(1000 + 400, Amount(CurrencyType.Gold));
+			// The pump makes water: it is left to fill.
+			Assert.Equal(water, Amount(CurrencyType.Water));
+			Assert.True(Get<CollectorService>().GetProducedAmount(pump).Amount > 0);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void AnObstacleIsRemovedForItsPriceAndGivesItsAward()
 		{
 			LoadBase();

@@ -218,6 +218,7 @@ namespace jalnemex.strategy.scene.homesite
 
 			// When a collector is offloaded, expired boosts are removed from all entities.
 			commandBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorSignal>().To<jalnemex.strategy.entity.boost.RemoveExpiredBoostsFromAllEntitiesCommand>();
+			commandBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorsSignal>().To<jalnemex.strategy.entity.collector.OffloadCollectorsCommand>();
 
 			// This binding is not in sequence. The commands run in the order listed, but a command
 			// that holds or fails does not stop the ones after it, so each check runs every second

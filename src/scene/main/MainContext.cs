@@ -442,8 +442,6 @@ namespace jalnemex.strategy.scene.main
 			commandBinder.Bind<jalnemex.strategy.entity.collector.DiscardCollectorProductSignal>().To<jalnemex.strategy.entity.collector.DiscardCollectorProductCommand>();
 			injectionBinder.Bind<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionSignal>().To<jalnemex.strategy.entity.collector.ExecuteCollectorStateTransitionCommand>();
-			injectionBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorsSignal>().ToSingleton().CrossContext();
-			commandBinder.Bind<jalnemex.strategy.entity.collector.OffloadCollectorsSignal>().To<jalnemex.strategy.entity.collector.OffloadCollectorsCommand>();
 			injectionBinder.Bind<jalnemex.strategy.entity.collector.SaveCollectorSetModelSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.entity.collector.SaveCollectorSetModelSignal>().To<jalnemex.strategy.entity.collector.SaveCollectorSetModelCommand>();
 			// jalnemex.strategy.entity.controller

@@ -26,7 +26,7 @@ namespace jalnemex.strategy.http
             AddField("Victory", System.Convert.ToInt32(BattleModel.Victory));
             AddField("Stars", BattleModel.EarnedStars);
             AddField("Cups", BattleModel.EarnedCups);
-            AddField("Destroyed", System.Convert.ToInt32(BattleModel.DestroyedBuildingPercentage));
+            AddField("Destroyed", System.Convert.ToInt32(BattleModel.DestroyedBuildingPercentage * 100));
             AddField("HqDestroyed", System.Convert.ToInt32(BattleModel.HeadquartersDestroyed));
             WriteLoot();
             WriteTroopsUsed();

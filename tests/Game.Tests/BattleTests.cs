@@ -8,11 +8,16 @@ using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.health;
 using jalnemex.strategy.entity.loot;
+using jalnemex.strategy.enemyRaid;
+using jalnemex.strategy.http;
 using jalnemex.strategy.scene.battlesite;
+using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.main;
 using jalnemex.strategy.scene.singlePlayerBattleSite;
 using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
+using jalnemex.strategy.scene.userInterface;
+using System.Linq;
 using strange.extensions.context.impl;
 using Xunit;
 
@@ -169,6 +174,102 @@ namespace Game.Tests
 			Assert.Equal(jalnemex.strategy.army.UnitType.AgressiveAttack, unit.UnitType);
 			Assert.Equal(new Coordinate(1, 1), unit.Coordinate);
 			Assert.Equal(BattleSiteStateType.Battle, state.State);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		private MainContext Main => (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+
+		/// <summary>Starts the game of the install at the given folder, against the given server (a new one when null).</summary>
+		private void StartInstall(string persistentPath, GameServerStandIn.GameServer server = null)
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath);
+			player = new GamePlayer(printed.Add, server);
+			player.Run(300);
+		}
+
+		/// <summary>
+		/// A defender's install starts and its base is on the server; another install, a player of
+		/// its own, attacks from the home site: the battle site searches the server for an opponent,
+		/// whose base is the defender's, and the attacker destroys its headquarters.
+		/// </summary>
+		private string FightAnotherPlayersBase(out List<EntityType> defenderBase)
+		{
+			string defenderPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			StartInstall(defenderPath);
+			var home = (MVCSContext)player.ContextOf("HomeSite");
+			defenderBase = home.injectionBinder.GetInstance<EntitySetModel>().EntityInstances.Values.Select(e => e.Type).OrderBy(t => t).ToList();
+
+			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), player.Server);
+			((MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<PlayerAttackSignal>().Dispatch();
+			player.Frames(100);
+			site = (MVCSContext)player.ContextOf("BattleSite");
+			Assert.NotNull(site);
+			// The battle screen's mediator dispatches it when it opens, and moves on to preparation once the opponent is loaded.
+			Get<PrepareBattleSignal>().Dispatch();
+			player.Frames(30);
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
+			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
+			Damage(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters), 1f);
+			return defenderPath;
+		}
+
+		[Fact]
+		public void AnotherPlayersBaseFromTheServerIsFoughtAndItsLootAndTrophiesReachThePlayersModels()
+		{
+			List<EntityType> defenderBase;
+			FightAnotherPlayersBase(out defenderBase);
+			var battle = Get<BattleModel>();
+
+			Assert.True(battle.IsMultiplayerBattle);
+			Assert.Equal(defenderBase, Get<EntitySetModel>().EntityInstances.Values.Select(e => e.Type).OrderBy(t => t).ToList());
+			Assert.True(battle.CupMaximum > 0 && battle.CupPenalty < 0);
+			Assert.True(battle.Victory);
+			Assert.Equal(battle.CupMaximum, battle.EarnedCups);
+			int loot = battle.EarnedResources[CurrencyType.Gold];
+			Assert.True(loot > 0);
+			var gold = Main.injectionBinder.GetInstance<CurrencySetModel>();
+			int goldBefore = gold.GetCurrencyInstanceByType(CurrencyType.Gold).Amount;
+
+			// The battle timer runs out.
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToNext);
+			Assert.Equal(BattleSiteStateType.BattleEnd, Get<BattleSiteStateModel>().State);
+			Assert.Equal(battle.CupMaximum, Main.injectionBinder.GetInstance<jalnemex.strategy.battleLog.BattleLogSetModel>().AttackLogs.Last().LootTrophies);
+			Main.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();
+			player.Frames(200);
+
+			Assert.Null(player.ContextOf("BattleSite"));
+			Assert.NotNull(player.ContextOf("HomeSite"));
+			Assert.Equal(battle.CupMaximum, Main.injectionBinder.GetInstance<jalnemex.strategy.player.PlayerModel>().League.Trophies);
+			Assert.Equal(goldBefore + loot, gold.GetCurrencyInstanceByType(CurrencyType.Gold).Amount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void AnAttackEndedBySurrenderReachesTheDefenderAsAnEnemyRaidOnItsNextStart()
+		{
+			List<EntityType> defenderBase;
+			string defenderPath = FightAnotherPlayersBase(out defenderBase);
+			int looted = Get<BattleModel>().EarnedResources[CurrencyType.Gold];
+			Get<EndBattleSignal>().Dispatch();
+			// The result waits for the home site, where the network updates again every UpdateInterval.
+			Main.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();
+			player.Frames(40, 1f);
+
+			StartInstall(defenderPath, player.Server);
+			var logs = Main.injectionBinder.GetInstance<jalnemex.strategy.battleLog.BattleLogSetModel>();
+			int gold = Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount;
+			// As the shield controller asks after a shield change, and the regained focus applies the raids due.
+			Main.injectionBinder.GetInstance<RequestGetDefensesSignal>().Dispatch();
+			player.Frames(40, 1f);
+			Main.injectionBinder.GetInstance<LoadEnemyRaidSignal>().Dispatch();
+
+			var raid = logs.DefenseLogs.Last();
+			Assert.Equal(-15, raid.LootTrophies);
+			Assert.False(raid.Victory);
+			// The headquarters is one of the six buildings that count.
+			Assert.Equal(17f, raid.Damage);
+			Assert.InRange(gold - Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount, looted - 1, looted + 1);
+			Assert.NotNull(Main.injectionBinder.GetInstance<EnemyRaidModel>().DefencesHappened.Single());
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

@@ -740,6 +740,9 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.EntitySetModelLoadedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.ExecuteBattleSiteStateTransitionSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.LoadBattleSiteSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.battlesite.LoadBattleSiteSignal>().InSequence()
+				.To<jalnemex.strategy.scene.homesite.UnloadHomeSiteCommand>()
+				.To<jalnemex.strategy.scene.battlesite.LoadBattleSiteCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.battlesite.StartBattleSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.camera
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.CameraModel>().ToSingleton().CrossContext();
@@ -765,6 +768,10 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityAddedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityUpgradedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().InSequence()
+				.To<jalnemex.strategy.scene.battlesite.UnloadBattleSiteCommand>()
+				.To<jalnemex.strategy.scene.singlePlayerBattleSite.UnloadSinglePlayerBattleSiteCommand>()
+				.To<LoadHomeSiteCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.UpHomeSitePointerSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.loading
 			injectionBinder.Bind<jalnemex.strategy.scene.loading.ReloadGameSignal>().ToSingleton().CrossContext();

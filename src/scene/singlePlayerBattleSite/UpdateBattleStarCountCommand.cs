@@ -34,8 +34,10 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
 
 			if (headQuartersDestroyed) ++earnedStarsCount;
 
-			// Any single star counts as a victory.
+			// Any single star counts as a victory, which earns the trophies at stake; a battle without
+			// one costs the penalty.
 			BattleModel.Victory = earnedStarsCount > 0;
+			BattleModel.EarnedCups = BattleModel.Victory ? BattleModel.CupMaximum : BattleModel.CupPenalty;
 			// The signal fires only when the count changes, so repeated runs with the same result
 			// stay silent.
 			if (BattleModel.EarnedStars != earnedStarsCount)

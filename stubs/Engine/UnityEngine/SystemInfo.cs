@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.SystemInfo: facts about this machine (the device id is stable per machine and user).
+// Stand-in for UnityEngine.SystemInfo: facts about this machine (the device id is stable per machine, user and
+// persistent folder: each install of the game on the machine is a device of its own).
 using System;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -12,7 +13,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+				byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName + "/" + Application.persistentDataPath));
 				return Convert.ToHexString(hash).ToLowerInvariant();
 			}
 		}

@@ -221,6 +221,8 @@ namespace Game.Tests
 			var battle = Get<BattleModel>();
 
 			Assert.True(battle.IsMultiplayerBattle);
+			// The start read the match prices that the battle selection charges by headquarters level.
+			Assert.Equal(50, Main.injectionBinder.GetInstance<jalnemex.strategy.multiplayer.MatchMakingModel>().GetMatchDescription(1).Price);
 			Assert.Equal(defenderBase, Get<EntitySetModel>().EntityInstances.Values.Select(e => e.Type).OrderBy(t => t).ToList());
 			Assert.True(battle.CupMaximum > 0 && battle.CupPenalty < 0);
 			Assert.True(battle.Victory);

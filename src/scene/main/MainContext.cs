@@ -22,7 +22,8 @@ namespace jalnemex.strategy.scene.main
 	/// 1. the UI roots and UIControllerNew, which the scene contexts read from this context;
 	/// 2. the file services and the resource descriptions, which every later load reads through;
 	/// 3. the configs, then the models that read them: the application model, the settings, the
-	/// experience, the sounds, the shield, the store, the speed-up tokens and the leagues;
+	/// experience, the sounds, the shield, the store, the speed-up tokens, the leagues and the match
+	/// prices;
 	/// 4. the player's and the enemy's JalnemexContext with their entity sets, then the shared
 	/// models, services, signals and repositories of the game's parts;
 	/// 5. the server's addresses and the connection (login and handshake), which the home site's
@@ -110,6 +111,7 @@ namespace jalnemex.strategy.scene.main
 				.To<jalnemex.strategy.currency.InitializeCurrencyStoreSetModelCommand>()
 				.To<jalnemex.strategy.speedUpToken.InitializeSpeedUpTokenSetModelCommand>()
 				.To<jalnemex.strategy.league.LoadLeaguesCommand>()
+				.To<jalnemex.strategy.multiplayer.InitializeMatchMakingModelCommand>()
 				.To<jalnemex.strategy.http.LoadHttpModelCommand>()
 				.To<jalnemex.strategy.http.HttpConnectCommand>()
 				.To<LoadHomeSiteCommand>()

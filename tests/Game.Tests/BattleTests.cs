@@ -188,16 +188,19 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// A defender's install starts and its base is on the server; another install, a player of
-		/// its own, attacks from the home site: the battle site searches the server for an opponent,
-		/// whose base is the defender's, and the attacker destroys its headquarters.
+		/// A defender's install starts, moves a wall (ID 8) of its base, which its home site saves on
+		/// the server; another install, a player of its own, attacks from the home site: the battle
+		/// site searches the server for an opponent, the defender, and the attacker destroys its
+		/// headquarters.
 		/// </summary>
-		private string FightAnotherPlayersBase(out List<EntityType> defenderBase)
+		private string FightAnotherPlayersBase()
 		{
 			string defenderPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			StartInstall(defenderPath);
 			var home = (MVCSContext)player.ContextOf("HomeSite");
-			defenderBase = home.injectionBinder.GetInstance<EntitySetModel>().EntityInstances.Values.Select(e => e.Type).OrderBy(t => t).ToList();
+			home.injectionBinder.GetInstance<EntitySetModel>().EntityInstances[8].Coordinates = new UnityEngine.Vector2(30, 14);
+			home.injectionBinder.GetInstance<EntityRepositionAppliedSignal>().Dispatch(8, new UnityEngine.Vector2(30, 14));
+			player.Frames(40, 1f);
 
 			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), player.Server);
 			((MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<PlayerAttackSignal>().Dispatch();
@@ -216,14 +219,14 @@ namespace Game.Tests
 		[Fact]
 		public void AnotherPlayersBaseFromTheServerIsFoughtAndItsLootAndTrophiesReachThePlayersModels()
 		{
-			List<EntityType> defenderBase;
-			FightAnotherPlayersBase(out defenderBase);
+			FightAnotherPlayersBase();
 			var battle = Get<BattleModel>();
 
 			Assert.True(battle.IsMultiplayerBattle);
 			// The start read the match prices that the battle selection charges by headquarters level.
 			Assert.Equal(50, Main.injectionBinder.GetInstance<jalnemex.strategy.multiplayer.MatchMakingModel>().GetMatchDescription(1).Price);
-			Assert.Equal(defenderBase, Get<EntitySetModel>().EntityInstances.Values.Select(e => e.Type).OrderBy(t => t).ToList());
+			Assert.Equal(10, Get<EntitySetModel>().EntityInstances.Count);
+			Assert.Equal(new UnityEngine.Vector2(30, 14), Get<EntitySetModel>().EntityInstances[8].Coordinates);
 			Assert.True(battle.CupMaximum > 0 && battle.CupPenalty < 0);
 			Assert.True(battle.Victory);
 			Assert.Equal(battle.CupMaximum, battle.EarnedCups);
@@ -249,8 +252,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnAttackEndedBySurrenderReachesTheDefenderAsAnEnemyRaidOnItsNextStart()
 		{
-			List<EntityType> defenderBase;
-			string defenderPath = FightAnotherPlayersBase(out defenderBase);
+			string defenderPath = FightAnotherPlayersBase();
 			int looted = Get<BattleModel>().EarnedResources[CurrencyType.Gold];
 			Get<EndBattleSignal>().Dispatch();
 			// The result waits for the home site, where the network updates again every UpdateInterval.

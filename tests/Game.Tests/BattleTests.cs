@@ -190,8 +190,7 @@ namespace Game.Tests
 		/// <summary>
 		/// A defender's install starts, moves a wall (ID 8) of its base, which its home site saves on
 		/// the server; another install, a player of its own, attacks from the home site: the battle
-		/// site searches the server for an opponent, the defender, and the attacker destroys its
-		/// headquarters.
+		/// site searches the server for an opponent, the defender, and the battle starts.
 		/// </summary>
 		private string FightAnotherPlayersBase()
 		{
@@ -212,7 +211,6 @@ namespace Game.Tests
 			player.Frames(30);
 			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
 			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
-			Damage(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters), 1f);
 			return defenderPath;
 		}
 
@@ -221,6 +219,7 @@ namespace Game.Tests
 		{
 			FightAnotherPlayersBase();
 			var battle = Get<BattleModel>();
+			Damage(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters), 1f);
 
 			Assert.True(battle.IsMultiplayerBattle);
 			// The start read the match prices that the battle selection charges by headquarters level.
@@ -250,29 +249,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnAttackEndedBySurrenderReachesTheDefenderAsAnEnemyRaidOnItsNextStart()
+		public void ASurrenderWithoutStarsCostsThePenaltyAndReachesTheDefenderAsAWonDefenceOnItsNextStart()
 		{
 			string defenderPath = FightAnotherPlayersBase();
+			// Half of the gold storage's loot, no building destroyed, then the player surrenders.
+			Damage(Get<EntityService>().GetFirstEntityID(EntityType.GoldStorage), 0.5f);
 			int looted = Get<BattleModel>().EarnedResources[CurrencyType.Gold];
 			Get<EndBattleSignal>().Dispatch();
+			Assert.False(Get<BattleModel>().Victory);
+			Assert.Equal(-15, Get<BattleModel>().EarnedCups);
 			// The result waits for the home site, where the network updates again every UpdateInterval.
 			Main.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();
 			player.Frames(40, 1f);
 
 			StartInstall(defenderPath, player.Server);
 			var logs = Main.injectionBinder.GetInstance<jalnemex.strategy.battleLog.BattleLogSetModel>();
-			int gold = Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount;
+			var gold = Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold);
+			int goldBefore = gold.Amount;
 			// As the shield controller asks after a shield change, and the regained focus applies the raids due.
 			Main.injectionBinder.GetInstance<RequestGetDefensesSignal>().Dispatch();
 			player.Frames(40, 1f);
 			Main.injectionBinder.GetInstance<LoadEnemyRaidSignal>().Dispatch();
 
 			var raid = logs.DefenseLogs.Last();
-			Assert.Equal(-15, raid.LootTrophies);
-			Assert.False(raid.Victory);
-			// The headquarters is one of the six buildings that count.
-			Assert.Equal(17f, raid.Damage);
-			Assert.InRange(gold - Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount, looted - 1, looted + 1);
+			Assert.True(raid.Victory);
+			Assert.Equal(15, raid.LootTrophies);
+			Assert.Equal(0f, raid.Damage);
+			Assert.Equal(15, Main.injectionBinder.GetInstance<jalnemex.strategy.player.PlayerModel>().League.Trophies);
+			Assert.Equal(1, Main.injectionBinder.GetInstance<jalnemex.strategy.StatisticsModel>().DefencesWon);
+			Assert.InRange(goldBefore - gold.Amount, looted - 1, looted + 1);
 			Assert.NotNull(Main.injectionBinder.GetInstance<EnemyRaidModel>().DefencesHappened.Single());
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}

@@ -103,6 +103,12 @@ namespace GameServerStandIn
 			state.UpdateDefaultLayout(new Dictionary<string, string>(fields));
 		}
 
+		/// <summary>The telemetry requests that the player has sent, each as the JSON record kept of it (params, Version, SysInfo_…).</summary>
+		public List<string> TelemetryOf(string playerId)
+		{
+			return state.TelemetryOf(playerId);
+		}
+
 		private static X509Certificate2 MakeCertificate()
 		{
 			using (RSA key = RSA.Create(2048))

@@ -591,6 +591,16 @@ namespace GameServerStandIn
 			return Ok();
 		}
 
+		/// <summary>The telemetry requests the player has sent, each as the JSON record kept of it.</summary>
+		public List<string> TelemetryOf(string playerId)
+		{
+			lock (gate)
+			{
+				PlayerRecord player = Find(playerId);
+				return player == null ? new List<string>() : player.Telemetry.Select(record => record.ToJsonString(JsonOptions)).ToList();
+			}
+		}
+
 		private AllianceRecord AllianceOf(PlayerRecord player)
 		{
 			AllianceRecord alliance;

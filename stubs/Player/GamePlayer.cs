@@ -60,6 +60,10 @@ public class GamePlayer
 		}
 		Server = runningServer = server;
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerServerData"), Server.PlayerServerData);
+		// The game reads its telemetry server from its network config, which the host's build ships: the stand-in.
+		JsonData network = JsonMapper.ToObject(Resources.Load<TextAsset>("data/config/Network").text);
+		network["TelemetryServer"] = Server.SecureAddress;
+		Resources.AddText("data/config/Network", network.ToJson());
 		UnityEngine.Networking.UnityWebRequest.TrustedCertificate = GameServer.Certificate;
 	}
 
@@ -141,6 +145,7 @@ public class GamePlayer
 		int framesAfterHomeSite = -1;
 		for (int frame = 0; frame < frameLimit && framesAfterHomeSite < 30; frame++)
 		{
+			KeepServerData();
 			WaitForNetwork();
 			EngineLoop.Frame(deltaTime);
 			ReportContexts();
@@ -158,6 +163,7 @@ public class GamePlayer
 	{
 		for (int frame = 0; frame < count; frame++)
 		{
+			KeepServerData();
 			WaitForNetwork();
 			EngineLoop.Frame(deltaTime);
 			ReportContexts();
@@ -172,6 +178,19 @@ public class GamePlayer
 		GameObject root;
 		ContextView contextView = sceneRoots.TryGetValue(sceneName, out root) && root != null ? root.GetComponent<ContextView>() : null;
 		return contextView != null ? contextView.context : null;
+	}
+
+	/// <summary>
+	/// Writes the server data file again when the game has deleted it (a profile reset deletes the persistent
+	/// files before it reloads), so that the game keeps talking to the stand-in and not to the address in the code.
+	/// </summary>
+	private void KeepServerData()
+	{
+		string file = Path.Combine(Application.persistentDataPath, "PlayerServerData");
+		if (!File.Exists(file))
+		{
+			File.WriteAllText(file, Server.PlayerServerData);
+		}
 	}
 
 	/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using jalnemex.strategy.application.contorller;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.http;
 using jalnemex.strategy.league;
@@ -8,6 +9,7 @@ using jalnemex.strategy.player;
 using jalnemex.strategy.playerProfile;
 using jalnemex.strategy.scene.loading;
 using jalnemex.strategy.scene.main;
+using jalnemex.strategy.telemetry;
 using Xunit;
 
 namespace Game.Tests
@@ -47,8 +49,16 @@ namespace Game.Tests
 			Assert.Contains("\"Matchmaking\":\"" + player.Server.SecureAddress + "\"", saved);
 		}
 
+		private void LogInByEmail(string password)
+		{
+			Get<PlayerProfileModel>().Email = "player@example.org";
+			Get<PlayerProfileModel>().Password = password;
+			Get<HttpLoginEmail>().Dispatch();
+			player.Frames(3);
+		}
+
 		[Fact]
-		public void AnAccountRegistersOnceAndLogsInByEmailOnlyWithItsPassword()
+		public void AnAccountRegistersOnceAndLogsInByEmailOnlyWithItsPasswordAlsoOnceUpdated()
 		{
 			StartGame();
 			var profile = Get<PlayerProfileModel>();
@@ -66,16 +76,23 @@ namespace Game.Tests
 			player.Frames(3);
 			Assert.Equal(new[] { true, false }, registered);
 
-			profile.Email = "player@example.org";
-			profile.Password = "wrong";
-			Get<HttpLoginEmail>().Dispatch();
+			LogInByEmail("wrong");
+			Assert.Null(profile.Email);
+			LogInByEmail("secret");
+			Assert.Equal(new[] { false, true }, loggedIn);
+
+			// Its password updated, the account logs out and logs in again with the new one.
+			var updated = new List<bool>();
+			Get<UpdateStatusSignal>().AddListener(updated.Add);
+			profile.Password = "new";
+			Get<HttpUpdateAccount>().Dispatch();
+			player.Frames(3);
+			Get<HttpLogout>().Dispatch();
 			player.Frames(3);
 			Assert.Null(profile.Email);
-			profile.Email = "player@example.org";
-			profile.Password = "secret";
-			Get<HttpLoginEmail>().Dispatch();
-			player.Frames(3);
-			Assert.Equal(new[] { false, true }, loggedIn);
+			LogInByEmail("new");
+			Assert.Equal(new[] { true }, updated);
+			Assert.Equal(new[] { false, true, true }, loggedIn);
 		}
 
 		[Fact]
@@ -158,6 +175,36 @@ namespace Game.Tests
 			player.Frames(5);
 
 			Assert.True(Get<LoadingModel>().Unloaded);
+		}
+
+		[Fact]
+		public void AResetProfileReloadsTheGameConnectedAsANewPlayer()
+		{
+			StartGame();
+			string oldId = Get<PlayerProfileModel>().ID;
+
+			Get<HttpService>().ResetProfile();
+			player.Frames(100);
+
+			main = (MainContext)player.ContextOf("Loading");
+			Assert.Equal(HttpState.Connected, Get<HttpModel>().State);
+			Assert.False(string.IsNullOrEmpty(Get<PlayerProfileModel>().ID));
+			Assert.NotEqual(oldId, Get<PlayerProfileModel>().ID);
+		}
+
+		[Fact]
+		public void LosingFocusSendsTheTelemetryEventsToTheTelemetryServer()
+		{
+			StartGame();
+			Get<Telemetry>().EventLookForOpponent();
+
+			Get<ApplicationLostFocusSignal>().Dispatch();
+			player.Frames(3);
+
+			string sent = Assert.Single(player.Server.TelemetryOf(Get<PlayerProfileModel>().ID));
+			Assert.Contains("\"type\":" + (int)TelemetryEvent.LookForOpponent + ",", sent);
+			Assert.Contains("\"type\":" + (int)TelemetryEvent.AppLostFocus + ",", sent);
+			Assert.Empty(Get<Telemetry>().Records);
 		}
 	}
 }

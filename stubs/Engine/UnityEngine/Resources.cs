@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources: text assets are the files under the Resources folder next to the running
 // assembly (tried with the extensions .txt, .json, .csv, .bytes, .xml, .yaml, then none); art is not rebuilt,
 // so a sprite is a blank placeholder named after its path and LoadAll of sprites finds none; a GameObject
-// prefab is only found if the host registered it with AddPrefab.
+// prefab is only found if the host registered it with AddPrefab; a text the host registered with AddText
+// stands in for the file at its path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +24,12 @@ namespace UnityEngine
 			prefab.isAsset = true;
 			EngineLoop.Retire(prefab);
 			prefabs[path] = prefab;
+		}
+
+		// Host hook: the text of the file at path, as the host's build would ship it.
+		public static void AddText(string path, string text)
+		{
+			loaded["text:" + path] = new TextAsset(Path.GetFileName(path), text, Encoding.UTF8.GetBytes(text));
 		}
 
 		public static T Load<T>(string path) where T : Object

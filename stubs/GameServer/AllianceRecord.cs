@@ -10,8 +10,6 @@ namespace GameServerStandIn
 		public JsonObject Info;
 		public readonly List<string> MemberIds = new List<string>();
 		public readonly List<JsonObject> Mail = new List<JsonObject>();
-		/// <summary>The alliance's own (local) chat.</summary>
-		public readonly List<JsonNode> Chat = new List<JsonNode>();
 
 		public string Id
 		{

@@ -109,6 +109,18 @@ namespace GameServerStandIn
 			return state.TelemetryOf(playerId);
 		}
 
+		/// <summary>Adds an alliance with no members yet, as other players made it (a JSON object with Name, Location, ClanType, MinimumTrophies…); returns its Id.</summary>
+		public string AddAlliance(string infoJson)
+		{
+			return state.AddAlliance(infoJson);
+		}
+
+		/// <summary>The mail sent to the alliance, each as the JSON record kept of it.</summary>
+		public List<string> MailOf(string allianceId)
+		{
+			return state.MailOf(allianceId);
+		}
+
 		private static X509Certificate2 MakeCertificate()
 		{
 			using (RSA key = RSA.Create(2048))

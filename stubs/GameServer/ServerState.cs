@@ -1,7 +1,7 @@
 // Stand-in for the game's server: answers each Method that the game's requests send, with what the
 // commands' Success() read, from and into what it keeps in memory: devices and email accounts, each
 // player's state (profile fields, layout, army, research, contracts, collectors, single-player, VIP,
-// shield, attacks suffered), battles, alliances and their mail, chat, telemetry. Refusals that the
+// shield, attacks suffered), battles, alliances and their mail, telemetry. Refusals that the
 // game reads from the reply (register, login_email, update_account) come as an "error" key; requests
 // it can't serve get an HTTP error status, which the game treats as a failed request.
 using System;
@@ -32,7 +32,7 @@ namespace GameServerStandIn
 		private const int TopSize = 100;
 		/// <summary>The name of a player who hasn't chosen one: the game's default, which its name quest and prompt look for.</summary>
 		private const string DefaultName = "Player";
-		private const int GlobalTop = 0, GlobalChat = 1, InviteOnly = 1;
+		private const int InviteOnly = 1;
 
 		private static readonly string[] ProfileNumbers = { "Xp", "Gold", "Water", "Ruby", "Trophies", "BestTrophies", "AttacksWon", "DefencesWon", "TroopsDonated", "TroopsReceived" };
 		private static readonly string[] SyncedFields = ProfileNumbers.Concat(new[] { "Name", "Power", "TutorialFinished" }).ToArray();
@@ -50,7 +50,6 @@ namespace GameServerStandIn
 		private readonly Dictionary<string, AccountRecord> accounts = new Dictionary<string, AccountRecord>(StringComparer.OrdinalIgnoreCase);
 		private readonly Dictionary<string, AllianceRecord> alliances = new Dictionary<string, AllianceRecord>();
 		private readonly Dictionary<int, BattleRecord> battles = new Dictionary<int, BattleRecord>();
-		private readonly List<JsonNode> globalChat = new List<JsonNode>();
 		private readonly JsonArray specialOffers = new JsonArray();
 		/// <summary>What update_default_layout sent: the layout and currencies a new player starts with.</summary>
 		private string defaultLayout;
@@ -177,24 +176,12 @@ namespace GameServerStandIn
 					return GetTop(player);
 				case "telemetry":
 					return Telemetry(player, form);
-				case "create_alliance":
-					return CreateAlliance(player, JsonNode.Parse(Required(form, "Data")).AsObject());
 				case "join_alliance":
 					return JoinAlliance(player, Required(form, "Alliance"));
-				case "leave_alliance":
-					LeaveAlliance(player);
-					return Ok();
 				case "get_alliance":
 					return GetAlliance(Required(form, "Alliance"));
-				case "top_alliances":
-					return TopAlliances(player, int.Parse(Get(form, "Data") ?? "0"));
 				case "mail_alliance":
 					return MailAlliance(player, Required(form, "Message"));
-				case "get_chat":
-					return GetChat(player, int.Parse(Required(form, "Data")));
-				case "global_chat_message":
-				case "local_chat_message":
-					return ChatMessage(player, method == "global_chat_message", JsonNode.Parse(Required(form, "Data")).AsObject());
 				default:
 					return Error(400, "unknown method " + method);
 			}
@@ -633,21 +620,36 @@ namespace GameServerStandIn
 			return new JsonObject { ["Info"] = alliance.Info.DeepClone(), ["Members"] = members };
 		}
 
-		private Reply CreateAlliance(PlayerRecord player, JsonObject info)
+		/// <summary>
+		/// Adds an alliance with no members yet, as other players made it (the game makes its own alliances
+		/// offline): Name, Description, Location, ClanType, MinimumTrophies, BadgeBackgroundId, BadgeIconId. Returns its Id.
+		/// </summary>
+		public string AddAlliance(string infoJson)
 		{
-			var alliance = new AllianceRecord { Info = new JsonObject() };
-			foreach (string key in new[] { "Name", "Description", "Location", "BadgeBackgroundId", "BadgeIconId" })
+			lock (gate)
 			{
-				alliance.Info[key] = info[key] is JsonValue value ? value.ToString() : null;
+				JsonObject info = JsonNode.Parse(infoJson).AsObject();
+				var alliance = new AllianceRecord { Info = new JsonObject() };
+				foreach (string key in new[] { "Name", "Description", "Location", "BadgeBackgroundId", "BadgeIconId" })
+				{
+					alliance.Info[key] = info[key] is JsonValue value ? value.ToString() : null;
+				}
+				alliance.Info["ClanType"] = Int(info["ClanType"]);
+				alliance.Info["MinimumTrophies"] = Int(info["MinimumTrophies"]);
+				alliance.Info["Id"] = "A" + ++lastAllianceId;
+				alliances.Add(alliance.Id, alliance);
+				return alliance.Id;
 			}
-			alliance.Info["ClanType"] = Int(info["ClanType"]);
-			alliance.Info["MinimumTrophies"] = Int(info["MinimumTrophies"]);
-			alliance.Info["Id"] = "A" + ++lastAllianceId;
-			alliances.Add(alliance.Id, alliance);
-			LeaveAlliance(player);
-			alliance.MemberIds.Add(player.Id);
-			player.AllianceId = alliance.Id;
-			return Ok(AllianceModel(alliance));
+		}
+
+		/// <summary>The mail sent to the alliance, each as the JSON record kept of it (Id, Name, Text, Timestamp).</summary>
+		public List<string> MailOf(string allianceId)
+		{
+			lock (gate)
+			{
+				AllianceRecord alliance;
+				return alliances.TryGetValue(allianceId, out alliance) ? alliance.Mail.Select(mail => mail.ToJsonString(JsonOptions)).ToList() : new List<string>();
+			}
 		}
 
 		private Reply JoinAlliance(PlayerRecord player, string allianceId)
@@ -686,21 +688,6 @@ namespace GameServerStandIn
 			return alliances.TryGetValue(allianceId, out alliance) ? Ok(AllianceModel(alliance)) : Error(404, "unknown alliance");
 		}
 
-		/// <summary>Alliances by their members' trophies; the local top holds those at the location of the player's alliance.</summary>
-		private Reply TopAlliances(PlayerRecord player, int topType)
-		{
-			AllianceRecord own = AllianceOf(player);
-			string location = own == null ? null : (string)own.Info["Location"];
-			var top = new JsonArray();
-			foreach (AllianceRecord alliance in alliances.Values
-				.Where(alliance => topType == GlobalTop || (string)alliance.Info["Location"] == location)
-				.OrderByDescending(alliance => alliance.MemberIds.Sum(id => Find(id).Number("Trophies"))).Take(TopSize))
-			{
-				top.Add(alliance.Info.DeepClone());
-			}
-			return Ok(new JsonObject { ["TopType"] = topType, ["Members"] = top });
-		}
-
 		private Reply MailAlliance(PlayerRecord player, string message)
 		{
 			AllianceRecord alliance = AllianceOf(player);
@@ -709,31 +696,6 @@ namespace GameServerStandIn
 				return Error(403, "not in an alliance");
 			}
 			alliance.Mail.Add(new JsonObject { ["Id"] = player.Id, ["Name"] = player.Name, ["Text"] = message, ["Timestamp"] = DateTime.UtcNow.Ticks.ToString() });
-			return Ok();
-		}
-
-		/// <summary>Global chat is everyone's; local chat is the player's alliance's.</summary>
-		private Reply GetChat(PlayerRecord player, int chatType)
-		{
-			AllianceRecord alliance = AllianceOf(player);
-			IEnumerable<JsonNode> messages = chatType == GlobalChat ? globalChat : alliance == null ? new List<JsonNode>() : alliance.Chat;
-			return Ok(new JsonArray(messages.Select(message => message.DeepClone()).ToArray()));
-		}
-
-		private Reply ChatMessage(PlayerRecord player, bool global, JsonObject message)
-		{
-			AllianceRecord alliance = AllianceOf(player);
-			if (!global && alliance == null)
-			{
-				return Error(403, "not in an alliance");
-			}
-			if (alliance != null)
-			{
-				message["AllianceId"] = alliance.Id;
-				message["BadgeIconId"] = Clone(alliance.Info["BadgeIconId"]);
-				message["BadgeBackgroundId"] = Clone(alliance.Info["BadgeBackgroundId"]);
-			}
-			(global ? globalChat : alliance.Chat).Add(message);
 			return Ok();
 		}
 

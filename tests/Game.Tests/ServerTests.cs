@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using jalnemex.strategy.alliance;
 using jalnemex.strategy.application.contorller;
+using jalnemex.strategy.chat;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.http;
 using jalnemex.strategy.league;
@@ -9,6 +11,7 @@ using jalnemex.strategy.player;
 using jalnemex.strategy.playerProfile;
 using jalnemex.strategy.scene.loading;
 using jalnemex.strategy.scene.main;
+using jalnemex.strategy.specialOffers;
 using jalnemex.strategy.telemetry;
 using Xunit;
 
@@ -205,6 +208,73 @@ namespace Game.Tests
 			Assert.Contains("\"type\":" + (int)TelemetryEvent.LookForOpponent + ",", sent);
 			Assert.Contains("\"type\":" + (int)TelemetryEvent.AppLostFocus + ",", sent);
 			Assert.Empty(Get<Telemetry>().Records);
+		}
+
+		[Fact]
+		public void TheSpecialOffersFetchedFromTheServerAreShown()
+		{
+			StartGame();
+			player.Server.AddSpecialOffer("{\"ID\":\"weekend\",\"Title\":\"Weekend\",\"Subtitle\":\"\",\"Subtitle2\":\"\",\"ImageUrl\":\"\",\"ImageUrlSmall\":\"\",\"Discount\":\"\",\"Theme\":\"Red\",\"ValidUntil\":\""
+				+ DateTime.UtcNow.AddHours(1).ToString("o") + "\",\"Offers\":{\"Gems\":50}}");
+
+			Get<HttpSpecialOffersSignal>().Dispatch();
+			player.Frames(3);
+
+			Assert.True(Get<SpecialOffersModel>().GetSpecialOffer("weekend").Active);
+		}
+
+		[Fact]
+		public void AnAllianceIsMadeLeftAndRankedOfflineAsTheGamesAllianceTestRunsIt()
+		{
+			StartGame();
+			var created = new List<string>();
+			var tops = new List<AllianceTopModel>();
+			Get<AllianceUpdatedSignal>().AddListener(() => created.Add(Get<PlayerModel>().Alliance.Info.Name));
+			Get<AllianceTopSignal>().AddListener(tops.Add);
+
+			Get<AllianceTest>().StartTest();
+
+			Assert.Equal(new[] { "TestAlliance", null }, created);
+			Assert.Null(Get<PlayerModel>().Alliance.Info.Id);
+			Assert.Equal(AllianceTopType.Global, Assert.Single(tops).Type);
+			Assert.NotEmpty(tops[0].Alliances);
+		}
+
+		[Fact]
+		public void JoiningAnAllianceAtTheServerMakesItThePlayersWhichItsMailReaches()
+		{
+			StartGame();
+			string open = player.Server.AddAlliance("{\"Name\":\"Wolves\",\"Location\":\"Latvia\",\"ClanType\":0,\"MinimumTrophies\":0}");
+			string closed = player.Server.AddAlliance("{\"Name\":\"Owls\",\"ClanType\":1}");
+			var alliances = Get<AllianceService>();
+
+			alliances.JoinAlliance(closed);
+			player.Frames(3);
+			Assert.Null(Get<PlayerModel>().Alliance.Info.Id);
+			alliances.JoinAlliance(open);
+			player.Frames(5);
+			alliances.SendMail("Hello");
+			player.Frames(3);
+
+			AllianceModel alliance = Get<PlayerModel>().Alliance;
+			Assert.Equal("Wolves", alliance.Info.Name);
+			Assert.Equal(Get<PlayerProfileModel>().ID, Assert.Single(alliance.Members).Id);
+			Assert.Contains("\"Text\":\"Hello\"", Assert.Single(player.Server.MailOf(open)));
+		}
+
+		[Fact]
+		public void TheChatIsReadAndWrittenOfflineAsTheGamesChatTestRunsIt()
+		{
+			StartGame();
+			var chat = Get<ChatModel>();
+
+			Get<ChatTest>().StartTest();
+			Get<ChatService>().RequestChat(ChatType.Global);
+			Get<ChatService>().SendMessage(ChatType.Global, "hi all");
+
+			Assert.Equal("test-message", chat.LocalMessages[chat.LocalMessages.Count - 1].Text);
+			Assert.Equal("hi all", chat.GlobalMessages[chat.GlobalMessages.Count - 1].Text);
+			Assert.Equal(Get<PlayerProfileModel>().ID, chat.GlobalMessages[chat.GlobalMessages.Count - 1].Id);
 		}
 	}
 }

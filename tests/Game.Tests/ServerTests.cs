@@ -1,18 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using jalnemex.core.repositories;
 using jalnemex.strategy.alliance;
+using jalnemex.strategy.army;
 using jalnemex.strategy.application.contorller;
 using jalnemex.strategy.chat;
+using jalnemex.strategy.contracts.model;
+using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.collector;
 using jalnemex.strategy.http;
+using jalnemex.strategy.http.controller;
 using jalnemex.strategy.league;
 using jalnemex.strategy.player;
 using jalnemex.strategy.playerProfile;
 using jalnemex.strategy.scene.loading;
 using jalnemex.strategy.scene.main;
+using jalnemex.strategy.services;
 using jalnemex.strategy.specialOffers;
 using jalnemex.strategy.telemetry;
+using jalnemex.strategy.vip;
 using Xunit;
 
 namespace Game.Tests
@@ -138,6 +146,43 @@ namespace Game.Tests
 			Assert.Equal(3, headquarters.Level);
 			Assert.Equal(new UnityEngine.Vector2(10, 12), headquarters.Coordinates);
 			Assert.Equal(3, Get<PlayerProfileModel>().PrevHqLevel);
+		}
+
+		[Fact]
+		public void TheArmyCollectorsContractsAndVipSentComeBackFromTheServer()
+		{
+			StartGame();
+			var army = Get<UnitService>().UnitMutableModels;
+			var collectors = Get<IComponentRepository<CollectorMutableModel, int>>();
+			var contracts = Get<ICrudRepository<Contract>>();
+			army.Clear();
+			army.Add(new UnitRuntimeData { ID = 5, EntityId = 7, HomeBuilding = 2 });
+			collectors.Clear();
+			collectors.Add(new CollectorMutableModel(4, CurrencyType.Gold) { ProducedAmount = 120 });
+			contracts.Clear();
+			contracts.Add(new Contract { ID = 9, Type = ContractType.Building, EntityId = 2, State = ContractState.Running, EndTime = DateTime.Now.AddHours(1) });
+			Get<VipStatusModel>().Level = 3;
+			Get<HttpUpdateContracts>().Dispatch();
+			Get<HttpUpdateArmy>().Dispatch();
+			Get<HttpUpdateCollectors>().Dispatch();
+			Get<HttpUpdateVipSignal>().Dispatch();
+			player.Frames(3);
+			army.Clear();
+			collectors.Clear();
+			contracts.Clear();
+			Get<VipStatusModel>().Level = 0;
+
+			Get<HttpGetPlayer>().Dispatch();
+			player.Frames(3);
+			Assert.Equal(ContractState.Running, contracts.GetByID(9).State);
+			contracts.Clear();
+			Get<HttpGetContracts>().Dispatch();
+			player.Frames(3);
+
+			Assert.Equal(2, army.GetByID(5).HomeBuilding);
+			Assert.Equal(120, collectors.GetByOwner(4).ProducedAmount);
+			Assert.Equal(3, Get<VipStatusModel>().Level);
+			Assert.Equal(2, contracts.GetByID(9).EntityId);
 		}
 
 		[Fact]

@@ -10,6 +10,7 @@ using jalnemex.strategy.contracts.model;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.collector;
+using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.http;
 using jalnemex.strategy.http.controller;
 using jalnemex.strategy.league;
@@ -107,6 +108,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALinkedEmailReloadsTheGameAndThenLogsIntoThePlayer()
+		{
+			StartGame();
+			string id = Get<PlayerProfileModel>().ID;
+			Get<PlayerProfileModel>().Email = "player@example.org";
+			Get<PlayerProfileModel>().Password = "secret";
+
+			Get<HttpLinkEmailSignal>().Dispatch();
+			player.Frames(100);
+
+			main = (MainContext)player.ContextOf("Loading");
+			Assert.Equal(HttpState.Connected, Get<HttpModel>().State);
+			Assert.Equal(id, Get<PlayerProfileModel>().ID);
+			var loggedIn = new List<bool>();
+			Get<LoginStatusSignal>().AddListener(loggedIn.Add);
+			LogInByEmail("secret");
+			Assert.Equal(new[] { true }, loggedIn);
+		}
+
+		[Fact]
 		public void TheTrophiesSentWithTheProfileRankThePlayerInTheTop()
 		{
 			StartGame();
@@ -149,19 +170,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheArmyCollectorsContractsAndVipSentComeBackFromTheServer()
+		public void TheArmyResearchCollectorsContractsAndVipSentComeBackFromTheServer()
 		{
 			StartGame();
 			var army = Get<UnitService>().UnitMutableModels;
 			var collectors = Get<IComponentRepository<CollectorMutableModel, int>>();
 			var contracts = Get<ICrudRepository<Contract>>();
+			var research = Get<IComponentRepository<ResearchMutableModel, ResearchType>>();
 			army.Clear();
 			army.Add(new UnitRuntimeData { ID = 5, EntityId = 7, HomeBuilding = 2 });
 			collectors.Clear();
 			collectors.Add(new CollectorMutableModel(4, CurrencyType.Gold) { ProducedAmount = 120 });
 			contracts.Clear();
 			contracts.Add(new Contract { ID = 9, Type = ContractType.Building, EntityId = 2, State = ContractState.Running, EndTime = DateTime.Now.AddHours(1) });
+			research.Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 2 });
 			Get<VipStatusModel>().Level = 3;
+			Get<HttpUpdateResearch>().Dispatch();
 			Get<HttpUpdateContracts>().Dispatch();
 			Get<HttpUpdateArmy>().Dispatch();
 			Get<HttpUpdateCollectors>().Dispatch();
@@ -170,6 +194,7 @@ namespace Game.Tests
 			army.Clear();
 			collectors.Clear();
 			contracts.Clear();
+			research.Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
 			Get<VipStatusModel>().Level = 0;
 
 			Get<HttpGetPlayer>().Dispatch();
@@ -182,6 +207,7 @@ namespace Game.Tests
 			Assert.Equal(2, army.GetByID(5).HomeBuilding);
 			Assert.Equal(120, collectors.GetByOwner(4).ProducedAmount);
 			Assert.Equal(3, Get<VipStatusModel>().Level);
+			Assert.Equal(2, research.GetByOwner(ResearchType.ArmyCampCapacity).Level);
 			Assert.Equal(2, contracts.GetByID(9).EntityId);
 		}
 

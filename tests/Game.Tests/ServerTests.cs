@@ -252,10 +252,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AResetProfileReloadsTheGameConnectedAsANewPlayer()
+		public void AResetProfileReloadsTheGameConnectedAsANewPlayerWhoseBaseIsTheDefaultLayoutSent()
 		{
 			StartGame();
 			string oldId = Get<PlayerProfileModel>().ID;
+			Get<EntitySetModel>().EntityInstances = new Dictionary<int, EntityMutableModel>
+			{
+				{ 7, new EntityMutableModel { ID = 7, Type = EntityType.Headquarters, Level = 2, Coordinates = new UnityEngine.Vector2(10, 12) } }
+			};
+			Get<HttpUpdateDefaultLayout>().Dispatch();
+			player.Frames(3);
+			Get<EntitySetModel>().EntityInstances.Clear();
 
 			Get<HttpService>().ResetProfile();
 			player.Frames(100);
@@ -264,6 +271,8 @@ namespace Game.Tests
 			Assert.Equal(HttpState.Connected, Get<HttpModel>().State);
 			Assert.False(string.IsNullOrEmpty(Get<PlayerProfileModel>().ID));
 			Assert.NotEqual(oldId, Get<PlayerProfileModel>().ID);
+			EntityMutableModel headquarters = Assert.Single(Get<EntitySetModel>().EntityInstances).Value;
+			Assert.Equal(2, headquarters.Level);
 		}
 
 		[Fact]

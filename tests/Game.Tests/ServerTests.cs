@@ -1,13 +1,27 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using jalnemex.core.repositories;
+using jalnemex.strategy.alliance;
+using jalnemex.strategy.army;
+using jalnemex.strategy.application.contorller;
+using jalnemex.strategy.chat;
+using jalnemex.strategy.contracts.model;
+using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.collector;
+using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.http;
+using jalnemex.strategy.http.controller;
 using jalnemex.strategy.league;
 using jalnemex.strategy.player;
 using jalnemex.strategy.playerProfile;
 using jalnemex.strategy.scene.loading;
 using jalnemex.strategy.scene.main;
+using jalnemex.strategy.services;
+using jalnemex.strategy.specialOffers;
+using jalnemex.strategy.telemetry;
+using jalnemex.strategy.vip;
 using Xunit;
 
 namespace Game.Tests
@@ -47,8 +61,16 @@ namespace Game.Tests
 			Assert.Contains("\"Matchmaking\":\"" + player.Server.SecureAddress + "\"", saved);
 		}
 
+		private void LogInByEmail(string password)
+		{
+			Get<PlayerProfileModel>().Email = "player@example.org";
+			Get<PlayerProfileModel>().Password = password;
+			Get<HttpLoginEmail>().Dispatch();
+			player.Frames(3);
+		}
+
 		[Fact]
-		public void AnAccountRegistersOnceAndLogsInByEmailOnlyWithItsPassword()
+		public void AnAccountRegistersOnceAndLogsInByEmailOnlyWithItsPasswordAlsoOnceUpdated()
 		{
 			StartGame();
 			var profile = Get<PlayerProfileModel>();
@@ -66,16 +88,43 @@ namespace Game.Tests
 			player.Frames(3);
 			Assert.Equal(new[] { true, false }, registered);
 
-			profile.Email = "player@example.org";
-			profile.Password = "wrong";
-			Get<HttpLoginEmail>().Dispatch();
+			LogInByEmail("wrong");
+			Assert.Null(profile.Email);
+			LogInByEmail("secret");
+			Assert.Equal(new[] { false, true }, loggedIn);
+
+			// Its password updated, the account logs out and logs in again with the new one.
+			var updated = new List<bool>();
+			Get<UpdateStatusSignal>().AddListener(updated.Add);
+			profile.Password = "new";
+			Get<HttpUpdateAccount>().Dispatch();
+			player.Frames(3);
+			Get<HttpLogout>().Dispatch();
 			player.Frames(3);
 			Assert.Null(profile.Email);
-			profile.Email = "player@example.org";
-			profile.Password = "secret";
-			Get<HttpLoginEmail>().Dispatch();
-			player.Frames(3);
-			Assert.Equal(new[] { false, true }, loggedIn);
+			LogInByEmail("new");
+			Assert.Equal(new[] { true }, updated);
+			Assert.Equal(new[] { false, true, true }, loggedIn);
+		}
+
+		[Fact]
+		public void ALinkedEmailReloadsTheGameAndThenLogsIntoThePlayer()
+		{
+			StartGame();
+			string id = Get<PlayerProfileModel>().ID;
+			Get<PlayerProfileModel>().Email = "player@example.org";
+			Get<PlayerProfileModel>().Password = "secret";
+
+			Get<HttpLinkEmailSignal>().Dispatch();
+			player.Frames(100);
+
+			main = (MainContext)player.ContextOf("Loading");
+			Assert.Equal(HttpState.Connected, Get<HttpModel>().State);
+			Assert.Equal(id, Get<PlayerProfileModel>().ID);
+			var loggedIn = new List<bool>();
+			Get<LoginStatusSignal>().AddListener(loggedIn.Add);
+			LogInByEmail("secret");
+			Assert.Equal(new[] { true }, loggedIn);
 		}
 
 		[Fact]
@@ -121,6 +170,48 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheArmyResearchCollectorsContractsAndVipSentComeBackFromTheServer()
+		{
+			StartGame();
+			var army = Get<UnitService>().UnitMutableModels;
+			var collectors = Get<IComponentRepository<CollectorMutableModel, int>>();
+			var contracts = Get<ICrudRepository<Contract>>();
+			var research = Get<IComponentRepository<ResearchMutableModel, ResearchType>>();
+			army.Clear();
+			army.Add(new UnitRuntimeData { ID = 5, EntityId = 7, HomeBuilding = 2 });
+			collectors.Clear();
+			collectors.Add(new CollectorMutableModel(4, CurrencyType.Gold) { ProducedAmount = 120 });
+			contracts.Clear();
+			contracts.Add(new Contract { ID = 9, Type = ContractType.Building, EntityId = 2, State = ContractState.Running, EndTime = DateTime.Now.AddHours(1) });
+			research.Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 2 });
+			Get<VipStatusModel>().Level = 3;
+			Get<HttpUpdateResearch>().Dispatch();
+			Get<HttpUpdateContracts>().Dispatch();
+			Get<HttpUpdateArmy>().Dispatch();
+			Get<HttpUpdateCollectors>().Dispatch();
+			Get<HttpUpdateVipSignal>().Dispatch();
+			player.Frames(3);
+			army.Clear();
+			collectors.Clear();
+			contracts.Clear();
+			research.Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
+			Get<VipStatusModel>().Level = 0;
+
+			Get<HttpGetPlayer>().Dispatch();
+			player.Frames(3);
+			Assert.Equal(ContractState.Running, contracts.GetByID(9).State);
+			contracts.Clear();
+			Get<HttpGetContracts>().Dispatch();
+			player.Frames(3);
+
+			Assert.Equal(2, army.GetByID(5).HomeBuilding);
+			Assert.Equal(120, collectors.GetByOwner(4).ProducedAmount);
+			Assert.Equal(3, Get<VipStatusModel>().Level);
+			Assert.Equal(2, research.GetByOwner(ResearchType.ArmyCampCapacity).Level);
+			Assert.Equal(2, contracts.GetByID(9).EntityId);
+		}
+
+		[Fact]
 		public void TrophiesRaiseTheNextLeagueWhichThePromotionEntersAndOnlyAFallUnderTheDemotionMarkLowers()
 		{
 			StartGame();
@@ -158,6 +249,112 @@ namespace Game.Tests
 			player.Frames(5);
 
 			Assert.True(Get<LoadingModel>().Unloaded);
+		}
+
+		[Fact]
+		public void AResetProfileReloadsTheGameConnectedAsANewPlayerWhoseBaseIsTheDefaultLayoutSent()
+		{
+			StartGame();
+			string oldId = Get<PlayerProfileModel>().ID;
+			Get<EntitySetModel>().EntityInstances = new Dictionary<int, EntityMutableModel>
+			{
+				{ 7, new EntityMutableModel { ID = 7, Type = EntityType.Headquarters, Level = 2, Coordinates = new UnityEngine.Vector2(10, 12) } }
+			};
+			Get<HttpUpdateDefaultLayout>().Dispatch();
+			player.Frames(3);
+			Get<EntitySetModel>().EntityInstances.Clear();
+
+			Get<HttpService>().ResetProfile();
+			player.Frames(100);
+
+			main = (MainContext)player.ContextOf("Loading");
+			Assert.Equal(HttpState.Connected, Get<HttpModel>().State);
+			Assert.False(string.IsNullOrEmpty(Get<PlayerProfileModel>().ID));
+			Assert.NotEqual(oldId, Get<PlayerProfileModel>().ID);
+			EntityMutableModel headquarters = Assert.Single(Get<EntitySetModel>().EntityInstances).Value;
+			Assert.Equal(2, headquarters.Level);
+		}
+
+		[Fact]
+		public void LosingFocusSendsTheTelemetryEventsToTheTelemetryServer()
+		{
+			StartGame();
+			Get<Telemetry>().EventLookForOpponent();
+
+			Get<ApplicationLostFocusSignal>().Dispatch();
+			player.Frames(3);
+
+			string sent = Assert.Single(player.Server.TelemetryOf(Get<PlayerProfileModel>().ID));
+			Assert.Contains("\"type\":" + (int)TelemetryEvent.LookForOpponent + ",", sent);
+			Assert.Contains("\"type\":" + (int)TelemetryEvent.AppLostFocus + ",", sent);
+			Assert.Empty(Get<Telemetry>().Records);
+		}
+
+		[Fact]
+		public void TheSpecialOffersFetchedFromTheServerAreShown()
+		{
+			StartGame();
+			player.Server.AddSpecialOffer("{\"ID\":\"weekend\",\"Title\":\"Weekend\",\"Subtitle\":\"\",\"Subtitle2\":\"\",\"ImageUrl\":\"\",\"ImageUrlSmall\":\"\",\"Discount\":\"\",\"Theme\":\"Red\",\"ValidUntil\":\""
+				+ DateTime.UtcNow.AddHours(1).ToString("o") + "\",\"Offers\":{\"Gems\":50}}");
+
+			Get<HttpSpecialOffersSignal>().Dispatch();
+			player.Frames(3);
+
+			Assert.True(Get<SpecialOffersModel>().GetSpecialOffer("weekend").Active);
+		}
+
+		[Fact]
+		public void AnAllianceIsMadeLeftAndRankedOfflineAsTheGamesAllianceTestRunsIt()
+		{
+			StartGame();
+			var created = new List<string>();
+			var tops = new List<AllianceTopModel>();
+			Get<AllianceUpdatedSignal>().AddListener(() => created.Add(Get<PlayerModel>().Alliance.Info.Name));
+			Get<AllianceTopSignal>().AddListener(tops.Add);
+
+			Get<AllianceTest>().StartTest();
+
+			Assert.Equal(new[] { "TestAlliance", null }, created);
+			Assert.Null(Get<PlayerModel>().Alliance.Info.Id);
+			Assert.Equal(AllianceTopType.Global, Assert.Single(tops).Type);
+			Assert.NotEmpty(tops[0].Alliances);
+		}
+
+		[Fact]
+		public void JoiningAnAllianceAtTheServerMakesItThePlayersWhichItsMailReaches()
+		{
+			StartGame();
+			string open = player.Server.AddAlliance("{\"Name\":\"Wolves\",\"Location\":\"Latvia\",\"ClanType\":0,\"MinimumTrophies\":0}");
+			string closed = player.Server.AddAlliance("{\"Name\":\"Owls\",\"ClanType\":1}");
+			var alliances = Get<AllianceService>();
+
+			alliances.JoinAlliance(closed);
+			player.Frames(3);
+			Assert.Null(Get<PlayerModel>().Alliance.Info.Id);
+			alliances.JoinAlliance(open);
+			player.Frames(5);
+			alliances.SendMail("Hello");
+			player.Frames(3);
+
+			AllianceModel alliance = Get<PlayerModel>().Alliance;
+			Assert.Equal("Wolves", alliance.Info.Name);
+			Assert.Equal(Get<PlayerProfileModel>().ID, Assert.Single(alliance.Members).Id);
+			Assert.Contains("\"Text\":\"Hello\"", Assert.Single(player.Server.MailOf(open)));
+		}
+
+		[Fact]
+		public void TheChatIsReadAndWrittenOfflineAsTheGamesChatTestRunsIt()
+		{
+			StartGame();
+			var chat = Get<ChatModel>();
+
+			Get<ChatTest>().StartTest();
+			Get<ChatService>().RequestChat(ChatType.Global);
+			Get<ChatService>().SendMessage(ChatType.Global, "hi all");
+
+			Assert.Equal("test-message", chat.LocalMessages[chat.LocalMessages.Count - 1].Text);
+			Assert.Equal("hi all", chat.GlobalMessages[chat.GlobalMessages.Count - 1].Text);
+			Assert.Equal(Get<PlayerProfileModel>().ID, chat.GlobalMessages[chat.GlobalMessages.Count - 1].Id);
 		}
 	}
 }

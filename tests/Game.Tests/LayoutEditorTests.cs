@@ -32,7 +32,7 @@ namespace Game.Tests
 {
 	public class LayoutEditorTests
 	{
-		[Fact(Skip = "Over a loaded base the editors fail: CalculateEntityMaskBorderCommand finds the home base's building IDs in the shared map, the second home-site load hits duplicate keys in InitializeEntityHealthSetModelCommand, and EditDefaultLayoutContext's unmapBindings unbinds the shared LaboratorySetModel")]
+		[Fact]
 		public void TheTestScenesDebugPanelOpensEachLayoutEditorAndReturnsToTheHomeSite()
 		{
 			var printed = new List<string>();
@@ -60,6 +60,7 @@ namespace Game.Tests
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditDefaultLayout", printed);
 			Assert.NotNull(player.ContextOf("HomeSite"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
 		[Fact]

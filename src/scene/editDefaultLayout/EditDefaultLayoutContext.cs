@@ -394,9 +394,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 			injectionBinder.CrossContextBinder.Unbind<EntitySetModel>();
 			injectionBinder.CrossContextBinder.Unbind<EntityService>();
 			injectionBinder.CrossContextBinder.Unbind<WallSetModel>();
-			injectionBinder.CrossContextBinder.Unbind<CollectorSetModel>();
 			injectionBinder.CrossContextBinder.Unbind<ObstacleSetModel>();
-			injectionBinder.CrossContextBinder.Unbind<LaboratorySetModel>();
 
 			injectionBinder.CrossContextBinder.Unbind<BeginEntityPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EntityPurchaseConfirmedSignal>();

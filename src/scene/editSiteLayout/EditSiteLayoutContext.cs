@@ -141,7 +141,9 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			smartBinder.Bind<EntityLootService>();
 			injectionBinder.Bind<EntityStealthService>().ToSingleton();
 
-			smartBinder.Bind<MapModel>();
+			// The scene's own map, as the single-player battle site binds it: the shared one holds
+			// the home base's entities.
+			injectionBinder.Bind<MapModel>().ToSingleton();
 			injectionBinder.Bind<EntityBorderModel>().ToSingleton();
 			smartBinder.Bind<EntitySetModel>();
 			smartBinder.Bind<jalnemex.strategy.entity.loot.EntityLootSetModel>();

@@ -8,6 +8,8 @@ public class PersistentFileSaverService : IFileSaverService
 {
     public void SaveFileString(string filePath, string data)
     {
+        // A path may name folders (data/singlePlayerBattleSite/...), made on the first save.
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Application.persistentDataPath, filePath)));
         File.WriteAllText(Path.Combine(Application.persistentDataPath, filePath), data);
     }
 

@@ -210,7 +210,9 @@ public class GamePlayer
 			root.AddComponent<Camera>();
 			if (viewType != null)
 			{
+				// The scene gives its view that camera (a site view's "camera" field).
 				root.AddComponent(viewType);
+				viewType.GetField("camera")?.SetValue(root.GetComponent(viewType), root.GetComponent<Camera>());
 			}
 			else
 			{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using core.spriteanimations.TestContext;
 using jalnemex.core.collections;
@@ -147,30 +148,90 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SavingTheDefaultLayoutWritesItsEntitiesUnderTheDefaultFilesHeader()
+		public void TheSiteLayoutEditorEditsTheSelectedLevelOverTheLoadedBaseSavesItAndGivesTheBaseBack()
 		{
-			var player = StartWithTestScene(new List<string>());
-			var main = (MainContext)player.ContextOf("Loading");
-			var resources = main.injectionBinder.GetInstance<ResourceSetModel>();
-			resources.ResourceDescriptions[ResourceType.EntityModelsDefault] = new ResourceImmutableModel(ResourceType.EntityModelsDefault, FileLoaderType.Persistent, FileSaverType.Persistent, "EntityModelsDefault.csv");
-			string path = Path.Combine(Application.persistentDataPath, "EntityModelsDefault.csv");
-			File.WriteAllText(path, "ID,EntityType,Level,CoordinateX,CoordinateY\n1,10100,3,18,18\n");
-			var entities = new EntitySetModel();
-			entities.EntityInstances[1] = new EntityMutableModel { ID = 1, Level = 3, Type = EntityType.Headquarters, Coordinates = new Vector2(20, 16) };
-			var parser = new CSVFileParserService();
+			var printed = new List<string>();
+			var player = StartWithTestScene(printed);
+			var test = (TestContext)player.ContextOf("Test");
+			// As SelectLevelCommand does (the test scene and the home site both bind SelectLevelSignal).
+			test.injectionBinder.GetInstance<SinglePlayerBattleSetModel>().SelectedLevelID = 1;
+			test.injectionBinder.GetInstance<LevelSelectedSignal>().Dispatch(1);
+			player.Frames(100);
+			var editor = ((EditSiteLayoutContext)player.ContextOf("EditSiteLayout")).injectionBinder;
+			// Level 1 of the single-player descriptions, not the home base.
+			Assert.Equal(new[] { EntityType.Headquarters, EntityType.GoldStorage }, editor.GetInstance<EntitySetModel>().EntityInstances.Values.Select(x => x.Type));
 
-			new jalnemex.strategy.scene.editDefaultLayout.SaveLayoutCommand
+			editor.GetInstance<SelectEntitySignal>().Dispatch(1);
+			editor.GetInstance<MoveSelectedEntitySignal>().Dispatch(new Vector2(20, 20));
+			editor.GetInstance<jalnemex.strategy.scene.homesite.ApplySelectedEntityViewRepositionSignal>().Dispatch();
+			editor.GetInstance<jalnemex.strategy.scene.editSiteLayout.UpgradeEntitySignal>().Dispatch(1);
+			editor.GetInstance<jalnemex.strategy.scene.editSiteLayout.DowngradeEntitySignal>().Dispatch(2);
+			editor.GetInstance<SelectedEntityLootAmountChangedSignal>().Dispatch(CurrencyType.Water, 300);
+			editor.GetInstance<jalnemex.strategy.scene.editDefaultLayout.SaveLayoutSignal>().Dispatch();
+
+			var saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/singlePlayerBattleSite/SinglePlayerBattleDescriptions")))["battles"][0];
+			var entries = saved["entities"];
+			Assert.Equal("1:2@20,20 2:0@16,10", string.Join(" ", Enumerable.Range(0, entries.Count).Select(i => entries[i]["id"] + ":" + entries[i]["level"] + "@" + entries[i]["x"] + "," + entries[i]["y"])));
+			Assert.Equal(new[] { 500, 300 }, new[] { (int)saved["entityLoot"][0]["amount"], (int)saved["entityLoot"][1]["amount"] });
+
+			test.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();
+			player.Frames(100);
+			// The player's base comes back as it was.
+			var home = ((jalnemex.strategy.scene.homesite.HomeSiteContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<EntitySetModel>();
+			Assert.Equal(10, home.EntityInstances.Count);
+			Assert.Equal(new Vector2(18, 18), home.EntityInstances[1].Coordinates);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheDefaultLayoutEditorSavesAndSendsTheEditedLayoutWhichANewPlayerGets()
+		{
+			var printed = new List<string>();
+			var player = StartWithTestScene(printed);
+			((TestContext)player.ContextOf("Test")).injectionBinder.GetInstance<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().Dispatch();
+			player.Frames(100);
+			var editor = ((jalnemex.strategy.scene.editDefaultLayout.EditDefaultLayoutContext)player.ContextOf("EditDefaultLayout")).injectionBinder;
+			var entities = editor.GetInstance<EntitySetModel>();
+			var map = editor.GetInstance<jalnemex.strategy.scene.map.MapService>();
+			Action<Vector2, Vector2> drag = (from, to) =>
 			{
-				EntityMutableSetModelSerializer = new EntityMutableSetModelSerializer { CSVFileParserService = parser, TSerializer = new EntityDefaultMutableModelSerializer() },
-				ResourceSaverService = main.injectionBinder.GetInstance<ResourceSaverService>(),
-				EntitySetModel = entities,
-				CSVFileParserService = parser,
-				ResourceLoaderService = main.injectionBinder.GetInstance<ResourceLoaderService>(),
-				HttpService = main.injectionBinder.GetInstance<HttpService>()
-			}.Execute();
+				editor.GetInstance<jalnemex.strategy.scene.homesite.BeginMapEntityTouchSignal>().Dispatch(map.GetCenterPosition(from, 1));
+				editor.GetInstance<RepositionSelectedEntityViewSignal>().Dispatch(map.GetCenterPosition(to, 1));
+			};
 
-			// New players start at level 0; the row order is ID, type, level, x, y.
-			Assert.Equal("ID|EntityType|Level|CoordinateX|CoordinateY\n1|10100|0|20|16\n", File.ReadAllText(path));
+			// The tree is dragged from 6,6 to 8,30, a new gold mine placed at 20,30 and a wall removed.
+			editor.GetInstance<SelectEntitySignal>().Dispatch(7);
+			drag(new Vector2(6, 6), new Vector2(8, 30));
+			editor.GetInstance<jalnemex.strategy.scene.homesite.ApplySelectedEntityViewRepositionSignal>().Dispatch();
+			editor.GetInstance<jalnemex.strategy.entity.AddEntitySignal>().Dispatch(EntityType.GoldMine);
+			drag(entities.SelectedEntityViewCoordinates, new Vector2(20, 30));
+			editor.GetInstance<jalnemex.strategy.scene.homesite.ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+			editor.GetInstance<RemoveEntitySignal>().Dispatch(8);
+			editor.GetInstance<jalnemex.strategy.scene.editDefaultLayout.SaveLayoutSignal>().Dispatch();
+			// The queued update_default_layout goes out with the next network update.
+			player.Frames(3, 31f);
+
+			// The file keeps the default layout's header; new players start at level 0.
+			Assert.StartsWith("ID|EntityType|Level|CoordinateX|CoordinateY\n1|10100|0|18|18\n", File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/entity/EntityModelsDefault")));
+			string playerID = (string)Ask(player, "login", "MPID", "another device")["PlayerID"];
+			var layout = LitJson.JsonMapper.ToObject((string)Ask(player, "get_player", "PlayerID", playerID)["Layout"]);
+			var placed = Enumerable.Range(0, layout.Count).ToDictionary(i => (int)layout[i]["id"], i => (int)layout[i]["type"] + "@" + layout[i]["x"] + "," + layout[i]["y"]);
+			Assert.Equal((int)EntityType.Tree1 + "@8,30", placed[7]);
+			Assert.Equal((int)EntityType.GoldMine + "@20,30", placed[11]);
+			Assert.False(placed.ContainsKey(8));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		/// <summary>
+		/// A request of another device to the game's server stand-in, as the game sends it.
+		/// </summary>
+		private static LitJson.JsonData Ask(GamePlayer player, string method, string field, string value)
+		{
+			var form = new Dictionary<string, string> { { "validation", "jalnemex" }, { "Method", method }, { field, value } };
+			using (var client = new System.Net.Http.HttpClient())
+			{
+				return LitJson.JsonMapper.ToObject(client.PostAsync(player.Server.Address, new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+			}
 		}
 
 		private static GamePlayer StartWithTestScene(List<string> printed)

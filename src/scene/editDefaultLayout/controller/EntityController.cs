@@ -26,7 +26,7 @@ namespace scene.editDefaultLayout.controller
 			}
 
 			PurchaseModel.Purchasing = true;
-			AddEntitySignalEdit.Dispatch(entityType);
+			base.AddNew(entityType);
 		}
 	}
 }

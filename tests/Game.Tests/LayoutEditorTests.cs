@@ -61,6 +61,11 @@ namespace Game.Tests
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditDefaultLayout", printed);
 			Assert.NotNull(player.ContextOf("HomeSite"));
+
+			// The test scene's level selection still opens the editor over the home site loaded again.
+			test.injectionBinder.GetInstance<SelectLevelSignal>().Dispatch(1);
+			player.Frames(100);
+			Assert.Equal(2, printed.Count(line => line == "scene loaded: EditSiteLayout"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
@@ -153,9 +158,7 @@ namespace Game.Tests
 			var printed = new List<string>();
 			var player = StartWithTestScene(printed);
 			var test = (TestContext)player.ContextOf("Test");
-			// As SelectLevelCommand does (the test scene and the home site both bind SelectLevelSignal).
-			test.injectionBinder.GetInstance<SinglePlayerBattleSetModel>().SelectedLevelID = 1;
-			test.injectionBinder.GetInstance<LevelSelectedSignal>().Dispatch(1);
+			test.injectionBinder.GetInstance<SelectLevelSignal>().Dispatch(1);
 			player.Frames(100);
 			var editor = ((EditSiteLayoutContext)player.ContextOf("EditSiteLayout")).injectionBinder;
 			// Level 1 of the single-player descriptions, not the home base.

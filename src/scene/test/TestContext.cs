@@ -88,7 +88,9 @@ namespace jalnemex.strategy.scene.test
             // bound to LevelSelectedSignal.
             commandBinder.Bind<SelectLevelSignal>().To<SelectLevelCommand>();
 
-            // A selected level opens the edit site layout after every other site is unloaded.
+            // A selected level opens the edit site layout after every other site is unloaded. The
+            // signal is this scene's own: the home site's goes with each home site it loads.
+            injectionBinder.Bind<LevelSelectedSignal>().ToSingleton();
             commandBinder.Bind<LevelSelectedSignal>().InSequence()
                  .To<UnloadHomeSiteCommand>()
                 .To<UnloadBattleSiteCommand>()

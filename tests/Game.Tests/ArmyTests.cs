@@ -226,10 +226,6 @@ namespace Game.Tests
 		{
 			Start();
 			var gunner = Unlock(EntityType.Gunner);
-			Get<EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, EntityInfoViewImmutableModel>
-			{
-				{ EntityType.Gunner, new EntityInfoViewImmutableModel(new[] { "Gunner", "Gunner", "", "0" }, EnumParser.Default) }
-			};
 
 			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyTroop, gunner.ID);
 			Assert.Equal(950, Amount(CurrencyType.Water));

@@ -43,8 +43,6 @@ namespace Game.Tests
 			player.Run(300);
 			context = (HomeSiteContext)player.ContextOf("HomeSite");
 			((GameObject)context.GetContextView()).AddComponent<Camera>();
-			// No first-commit command loads the entity info views yet.
-			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().Initialize();
 			return persistentPath;
 		}
 

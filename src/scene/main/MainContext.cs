@@ -121,7 +121,8 @@ namespace jalnemex.strategy.scene.main
 
 		/// <summary>
 		/// Once the start's steps have loaded the descriptions and configs, the shop's models read
-		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache.
+		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache; and
+		/// the entity info screens read their descriptions, icons and army images.
 		/// </summary>
 		public override void PostLaunch()
 		{
@@ -129,6 +130,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.GetInstance<PurchaseModel>().Initialize();
 			injectionBinder.GetInstance<jalnemex.strategy.vip.VipService>().Load();
 			injectionBinder.GetInstance<jalnemex.strategy.specialOffers.SpecialOffersService>().Load();
+			injectionBinder.GetInstance<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().Initialize();
 		}
 
 		/// <summary>

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using jalnemex.core.repositories;
 using jalnemex.strategy.alerts;
 using jalnemex.strategy.application.contorller;
 using jalnemex.strategy.contracts.controllers;
 using jalnemex.strategy.contracts.model;
 using jalnemex.strategy.entity;
+using jalnemex.strategy.entity.laboratory;
 using jalnemex.strategy.experience;
 using jalnemex.strategy.missions;
 using jalnemex.strategy.power;
@@ -435,6 +437,30 @@ namespace Game.Tests
 			Assert.Equal(2, daily.ActiveTasks.Count);
 			Assert.DoesNotContain(daily.ActiveTasks, before.Contains);
 			Assert.True(quests.TimeUntilDailyReset.TotalHours > 0);
+		}
+
+		[Fact]
+		public void AResearchStillAdvancesItsTaskAfterABattleHasLoadedTheHomeSiteAgain()
+		{
+			StartGame();
+			Get<jalnemex.strategy.scene.userInterface.PlayerAttackSignal>().Dispatch();
+			_player.Frames(100);
+			Assert.NotNull(_player.ContextOf("BattleSite"));
+			((SignalContext)_player.ContextOf("Loading")).injectionBinder.GetInstance<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().Dispatch();
+			_player.Frames(200);
+			_home = (SignalContext)_player.ContextOf("HomeSite");
+			AddEntity(EntityType.ArmyLaboratory, 1);
+			Get<IComponentRepository<ResearchMutableModel, ResearchType>>().Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
+			var task = Get<TaskService>().Create("Research");
+			task.Load(LitJson.JsonMapper.ToObject("{\"research\": \"ArmyCampCapacity\", \"level\": 1, \"subtasks\": []}"));
+			var done = new List<Task>();
+			task.OnDone = done.Add;
+			task.Start();
+
+			// The missions, made at the start, hear the research finished in the home site loaded again.
+			Get<UpgradeResearchTypeSignal>().Dispatch(ResearchType.ArmyCampCapacity, false);
+			Assert.Equal(new[] { task }, done);
+			NoScriptFailed();
 		}
 	}
 }

@@ -333,7 +333,7 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.Bind<jalnemex.strategy.entity.boost.RemoveBoostFromEntitySignal> ().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.boost.RemoveBoostFromSelectedEntitySignal> ().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.boost.ConfirmAllEntitiesOfSelectedTypeBoostPurchaseSignal> ().ToSingleton().CrossContext();
-			injectionBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostedSignal> ().ToSingleton().CrossContext();
+			smartBinder.Bind<jalnemex.strategy.entity.boost.EntityBoostedSignal> ();
 			injectionBinder.Bind<jalnemex.strategy.entity.boost.BoostSecondsPassedSignal> ().ToSingleton();
 
 			// Expired boosts are cleared before a boost purchase is confirmed, so the confirmation
@@ -509,7 +509,7 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.UpgradeArmyEntityTypeSignal> ().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.UpgradeResearchTypeSignal> ().ToSingleton().CrossContext();
 
-			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradedSignal> ().ToSingleton().CrossContext();
+			smartBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradedSignal> ();
 			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradeStartedSignal> ().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ConfirmResearchPurchaseSignal> ().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.laboratory.ConfirmResearchFinishNowPurchaseSignal> ().ToSingleton().CrossContext();
@@ -601,7 +601,7 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipSubscriptionAddedSignal> ().ToSingleton().CrossContext();
 
 			injectionBinder.Bind<jalnemex.strategy.purchases.controller.VipPointPuchaseConfirmedSignal> ().ToSingleton().CrossContext();
-			injectionBinder.Bind<jalnemex.strategy.vip.controller.VipPointsTypeAddedSignal> ().ToSingleton().CrossContext();
+			smartBinder.Bind<jalnemex.strategy.vip.controller.VipPointsTypeAddedSignal> ();
 
 			injectionBinder.Bind<jalnemex.strategy.purchases.controller.EntityFinishNowPuchaseConfirmedSignal> ().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.purchases.controller.EntityFinishNowPuchaseConfirmedSignal> ().To<jalnemex.strategy.entity.builder.FinishEntityAssignedBuildersDockWorkCommand>();
@@ -922,7 +922,6 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.boost.RemoveBoostFromSelectedEntitySignal>();
 
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.boost.ConfirmAllEntitiesOfSelectedTypeBoostPurchaseSignal>();
-			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.boost.EntityBoostedSignal>();
 
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.DiscardEntityModelBuffersSignal>();
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.scene.site.FlushEntityTypeModelBufferSignal>();
@@ -966,7 +965,6 @@ namespace jalnemex.strategy.scene.homesite
 
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.UpgradeArmyEntityTypeSignal>();
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.UpgradeResearchTypeSignal>();
-			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.ResearchTypeUpgradeStartedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.ConfirmResearchPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.entity.laboratory.ConfirmResearchFinishNowPurchaseSignal>();
@@ -1012,7 +1010,6 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.vip.controller.VipSubscriptionAddedSignal> ();
 
 			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.purchases.controller.VipPointPuchaseConfirmedSignal> ();
-			injectionBinder.CrossContextBinder.Unbind<jalnemex.strategy.vip.controller.VipPointsTypeAddedSignal>();
 
 			IInjectionBinding bb1 = injectionBinder.GetBinding<jalnemex.strategy.power.PowerController>();
 			jalnemex.strategy.power.PowerController powerController = bb1.value as jalnemex.strategy.power.PowerController;

@@ -974,8 +974,10 @@ namespace jalnemex.strategy.scene.main
 			// The server's handshake, which runs before the home site loads, injects these.
 			injectionBinder.Bind<jalnemex.strategy.services.BuildingService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.UpdateHomeSiteSignal>().ToSingleton().CrossContext();
-			injectionBinder.Bind<jalnemex.strategy.ai.GameEntityService>().ToSingleton().CrossContext();
-			injectionBinder.Bind<jalnemex.strategy.entity.health.EntityHealthService>().ToSingleton().CrossContext();
+			// Each site binds its own entity and health services over its own health model; these
+			// two serve only the start's parts.
+			injectionBinder.Bind<jalnemex.strategy.ai.GameEntityService>().ToSingleton();
+			injectionBinder.Bind<jalnemex.strategy.entity.health.EntityHealthService>().ToSingleton();
 			injectionBinder.Bind<jalnemex.strategy.entity.health.EntityHealthSetModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.health.DamageEntitySignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.stealth.EntityStealthService>().ToSingleton().CrossContext();

@@ -979,52 +979,9 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<EntitySetModel>().To(playerContext.Get<EntitySetModel>()).CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.EntityService>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.core.pools.IResourceProvider>().To<jalnemex.core.pools.DefaultResourceProvider>().ToSingleton().CrossContext();
-			// The screens whose mediators no scene context binds.
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.ActiveDefenceStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.ActiveDefenceStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.ActiveDefenceUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.ActiveDefenceUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.AllianceWelcomeView>().To<jalnemex.strategy.scene.userInterface.AllianceWelcomeMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.ArmyEntityDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.ArmyEntityDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.AttackLogView>().To<jalnemex.strategy.scene.userInterface.AttackLogMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BattleDefenceResultView>().To<jalnemex.strategy.scene.userInterface.BattleDefenceResultMediator>();
+			// The loading screens, which open in this context's SafeArea across the scenes' loads.
 			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BattleLoadingView>().To<jalnemex.strategy.scene.userInterface.BattleLoadingMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BattleSelectionStarBonusView>().To<jalnemex.strategy.scene.userInterface.BattleSelectionStarBonusMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BombDefenceStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.BombDefenceStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BombDefenceUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.BombDefenceUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BoostAllMenuButtonView>().To<jalnemex.strategy.scene.userInterface.BoostAllMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.BoostMenuButtonView>().To<jalnemex.strategy.scene.userInterface.BoostMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.CollectMenuButtonView>().To<jalnemex.strategy.scene.userInterface.CollectMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.CollectorStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.CollectorStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.CollectorUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.CollectorUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.createAccountView>().To<jalnemex.strategy.scene.userInterface.createAccountMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.DefenceDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.DefenceDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.DefenceLogView>().To<jalnemex.strategy.scene.userInterface.DefenceLogMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.EntityMenuView>().To<jalnemex.strategy.scene.userInterface.EntityMenuMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.FinishNowMenuButtonView>().To<jalnemex.strategy.scene.userInterface.FinishNowMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.GraveDefenceDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.GraveDefenceDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.GraveDefenceStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.GraveDefenceStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.GraveDefenceUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.GraveDefenceUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.HeadquartersStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.HeadquartersStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.HeadquartersUpgradeDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.HeadquartersUpgradeDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.HeadquartersUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.HeadquartersUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.LaboratoryUpgradeDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.LaboratoryUpgradeDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.PassiveDefenceStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.PassiveDefenceStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.PassiveDefenceUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.PassiveDefenceUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.RemoveObstacleMenuButtonView>().To<jalnemex.strategy.scene.userInterface.RemoveObstacleMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.RotateRowMenuButtonView>().To<jalnemex.strategy.scene.userInterface.RotateRowMenuButtonMediator>();
 			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.SceneLoadingView>().To<jalnemex.strategy.scene.userInterface.SceneLoadingMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.SelectRowMenuButtonView>().To<jalnemex.strategy.scene.userInterface.SelectRowMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.SinglePlayerBattleEndView>().To<jalnemex.strategy.scene.userInterface.SinglePlayerBattleEndMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.SpeedUpTokenInventoryView>().To<jalnemex.strategy.scene.userInterface.SpeedUpTokenInventoryMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.StorageStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.StorageStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.StorageUpgradeStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.StorageUpgradeStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.TopAlliancesView>().To<jalnemex.strategy.scene.userInterface.TopAlliancesMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.TopPlayersView>().To<jalnemex.strategy.scene.userInterface.TopPlayersMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.TrainingCenterUpgradeDescriptionPanelView>().To<jalnemex.strategy.scene.userInterface.TrainingCenterUpgradeDescriptionPanelMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.UpgradeMenuButtonView>().To<jalnemex.strategy.scene.userInterface.UpgradeMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.UpgradeNowMenuButtonView>().To<jalnemex.strategy.scene.userInterface.UpgradeNowMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.UpgradeRowMenuButtonView>().To<jalnemex.strategy.scene.userInterface.UpgradeRowMenuButtonMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.WallStatisticPanelsView>().To<jalnemex.strategy.scene.userInterface.WallStatisticPanelsMediator>();
-			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.WallUpgradeStatisticPanelView>().To<jalnemex.strategy.scene.userInterface.WallUpgradeStatisticPanelMediator>();
 		}
 
 		private void BindJalnemexContext(BindingType bindingType)

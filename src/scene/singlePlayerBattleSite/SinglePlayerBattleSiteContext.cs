@@ -286,6 +286,7 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
 
             mediationBinder.Bind<SinglePlayerBattleView>().To<SinglePlayerBattleMediator>();
             mediationBinder.Bind<BattleEndView>().To<BattleEndMediator>();
+            mediationBinder.Bind<SinglePlayerBattleEndView>().To<SinglePlayerBattleEndMediator>();
 
             injectionBinder.Bind<PrepareBattleSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<PrepareBattleSignal>().InSequence()

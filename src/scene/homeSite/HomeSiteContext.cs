@@ -743,6 +743,8 @@ namespace jalnemex.strategy.scene.homesite
 			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.ArmyEntityUpgradeView> ().To<jalnemex.strategy.scene.userInterface.ArmyEntityUpgradeMediator> ();
 
 			commandBinder.Bind<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionSignal> ().To<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionCommand> ();
+			// Once the last popup closes, the menu of the entity still selected opens again.
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.PopupSwitchedSignal> ().To<jalnemex.strategy.scene.userInterface.OpenSuspendesPopupsCommand> ();
 
 			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.CancelObstacleRemovalView> ().To<jalnemex.strategy.scene.userInterface.CancelObstacleRemovalMediator> ();
 

@@ -121,6 +121,9 @@ namespace jalnemex.strategy.scene.homesite
         public EntityMenuSetModel EntityMenuSetModel { get; set; }
 
         [Inject]
+        public EntityInfoViewSetModel EntityInfoViewSetModel { get; set; }
+
+        [Inject]
         public BuildingViewController BuildingViewController { get; set; }
         
         [Inject]
@@ -137,6 +140,7 @@ namespace jalnemex.strategy.scene.homesite
             ShopShieldViewSetModel.Initialize();
             ShieldInfoSetModel.Initialize();
             EntityMenuSetModel.Initialize();
+            EntityInfoViewSetModel.Initialize();
             ResearchService.Initialized = true;
 
             // Must run before the loop below, which adds to StorageSetModel and asks it which

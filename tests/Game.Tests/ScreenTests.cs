@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using jalnemex.strategy.config;
 using jalnemex.strategy.player;
 using jalnemex.strategy.scene.loading;
@@ -52,10 +53,13 @@ namespace Game.Tests
 			command.Execute();
 		}
 
-		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields.</summary>
+		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields, built asleep.</summary>
 		private static void Prefab<T>(UserInterfaceStateType type, Action<T, GameObject> fill) where T : Component
 		{
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
 			var root = new GameObject(type.ToString(), typeof(RectTransform));
+			root.transform.SetParent(asleep.transform);
 			fill(root.AddComponent<T>(), root);
 			Resources.AddPrefab("prefabs/userInterface/screens/" + type, root);
 		}
@@ -65,6 +69,11 @@ namespace Game.Tests
 			var child = new GameObject(name, typeof(RectTransform));
 			child.transform.SetParent(root.transform);
 			return child.AddComponent<TPart>();
+		}
+
+		private static void Field(object target, string name, object value)
+		{
+			target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 
 		private GameObject Opened(string scene, UserInterfaceStateType type)
@@ -119,8 +128,7 @@ namespace Game.Tests
 		public void SwitchReplacesTheCurrentScreenAndUIServiceAnnouncesIt()
 		{
 			StartGame();
-			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) =>
-				typeof(MenuView).GetField("gameButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(v, Part<Button>(r, "Game")));
+			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) => Field(v, "gameButton", Part<Button>(r, "Game")));
 			var controller = Get<UIControllerNew>();
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
 
@@ -245,6 +253,49 @@ namespace Game.Tests
 			player.Frames(300);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+		}
+		[Fact]
+		public void TheEntityMenuReopensForTheSelectedBuildingWithItsActionsAndItsButtonsRunThem()
+		{
+			StartGame();
+			var buttonPrefab = new GameObject("Action", typeof(RectTransform));
+			buttonPrefab.AddComponent<Button>();
+			Part<TextMeshProUGUI>(buttonPrefab, "Text");
+			Prefab<EntityMenuView>(UserInterfaceStateType.EntityMenu, (v, r) =>
+			{
+				Field(v, "_buttonContainer", Part<CanvasGroup>(r, "Buttons").GetComponent<RectTransform>());
+				Field(v, "_buttonGroup", r.transform.Find("Buttons").GetComponent<CanvasGroup>());
+				Field(v, "_buttons", new Button[0]);
+				Field(v, "entityNameText", Part<TextMeshProUGUI>(r, "Name"));
+				var mapping = typeof(EntityMenuView).Assembly.GetType("jalnemex.strategy.scene.userInterface.ActionTypeToButtonPrefab");
+				var fallback = Activator.CreateInstance(mapping);
+				mapping.GetField("Prefab").SetValue(fallback, buttonPrefab);
+				var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(mapping));
+				list.Add(fallback);
+				Field(v, "_actionToPrefab", list);
+			});
+			var ui = Get<UIControllerNew>();
+
+			// The menu opens once the last popup closes while a building is selected, and not before.
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			ui.Hide(UserInterfaceStateType.ShieldInfo);
+			Assert.DoesNotContain(UserInterfaceStateType.EntityMenu, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			ui.Hide(UserInterfaceStateType.ShieldInfo);
+			player.Frames(2);
+
+			var menu = Opened("HomeSite", UserInterfaceStateType.EntityMenu);
+			Assert.NotNull(menu.GetComponent<EntityMenuMediator>());
+			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", menu.transform.Find("Name").GetComponent<TextMeshProUGUI>().text);
+			var buttons = menu.transform.Find("Buttons");
+			Assert.Equal(new[] { "Info", "Upgrade", "UpgradeNow" }, new[] { 0, 1, 2 }.Select(i => buttons.GetChild(i).Find("Text").GetComponent<TextMeshProUGUI>().text));
+
+			// Info opens the entity info popup; Upgrade the upgrade popup.
+			buttons.GetChild(0).GetComponent<Button>().onClick.Invoke();
+			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityInfo, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}
 }

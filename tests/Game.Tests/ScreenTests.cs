@@ -73,7 +73,10 @@ namespace Game.Tests
 
 		private static void Field(object target, string name, object value)
 		{
-			target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+			var type = target.GetType();
+			while (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) == null)
+				type = type.BaseType;
+			type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 
 		private GameObject Opened(string scene, UserInterfaceStateType type)
@@ -296,6 +299,51 @@ namespace Game.Tests
 			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityInfo, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheEntityInfoPopupShowsTheSelectedBuildingsStatisticsFromTheConfigs()
+		{
+			StartGame();
+			Prefab<EntityInfoView>(UserInterfaceStateType.EntityInfo, (v, r) =>
+			{
+				foreach (var button in new[] { "closeButton", "backgroundButton" })
+					Field(v, button, Part<Button>(r, button));
+				foreach (var text in new[] { "entityHeaderText", "entityNameText" })
+					Field(v, text, Part<TextMeshProUGUI>(r, text));
+				Field(v, "entityImage", Part<Image>(r, "Image"));
+				Field(v, "_troopEditPanel", Part<RectTransform>(r, "Troops").gameObject);
+				Field(v, "_defenseStatistics", Part<RectTransform>(r, "Defence").gameObject);
+				var statistics = Part<StorageStatisticPanelsView>(r, "Statistics");
+				var rows = new UpgradeStatisticPanel[3];
+				for (int i = 0; i < rows.Length; i++)
+				{
+					rows[i] = Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i);
+					foreach (var image in new[] { "_iconImage", "_progressCurrentImage", "_progressUpgradedImage" })
+						Field(rows[i], image, Part<Image>(rows[i].gameObject, image));
+					Field(rows[i], "_statisticText", Part<TextMeshProUGUI>(rows[i].gameObject, "Text"));
+				}
+				Field(statistics, "_statisticPanels", rows);
+			});
+
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
+			player.Frames(2);
+
+			// The info's own mediator fills the header on each enable, which comes before its injection
+			// at the first opening; the statistics' mediator fills them as it registers.
+			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			var rowsShown = info.Find("Statistics");
+			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/Text").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/Text").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
+
+			// Opened again, the header is filled and the close button returns to the entity menu.
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
+			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(info.Find("Defence").gameObject.activeSelf);
+			info.Find("closeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
 	}
 }

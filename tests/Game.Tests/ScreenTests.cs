@@ -345,5 +345,47 @@ namespace Game.Tests
 			info.Find("closeButton").GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
+		[Fact]
+		public void TheSinglePlayerBattleEndShowsTheResultAndItsReturnButtonLoadsTheHomeSite()
+		{
+			StartGame();
+			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) =>
+			{
+				foreach (var part in new[] { "VictoryObject", "DefeatObject", "HeadquartersDestroyedObject" })
+					Field(v, part, Part<RectTransform>(r, part).gameObject);
+				foreach (var text in new[] { "DamagePercentText", "GoldText", "WaterText" })
+					Field(v, text, Part<TextMeshProUGUI>(r, text));
+				Field(v, "StarsAnimator", r.AddComponent<Animator>());
+				v.ReturnButton = Part<Button>(r, "Return");
+			});
+			// The first level, as HttpGetPlayerCommand leaves the levels from their descriptions.
+			var main = (MVCSContext)player.ContextOf("Loading");
+			var levels = main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>();
+			var files = main.injectionBinder.GetInstance<jalnemex.strategy.services.ResourceLoaderService>();
+			levels.DeserializeBattleInstances(files.LoadFile(jalnemex.strategy.strings.ResourceType.SinglePlayerBattleModels));
+			levels.DeserializeBattleDescriptions(files.LoadFile(jalnemex.strategy.strings.ResourceType.SinglePlayerBattleDescriptions));
+			levels.CreateMissingBattleInstances();
+			main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteSignal>().Dispatch();
+			player.Frames(100);
+			var battle = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
+			battle.injectionBinder.GetInstance<jalnemex.strategy.scene.battlesite.PrepareBattleSignal>().Dispatch();
+			player.Frames(10);
+
+			battle.injectionBinder.GetInstance<jalnemex.strategy.scene.battlesite.EndBattleSignal>().Dispatch();
+			player.Frames(2);
+
+			var end = Opened("SinglePlayerBattleSite", UserInterfaceStateType.BattleEnd);
+			Assert.NotNull(end.GetComponent<SinglePlayerBattleEndMediator>());
+			Assert.False(end.transform.Find("VictoryObject").gameObject.activeSelf);
+			Assert.True(end.transform.Find("DefeatObject").gameObject.activeSelf);
+			Assert.Equal("0%", end.transform.Find("DamagePercentText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("0", end.transform.Find("GoldText").GetComponent<TextMeshProUGUI>().text);
+
+			end.transform.Find("Return").GetComponent<Button>().onClick.Invoke();
+			player.Frames(100);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "SinglePlayerBattleSiteContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

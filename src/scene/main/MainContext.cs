@@ -765,6 +765,13 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityAddedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.EntitySetViewEntityUpgradedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().ToSingleton().CrossContext();
+			// The way back home from a battle or a layout editor, as the test scene's debug panel binds it.
+			commandBinder.Bind<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().InSequence()
+				.To<jalnemex.strategy.scene.battlesite.UnloadBattleSiteCommand>()
+				.To<jalnemex.strategy.scene.singlePlayerBattleSite.UnloadSinglePlayerBattleSiteCommand>()
+				.To<jalnemex.strategy.scene.editDefaultLayout.UnloadEditDefaultLayoutCommand>()
+				.To<jalnemex.strategy.scene.editSiteLayout.UnloadEditSiteLayoutCommand>()
+				.To<LoadHomeSiteCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.homesite.UpHomeSitePointerSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.loading
 			injectionBinder.Bind<jalnemex.strategy.scene.loading.ReloadGameSignal>().ToSingleton().CrossContext();

@@ -346,9 +346,16 @@ namespace Game.Tests
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
 		[Fact]
-		public void TheSinglePlayerBattleEndShowsTheResultAndItsReturnButtonLoadsTheHomeSite()
+		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
 		{
 			StartGame();
+			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) =>
+			{
+				foreach (var button in new[] { "_closeButton", "_cancelButton", "_backgroundButton", "_okayButton" })
+					Field(v, button, Part<Button>(r, button));
+				foreach (var text in new[] { "_headerText", "_descriptionText" })
+					Field(v, text, Part<TextMeshProUGUI>(r, text));
+			});
 			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) =>
 			{
 				foreach (var part in new[] { "VictoryObject", "DefeatObject", "HeadquartersDestroyedObject" })
@@ -371,7 +378,12 @@ namespace Game.Tests
 			battle.injectionBinder.GetInstance<jalnemex.strategy.scene.battlesite.PrepareBattleSignal>().Dispatch();
 			player.Frames(10);
 
-			battle.injectionBinder.GetInstance<jalnemex.strategy.scene.battlesite.EndBattleSignal>().Dispatch();
+			// Without stars, the battle's surrender button asks to surrender; its okay button ends the battle.
+			battle.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.Surrender);
+			player.Frames(2);
+			var surrender = Opened("SinglePlayerBattleSite", UserInterfaceStateType.Surrender);
+			Assert.Equal("SurrenderConfirmTitle", surrender.transform.Find("_headerText").GetComponent<TextMeshProUGUI>().text);
+			surrender.transform.Find("_okayButton").GetComponent<Button>().onClick.Invoke();
 			player.Frames(2);
 
 			var end = Opened("SinglePlayerBattleSite", UserInterfaceStateType.BattleEnd);
@@ -380,6 +392,8 @@ namespace Game.Tests
 			Assert.True(end.transform.Find("DefeatObject").gameObject.activeSelf);
 			Assert.Equal("0%", end.transform.Find("DamagePercentText").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("0", end.transform.Find("GoldText").GetComponent<TextMeshProUGUI>().text);
+			// The end closes the surrender popup.
+			Assert.DoesNotContain(UserInterfaceStateType.Surrender, battle.injectionBinder.GetInstance<UIData>().ActivePopups);
 
 			end.transform.Find("Return").GetComponent<Button>().onClick.Invoke();
 			player.Frames(100);

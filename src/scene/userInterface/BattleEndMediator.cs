@@ -21,7 +21,7 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject] public BattleEndView View { get; set; }
         [Inject] public BattleModel BattleModel { get; set; }
         [Inject] public SwitchScreenSignal SwitchScreenSignal { get; set; }
-        [Inject] public SwitchPopupSignal SwitchPopupSignal { get; set; }
+        [Inject] public UIControllerNew UIController { get; set; }
         [Inject] public LoadHomeSiteSignal LoadHomeSiteSignal { get; set; }
         [Inject] public PlaySoundTypeSignal PlaySoundTypeSignal { get; set; }
         [Inject] public AtlasHelper AtlasHelper { get; set; }
@@ -32,7 +32,7 @@ namespace jalnemex.strategy.scene.userInterface
         public override void OnRegister()
         {
             // Closes any surrender popup still open when the battle ends.
-            SwitchPopupSignal.Dispatch(UserInterfaceCommandType.CloseSurrender);
+            UIController.Hide(UserInterfaceStateType.Surrender);
 
             View.ReturnButton.onClick.AddListener(HandleReturn);
             View.Initialize(BattleModel.Victory,

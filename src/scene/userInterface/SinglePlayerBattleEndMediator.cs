@@ -30,7 +30,7 @@ namespace jalnemex.strategy.scene.userInterface
         public SwitchScreenSignal SwitchScreenSignal { get; set; }
 
         [Inject]
-        public SwitchPopupSignal SwitchPopupSignal { get; set; }
+        public UIControllerNew UIController { get; set; }
 
         [Inject]
         public LoadHomeSiteSignal LoadHomeSiteSignal { get; set; }
@@ -145,7 +145,7 @@ namespace jalnemex.strategy.scene.userInterface
 
         void CloseActiveSurrenderScreen()
         {
-            SwitchPopupSignal.Dispatch(UserInterfaceCommandType.CloseSurrender);
+            UIController.Hide(UserInterfaceStateType.Surrender);
         }
     }
 }

@@ -71,6 +71,23 @@ namespace Game.Tests
 			return child.AddComponent<TPart>();
 		}
 
+		/// <summary>Sets a view's unset UI fields to parts named after them, filled in turn, as the prefab's would be.</summary>
+		private static T Fill<T>(T view) where T : Component
+		{
+			for (var type = view.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					var kind = field.FieldType;
+					if (field.GetValue(view) != null || !(kind == typeof(GameObject) || typeof(Component).IsAssignableFrom(kind)))
+						continue;
+					var child = new GameObject(field.Name, typeof(RectTransform));
+					child.transform.SetParent(view.transform);
+					var part = kind == typeof(GameObject) ? (object)child : child.GetComponent(kind) ?? Fill(child.AddComponent(kind));
+					field.SetValue(view, part);
+				}
+			return view;
+		}
+
 		private static void Field(object target, string name, object value)
 		{
 			var type = target.GetType();
@@ -399,6 +416,32 @@ namespace Game.Tests
 			player.Frames(100);
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "SinglePlayerBattleSiteContext", "HomeSiteContext" }, player.StartedContexts);
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheSpeedUpInventoryShowsTheTokensForTheUpgradingBuildingAndCloses()
+		{
+			StartGame();
+			Prefab<SpeedUpTokenInventoryView>(UserInterfaceStateType.SpeedUpTokenInventory, (v, r) =>
+				Field(Fill(v), "_speedUpPanels", new[] { 0, 1, 2, 3 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Panel" + i))).ToArray()));
+			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SpeedUp);
+			player.Frames(2);
+
+			// One panel a configured token: owned tokens are used, others bought.
+			var inventory = Opened("HomeSite", UserInterfaceStateType.SpeedUpTokenInventory).transform;
+			Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => inventory.Find("Panel" + i).gameObject.activeSelf));
+			Assert.Equal("5 minutes", inventory.Find("Panel1/NameText").GetComponent<TextMeshProUGUI>().text);
+			Assert.True(inventory.Find("Panel1/SpeedUpButton").gameObject.activeSelf);
+			Assert.False(inventory.Find("Panel0/SpeedUpButton").gameObject.activeSelf);
+			Assert.True(inventory.Find("Panel0/BuyButton").gameObject.activeSelf);
+			Assert.True(inventory.Find("SpeedUpInventoryTopPanel").gameObject.activeSelf);
+
+			inventory.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.SpeedUpTokenInventory, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

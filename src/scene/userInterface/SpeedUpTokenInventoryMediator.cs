@@ -24,7 +24,7 @@ namespace jalnemex.strategy.scene.userInterface
         public SpeedUpTokenService SpeedUpTokenService { get; set; }
 
         [Inject]
-        public SwitchPopupSignal SwitchPopupSignal { get; set; }
+        public UIControllerNew UIController { get; set; }
 
         [Inject]
         public PlaySoundTypeSignal PlaySoundTypeSignal { get; set; }
@@ -284,7 +284,7 @@ namespace jalnemex.strategy.scene.userInterface
 
         private void HandleCloseButton()
         {
-            SwitchPopupSignal.Dispatch(UserInterfaceCommandType.CloseSpeedUpTokenInventory);
+            UIController.Hide(UserInterfaceStateType.SpeedUpTokenInventory);
         }
 
         private void HandleSound(UISoundType type)

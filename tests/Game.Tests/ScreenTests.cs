@@ -444,5 +444,29 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.SpeedUpTokenInventory, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void AnInstantUpgradeAtTheRubyThresholdAsksForConfirmationWhoseButtonBuysIt()
+		{
+			StartGame();
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.UpgradeNow);
+			player.Frames(2);
+
+			var confirmation = Opened("HomeSite", UserInterfaceStateType.Confirmation).transform;
+			Assert.Equal("Instant Upgrade", confirmation.Find("titleText").GetComponent<TextMeshProUGUI>().text);
+			var price = int.Parse(confirmation.Find("confirmButtonText").GetComponent<TextMeshProUGUI>().text);
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount;
+			Assert.Equal(1, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+
+			confirmation.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+
+			Assert.Equal(2, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+			Assert.Equal(rubies - price, Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount);
+			Assert.DoesNotContain(UserInterfaceStateType.Confirmation, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

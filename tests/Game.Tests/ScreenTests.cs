@@ -468,5 +468,27 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.Confirmation, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void AShortPurchaseThePlayerCanCoverWithRubiesOpensInsufficientFundsWhoseCloseCancelsIt()
+		{
+			StartGame();
+			Prefab<InsufficientFundsView>(UserInterfaceStateType.InsufficientFunds, (v, r) => Fill(v));
+			var purchase = Get<PurchaseModel>();
+			purchase.SelectedPurchasable = new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, 1500);
+			purchase.NecessarySpecialCurrencyAmount = 5;
+			var cancelled = 0;
+			Get<jalnemex.strategy.purchases.controller.SpecialCurrencyPurchaseCancelledSignal>().AddListener(() => cancelled++);
+
+			Get<jalnemex.strategy.purchases.controller.BeginEntityUpgradeSpecialCurrencyPurchaseSignal>().Dispatch(4);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.InsufficientFunds).transform;
+			Assert.Equal("Buy the missing 500 Gold?", popup.Find("_infoTextField").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("5", popup.Find("_priceTextField").GetComponent<TextMeshProUGUI>().text);
+			popup.Find("_closeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(1, cancelled);
+			Assert.DoesNotContain(UserInterfaceStateType.InsufficientFunds, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -4,7 +4,7 @@ using jalnemex.strategy.scene.userInterface;
 namespace jalnemex.strategy.purchases.controller
 {
     /// <summary>
-    /// This currently does nothing when executed.
+    /// Offers to cover the missing amount with the special currency the player holds.
     /// </summary>
     public class NotEnoughFundsCommand : Command
     {
@@ -12,6 +12,7 @@ namespace jalnemex.strategy.purchases.controller
         public UIControllerNew UIController { get; set; }
         public override void Execute()
         {
+            UIController.Show(UserInterfaceStateType.InsufficientFunds);
         }
     }
 }

@@ -490,5 +490,36 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.InsufficientFunds, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void StarsReachingTheThresholdPayTheLeaguesStarBonusAndShowIt()
+		{
+			StartGame();
+			Prefab<StarBonusView>(UserInterfaceStateType.StarBonus, (v, r) =>
+			{
+				Fill(v);
+				var slot = Part<RectTransform>(r, "Slot").gameObject;
+				Field(v, "_rewardSlots", new[] { slot, Part<RectTransform>(r, "Slot2").gameObject });
+				Field(v, "_rewardIcons", new[] { Part<Image>(slot, "Icon"), Part<Image>(r, "Icon2") });
+				Field(v, "_rewardAmounts", new[] { Part<TextMeshProUGUI>(slot, "Amount"), Part<TextMeshProUGUI>(r, "Amount2") });
+			});
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			var buffers = Get<jalnemex.strategy.starBonus.StarBonusModel>().Buffers;
+
+			// Short of the threshold (10) the stars are only counted; past it, the rest starts the next buffer.
+			Get<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().Dispatch(4);
+			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().Dispatch(8);
+			player.Frames(2);
+
+			Assert.Equal(before + 250, gold.Amount);
+			Assert.Equal(new[] { 0, 2, 0 }, buffers.Select(b => b.StarCount));
+			var popup = Opened("HomeSite", UserInterfaceStateType.StarBonus).transform;
+			Assert.Equal("+250", popup.Find("Slot/Amount").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
+			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -212,7 +212,7 @@ namespace jalnemex.strategy.scene.main
 				Loader = new GroupFileLoadPipeline<jalnemex.strategy.league.LeagueBonusReward>
 				{
 					CollectionSerializer = new jalnemex.strategy.league.LeagueBonusRewardCollectionSerializer(),
-					DataPath = UnityPath.Resources("data/configs/LeagueBonusReward")
+					DataPath = UnityPath.Resources("data/league/LeaguesStarBonus")
 				}
 			});
 			// The leagues have no serializer of their own (LoadLeaguesCommand fills LeagueModel), so

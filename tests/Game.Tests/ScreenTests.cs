@@ -74,7 +74,7 @@ namespace Game.Tests
 		/// <summary>Sets a view's unset UI fields to parts named after them, filled in turn, as the prefab's would be.</summary>
 		private static T Fill<T>(T view) where T : Component
 		{
-			for (var type = view.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			for (var type = view.GetType(); typeof(MonoBehaviour).IsAssignableFrom(type) && type != typeof(MonoBehaviour); type = type.BaseType)
 				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
 				{
 					var kind = field.FieldType;
@@ -519,6 +519,37 @@ namespace Game.Tests
 			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
 			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
 			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheResourceShopOffersWhatTheHeadquartersAllowsAndACardBeginsItsPurchase()
+		{
+			StartGame();
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
+			var card = new GameObject("Card", typeof(RectTransform));
+			card.transform.SetParent(asleep.transform);
+			Fill(card.AddComponent<ShopEntityButton>()).Button.gameObject.AddComponent<jalnemex.strategy.missions.Hintable>();
+			Prefab<ShopResourceView>(UserInterfaceStateType.ShopResource, (v, r) =>
+			{
+				v.buttonPrefab = card;
+				v.Category = ShopCategory.Resources;
+				Fill(v);
+			});
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopResource);
+			player.Frames(2);
+
+			// One card a resource building, with its count against what the headquarters' level allows.
+			var cards = Opened("HomeSite", UserInterfaceStateType.ShopResource).transform.Find("buttonContainer");
+			Func<int, string> count = i => cards.GetChild(i).Find("CountText").GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(new[] { "1/2", "1/2", "1/1", "1/2", "1/1" }, new[] { 0, 1, 2, 3, 4 }.Select(count));
+
+			// A gold mine can be built: its card begins the purchase and leaves the shop.
+			cards.GetChild(1).Find("Button").GetComponent<Button>().onClick.Invoke();
+			var bought = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, bought.Type);
+			Assert.True(bought.IsBeingBuilt);
+			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

@@ -552,5 +552,28 @@ namespace Game.Tests
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void WithItsBuilderBusyAnUpgradeOffersToFinishTheSoonestContractForRubies()
+		{
+			StartGame();
+			Prefab<BuildersBusyView>(UserInterfaceStateType.BuildersBusy, (v, r) => Fill(v));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Upgrading, entities[4].EntityState);
+
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(1);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+			player.Frames(2);
+
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[1].EntityState);
+			var popup = Opened("HomeSite", UserInterfaceStateType.BuildersBusy).transform;
+			Assert.True(int.Parse(popup.Find("freeBuilderButtonText").GetComponent<TextMeshProUGUI>().text) > 0);
+			popup.Find("freeBuilderButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[4].EntityState);
+			Assert.Equal(2, entities[4].Level);
+			Assert.DoesNotContain(UserInterfaceStateType.BuildersBusy, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

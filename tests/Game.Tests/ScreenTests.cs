@@ -575,5 +575,30 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.BuildersBusy, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
+		{
+			StartGame();
+			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
+			{
+				var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
+				var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
+				for (int i = 0; i < 3; i++)
+					slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
+				Field(Fill(v), "HighlightSlots", slots);
+			});
+			var ui = Get<UIControllerNew>();
+			ui.Switch(UserInterfaceStateType.Menu);
+			ui.Switch(UserInterfaceStateType.Home);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.Home);
+			Assert.NotNull(home.GetComponent<HomeMediator>());
+			home.transform.Find("attackButton").GetComponent<Button>().onClick.Invoke();
+
+			Assert.Equal(new[] { UserInterfaceStateType.TrainingCenter }, Get<UIData>().ActivePopups);
+			Assert.True(Get<Selection>().OpenMissionSelection);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

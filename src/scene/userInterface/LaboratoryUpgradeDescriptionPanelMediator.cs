@@ -33,7 +33,7 @@ namespace jalnemex.strategy.scene.userInterface
         public ResearchService ResearchService { get; set; }
 
         [Inject]
-        public SwitchPopupSignal SwitchPopupSignal { get; set; }
+        public UIControllerNew UIController { get; set; }
 
         [Inject]
         public IComponentRepository<UnitTypeData, EntityType> UnitTypeDatas { get; set; }
@@ -129,11 +129,11 @@ namespace jalnemex.strategy.scene.userInterface
             if (type == ResearchType.ArmyTroop)
             {
                 SelectArmyTroopTypeSignal.Dispatch(armyType);
-                SwitchPopupSignal.Dispatch(UserInterfaceCommandType.OpenArmyEntityUpgrade);
+                UIController.Show(UserInterfaceStateType.ArmyEntityUpgrade);
             }
             else
             {
-                SwitchPopupSignal.Dispatch(UserInterfaceCommandType.OpenResearchUpgrade);
+                UIController.Show(UserInterfaceStateType.ResearchUpgrade);
             }
         }
     }

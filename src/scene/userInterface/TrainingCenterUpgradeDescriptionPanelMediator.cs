@@ -36,7 +36,7 @@ namespace jalnemex.strategy.scene.userInterface
         public SelectArmyTroopTypeSignal SelectArmyTroopTypeSignal { get; set; }
 
         [Inject]
-        public SwitchPopupSignal SwitchPopupSignal { get; set; }
+        public UIControllerNew UIController { get; set; }
 
         [Inject]
         public EntityUpgradeSetModel EntityUpgradeSetModel { get; set; }
@@ -96,7 +96,7 @@ namespace jalnemex.strategy.scene.userInterface
         private void HanldeInfoButtonClicked(EntityType entityType)
         {
             SelectArmyTroopTypeSignal.Dispatch(entityType);
-            SwitchPopupSignal.Dispatch(UserInterfaceCommandType.OpenArmyEntityInfo);
+            UIController.Show(UserInterfaceStateType.ArmyEntityInfo);
         }
     }
 }

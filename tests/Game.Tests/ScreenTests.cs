@@ -283,10 +283,7 @@ namespace Game.Tests
 			Part<TextMeshProUGUI>(buttonPrefab, "Text");
 			Prefab<EntityMenuView>(UserInterfaceStateType.EntityMenu, (v, r) =>
 			{
-				Field(v, "_buttonContainer", Part<CanvasGroup>(r, "Buttons").GetComponent<RectTransform>());
-				Field(v, "_buttonGroup", r.transform.Find("Buttons").GetComponent<CanvasGroup>());
-				Field(v, "_buttons", new Button[0]);
-				Field(v, "entityNameText", Part<TextMeshProUGUI>(r, "Name"));
+				Field(Fill(v), "_buttons", new Button[0]);
 				var mapping = typeof(EntityMenuView).Assembly.GetType("jalnemex.strategy.scene.userInterface.ActionTypeToButtonPrefab");
 				var fallback = Activator.CreateInstance(mapping);
 				mapping.GetField("Prefab").SetValue(fallback, buttonPrefab);
@@ -307,8 +304,8 @@ namespace Game.Tests
 
 			var menu = Opened("HomeSite", UserInterfaceStateType.EntityMenu);
 			Assert.NotNull(menu.GetComponent<EntityMenuMediator>());
-			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", menu.transform.Find("Name").GetComponent<TextMeshProUGUI>().text);
-			var buttons = menu.transform.Find("Buttons");
+			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", menu.transform.Find("entityNameText").GetComponent<TextMeshProUGUI>().text);
+			var buttons = menu.transform.Find("_buttonContainer");
 			Assert.Equal(new[] { "Info", "Upgrade", "UpgradeNow" }, new[] { 0, 1, 2 }.Select(i => buttons.GetChild(i).Find("Text").GetComponent<TextMeshProUGUI>().text));
 
 			// Info opens the entity info popup; Upgrade the upgrade popup.
@@ -323,22 +320,11 @@ namespace Game.Tests
 			StartGame();
 			Prefab<EntityInfoView>(UserInterfaceStateType.EntityInfo, (v, r) =>
 			{
-				foreach (var button in new[] { "closeButton", "backgroundButton" })
-					Field(v, button, Part<Button>(r, button));
-				foreach (var text in new[] { "entityHeaderText", "entityNameText" })
-					Field(v, text, Part<TextMeshProUGUI>(r, text));
-				Field(v, "entityImage", Part<Image>(r, "Image"));
-				Field(v, "_troopEditPanel", Part<RectTransform>(r, "Troops").gameObject);
-				Field(v, "_defenseStatistics", Part<RectTransform>(r, "Defence").gameObject);
+				Fill(v);
 				var statistics = Part<StorageStatisticPanelsView>(r, "Statistics");
 				var rows = new UpgradeStatisticPanel[3];
 				for (int i = 0; i < rows.Length; i++)
-				{
-					rows[i] = Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i);
-					foreach (var image in new[] { "_iconImage", "_progressCurrentImage", "_progressUpgradedImage" })
-						Field(rows[i], image, Part<Image>(rows[i].gameObject, image));
-					Field(rows[i], "_statisticText", Part<TextMeshProUGUI>(rows[i].gameObject, "Text"));
-				}
+					rows[i] = Fill(Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i));
 				Field(statistics, "_statisticPanels", rows);
 			});
 
@@ -350,15 +336,15 @@ namespace Game.Tests
 			// at the first opening; the statistics' mediator fills them as it registers.
 			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
 			var rowsShown = info.Find("Statistics");
-			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/Text").GetComponent<TextMeshProUGUI>().text);
-			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/Text").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/_statisticText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
 
 			// Opened again, the header is filled and the close button returns to the entity menu.
 			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
-			Assert.False(info.Find("Defence").gameObject.activeSelf);
+			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
 			info.Find("closeButton").GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
@@ -366,22 +352,8 @@ namespace Game.Tests
 		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
 		{
 			StartGame();
-			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) =>
-			{
-				foreach (var button in new[] { "_closeButton", "_cancelButton", "_backgroundButton", "_okayButton" })
-					Field(v, button, Part<Button>(r, button));
-				foreach (var text in new[] { "_headerText", "_descriptionText" })
-					Field(v, text, Part<TextMeshProUGUI>(r, text));
-			});
-			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) =>
-			{
-				foreach (var part in new[] { "VictoryObject", "DefeatObject", "HeadquartersDestroyedObject" })
-					Field(v, part, Part<RectTransform>(r, part).gameObject);
-				foreach (var text in new[] { "DamagePercentText", "GoldText", "WaterText" })
-					Field(v, text, Part<TextMeshProUGUI>(r, text));
-				Field(v, "StarsAnimator", r.AddComponent<Animator>());
-				v.ReturnButton = Part<Button>(r, "Return");
-			});
+			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) => Fill(v));
+			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) => Fill(v));
 			// The first level, as HttpGetPlayerCommand leaves the levels from their descriptions.
 			var main = (MVCSContext)player.ContextOf("Loading");
 			var levels = main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>();
@@ -412,7 +384,7 @@ namespace Game.Tests
 			// The end closes the surrender popup.
 			Assert.DoesNotContain(UserInterfaceStateType.Surrender, battle.injectionBinder.GetInstance<UIData>().ActivePopups);
 
-			end.transform.Find("Return").GetComponent<Button>().onClick.Invoke();
+			end.transform.Find("ReturnButton").GetComponent<Button>().onClick.Invoke();
 			player.Frames(100);
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "SinglePlayerBattleSiteContext", "HomeSiteContext" }, player.StartedContexts);
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using jalnemex.strategy.config;
 using jalnemex.strategy.player;
 using jalnemex.strategy.scene.loading;
@@ -52,10 +53,13 @@ namespace Game.Tests
 			command.Execute();
 		}
 
-		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields.</summary>
+		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields, built asleep.</summary>
 		private static void Prefab<T>(UserInterfaceStateType type, Action<T, GameObject> fill) where T : Component
 		{
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
 			var root = new GameObject(type.ToString(), typeof(RectTransform));
+			root.transform.SetParent(asleep.transform);
 			fill(root.AddComponent<T>(), root);
 			Resources.AddPrefab("prefabs/userInterface/screens/" + type, root);
 		}
@@ -65,6 +69,31 @@ namespace Game.Tests
 			var child = new GameObject(name, typeof(RectTransform));
 			child.transform.SetParent(root.transform);
 			return child.AddComponent<TPart>();
+		}
+
+		/// <summary>Sets a view's unset UI fields to parts named after them, filled in turn, as the prefab's would be.</summary>
+		private static T Fill<T>(T view) where T : Component
+		{
+			for (var type = view.GetType(); typeof(MonoBehaviour).IsAssignableFrom(type) && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					var kind = field.FieldType;
+					if (field.GetValue(view) != null || !(kind == typeof(GameObject) || typeof(Component).IsAssignableFrom(kind)))
+						continue;
+					var child = new GameObject(field.Name, typeof(RectTransform));
+					child.transform.SetParent(view.transform);
+					var part = kind == typeof(GameObject) ? (object)child : child.GetComponent(kind) ?? Fill(child.AddComponent(kind));
+					field.SetValue(view, part);
+				}
+			return view;
+		}
+
+		private static void Field(object target, string name, object value)
+		{
+			var type = target.GetType();
+			while (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) == null)
+				type = type.BaseType;
+			type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 
 		private GameObject Opened(string scene, UserInterfaceStateType type)
@@ -119,8 +148,7 @@ namespace Game.Tests
 		public void SwitchReplacesTheCurrentScreenAndUIServiceAnnouncesIt()
 		{
 			StartGame();
-			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) =>
-				typeof(MenuView).GetField("gameButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(v, Part<Button>(r, "Game")));
+			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) => Field(v, "gameButton", Part<Button>(r, "Game")));
 			var controller = Get<UIControllerNew>();
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
 
@@ -245,6 +273,304 @@ namespace Game.Tests
 			player.Frames(300);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+		}
+		[Fact]
+		public void TheEntityMenuReopensForTheSelectedBuildingWithItsActionsAndItsButtonsRunThem()
+		{
+			StartGame();
+			var buttonPrefab = new GameObject("Action", typeof(RectTransform));
+			buttonPrefab.AddComponent<Button>();
+			Part<TextMeshProUGUI>(buttonPrefab, "Text");
+			Prefab<EntityMenuView>(UserInterfaceStateType.EntityMenu, (v, r) =>
+			{
+				Field(Fill(v), "_buttons", new Button[0]);
+				var mapping = typeof(EntityMenuView).Assembly.GetType("jalnemex.strategy.scene.userInterface.ActionTypeToButtonPrefab");
+				var fallback = Activator.CreateInstance(mapping);
+				mapping.GetField("Prefab").SetValue(fallback, buttonPrefab);
+				var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(mapping));
+				list.Add(fallback);
+				Field(v, "_actionToPrefab", list);
+			});
+			var ui = Get<UIControllerNew>();
+
+			// The menu opens once the last popup closes while a building is selected, and not before.
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			ui.Hide(UserInterfaceStateType.ShieldInfo);
+			Assert.DoesNotContain(UserInterfaceStateType.EntityMenu, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			ui.Hide(UserInterfaceStateType.ShieldInfo);
+			player.Frames(2);
+
+			var menu = Opened("HomeSite", UserInterfaceStateType.EntityMenu);
+			Assert.NotNull(menu.GetComponent<EntityMenuMediator>());
+			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", menu.transform.Find("entityNameText").GetComponent<TextMeshProUGUI>().text);
+			var buttons = menu.transform.Find("_buttonContainer");
+			Assert.Equal(new[] { "Info", "Upgrade", "UpgradeNow" }, new[] { 0, 1, 2 }.Select(i => buttons.GetChild(i).Find("Text").GetComponent<TextMeshProUGUI>().text));
+
+			// Info opens the entity info popup; Upgrade the upgrade popup.
+			buttons.GetChild(0).GetComponent<Button>().onClick.Invoke();
+			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityInfo, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheEntityInfoPopupShowsTheSelectedBuildingsStatisticsFromTheConfigs()
+		{
+			StartGame();
+			Prefab<EntityInfoView>(UserInterfaceStateType.EntityInfo, (v, r) =>
+			{
+				Fill(v);
+				var statistics = Part<StorageStatisticPanelsView>(r, "Statistics");
+				var rows = new UpgradeStatisticPanel[3];
+				for (int i = 0; i < rows.Length; i++)
+					rows[i] = Fill(Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i));
+				Field(statistics, "_statisticPanels", rows);
+			});
+
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
+			player.Frames(2);
+
+			// The info's own mediator fills the header on each enable, which comes before its injection
+			// at the first opening; the statistics' mediator fills them as it registers.
+			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			var rowsShown = info.Find("Statistics");
+			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/_statisticText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
+
+			// Opened again, the header is filled and the close button returns to the entity menu.
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
+			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
+			info.Find("closeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
+		}
+		[Fact]
+		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
+		{
+			StartGame();
+			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) => Fill(v));
+			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) => Fill(v));
+			// The first level, as HttpGetPlayerCommand leaves the levels from their descriptions.
+			var main = (MVCSContext)player.ContextOf("Loading");
+			var levels = main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>();
+			var files = main.injectionBinder.GetInstance<jalnemex.strategy.services.ResourceLoaderService>();
+			levels.DeserializeBattleInstances(files.LoadFile(jalnemex.strategy.strings.ResourceType.SinglePlayerBattleModels));
+			levels.DeserializeBattleDescriptions(files.LoadFile(jalnemex.strategy.strings.ResourceType.SinglePlayerBattleDescriptions));
+			levels.CreateMissingBattleInstances();
+			main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.LoadSinglePlayerBattleSiteSignal>().Dispatch();
+			player.Frames(100);
+			var battle = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
+			battle.injectionBinder.GetInstance<jalnemex.strategy.scene.battlesite.PrepareBattleSignal>().Dispatch();
+			player.Frames(10);
+
+			// Without stars, the battle's surrender button asks to surrender; its okay button ends the battle.
+			battle.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.Surrender);
+			player.Frames(2);
+			var surrender = Opened("SinglePlayerBattleSite", UserInterfaceStateType.Surrender);
+			Assert.Equal("SurrenderConfirmTitle", surrender.transform.Find("_headerText").GetComponent<TextMeshProUGUI>().text);
+			surrender.transform.Find("_okayButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			var end = Opened("SinglePlayerBattleSite", UserInterfaceStateType.BattleEnd);
+			Assert.NotNull(end.GetComponent<SinglePlayerBattleEndMediator>());
+			Assert.False(end.transform.Find("VictoryObject").gameObject.activeSelf);
+			Assert.True(end.transform.Find("DefeatObject").gameObject.activeSelf);
+			Assert.Equal("0%", end.transform.Find("DamagePercentText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("0", end.transform.Find("GoldText").GetComponent<TextMeshProUGUI>().text);
+			// The end closes the surrender popup.
+			Assert.DoesNotContain(UserInterfaceStateType.Surrender, battle.injectionBinder.GetInstance<UIData>().ActivePopups);
+
+			end.transform.Find("ReturnButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(100);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "SinglePlayerBattleSiteContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheSpeedUpInventoryShowsTheTokensForTheUpgradingBuildingAndCloses()
+		{
+			StartGame();
+			Prefab<SpeedUpTokenInventoryView>(UserInterfaceStateType.SpeedUpTokenInventory, (v, r) =>
+				Field(Fill(v), "_speedUpPanels", new[] { 0, 1, 2, 3 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Panel" + i))).ToArray()));
+			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SpeedUp);
+			player.Frames(2);
+
+			// One panel a configured token: owned tokens are used, others bought.
+			var inventory = Opened("HomeSite", UserInterfaceStateType.SpeedUpTokenInventory).transform;
+			Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => inventory.Find("Panel" + i).gameObject.activeSelf));
+			Assert.Equal("5 minutes", inventory.Find("Panel1/NameText").GetComponent<TextMeshProUGUI>().text);
+			Assert.True(inventory.Find("Panel1/SpeedUpButton").gameObject.activeSelf);
+			Assert.False(inventory.Find("Panel0/SpeedUpButton").gameObject.activeSelf);
+			Assert.True(inventory.Find("Panel0/BuyButton").gameObject.activeSelf);
+			Assert.True(inventory.Find("SpeedUpInventoryTopPanel").gameObject.activeSelf);
+
+			inventory.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.SpeedUpTokenInventory, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void AnInstantUpgradeAtTheRubyThresholdAsksForConfirmationWhoseButtonBuysIt()
+		{
+			StartGame();
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.UpgradeNow);
+			player.Frames(2);
+
+			var confirmation = Opened("HomeSite", UserInterfaceStateType.Confirmation).transform;
+			Assert.Equal("Instant Upgrade", confirmation.Find("titleText").GetComponent<TextMeshProUGUI>().text);
+			var price = int.Parse(confirmation.Find("confirmButtonText").GetComponent<TextMeshProUGUI>().text);
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount;
+			Assert.Equal(1, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+
+			confirmation.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+
+			Assert.Equal(2, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+			Assert.Equal(rubies - price, Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount);
+			Assert.DoesNotContain(UserInterfaceStateType.Confirmation, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void AShortPurchaseThePlayerCanCoverWithRubiesOpensInsufficientFundsWhoseCloseCancelsIt()
+		{
+			StartGame();
+			Prefab<InsufficientFundsView>(UserInterfaceStateType.InsufficientFunds, (v, r) => Fill(v));
+			var purchase = Get<PurchaseModel>();
+			purchase.SelectedPurchasable = new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, 1500);
+			purchase.NecessarySpecialCurrencyAmount = 5;
+			var cancelled = 0;
+			Get<jalnemex.strategy.purchases.controller.SpecialCurrencyPurchaseCancelledSignal>().AddListener(() => cancelled++);
+
+			Get<jalnemex.strategy.purchases.controller.BeginEntityUpgradeSpecialCurrencyPurchaseSignal>().Dispatch(4);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.InsufficientFunds).transform;
+			Assert.Equal("Buy the missing 500 Gold?", popup.Find("_infoTextField").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("5", popup.Find("_priceTextField").GetComponent<TextMeshProUGUI>().text);
+			popup.Find("_closeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(1, cancelled);
+			Assert.DoesNotContain(UserInterfaceStateType.InsufficientFunds, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void StarsReachingTheThresholdPayTheLeaguesStarBonusAndShowIt()
+		{
+			StartGame();
+			Prefab<StarBonusView>(UserInterfaceStateType.StarBonus, (v, r) =>
+			{
+				Fill(v);
+				var slot = Part<RectTransform>(r, "Slot").gameObject;
+				Field(v, "_rewardSlots", new[] { slot, Part<RectTransform>(r, "Slot2").gameObject });
+				Field(v, "_rewardIcons", new[] { Part<Image>(slot, "Icon"), Part<Image>(r, "Icon2") });
+				Field(v, "_rewardAmounts", new[] { Part<TextMeshProUGUI>(slot, "Amount"), Part<TextMeshProUGUI>(r, "Amount2") });
+			});
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			var buffers = Get<jalnemex.strategy.starBonus.StarBonusModel>().Buffers;
+
+			// Short of the threshold (10) the stars are only counted; past it, the rest starts the next buffer.
+			Get<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().Dispatch(4);
+			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().Dispatch(8);
+			player.Frames(2);
+
+			Assert.Equal(before + 250, gold.Amount);
+			Assert.Equal(new[] { 0, 2, 0 }, buffers.Select(b => b.StarCount));
+			var popup = Opened("HomeSite", UserInterfaceStateType.StarBonus).transform;
+			Assert.Equal("+250", popup.Find("Slot/Amount").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
+			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheResourceShopOffersWhatTheHeadquartersAllowsAndACardBeginsItsPurchase()
+		{
+			StartGame();
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
+			var card = new GameObject("Card", typeof(RectTransform));
+			card.transform.SetParent(asleep.transform);
+			Fill(card.AddComponent<ShopEntityButton>()).Button.gameObject.AddComponent<jalnemex.strategy.missions.Hintable>();
+			Prefab<ShopResourceView>(UserInterfaceStateType.ShopResource, (v, r) =>
+			{
+				v.buttonPrefab = card;
+				v.Category = ShopCategory.Resources;
+				Fill(v);
+			});
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopResource);
+			player.Frames(2);
+
+			// One card a resource building, with its count against what the headquarters' level allows.
+			var cards = Opened("HomeSite", UserInterfaceStateType.ShopResource).transform.Find("buttonContainer");
+			Func<int, string> count = i => cards.GetChild(i).Find("CountText").GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(new[] { "1/2", "1/2", "1/1", "1/2", "1/1" }, new[] { 0, 1, 2, 3, 4 }.Select(count));
+
+			// A gold mine can be built: its card begins the purchase and leaves the shop.
+			cards.GetChild(1).Find("Button").GetComponent<Button>().onClick.Invoke();
+			var bought = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, bought.Type);
+			Assert.True(bought.IsBeingBuilt);
+			Assert.Empty(Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void WithItsBuilderBusyAnUpgradeOffersToFinishTheSoonestContractForRubies()
+		{
+			StartGame();
+			Prefab<BuildersBusyView>(UserInterfaceStateType.BuildersBusy, (v, r) => Fill(v));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Upgrading, entities[4].EntityState);
+
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(1);
+			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
+			player.Frames(2);
+
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[1].EntityState);
+			var popup = Opened("HomeSite", UserInterfaceStateType.BuildersBusy).transform;
+			Assert.True(int.Parse(popup.Find("freeBuilderButtonText").GetComponent<TextMeshProUGUI>().text) > 0);
+			popup.Find("freeBuilderButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[4].EntityState);
+			Assert.Equal(2, entities[4].Level);
+			Assert.DoesNotContain(UserInterfaceStateType.BuildersBusy, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
+		{
+			StartGame();
+			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
+			{
+				var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
+				var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
+				for (int i = 0; i < 3; i++)
+					slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
+				Field(Fill(v), "HighlightSlots", slots);
+			});
+			var ui = Get<UIControllerNew>();
+			ui.Switch(UserInterfaceStateType.Menu);
+			ui.Switch(UserInterfaceStateType.Home);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.Home);
+			Assert.NotNull(home.GetComponent<HomeMediator>());
+			home.transform.Find("attackButton").GetComponent<Button>().onClick.Invoke();
+
+			Assert.Equal(new[] { UserInterfaceStateType.TrainingCenter }, Get<UIData>().ActivePopups);
+			Assert.True(Get<Selection>().OpenMissionSelection);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}
 }

@@ -206,6 +206,9 @@ namespace Game.Tests
 			player.Frames(100);
 			site = (MVCSContext)player.ContextOf("BattleSite");
 			Assert.NotNull(site);
+			// The scene's layers of the buildings' and the troops' views, which their mediators drive.
+			new UnityEngine.GameObject("BuildingViewLayer", typeof(jalnemex.strategy.entity.wall.BuildingViewLayer)).transform.SetParent(((UnityEngine.GameObject)site.contextView).transform);
+			new UnityEngine.GameObject("UnitViewLayer", typeof(jalnemex.strategy.army.controller.UnitViewLayer)).transform.SetParent(((UnityEngine.GameObject)site.contextView).transform);
 			// The battle screen's mediator dispatches it when it opens, and moves on to preparation once the opponent is loaded.
 			Get<PrepareBattleSignal>().Dispatch();
 			player.Frames(30);

@@ -411,6 +411,7 @@ namespace jalnemex.strategy.scene.main
 			// jalnemex.strategy.entity
 			injectionBinder.Bind<jalnemex.strategy.entity.EntityObject>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.EntityUpgradedSignal>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.entity.EntityViewAddedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.EntityViewEnteredStateSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.EntityViewExitedStateSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.entity.ExecuteEntityViewStateTransitionSignal>().ToSingleton().CrossContext();

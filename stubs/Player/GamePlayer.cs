@@ -225,13 +225,14 @@ public class GamePlayer
 		{
 			string typeName;
 			Type viewType = SceneContextViews.TryGetValue(sceneName, out typeName) ? Type.GetType(typeName + ", Game") : null;
-			// A site's camera sits on its root.
-			root.AddComponent<Camera>();
+			// A site's camera sits on its own object beside the UI, as full-screen popups hide it.
+			var siteCamera = new GameObject("Camera").AddComponent<Camera>();
+			siteCamera.transform.SetParent(root.transform);
 			if (viewType != null)
 			{
 				// The scene gives its view that camera (a site view's "camera" field).
 				root.AddComponent(viewType);
-				viewType.GetField("camera")?.SetValue(root.GetComponent(viewType), root.GetComponent<Camera>());
+				viewType.GetField("camera")?.SetValue(root.GetComponent(viewType), siteCamera);
 			}
 			else
 			{

@@ -572,5 +572,42 @@ namespace Game.Tests
 			Assert.True(Get<Selection>().OpenMissionSelection);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		// --- Second pass (issue 11, files A to L): battle selection, level panel, army, research, item shop, leagues, accounts ---
+		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;
+
+		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
+
+		[Fact]
+		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
+		{
+			StartGame();
+			Prefab<BattleSelectionView>(UserInterfaceStateType.BattleSelection, (v, r) =>
+			{
+				Fill(v);
+				v.SinglePlayerView.ScrollViewButton.gameObject.AddComponent<ScrollRect>();
+			});
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 7;
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+
+			var screen = Opened("HomeSite", UserInterfaceStateType.BattleSelection).transform;
+			var multi = screen.Find("MultiplayerView");
+			Assert.Equal("50", Text(multi, "FindMatchCost"));
+			Assert.Equal("7", Text(multi, "TrophiesCount"));
+			Assert.True(multi.Find("EnabledFindMatch").gameObject.activeSelf);
+			var single = screen.Find("SinglePlayerView");
+			Assert.Equal("0/" + Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>().GetTotalStars(), Text(single, "StarsCount"));
+			Assert.True(single.Find("LootPanel").gameObject.activeSelf);
+
+			Click(multi, "FindMatchButton");
+			player.Frames(100);
+			Assert.Equal(before - 50, gold.Amount);
+			Assert.NotNull(player.ContextOf("BattleSite"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

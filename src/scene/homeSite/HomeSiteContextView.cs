@@ -1,4 +1,5 @@
 using strange.extensions.context.impl;
+using UnityEngine;
 
 namespace jalnemex.strategy.scene.homesite
 {
@@ -8,6 +9,8 @@ namespace jalnemex.strategy.scene.homesite
 	/// </summary>
 	public class HomeSiteContextView : ContextView
 	{
+		public Camera camera;
+
 		private void Start()
 		{
 			context = new HomeSiteContext(this);

@@ -217,7 +217,7 @@ namespace jalnemex.strategy.scene.homesite
             var homeSiteContextView = ContextView.GetComponent<HomeSiteContextView>();
             // The camera from the scene view is stored before any later step reads
             // CameraModel.Camera.
-            CameraModel.Camera = homeSiteContextView.GetComponent<Camera>();
+            CameraModel.Camera = homeSiteContextView.camera;
 
             ContractCheatHost.Initialize();
 

@@ -609,5 +609,27 @@ namespace Game.Tests
 			Assert.NotNull(player.ContextOf("BattleSite"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void TheEntityMenusBoostAsksToBoostTheSelectedMineAndItsButtonBuysTheBoost()
+		{
+			StartGame();
+			Prefab<EntityBoostView>(UserInterfaceStateType.EntityBoost, (v, r) => Fill(v));
+			var mine = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			var before = rubies.Amount;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(mine);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Boost);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
+			Assert.Equal("10", Text(popup, "boostButtonText"));
+			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
+			Click(popup, "boostButton");
+			Assert.Equal(before - 10, rubies.Amount);
+			Assert.NotNull(Get<jalnemex.strategy.entity.boost.BoostService>().GetRecentBoostModelByID(mine));
+			Assert.DoesNotContain(UserInterfaceStateType.EntityBoost, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

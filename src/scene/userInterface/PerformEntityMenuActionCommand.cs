@@ -24,6 +24,7 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject] public RotateSelectedWallRowSignal RotateSelectedWallRowSignal { get; set; }
         [Inject] public SpeedUpTokenSetModel SpeedUpTokenSetModel { get; set; }
         [Inject] public SpeedUpTokenInvetoryController SpeedUpTokenInvetoryController { get; set; }
+        [Inject] public jalnemex.strategy.entity.boost.SelectEntityForBoostSignal SelectEntityForBoostSignal { get; set; }
 
         public override void Execute()
         {
@@ -33,6 +34,8 @@ namespace jalnemex.strategy.scene.userInterface
                     UIController.Show(UserInterfaceStateType.EntityInfo);
                     break;
                 case EntityActionType.Boost:
+                    // The boost popup and its purchase read the entity selected for boost.
+                    SelectEntityForBoostSignal.Dispatch(EntityService.GetSelectedEntityID());
                     UIController.Show(UserInterfaceStateType.EntityBoost);
                     break;
                 case EntityActionType.BoostAll:

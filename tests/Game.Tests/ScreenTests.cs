@@ -631,5 +631,54 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.EntityBoost, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void TheAccountScreensChangeTheAccountsPasswordAndLogInWithItWhichReloadsTheGame()
+		{
+			StartGame();
+			Prefab<ChangeAccountDataView>(UserInterfaceStateType.ChangeAccountData, (v, r) => Fill(v));
+			Prefab<ForceCreateAccountView>(UserInterfaceStateType.ForceCreateAccount, (v, r) => Fill(v));
+			Prefab<LoginView>(UserInterfaceStateType.Login, (v, r) => Fill(v));
+			var profile = Get<PlayerProfileModel>();
+			profile.Email = "player@example.org";
+			profile.Password = "secret";
+			Get<jalnemex.strategy.http.HttpRegister>().Dispatch();
+			player.Frames(3);
+			var ui = Get<UIControllerNew>();
+
+			// The account's data: the current password must match and the new one be repeated.
+			ui.Show(UserInterfaceStateType.ChangeAccountData);
+			player.Frames(2);
+			var change = Opened("HomeSite", UserInterfaceStateType.ChangeAccountData).GetComponent<ChangeAccountDataView>();
+			Assert.Equal("player@example.org", change.Email.text);
+			Action<string> submit = current => { change.CurrentPassword.text = current; change.SubmitButton.onClick.Invoke(); };
+			change.Password.text = change.PasswordRe.text = "new";
+			submit("wrong");
+			Assert.Equal("secret", profile.Password);
+			submit("secret");
+			player.Frames(3);
+			Assert.Equal("new", profile.Password);
+			Assert.DoesNotContain(UserInterfaceStateType.ChangeAccountData, Get<UIData>().ActivePopups);
+
+			// The forced account popup offers the login bonus; "have an account" opens the login.
+			ui.Show(UserInterfaceStateType.ForceCreateAccount);
+			player.Frames(2);
+			var force = Opened("HomeSite", UserInterfaceStateType.ForceCreateAccount).transform;
+			Assert.Equal("+" + Get<Config>().General.LoginBonus, Text(force, "LoginBonus"));
+			Click(force, "HaveAccountButton");
+			player.Frames(2);
+			Assert.Equal(new[] { UserInterfaceStateType.Login }, Get<UIData>().ActivePopups);
+			var login = Opened("HomeSite", UserInterfaceStateType.Login).GetComponent<LoginView>();
+			login.Email.text = "player@example.org";
+			login.Password.text = "secret";
+			login.LoginButton.onClick.Invoke();
+			player.Frames(3);
+			Assert.Contains(UserInterfaceStateType.Login, Get<UIData>().ActivePopups);
+			Assert.False(login.Loader.activeSelf);
+			login.Password.text = "new";
+			login.LoginButton.onClick.Invoke();
+			player.Frames(300);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

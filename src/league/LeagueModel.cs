@@ -9,6 +9,12 @@ namespace jalnemex.strategy.league
     {
         public List<LeagueImmutableInfo> Leagues = new List<LeagueImmutableInfo>();
 
+        /// <summary>
+        /// The configs' league entry, which the league screens read by address.
+        /// </summary>
+        [Inject]
+        public jalnemex.core.repositories.IComponentRepository<LeagueImmutableInfo, LeagueAddress> LeagueImmutableInfos { get; set; }
+
         public LeagueTopEntry[] Top;
         public int TopPlayerIndex = -1;
 
@@ -19,7 +25,7 @@ namespace jalnemex.strategy.league
 
         /// <summary>
         /// Replaces the table; each league's ID is its row number from 1, so a higher ID is a
-        /// better league.
+        /// better league. The leagues also fill the configs' league entry.
         /// </summary>
         public void Load(List<LeagueImmutableInfo> leagues)
         {
@@ -27,6 +33,7 @@ namespace jalnemex.strategy.league
             for (int i = 0; i < leagues.Count; i++)
             {
                 leagues[i].ID = i + 1;
+                LeagueImmutableInfos.Add(leagues[i]);
             }
         }
 

@@ -680,5 +680,47 @@ namespace Game.Tests
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void MyLeagueShowsAPendingPromotionWhichEntersTheNextLeagueThenItsTopAndItsLevels()
+		{
+			StartGame();
+			Prefab<MyLeagueView>(UserInterfaceStateType.MyLeague, (v, r) =>
+			{
+				Field(v, "TopPanel", Fill(Part<MyLeagueTopView>(r, "Top")).gameObject);
+				var promotion = Fill(Part<MyLeaguePromotionView>(r, "Promotion")).gameObject;
+				var levels = Part<MyLeagueLevelsView>(r, "Leagues");
+				levels.Leagues = new[] { Fill(Part<LeagueLevelPanel>(levels.gameObject, "Level")) };
+				Field(levels.Leagues[0], "HighlightSlots", new HighlightSlot[0]);
+				promotion.SetActive(false);
+				levels.gameObject.SetActive(false);
+				Field(v, "Promotion", promotion);
+				Field(v, "LeaguesPanel", levels.gameObject);
+				Fill(v);
+			});
+			var league = Get<jalnemex.strategy.player.PlayerModel>().League;
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(420);
+			Get<jalnemex.strategy.league.LeagueService>().Calibrate();
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.MyLeague);
+			player.Frames(2);
+
+			var screen = Opened("HomeSite", UserInterfaceStateType.MyLeague).transform;
+			Assert.True(screen.Find("Promotion").gameObject.activeSelf);
+			Assert.Equal("You've been promoted!", Text(screen, "Promotion/PromotionText"));
+			Assert.Equal("League level: Bronze II", Text(screen, "Promotion/LeagueName"));
+			Assert.Equal("+1 000", Text(screen, "Promotion/BonusCoins"));
+			Assert.Equal(jalnemex.strategy.league.LeagueAddress.Get(jalnemex.strategy.league.LeagueType.Bronze, 2), league.Current);
+			Assert.True(league.Next.Empty);
+
+			Click(screen, "OkButton");
+			Assert.False(screen.Find("Promotion").gameObject.activeSelf);
+			Assert.Equal("Bronze II", Text(screen, "Top/LeagueName"));
+			Assert.Equal("400 - 499", Text(screen, "Top/LeagueRankRange"));
+			Assert.Equal("Bronze I", Text(screen, "Top/NextLeagueName"));
+			Click(screen, "InfoButton");
+			Assert.Equal("Bronze", Text(screen, "Leagues/Level/Name"));
+			Assert.True(screen.Find("Leagues/Level/DivisionText").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

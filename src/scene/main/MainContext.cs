@@ -217,8 +217,8 @@ namespace jalnemex.strategy.scene.main
 					DataPath = UnityPath.Resources("data/league/LeaguesStarBonus")
 				}
 			});
-			// The leagues have no serializer of their own (LoadLeaguesCommand fills LeagueModel), so
-			// this entry has no loader: it is bound and found by address, and stays empty.
+			// The leagues have no serializer of their own, so this entry has no loader: it is bound
+			// and found by address, and LeagueModel fills it as LoadLeaguesCommand loads the table.
 			gameConfigs.AddRepository(new GameConfigEntry<jalnemex.strategy.league.LeagueImmutableInfo, jalnemex.strategy.league.LeagueAddress>(x => x.Address));
 			// A single JSON object, read through GameConfigs.GetValue.
 			gameConfigs.AddRepository(new GameConfigEntrySingle<jalnemex.strategy.entity.builder.BuilderSettingConfig>

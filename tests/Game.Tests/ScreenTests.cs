@@ -722,5 +722,49 @@ namespace Game.Tests
 			Assert.True(screen.Find("Leagues/Level/DivisionText").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void AGoldPurchaseShortOfGoldOffersTheInventoryWhoseAcceptOpensTheItemShopsGoldTab()
+		{
+			StartGame();
+			Prefab<InventoryConfirmationView>(UserInterfaceStateType.ItemInventoryConfirmation, (v, r) => Fill(v));
+			Prefab<ItemShopView>(UserInterfaceStateType.ItemShop, (v, r) =>
+			{
+				v.Panels = new[] { ItemShopTabType.Gold, ItemShopTabType.Water }.Select(type => new ItemShopView.PanelType
+				{
+					Type = type,
+					TabButton = Part<Button>(r, type + "Tab"),
+					Text = Part<TextMeshProUGUI>(r, type + "Text"),
+					Panel = Part<RectTransform>(r, type + "Panel").gameObject,
+					FillBackground = Part<RectTransform>(r, type + "Fill").gameObject
+				}).ToArray();
+				// The inventory sits in the resource tabs' panel, asleep until a tab shows it.
+				v.Panels[0].Panel.SetActive(false);
+				v.InventoryView = Fill(Part<jalnemex.strategy.playerStash.ResourceInventoryView>(v.Panels[0].Panel, "Inventory"));
+				Fill(v);
+			});
+			var panel = new GameObject("Asleep");
+			panel.SetActive(false);
+			var item = new GameObject("StashItemPanel", typeof(RectTransform));
+			item.transform.SetParent(panel.transform);
+			Fill(item.AddComponent<StashItemPanel>());
+			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", item);
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+
+			Get<jalnemex.strategy.purchases.controller.PurchaseController>().Purchase(new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, gold.Amount + 100));
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemInventoryConfirmation).transform, "AcceptButton");
+			player.Frames(2);
+
+			Assert.Equal(new[] { UserInterfaceStateType.ItemShop }, Get<UIData>().ActivePopups);
+			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
+			Assert.True(shop.Find("GoldPanel").gameObject.activeSelf);
+			Assert.False(shop.Find("WaterPanel").gameObject.activeSelf);
+			// The gold's storage and production (their texts are localization terms, which nothing loads).
+			Assert.True(shop.Find("AdditionalDescriptionPanel").gameObject.activeSelf);
+			var items = shop.Find("GoldPanel/Inventory/containter");
+			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
+			Assert.True(items.GetChild(0).Find("BuyButton").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

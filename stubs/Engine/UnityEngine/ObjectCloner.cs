@@ -2,7 +2,7 @@
 // children and components. Each component is a new instance of the same type whose fields are copied as Unity
 // serializes them (the script's public and [SerializeField] fields, every field of the engine's own parts);
 // references to objects inside the copied hierarchy point to their copies, UnityEvents start empty, lists and
-// arrays are copied, [Serializable] plain classes are copied in depth.
+// arrays are copied, [Serializable] plain classes and structs are copied in depth.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -200,7 +200,9 @@ namespace UnityEngine
 				return map.TryGetValue(o, out var mapped) ? mapped : o;
 			}
 			var type = value.GetType();
-			if (type.IsValueType || value is string)
+			// A [Serializable] struct of the game's is copied in depth below, as its references are remapped too.
+			bool serializableStruct = type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.IsDefined(typeof(SerializableAttribute), false);
+			if ((type.IsValueType && !serializableStruct) || value is string)
 			{
 				return value;
 			}

@@ -578,6 +578,14 @@ namespace Game.Tests
 
 		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
 
+		/// <summary>A part's prefab, as a screen instantiates it: filled, under a sleeping root.</summary>
+		private static T Asleep<T>() where T : Component
+		{
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
+			return Fill(Part<T>(asleep, typeof(T).Name));
+		}
+
 		[Fact]
 		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
 		{
@@ -742,12 +750,7 @@ namespace Game.Tests
 				v.InventoryView = Fill(Part<jalnemex.strategy.playerStash.ResourceInventoryView>(v.Panels[0].Panel, "Inventory"));
 				Fill(v);
 			});
-			var panel = new GameObject("Asleep");
-			panel.SetActive(false);
-			var item = new GameObject("StashItemPanel", typeof(RectTransform));
-			item.transform.SetParent(panel.transform);
-			Fill(item.AddComponent<StashItemPanel>());
-			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", item);
+			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", Asleep<StashItemPanel>().gameObject);
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 
 			Get<jalnemex.strategy.purchases.controller.PurchaseController>().Purchase(new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, gold.Amount + 100));
@@ -764,6 +767,32 @@ namespace Game.Tests
 			var items = shop.Find("GoldPanel/Inventory/containter");
 			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
 			Assert.True(items.GetChild(0).Find("BuyButton").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLayoutEditScreenListsTheBuildingsWhosePanelsAddThemToTheDefaultLayout()
+		{
+			StartGame();
+			var panel = Asleep<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>().gameObject;
+			Prefab<LayoutEditView>(UserInterfaceStateType.LayoutEdit, (v, r) => Field(Fill(v), "_prefab", panel));
+			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Test", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+			player.Frames(10);
+
+			((MVCSContext)player.ContextOf("Test")).injectionBinder.GetInstance<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().Dispatch();
+			player.Frames(100);
+
+			// A panel a building, obstacle and decoration type, none for troops; obstacles show their name.
+			var entities = ((MVCSContext)player.ContextOf("EditDefaultLayout")).injectionBinder.GetInstance<jalnemex.strategy.entity.EntitySetModel>();
+			var panels = Opened("EditDefaultLayout", UserInterfaceStateType.LayoutEdit).transform.Find("_content");
+			var type = typeof(jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel).GetField("_entityType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			var byType = Enumerable.Range(0, panels.childCount).Select(panels.GetChild).ToDictionary(p => (jalnemex.strategy.entity.EntityType)type.GetValue(p.GetComponent<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>()));
+			Assert.False(byType.ContainsKey(jalnemex.strategy.entity.EntityType.Gunner));
+			Assert.Equal("Tree1", Text(byType[jalnemex.strategy.entity.EntityType.Tree1], "Name"));
+			var count = entities.EntityInstances.Count;
+
+			Click(byType[jalnemex.strategy.entity.EntityType.GoldMine], "Button");
+			Assert.Equal(count + 1, entities.EntityInstances.Count);
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, entities.EntityInstances.Values.Last().Type);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

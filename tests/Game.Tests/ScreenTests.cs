@@ -572,5 +572,228 @@ namespace Game.Tests
 			Assert.True(Get<Selection>().OpenMissionSelection);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		// --- Second pass (issue 11, files A to L): battle selection, level panel, army, research, item shop, leagues, accounts ---
+		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;
+
+		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
+
+		/// <summary>A part's prefab, as a screen instantiates it: filled, under a sleeping root.</summary>
+		private static T Asleep<T>() where T : Component
+		{
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
+			return Fill(Part<T>(asleep, typeof(T).Name));
+		}
+
+		[Fact]
+		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
+		{
+			StartGame();
+			Prefab<BattleSelectionView>(UserInterfaceStateType.BattleSelection, (v, r) =>
+			{
+				Fill(v);
+				v.SinglePlayerView.ScrollViewButton.gameObject.AddComponent<ScrollRect>();
+			});
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 7;
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+
+			var screen = Opened("HomeSite", UserInterfaceStateType.BattleSelection).transform;
+			var multi = screen.Find("MultiplayerView");
+			Assert.Equal("50", Text(multi, "FindMatchCost"));
+			Assert.Equal("7", Text(multi, "TrophiesCount"));
+			Assert.True(multi.Find("EnabledFindMatch").gameObject.activeSelf);
+			var single = screen.Find("SinglePlayerView");
+			Assert.Equal("0/" + Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>().GetTotalStars(), Text(single, "StarsCount"));
+			Assert.True(single.Find("LootPanel").gameObject.activeSelf);
+
+			Click(multi, "FindMatchButton");
+			player.Frames(100);
+			Assert.Equal(before - 50, gold.Amount);
+			Assert.NotNull(player.ContextOf("BattleSite"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheEntityMenusBoostAsksToBoostTheSelectedMineAndItsButtonBuysTheBoost()
+		{
+			StartGame();
+			Prefab<EntityBoostView>(UserInterfaceStateType.EntityBoost, (v, r) => Fill(v));
+			var mine = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			var before = rubies.Amount;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(mine);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Boost);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
+			Assert.Equal("10", Text(popup, "boostButtonText"));
+			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
+			Click(popup, "boostButton");
+			Assert.Equal(before - 10, rubies.Amount);
+			Assert.NotNull(Get<jalnemex.strategy.entity.boost.BoostService>().GetRecentBoostModelByID(mine));
+			Assert.DoesNotContain(UserInterfaceStateType.EntityBoost, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheAccountScreensChangeTheAccountsPasswordAndLogInWithItWhichReloadsTheGame()
+		{
+			StartGame();
+			Prefab<ChangeAccountDataView>(UserInterfaceStateType.ChangeAccountData, (v, r) => Fill(v));
+			Prefab<ForceCreateAccountView>(UserInterfaceStateType.ForceCreateAccount, (v, r) => Fill(v));
+			Prefab<LoginView>(UserInterfaceStateType.Login, (v, r) => Fill(v));
+			var profile = Get<PlayerProfileModel>();
+			profile.Email = "player@example.org";
+			profile.Password = "secret";
+			Get<jalnemex.strategy.http.HttpRegister>().Dispatch();
+			player.Frames(3);
+			var ui = Get<UIControllerNew>();
+
+			// The account's data: the current password must match and the new one be repeated.
+			ui.Show(UserInterfaceStateType.ChangeAccountData);
+			player.Frames(2);
+			var change = Opened("HomeSite", UserInterfaceStateType.ChangeAccountData).GetComponent<ChangeAccountDataView>();
+			Assert.Equal("player@example.org", change.Email.text);
+			Action<string> submit = current => { change.CurrentPassword.text = current; change.SubmitButton.onClick.Invoke(); };
+			change.Password.text = change.PasswordRe.text = "new";
+			submit("wrong");
+			Assert.Equal("secret", profile.Password);
+			submit("secret");
+			player.Frames(3);
+			Assert.Equal("new", profile.Password);
+			Assert.DoesNotContain(UserInterfaceStateType.ChangeAccountData, Get<UIData>().ActivePopups);
+
+			// The forced account popup offers the login bonus; "have an account" opens the login.
+			ui.Show(UserInterfaceStateType.ForceCreateAccount);
+			player.Frames(2);
+			var force = Opened("HomeSite", UserInterfaceStateType.ForceCreateAccount).transform;
+			Assert.Equal("+" + Get<Config>().General.LoginBonus, Text(force, "LoginBonus"));
+			Click(force, "HaveAccountButton");
+			player.Frames(2);
+			Assert.Equal(new[] { UserInterfaceStateType.Login }, Get<UIData>().ActivePopups);
+			var login = Opened("HomeSite", UserInterfaceStateType.Login).GetComponent<LoginView>();
+			login.Email.text = "player@example.org";
+			login.Password.text = "secret";
+			login.LoginButton.onClick.Invoke();
+			player.Frames(3);
+			Assert.Contains(UserInterfaceStateType.Login, Get<UIData>().ActivePopups);
+			Assert.False(login.Loader.activeSelf);
+			login.Password.text = "new";
+			login.LoginButton.onClick.Invoke();
+			player.Frames(300);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void MyLeagueShowsAPendingPromotionWhichEntersTheNextLeagueThenItsTopAndItsLevels()
+		{
+			StartGame();
+			Prefab<MyLeagueView>(UserInterfaceStateType.MyLeague, (v, r) =>
+			{
+				Field(v, "TopPanel", Fill(Part<MyLeagueTopView>(r, "Top")).gameObject);
+				var promotion = Fill(Part<MyLeaguePromotionView>(r, "Promotion")).gameObject;
+				var levels = Part<MyLeagueLevelsView>(r, "Leagues");
+				levels.Leagues = new[] { Fill(Part<LeagueLevelPanel>(levels.gameObject, "Level")) };
+				Field(levels.Leagues[0], "HighlightSlots", new HighlightSlot[0]);
+				promotion.SetActive(false);
+				levels.gameObject.SetActive(false);
+				Field(v, "Promotion", promotion);
+				Field(v, "LeaguesPanel", levels.gameObject);
+				Fill(v);
+			});
+			var league = Get<jalnemex.strategy.player.PlayerModel>().League;
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(420);
+			Get<jalnemex.strategy.league.LeagueService>().Calibrate();
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.MyLeague);
+			player.Frames(2);
+
+			var screen = Opened("HomeSite", UserInterfaceStateType.MyLeague).transform;
+			Assert.True(screen.Find("Promotion").gameObject.activeSelf);
+			Assert.Equal("You've been promoted!", Text(screen, "Promotion/PromotionText"));
+			Assert.Equal("League level: Bronze II", Text(screen, "Promotion/LeagueName"));
+			Assert.Equal("+1 000", Text(screen, "Promotion/BonusCoins"));
+			Assert.Equal(jalnemex.strategy.league.LeagueAddress.Get(jalnemex.strategy.league.LeagueType.Bronze, 2), league.Current);
+			Assert.True(league.Next.Empty);
+
+			Click(screen, "OkButton");
+			Assert.False(screen.Find("Promotion").gameObject.activeSelf);
+			Assert.Equal("Bronze II", Text(screen, "Top/LeagueName"));
+			Assert.Equal("400 - 499", Text(screen, "Top/LeagueRankRange"));
+			Assert.Equal("Bronze I", Text(screen, "Top/NextLeagueName"));
+			Click(screen, "InfoButton");
+			Assert.Equal("Bronze", Text(screen, "Leagues/Level/Name"));
+			Assert.True(screen.Find("Leagues/Level/DivisionText").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void AGoldPurchaseShortOfGoldOffersTheInventoryWhoseAcceptOpensTheItemShopsGoldTab()
+		{
+			StartGame();
+			Prefab<InventoryConfirmationView>(UserInterfaceStateType.ItemInventoryConfirmation, (v, r) => Fill(v));
+			Prefab<ItemShopView>(UserInterfaceStateType.ItemShop, (v, r) =>
+			{
+				v.Panels = new[] { ItemShopTabType.Gold, ItemShopTabType.Water }.Select(type => new ItemShopView.PanelType
+				{
+					Type = type,
+					TabButton = Part<Button>(r, type + "Tab"),
+					Text = Part<TextMeshProUGUI>(r, type + "Text"),
+					Panel = Part<RectTransform>(r, type + "Panel").gameObject,
+					FillBackground = Part<RectTransform>(r, type + "Fill").gameObject
+				}).ToArray();
+				// The inventory sits in the resource tabs' panel, asleep until a tab shows it.
+				v.Panels[0].Panel.SetActive(false);
+				v.InventoryView = Fill(Part<jalnemex.strategy.playerStash.ResourceInventoryView>(v.Panels[0].Panel, "Inventory"));
+				Fill(v);
+			});
+			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", Asleep<StashItemPanel>().gameObject);
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+
+			Get<jalnemex.strategy.purchases.controller.PurchaseController>().Purchase(new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, gold.Amount + 100));
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemInventoryConfirmation).transform, "AcceptButton");
+			player.Frames(2);
+
+			Assert.Equal(new[] { UserInterfaceStateType.ItemShop }, Get<UIData>().ActivePopups);
+			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
+			Assert.True(shop.Find("GoldPanel").gameObject.activeSelf);
+			Assert.False(shop.Find("WaterPanel").gameObject.activeSelf);
+			// The gold's storage and production (their texts are localization terms, which nothing loads).
+			Assert.True(shop.Find("AdditionalDescriptionPanel").gameObject.activeSelf);
+			var items = shop.Find("GoldPanel/Inventory/containter");
+			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
+			Assert.True(items.GetChild(0).Find("BuyButton").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLayoutEditScreenListsTheBuildingsWhosePanelsAddThemToTheDefaultLayout()
+		{
+			StartGame();
+			var panel = Asleep<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>().gameObject;
+			Prefab<LayoutEditView>(UserInterfaceStateType.LayoutEdit, (v, r) => Field(Fill(v), "_prefab", panel));
+			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Test", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+			player.Frames(10);
+
+			((MVCSContext)player.ContextOf("Test")).injectionBinder.GetInstance<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().Dispatch();
+			player.Frames(100);
+
+			// A panel a building, obstacle and decoration type, none for troops; obstacles show their name.
+			var entities = ((MVCSContext)player.ContextOf("EditDefaultLayout")).injectionBinder.GetInstance<jalnemex.strategy.entity.EntitySetModel>();
+			var panels = Opened("EditDefaultLayout", UserInterfaceStateType.LayoutEdit).transform.Find("_content");
+			var type = typeof(jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel).GetField("_entityType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			var byType = Enumerable.Range(0, panels.childCount).Select(panels.GetChild).ToDictionary(p => (jalnemex.strategy.entity.EntityType)type.GetValue(p.GetComponent<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>()));
+			Assert.False(byType.ContainsKey(jalnemex.strategy.entity.EntityType.Gunner));
+			Assert.Equal("Tree1", Text(byType[jalnemex.strategy.entity.EntityType.Tree1], "Name"));
+			var count = entities.EntityInstances.Count;
+
+			Click(byType[jalnemex.strategy.entity.EntityType.GoldMine], "Button");
+			Assert.Equal(count + 1, entities.EntityInstances.Count);
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, entities.EntityInstances.Values.Last().Type);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -572,5 +572,46 @@ namespace Game.Tests
 			Assert.True(Get<Selection>().OpenMissionSelection);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		// Part 2 of the screens (issue 12: files M to Z and the VIP views).
+
+		[Fact]
+		public void TheShieldShopSellsAShieldThroughItsConfirmationAndThenShowsItCoolingDown()
+		{
+			StartGame();
+			Prefab<ShopShieldView>(UserInterfaceStateType.ShopShield, (v, r) =>
+			{
+				Fill(v);
+				for (int i = 0; i < 4; i++)
+					Fill(Part<ShopShieldButton>(r, "Card" + i));
+			});
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			// As the shield panel's shop button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopShield);
+			player.Frames(2);
+
+			// One card a purchasable shield, each buyable while no shield was bought.
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopShield).transform;
+			var offered = shields.GetPurchasableShieldDescriptions().ToList();
+			Assert.Equal(new[] { 0, 1, 2, 3 }.Select(i => i < offered.Count), new[] { 0, 1, 2, 3 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
+			// The day shield: its purchase starts its cooldown.
+			var card = shop.Find("Card1");
+			Assert.Equal(offered[1].Type, card.GetComponent<ShopShieldButton>().Type);
+			Assert.True(card.Find("Background").gameObject.activeSelf);
+
+			card.Find("_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			var before = rubies.Amount;
+			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(before - offered[1].Price, rubies.Amount);
+			Assert.NotNull(shields.GetShieldPurchaseModelByType(offered[1].Type));
+			Assert.False(card.Find("Background").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -34,6 +34,9 @@ namespace jalnemex.strategy.shield {
         [Inject]
         public jalnemex.core.repositories.IComponentRepository<ShieldImmutableModel, ShieldType> ShieldConfigs { get; set; }
 
+        [Inject]
+        public jalnemex.core.repositories.IComponentRepository<ShieldPenaltyImmutableModel, ShieldStateType> ShieldPenaltyConfigs { get; set; }
+
         /// <summary>
         /// Order matters: purchases come first, then the saved shield, and last the state machine,
         /// which ExecuteShieldStateTransition needs.
@@ -42,6 +45,7 @@ namespace jalnemex.strategy.shield {
             SelectedShieldType = ShieldType.None;
             // The shield table is a config loaded into its repository (configs/ShieldImmutableModel).
             ShieldDescriptions = ShieldConfigs.Items().ToDictionary(x => x.Type);
+            ShieldPenaltyDescriptions = ShieldPenaltyConfigs.Items().ToDictionary(x => x.StateType);
 
             // The false flag is passed where the sound deserializers pass true.
             var dataList = CSVFileParserService.GetRowDataListFromDataString(ResourceLoaderService.LoadFile(ResourceType.ShieldPurchaseModels), false);

@@ -613,5 +613,43 @@ namespace Game.Tests
 			Assert.False(card.Find("Background").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+			[Fact]
+		public void TheAttackWarningTellsTheShieldsPenaltyAndTheShieldInfoShowsTheShieldAndRemovesIt()
+		{
+			StartGame();
+			Prefab<ShieldActiveView>(UserInterfaceStateType.ShieldActive, (v, r) => Fill(v));
+			Prefab<ShieldInfoView>(UserInterfaceStateType.ShieldInfo, (v, r) =>
+				Field(Fill(v), "shieldInfoButtons", new[] { 0, 1, 2 }.Select(i => Fill(Part<ShieldInfoButton>(r, "Tile" + i))).ToArray()));
+			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
+			Get<jalnemex.strategy.shield.SelectShieldTypeSignal>().Dispatch(jalnemex.strategy.shield.ShieldType.OneDayShield);
+			Get<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().Dispatch();
+			var ui = Get<UIControllerNew>();
+
+			// As the multiplayer battle selection's shield button opens it: the first attack costs the first penalty.
+			ui.Show(UserInterfaceStateType.ShieldActive);
+			player.Frames(2);
+			var warning = Opened("HomeSite", UserInterfaceStateType.ShieldActive).transform;
+			Assert.Equal("Attacking will reduce your shield by 3h!", warning.Find("description").GetComponent<TextMeshProUGUI>().text);
+			warning.Find("CancelButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.ShieldActive, Get<UIData>().ActivePopups);
+
+			// As the shield panel's shield button opens it.
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			player.Frames(2);
+			var info = Opened("HomeSite", UserInterfaceStateType.ShieldInfo).transform;
+			Func<string, string> text = name => info.Find(name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal("Shield Active", text("_headerText"));
+			Assert.True(info.Find("_activeShieldTransform").gameObject.activeSelf);
+			info.Find("_nextButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(Get<ShieldInfoSetModel>().GetShieldInfoDescription(jalnemex.strategy.shield.ShieldStateType.Guard).LongInfo, text("_descriptionText"));
+
+			// Removing the shield ends it: at the next shield second the guard that follows a shield begins.
+			info.Find("_removeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(shields.ShieldInstance.TimeLeft <= TimeSpan.Zero);
+			Get<jalnemex.strategy.shield.ShieldSecondPassedSignal>().Dispatch();
+			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Guard, shields.ShieldInstance.ShieldStateType);
+			Assert.Equal("Guard Active", text("_headerText"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

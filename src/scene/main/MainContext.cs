@@ -184,6 +184,7 @@ namespace jalnemex.strategy.scene.main
 			addConfig(gameConfigs, new jalnemex.strategy.power.ResearchPowerImmutableSerializer(), x => x.Type);
 			addConfig(gameConfigs, new jalnemex.strategy.repositionCarpets.CarpetSerializer(), x => x.Size, ints);
 			addConfig(gameConfigs, new jalnemex.strategy.shield.ShieldConfigSerializer(), x => x.Type);
+			addConfig(gameConfigs, new jalnemex.strategy.shield.ShieldPenaltyConfigSerializer(), x => x.StateType);
 			addConfig(gameConfigs, new jalnemex.strategy.speedUpToken.SpeedupTokenConfigSerializer(), x => x.Type);
 			addConfig(gameConfigs, new jalnemex.strategy.playerStash.StashImmutableSerializer(), x => x.Type);
 			addConfig(gameConfigs, new jalnemex.strategy.alerts.AlertConfigSerializer(), x => x.MessageType);

@@ -651,5 +651,63 @@ namespace Game.Tests
 			Assert.Equal("Guard Active", text("_headerText"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+			[Fact]
+		public void TheSettingsShowTheAccountAndLetTheNameChangeFromHeadquartersLevelFourWhileChangesAreLeft()
+		{
+			StartGame();
+			Prefab<SettingsView>(UserInterfaceStateType.Settings, (v, r) => Fill(v));
+			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
+			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
+			var profile = Get<PlayerProfileModel>();
+			profile.Email = null;
+			// As the home screen's settings button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Settings);
+			player.Frames(2);
+
+			var settings = Opened("HomeSite", UserInterfaceStateType.Settings).transform;
+			Assert.True(settings.Find("LoggedOutPanel").gameObject.activeSelf);
+			Assert.False(settings.Find("LoggedInPanel").gameObject.activeSelf);
+			var changeName = settings.Find("ChangeNameButton").GetComponent<Button>();
+			changeName.onClick.Invoke();
+			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.NameChangeAvailableAtHQLevel5 }, alerts);
+
+			var headquarters = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances.Values.First(e => e.Type == jalnemex.strategy.entity.EntityType.Headquarters);
+			headquarters.Level = 4;
+			profile.NameSetCount = profile.MaxNameChangeCount;
+			changeName.onClick.Invoke();
+			Assert.Equal(jalnemex.strategy.alerts.AlertMessageType.NameChangeLimitReached, alerts.Last());
+			profile.NameSetCount = 0;
+			changeName.onClick.Invoke();
+			Assert.Contains(UserInterfaceStateType.PlayerName, Get<UIData>().ActivePopups);
+
+			// Saving the profile with an email shows the logged-in panel.
+			profile.Email = "rex@example.com";
+			Get<jalnemex.strategy.playerProfile.controller.SavePlayerProfileModelSignal>().Dispatch();
+			Assert.True(settings.Find("LoggedInPanel").gameObject.activeSelf);
+			Assert.EndsWith("email: rex@example.com", settings.Find("Description").GetComponent<TextMeshProUGUI>().text);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+			[Fact]
+		public void TheProfileShowsTheLeagueWithItsDivisionTheTrophiesAndTheStatistics()
+		{
+			StartGame();
+			Prefab<ProfileView>(UserInterfaceStateType.Profile, (v, r) => Fill(v));
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(1200);
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(-200);
+			Get<jalnemex.strategy.StatisticsModel>().AttacksWon = 3;
+
+			// As the home screen's profile button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Profile);
+			player.Frames(2);
+
+			var profile = Opened("HomeSite", UserInterfaceStateType.Profile).transform;
+			Func<string, string> text = name => profile.Find(name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(Get<PlayerProfileModel>().Name, text("_nameText"));
+			Assert.Equal("Bronze III", text("_leagueNameText"));
+			Assert.Equal(new[] { "1 000", "1 200", "3" }, new[] { text("_trophiesText"), text("_bestTrophiesText"), text("_attacksWonText") });
+			profile.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Empty(Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

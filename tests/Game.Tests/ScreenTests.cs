@@ -709,5 +709,42 @@ namespace Game.Tests
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+			[Fact]
+		public void TheVipHomeShowsTheLevelAndItsAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnce()
+		{
+			StartGame();
+			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
+			Prefab<jalnemex.strategy.vip.view.VipPointPurchaseView>(UserInterfaceStateType.VipPointPurchase, (v, r) =>
+				Field(Fill(v), "_vipPointPanels", new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<VipPointPanel>(r, "Pack" + i))).ToArray()));
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			var vip = Get<jalnemex.strategy.vip.VipStatusModel>();
+			var service = Get<jalnemex.strategy.vip.VipService>();
+			// As the VIP status panel opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.VipHome).transform;
+			Assert.Equal(vip.Level.ToString(), home.Find("level").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Inactive", home.Find("timeLeft").GetComponent<TextMeshProUGUI>().text);
+			home.Find("addPointsButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			// One panel a pack; buying one (confirmed) adds its points at once, as no pack is in use.
+			var packs = Opened("HomeSite", UserInterfaceStateType.VipPointPurchase).transform;
+			var order = service.GetVipPointTypeOrder();
+			Assert.Equal(new[] { 0, 1, 2, 3, 4 }.Select(i => i < order.Count), new[] { 0, 1, 2, 3, 4 }.Select(i => packs.Find("Pack" + i).gameObject.activeSelf));
+			var before = vip.CurrentPoints;
+			packs.Find("Pack1/BuyButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(before + service.GetVipPointsInfoDescription(order[1]).Points, vip.CurrentPoints);
+			Assert.Equal(0, vip.PointInventory[order[1]]);
+			packs.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.VipHome, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -710,13 +710,14 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 			[Fact]
-		public void TheVipHomeShowsTheLevelAndItsAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnce()
+		public void TheVipHomesAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnceAndShowsTheLevelReached()
 		{
 			StartGame();
 			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
 			Prefab<jalnemex.strategy.vip.view.VipPointPurchaseView>(UserInterfaceStateType.VipPointPurchase, (v, r) =>
 				Field(Fill(v), "_vipPointPanels", new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<VipPointPanel>(r, "Pack" + i))).ToArray()));
 			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Prefab<jalnemex.strategy.vip.view.VipLevelUpView>(UserInterfaceStateType.VipLevelUp, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			var vip = Get<jalnemex.strategy.vip.VipStatusModel>();
 			var service = Get<jalnemex.strategy.vip.VipService>();
@@ -735,6 +736,7 @@ namespace Game.Tests
 			var order = service.GetVipPointTypeOrder();
 			Assert.Equal(new[] { 0, 1, 2, 3, 4 }.Select(i => i < order.Count), new[] { 0, 1, 2, 3, 4 }.Select(i => packs.Find("Pack" + i).gameObject.activeSelf));
 			var before = vip.CurrentPoints;
+			var level = vip.Level;
 			packs.Find("Pack1/BuyButton").GetComponent<Button>().onClick.Invoke();
 			player.Frames(2);
 			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
@@ -742,6 +744,9 @@ namespace Game.Tests
 
 			Assert.Equal(before + service.GetVipPointsInfoDescription(order[1]).Points, vip.CurrentPoints);
 			Assert.Equal(0, vip.PointInventory[order[1]]);
+			// The points raised the level, which the level-up popup shows.
+			Assert.Equal(vip.Level.ToString(), Opened("HomeSite", UserInterfaceStateType.VipLevelUp).transform.Find("Description").GetComponent<TextMeshProUGUI>().text);
+			Assert.True(vip.Level > level);
 			packs.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
 			Assert.DoesNotContain(UserInterfaceStateType.VipHome, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

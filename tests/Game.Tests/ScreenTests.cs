@@ -613,7 +613,8 @@ namespace Game.Tests
 			Assert.False(card.Find("Background").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
-			[Fact]
+
+		[Fact]
 		public void TheAttackWarningTellsTheShieldsPenaltyAndTheShieldInfoShowsTheShieldAndRemovesIt()
 		{
 			StartGame();
@@ -651,7 +652,8 @@ namespace Game.Tests
 			Assert.Equal("Guard Active", text("_headerText"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
-			[Fact]
+
+		[Fact]
 		public void TheSettingsShowTheAccountAndLetTheNameChangeFromHeadquartersLevelFourWhileChangesAreLeft()
 		{
 			StartGame();
@@ -687,7 +689,8 @@ namespace Game.Tests
 			Assert.EndsWith("email: rex@example.com", settings.Find("Description").GetComponent<TextMeshProUGUI>().text);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
-			[Fact]
+
+		[Fact]
 		public void TheProfileShowsTheLeagueWithItsDivisionTheTrophiesAndTheStatistics()
 		{
 			StartGame();
@@ -709,7 +712,8 @@ namespace Game.Tests
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
-			[Fact]
+
+		[Fact]
 		public void TheVipHomesAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnceAndShowsTheLevelReached()
 		{
 			StartGame();
@@ -749,6 +753,64 @@ namespace Game.Tests
 			Assert.True(vip.Level > level);
 			packs.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
 			Assert.DoesNotContain(UserInterfaceStateType.VipHome, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheWallRowUpgradeAsksTheRowsPriceAndItsOkUpgradesTheRow()
+		{
+			StartGame();
+			Prefab<WallRowUpgradeView>(UserInterfaceStateType.WallRowUpgrade, (v, r) => Fill(v));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(8);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SelectRow);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.UpgradeRow);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.WallRowUpgrade).transform;
+			Assert.Equal("Are you sure you want to upgrade walls for 300 gold!", popup.Find("description").GetComponent<TextMeshProUGUI>().text);
+			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, entities.EntityInstances[id].Level));
+			Assert.Equal(before - 300, gold.Amount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheTrainingCentersTroopsTabTrainsAnUnlockedTroopIntoTheQueueAndAlertsForALockedOne()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
+			{
+				var troops = Fill(Fill(v).TrainPanel.AddComponent<TrainingCenterTrainTroopsView>());
+				Field(troops, "_troopPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<TroopPanel>(v.TrainPanel, "Troop" + i))).ToArray());
+			});
+			// An army camp and the first troop unlocked, as a base with a training center has.
+			Get<jalnemex.strategy.entity.EntitySetModel>().AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 100, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner });
+			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
+			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
+			// As the training center's menu action opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+
+			var tab = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform.Find("TrainPanel");
+			var capacity = tab.Find("_capacityTextField").GetComponent<TextMeshProUGUI>();
+			var taken = int.Parse(capacity.text.Split('/')[0]);
+			var panels = Enumerable.Range(0, 6).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
+			var open = panels.First(t => t.Find("_unlockedTroopPanel").gameObject.activeSelf);
+			var locked = panels.First(t => t.Find("_lockedTroopPanel").gameObject.activeSelf);
+
+			var press = open.Find("_repeatableTroopClickButton").GetComponent<RepeatableClickButton>();
+			press.OnPointerDown(null);
+			press.OnPointerUp(null);
+			Assert.Equal(1, Get<jalnemex.strategy.services.ContractService>().GetTroopContractsCount());
+			Assert.True(int.Parse(capacity.text.Split('/')[0]) > taken);
+
+			locked.Find("_lockedButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.TrainingCenterRequired }, alerts);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

@@ -795,5 +795,246 @@ namespace Game.Tests
 			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, entities.EntityInstances.Values.Last().Type);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		// Part 2 of the screens (issue 12: files M to Z and the VIP views).
+
+		[Fact]
+		public void TheShieldShopSellsAShieldThroughItsConfirmationAndThenShowsItCoolingDown()
+		{
+			StartGame();
+			Prefab<ShopShieldView>(UserInterfaceStateType.ShopShield, (v, r) =>
+			{
+				Fill(v);
+				for (int i = 0; i < 4; i++)
+					Fill(Part<ShopShieldButton>(r, "Card" + i));
+			});
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			// As the shield panel's shop button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopShield);
+			player.Frames(2);
+
+			// One card a purchasable shield, each buyable while no shield was bought.
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopShield).transform;
+			var offered = shields.GetPurchasableShieldDescriptions().ToList();
+			Assert.Equal(new[] { 0, 1, 2, 3 }.Select(i => i < offered.Count), new[] { 0, 1, 2, 3 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
+			// The day shield: its purchase starts its cooldown.
+			var card = shop.Find("Card1");
+			Assert.Equal(offered[1].Type, card.GetComponent<ShopShieldButton>().Type);
+			Assert.True(card.Find("Background").gameObject.activeSelf);
+
+			card.Find("_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			var before = rubies.Amount;
+			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(before - offered[1].Price, rubies.Amount);
+			Assert.NotNull(shields.GetShieldPurchaseModelByType(offered[1].Type));
+			Assert.False(card.Find("Background").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheAttackWarningTellsTheShieldsPenaltyAndTheShieldInfoShowsTheShieldAndRemovesIt()
+		{
+			StartGame();
+			Prefab<ShieldActiveView>(UserInterfaceStateType.ShieldActive, (v, r) => Fill(v));
+			Prefab<ShieldInfoView>(UserInterfaceStateType.ShieldInfo, (v, r) =>
+				Field(Fill(v), "shieldInfoButtons", new[] { 0, 1, 2 }.Select(i => Fill(Part<ShieldInfoButton>(r, "Tile" + i))).ToArray()));
+			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
+			Get<jalnemex.strategy.shield.SelectShieldTypeSignal>().Dispatch(jalnemex.strategy.shield.ShieldType.OneDayShield);
+			Get<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().Dispatch();
+			var ui = Get<UIControllerNew>();
+
+			// As the multiplayer battle selection's shield button opens it: the first attack costs the first penalty.
+			ui.Show(UserInterfaceStateType.ShieldActive);
+			player.Frames(2);
+			var warning = Opened("HomeSite", UserInterfaceStateType.ShieldActive).transform;
+			Assert.Equal("Attacking will reduce your shield by 3h!", warning.Find("description").GetComponent<TextMeshProUGUI>().text);
+			warning.Find("CancelButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.ShieldActive, Get<UIData>().ActivePopups);
+
+			// As the shield panel's shield button opens it.
+			ui.Show(UserInterfaceStateType.ShieldInfo);
+			player.Frames(2);
+			var info = Opened("HomeSite", UserInterfaceStateType.ShieldInfo).transform;
+			Func<string, string> text = name => info.Find(name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal("Shield Active", text("_headerText"));
+			Assert.True(info.Find("_activeShieldTransform").gameObject.activeSelf);
+			info.Find("_nextButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(Get<ShieldInfoSetModel>().GetShieldInfoDescription(jalnemex.strategy.shield.ShieldStateType.Guard).LongInfo, text("_descriptionText"));
+
+			// Removing the shield ends it: at the next shield second the guard that follows a shield begins.
+			info.Find("_removeButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(shields.ShieldInstance.TimeLeft <= TimeSpan.Zero);
+			Get<jalnemex.strategy.shield.ShieldSecondPassedSignal>().Dispatch();
+			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Guard, shields.ShieldInstance.ShieldStateType);
+			Assert.Equal("Guard Active", text("_headerText"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheSettingsShowTheAccountAndLetTheNameChangeFromHeadquartersLevelFourWhileChangesAreLeft()
+		{
+			StartGame();
+			Prefab<SettingsView>(UserInterfaceStateType.Settings, (v, r) => Fill(v));
+			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
+			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
+			var profile = Get<PlayerProfileModel>();
+			profile.Email = null;
+			// As the home screen's settings button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Settings);
+			player.Frames(2);
+
+			var settings = Opened("HomeSite", UserInterfaceStateType.Settings).transform;
+			Assert.True(settings.Find("LoggedOutPanel").gameObject.activeSelf);
+			Assert.False(settings.Find("LoggedInPanel").gameObject.activeSelf);
+			var changeName = settings.Find("ChangeNameButton").GetComponent<Button>();
+			changeName.onClick.Invoke();
+			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.NameChangeAvailableAtHQLevel5 }, alerts);
+
+			var headquarters = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances.Values.First(e => e.Type == jalnemex.strategy.entity.EntityType.Headquarters);
+			headquarters.Level = 4;
+			profile.NameSetCount = profile.MaxNameChangeCount;
+			changeName.onClick.Invoke();
+			Assert.Equal(jalnemex.strategy.alerts.AlertMessageType.NameChangeLimitReached, alerts.Last());
+			profile.NameSetCount = 0;
+			changeName.onClick.Invoke();
+			Assert.Contains(UserInterfaceStateType.PlayerName, Get<UIData>().ActivePopups);
+
+			// Saving the profile with an email shows the logged-in panel.
+			profile.Email = "rex@example.com";
+			Get<jalnemex.strategy.playerProfile.controller.SavePlayerProfileModelSignal>().Dispatch();
+			Assert.True(settings.Find("LoggedInPanel").gameObject.activeSelf);
+			Assert.EndsWith("email: rex@example.com", settings.Find("Description").GetComponent<TextMeshProUGUI>().text);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheProfileShowsTheLeagueWithItsDivisionTheTrophiesAndTheStatistics()
+		{
+			StartGame();
+			Prefab<ProfileView>(UserInterfaceStateType.Profile, (v, r) => Fill(v));
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(1200);
+			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(-200);
+			Get<jalnemex.strategy.StatisticsModel>().AttacksWon = 3;
+
+			// As the home screen's profile button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Profile);
+			player.Frames(2);
+
+			var profile = Opened("HomeSite", UserInterfaceStateType.Profile).transform;
+			Func<string, string> text = name => profile.Find(name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(Get<PlayerProfileModel>().Name, text("_nameText"));
+			Assert.Equal("Bronze III", text("_leagueNameText"));
+			Assert.Equal(new[] { "1 000", "1 200", "3" }, new[] { text("_trophiesText"), text("_bestTrophiesText"), text("_attacksWonText") });
+			profile.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Empty(Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheVipHomesAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnceAndShowsTheLevelReached()
+		{
+			StartGame();
+			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
+			Prefab<jalnemex.strategy.vip.view.VipPointPurchaseView>(UserInterfaceStateType.VipPointPurchase, (v, r) =>
+				Field(Fill(v), "_vipPointPanels", new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<VipPointPanel>(r, "Pack" + i))).ToArray()));
+			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
+			Prefab<jalnemex.strategy.vip.view.VipLevelUpView>(UserInterfaceStateType.VipLevelUp, (v, r) => Fill(v));
+			Get<Config>().General.RubyConfirmationThreshold = 1;
+			var vip = Get<jalnemex.strategy.vip.VipStatusModel>();
+			var service = Get<jalnemex.strategy.vip.VipService>();
+			// As the VIP status panel opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.VipHome).transform;
+			Assert.Equal(vip.Level.ToString(), home.Find("level").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Inactive", home.Find("timeLeft").GetComponent<TextMeshProUGUI>().text);
+			home.Find("addPointsButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			// One panel a pack; buying one (confirmed) adds its points at once, as no pack is in use.
+			var packs = Opened("HomeSite", UserInterfaceStateType.VipPointPurchase).transform;
+			var order = service.GetVipPointTypeOrder();
+			Assert.Equal(new[] { 0, 1, 2, 3, 4 }.Select(i => i < order.Count), new[] { 0, 1, 2, 3, 4 }.Select(i => packs.Find("Pack" + i).gameObject.activeSelf));
+			var before = vip.CurrentPoints;
+			var level = vip.Level;
+			packs.Find("Pack1/BuyButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(before + service.GetVipPointsInfoDescription(order[1]).Points, vip.CurrentPoints);
+			Assert.Equal(0, vip.PointInventory[order[1]]);
+			// The points raised the level, which the level-up popup shows.
+			Assert.Equal(vip.Level.ToString(), Opened("HomeSite", UserInterfaceStateType.VipLevelUp).transform.Find("Description").GetComponent<TextMeshProUGUI>().text);
+			Assert.True(vip.Level > level);
+			packs.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Assert.DoesNotContain(UserInterfaceStateType.VipHome, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheWallRowUpgradeAsksTheRowsPriceAndItsOkUpgradesTheRow()
+		{
+			StartGame();
+			Prefab<WallRowUpgradeView>(UserInterfaceStateType.WallRowUpgrade, (v, r) => Fill(v));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(8);
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SelectRow);
+
+			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.UpgradeRow);
+			player.Frames(2);
+
+			var popup = Opened("HomeSite", UserInterfaceStateType.WallRowUpgrade).transform;
+			Assert.Equal("Are you sure you want to upgrade walls for 300 gold!", popup.Find("description").GetComponent<TextMeshProUGUI>().text);
+			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, entities.EntityInstances[id].Level));
+			Assert.Equal(before - 300, gold.Amount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheTrainingCentersTroopsTabTrainsAnUnlockedTroopIntoTheQueueAndAlertsForALockedOne()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
+			{
+				var troops = Fill(Fill(v).TrainPanel.AddComponent<TrainingCenterTrainTroopsView>());
+				Field(troops, "_troopPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<TroopPanel>(v.TrainPanel, "Troop" + i))).ToArray());
+			});
+			// An army camp and the first troop unlocked, as a base with a training center has.
+			Get<jalnemex.strategy.entity.EntitySetModel>().AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 100, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner });
+			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
+			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
+			// As the training center's menu action opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+
+			var tab = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform.Find("TrainPanel");
+			var capacity = tab.Find("_capacityTextField").GetComponent<TextMeshProUGUI>();
+			var taken = int.Parse(capacity.text.Split('/')[0]);
+			var panels = Enumerable.Range(0, 6).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
+			var open = panels.First(t => t.Find("_unlockedTroopPanel").gameObject.activeSelf);
+			var locked = panels.First(t => t.Find("_lockedTroopPanel").gameObject.activeSelf);
+
+			var press = open.Find("_repeatableTroopClickButton").GetComponent<RepeatableClickButton>();
+			press.OnPointerDown(null);
+			press.OnPointerUp(null);
+			Assert.Equal(1, Get<jalnemex.strategy.services.ContractService>().GetTroopContractsCount());
+			Assert.True(int.Parse(capacity.text.Split('/')[0]) > taken);
+
+			locked.Find("_lockedButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.TrainingCenterRequired }, alerts);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

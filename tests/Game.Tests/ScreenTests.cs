@@ -813,5 +813,59 @@ namespace Game.Tests
 			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.TrainingCenterRequired }, alerts);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void AStashPackOverflowingTheStoragesAsksToUpgradeAndItsAcceptOpensTheLowestStoragesUpgrade()
+		{
+			StartGame();
+			Prefab<StorageConfirmationView>(UserInterfaceStateType.StorageConfirmation, (v, r) => Fill(v));
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			// The item shop's gold tab, then a pack used from the inventory beyond the storages' room.
+			Get<Selection>().SelectedStashCurrency = jalnemex.strategy.currency.CurrencyType.Gold;
+			Get<jalnemex.strategy.playerStash.StashController>().ConfirmStashActivation(jalnemex.strategy.currency.CurrencyType.Gold, 1000000);
+			player.Frames(2);
+
+			Assert.Equal(before, gold.Amount);
+			Opened("HomeSite", UserInterfaceStateType.StorageConfirmation).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+
+			var storage = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldStorage, storage.Type);
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
+		}
+
+		[Fact]
+		public void TheRestoreSavePromptsNoResetsTheProfileBehindItsLoaderAndTheGameReloads()
+		{
+			StartGame();
+			Prefab<RestoreSaveView>(UserInterfaceStateType.RestoreSave, (v, r) => Fill(v));
+			// As the profile's handshake opens it for a returning player.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.RestoreSave);
+			player.Frames(2);
+
+			var prompt = Opened("HomeSite", UserInterfaceStateType.RestoreSave).transform;
+			prompt.Find("NoButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(prompt.Find("Loader").gameObject.activeSelf);
+			Assert.False(prompt.Find("Panel").gameObject.activeSelf);
+			player.Frames(300);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void ThePrivacyNoticesAcceptRecordsTheAcceptanceAndClosesIt()
+		{
+			StartGame();
+			var application = Get<ApplicationModel>();
+			application.PrivacyAccepted = false;
+			Prefab<PrivacyView>(UserInterfaceStateType.Privacy, (v, r) => Fill(v));
+			// As the account creation's policy link opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Privacy);
+			player.Frames(2);
+
+			Opened("HomeSite", UserInterfaceStateType.Privacy).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(application.PrivacyAccepted);
+			Assert.Empty(Get<UIData>().ActivePopups);
+		}
 	}
 }

@@ -867,5 +867,45 @@ namespace Game.Tests
 			Assert.True(application.PrivacyAccepted);
 			Assert.Empty(Get<UIData>().ActivePopups);
 		}
+
+		[Fact]
+		public void TheCurrencyShopOffersTheStoresPacksWhoseCardOnADeviceWithoutTheStoreCreditsNothing()
+		{
+			StartGame();
+			Prefab<ShopCurrencyView>(UserInterfaceStateType.ShopCurrency, (v, r) =>
+				Field(Fill(v), "currencyButtons", new[] { 0, 1 }.Select(i => Fill(Part<ShopCurrencyButton>(r, "Pack" + i))).ToArray()));
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			var before = rubies.Amount;
+			// As the shop menu's currency button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopCurrency);
+			player.Frames(2);
+
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopCurrency).transform;
+			Assert.False(shop.Find("Pack1").gameObject.activeSelf);
+			Func<string, string> text = name => shop.Find("Pack0/" + name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(new[] { "Pile of Rubies", "500", "Loading" }, new[] { text("_name"), text("_value"), text("_cost") });
+			shop.Find("Pack0/_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(10);
+			Assert.Equal(before, rubies.Amount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheTutorialHomeShowsItsAttackButtonOnceTheTutorialRevealsItAndOpensTheSettings()
+		{
+			StartGame();
+			Prefab<TutorialHomeView>(UserInterfaceStateType.TutorialHome, (v, r) => Fill(v).AttackButton.gameObject.SetActive(false));
+			Get<jalnemex.strategy.missions.Tutorial>().ShowAttackButton = false;
+			// As the home site's load switches to it while the tutorial runs.
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.TutorialHome);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.TutorialHome).transform;
+			Assert.False(home.Find("AttackButton").gameObject.activeSelf);
+			Get<ShowAttackButtonSignal>().Dispatch();
+			Assert.True(home.Find("AttackButton").gameObject.activeSelf);
+			home.Find("SettingsButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.Settings }, Get<UIData>().ActivePopups);
+		}
 	}
 }

@@ -235,12 +235,12 @@ namespace Game.Tests
 			string folder = NewFolder();
 			StartGame(folder);
 			var application = Get<ApplicationModel>();
-			Assert.True(application.LoadedForFirstTime);
-
-			Get<ApplicationLoadedForFirstTimeSignal>().Dispatch();
-			Get<ApplicationPrivacyPolicyAccpetedSignal>().Dispatch();
+			// The first start records itself.
 			Assert.False(application.LoadedForFirstTime);
 			Assert.Equal(1, application.Sessions);
+			Assert.InRange(application.CreatedTime, DateTime.Now.AddMinutes(-5), DateTime.Now);
+
+			Get<ApplicationPrivacyPolicyAccpetedSignal>().Dispatch();
 			Assert.True(application.PrivacyAccepted);
 
 			// Each second of play counts towards the play time and the idle time.

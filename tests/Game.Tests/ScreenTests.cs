@@ -961,5 +961,35 @@ namespace Game.Tests
 			Assert.Equal(1, missions.Find("CompletedContent").childCount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void TheSpecialQuestsPopupShowsOnceWhileUnseenAndItsMissionsButtonOpensTheMissionsOnItsTab()
+		{
+			StartGame();
+			Prefab<SpecialQuestsView>(UserInterfaceStateType.SpecialQuests, (v, r) => v.SpecialQuestsMain = Fill(Part<SpecialQuestsMain>(r, "Main")));
+			var quests = Get<jalnemex.strategy.missions.Quests>();
+			// A new player's first minute holds it back at the start.
+			Assert.DoesNotContain(UserInterfaceStateType.SpecialQuests, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.missions.Tutorial>().Active = false;
+			Get<ApplicationModel>().CreatedTime = DateTime.Now.AddDays(-1);
+			Get<jalnemex.strategy.player.PlayerModel>().ExploreCache.SpecialQuestSeen = false;
+			// Before the next daily reset (which shows the new batch again).
+			quests.TimeUntilDailyReset = TimeSpan.FromHours(1);
+
+			// As the missions' load opens it: once, while unseen.
+			quests.OpenSpecialQuestsPopup();
+			player.Frames(2);
+			var popup = Opened("HomeSite", UserInterfaceStateType.SpecialQuests);
+			popup.transform.Find("Main/CloseButton").GetComponent<Button>().onClick.Invoke();
+			quests.OpenSpecialQuestsPopup();
+			Assert.Empty(Get<UIData>().ActivePopups);
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.SpecialQuests);
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform.Find("Main/ToMissionsButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.Missions }, Get<UIData>().ActivePopups);
+			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

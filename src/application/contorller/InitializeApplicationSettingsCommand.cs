@@ -16,6 +16,9 @@ namespace jalnemex.strategy.application.contorller
 		[Inject]
 		public SettingsModel SettingsModel{ get; set; }
 
+		[Inject]
+		public ApplicationLoadedForFirstTimeSignal ApplicationLoadedForFirstTimeSignal{ get; set; }
+
         private const string IPHONE_4 = "iPhone3,1";
 
         public override void Execute()
@@ -39,6 +42,9 @@ namespace jalnemex.strategy.application.contorller
                 {
                     SettingsModel.HighDefinitionEnabled = false;
                 }
+
+				// Records the first launch (its time and first session) once the check has read it.
+				ApplicationLoadedForFirstTimeSignal.Dispatch();
 			}
 
 			// Dispatched on every launch so listeners apply the current setting.

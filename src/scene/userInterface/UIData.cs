@@ -88,6 +88,7 @@ namespace jalnemex.strategy.scene.userInterface
                 UserInterfaceStateType.Confirmation,
                 UserInterfaceStateType.LinkEmail,
                 UserInterfaceStateType.SpecialOffers,
+                UserInterfaceStateType.SpecialQuests,
                 UserInterfaceStateType.Login,
                 UserInterfaceStateType.RestoreSave,
                 UserInterfaceStateType.Credits,

@@ -991,5 +991,28 @@ namespace Game.Tests
 			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void TheVipHomesActivateButtonOpensTheSubscriptionsWhoseBoughtOneStartsAtOnce()
+		{
+			StartGame();
+			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
+			Prefab<jalnemex.strategy.vip.view.VipSubscriptionPurchaseView>(UserInterfaceStateType.VipSubscriptionPurchase, (v, r) =>
+				Field(Fill(v), "_subscriptionPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Days" + i))).ToArray()));
+			var service = Get<jalnemex.strategy.vip.VipService>();
+			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.VipHome).transform.Find("activateButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			// One panel a subscription; the cheapest, under the ruby threshold, is bought and started at once.
+			var subscriptions = Opened("HomeSite", UserInterfaceStateType.VipSubscriptionPurchase).transform;
+			Assert.Equal(new[] { true, true, true, true, true, false }, new[] { 0, 1, 2, 3, 4, 5 }.Select(i => subscriptions.Find("Days" + i).gameObject.activeSelf));
+			Assert.False(service.IsVipSubscriptionActive());
+			subscriptions.Find("Days0/BuyButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(service.IsVipSubscriptionActive());
+			Assert.InRange(service.GetVipTimespanLeft().TotalHours, 23.9, 24);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -1036,5 +1036,206 @@ namespace Game.Tests
 			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.TrainingCenterRequired }, alerts);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void AStashPackOverflowingTheStoragesAsksToUpgradeAndItsAcceptOpensTheLowestStoragesUpgrade()
+		{
+			StartGame();
+			Prefab<StorageConfirmationView>(UserInterfaceStateType.StorageConfirmation, (v, r) => Fill(v));
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
+			var before = gold.Amount;
+			// The item shop's gold tab, then a pack used from the inventory beyond the storages' room.
+			Get<Selection>().SelectedStashCurrency = jalnemex.strategy.currency.CurrencyType.Gold;
+			Get<jalnemex.strategy.playerStash.StashController>().ConfirmStashActivation(jalnemex.strategy.currency.CurrencyType.Gold, 1000000);
+			player.Frames(2);
+
+			Assert.Equal(before, gold.Amount);
+			Opened("HomeSite", UserInterfaceStateType.StorageConfirmation).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+
+			var storage = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
+			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldStorage, storage.Type);
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
+		}
+
+		[Fact]
+		public void TheRestoreSavePromptsNoResetsTheProfileBehindItsLoaderAndTheGameReloads()
+		{
+			StartGame();
+			Prefab<RestoreSaveView>(UserInterfaceStateType.RestoreSave, (v, r) => Fill(v));
+			// As the profile's handshake opens it for a returning player.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.RestoreSave);
+			player.Frames(2);
+
+			var prompt = Opened("HomeSite", UserInterfaceStateType.RestoreSave).transform;
+			prompt.Find("NoButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(prompt.Find("Loader").gameObject.activeSelf);
+			Assert.False(prompt.Find("Panel").gameObject.activeSelf);
+			player.Frames(300);
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void ThePrivacyNoticesAcceptRecordsTheAcceptanceAndClosesIt()
+		{
+			StartGame();
+			var application = Get<ApplicationModel>();
+			application.PrivacyAccepted = false;
+			Prefab<PrivacyView>(UserInterfaceStateType.Privacy, (v, r) => Fill(v));
+			// As the account creation's policy link opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.Privacy);
+			player.Frames(2);
+
+			Opened("HomeSite", UserInterfaceStateType.Privacy).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(application.PrivacyAccepted);
+			Assert.Empty(Get<UIData>().ActivePopups);
+		}
+
+		[Fact]
+		public void TheCurrencyShopOffersTheStoresPacksWhoseCardOnADeviceWithoutTheStoreCreditsNothing()
+		{
+			StartGame();
+			Prefab<ShopCurrencyView>(UserInterfaceStateType.ShopCurrency, (v, r) =>
+				Field(Fill(v), "currencyButtons", new[] { 0, 1 }.Select(i => Fill(Part<ShopCurrencyButton>(r, "Pack" + i))).ToArray()));
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			var before = rubies.Amount;
+			// As the shop menu's currency button opens it.
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopCurrency);
+			player.Frames(2);
+
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopCurrency).transform;
+			Assert.False(shop.Find("Pack1").gameObject.activeSelf);
+			Func<string, string> text = name => shop.Find("Pack0/" + name).GetComponent<TextMeshProUGUI>().text;
+			Assert.Equal(new[] { "Pile of Rubies", "500", "Loading" }, new[] { text("_name"), text("_value"), text("_cost") });
+			shop.Find("Pack0/_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(10);
+			Assert.Equal(before, rubies.Amount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheTutorialHomeShowsItsAttackButtonOnceTheTutorialRevealsItAndOpensTheSettings()
+		{
+			StartGame();
+			Prefab<TutorialHomeView>(UserInterfaceStateType.TutorialHome, (v, r) => Fill(v).AttackButton.gameObject.SetActive(false));
+			Get<jalnemex.strategy.missions.Tutorial>().ShowAttackButton = false;
+			// As the home site's load switches to it while the tutorial runs.
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.TutorialHome);
+			player.Frames(2);
+
+			var home = Opened("HomeSite", UserInterfaceStateType.TutorialHome).transform;
+			Assert.False(home.Find("AttackButton").gameObject.activeSelf);
+			Get<ShowAttackButtonSignal>().Dispatch();
+			Assert.True(home.Find("AttackButton").gameObject.activeSelf);
+			home.Find("SettingsButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.Settings }, Get<UIData>().ActivePopups);
+		}
+
+		[Fact]
+		public void TheMissionsListACompletedQuestUnderCompletedWhoseCollectGivesItsRewardAndShowsIt()
+		{
+			StartGame();
+			var asleep = new GameObject("Asleep");
+			asleep.SetActive(false);
+			Func<string, Type[], GameObject> template = (name, parts) =>
+			{
+				var go = new GameObject(name, typeof(RectTransform));
+				go.transform.SetParent(asleep.transform);
+				foreach (var part in parts)
+					if (part.Assembly == typeof(MissionsView).Assembly)
+						Fill(go.AddComponent(part));
+					else
+						go.AddComponent(part);
+				return go;
+			};
+			var row = template("Row", new[] { typeof(Button), typeof(jalnemex.strategy.missions.Hintable) });
+			// A prefab's unset string is empty.
+			row.GetComponent<jalnemex.strategy.missions.Hintable>().HintId = "";
+			Fill(row.AddComponent<MissionTask>()).SmallRewards = new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<SmallMissionReward>(row, "Small" + i))).ToArray();
+			var names = typeof(MissionsView).Assembly;
+			Prefab<MissionsView>(UserInterfaceStateType.Missions, (v, r) =>
+			{
+				v.Prefab_MissionTask = row;
+				v.Prefab_MissionCategory = template("Category", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionCategoryName") });
+				v.RewardsItem = template("Reward", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionReward") });
+				Fill(v).ScrollContent = v.Content;
+				v.CompletedScreen.AddComponent<Animator>();
+				foreach (var tab in new[] { v.BaseQuestsTab, v.DailyQuestsTab, v.SpecialQuestsTab, v.VipQuestsTab })
+					tab.gameObject.AddComponent<Button>();
+			});
+			var quests = Get<jalnemex.strategy.missions.Quests>();
+			var task = quests.Categories["Profile"][0].ActiveTask;
+			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
+			var experience = Get<jalnemex.strategy.experience.ExperienceSetModel>().Experience;
+
+			quests.OpenMissionScreen(MissionTabType.BaseQuests);
+			player.Frames(2);
+
+			var missions = Opened("HomeSite", UserInterfaceStateType.Missions).transform;
+			var content = missions.Find("Content");
+			var rows = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).ToList();
+			var completed = rows.FindIndex(t => t.name == "Category(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
+			Assert.Equal(task.Name, rows[completed + 1].Find("TaskName").GetComponent<TextMeshProUGUI>().text);
+
+			rows[completed + 1].Find("CollectButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(quests.IsTaskDone(task.Id));
+			Assert.Equal(experience + 20, Get<jalnemex.strategy.experience.ExperienceSetModel>().Experience);
+			Assert.True(missions.Find("CompletedScreen").gameObject.activeSelf);
+			Assert.Equal(1, missions.Find("CompletedContent").childCount);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheSpecialQuestsPopupShowsOnceWhileUnseenAndItsMissionsButtonOpensTheMissionsOnItsTab()
+		{
+			StartGame();
+			Prefab<SpecialQuestsView>(UserInterfaceStateType.SpecialQuests, (v, r) => v.SpecialQuestsMain = Fill(Part<SpecialQuestsMain>(r, "Main")));
+			var quests = Get<jalnemex.strategy.missions.Quests>();
+			// A new player's first minute holds it back at the start.
+			Assert.DoesNotContain(UserInterfaceStateType.SpecialQuests, Get<UIData>().ActivePopups);
+			Get<jalnemex.strategy.missions.Tutorial>().Active = false;
+			Get<ApplicationModel>().CreatedTime = DateTime.Now.AddDays(-1);
+			Get<jalnemex.strategy.player.PlayerModel>().ExploreCache.SpecialQuestSeen = false;
+			// Before the next daily reset (which shows the new batch again).
+			quests.TimeUntilDailyReset = TimeSpan.FromHours(1);
+
+			// As the missions' load opens it: once, while unseen.
+			quests.OpenSpecialQuestsPopup();
+			player.Frames(2);
+			var popup = Opened("HomeSite", UserInterfaceStateType.SpecialQuests);
+			popup.transform.Find("Main/CloseButton").GetComponent<Button>().onClick.Invoke();
+			quests.OpenSpecialQuestsPopup();
+			Assert.Empty(Get<UIData>().ActivePopups);
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.SpecialQuests);
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform.Find("Main/ToMissionsButton").GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(new[] { UserInterfaceStateType.Missions }, Get<UIData>().ActivePopups);
+			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheVipHomesActivateButtonOpensTheSubscriptionsWhoseBoughtOneStartsAtOnce()
+		{
+			StartGame();
+			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
+			Prefab<jalnemex.strategy.vip.view.VipSubscriptionPurchaseView>(UserInterfaceStateType.VipSubscriptionPurchase, (v, r) =>
+				Field(Fill(v), "_subscriptionPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Days" + i))).ToArray()));
+			var service = Get<jalnemex.strategy.vip.VipService>();
+			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.VipHome).transform.Find("activateButton").GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			// One panel a subscription; the cheapest, under the ruby threshold, is bought and started at once.
+			var subscriptions = Opened("HomeSite", UserInterfaceStateType.VipSubscriptionPurchase).transform;
+			Assert.Equal(new[] { true, true, true, true, true, false }, new[] { 0, 1, 2, 3, 4, 5 }.Select(i => subscriptions.Find("Days" + i).gameObject.activeSelf));
+			Assert.False(service.IsVipSubscriptionActive());
+			subscriptions.Find("Days0/BuyButton").GetComponent<Button>().onClick.Invoke();
+			Assert.True(service.IsVipSubscriptionActive());
+			Assert.InRange(service.GetVipTimespanLeft().TotalHours, 23.9, 24);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -578,6 +578,14 @@ namespace Game.Tests
 
 		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
 
+		/// <summary>Runs an entity menu's action, as its button does, and gives the screen it opens.</summary>
+		private Transform MenuAction(EntityActionType action, UserInterfaceStateType opens)
+		{
+			Get<PerformEntityMenuActionSignal>().Dispatch(action);
+			player.Frames(2);
+			return Opened("HomeSite", opens).transform;
+		}
+
 		/// <summary>A part's prefab, as a screen instantiates it: filled, under a sleeping root.</summary>
 		private static T Asleep<T>() where T : Component
 		{
@@ -627,10 +635,7 @@ namespace Game.Tests
 			var before = rubies.Amount;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(mine);
 
-			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Boost);
-			player.Frames(2);
-
-			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
+			var popup = MenuAction(EntityActionType.Boost, UserInterfaceStateType.EntityBoost);
 			Assert.Equal("10", Text(popup, "boostButtonText"));
 			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
 			Click(popup, "boostButton");
@@ -793,6 +798,38 @@ namespace Game.Tests
 			Click(byType[jalnemex.strategy.entity.EntityType.GoldMine], "Button");
 			Assert.Equal(count + 1, entities.EntityInstances.Count);
 			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, entities.EntityInstances.Values.Last().Type);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLaboratoryListsItsResearchesWhoseUpgradePopupPricesAndStartsOne()
+		{
+			StartGame();
+			var item = Asleep<ResearchItemPanel>().gameObject;
+			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
+			var level = Asleep<ResearchItemLevelPanel>().gameObject;
+			Prefab<ResearchUpgradeView>(UserInterfaceStateType.ResearchUpgrade, (v, r) => Field(Fill(v), "researchLevelItemObject", level));
+			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
+			var before = water.Amount;
+			// A laboratory, selected as the entity menu's research opens it (it has no view here to select).
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.SelectedEntityID = 50;
+
+			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory);
+			Assert.False(lab.Find("_progressView").gameObject.activeSelf);
+			Click(lab.Find("_contentTransform").GetChild(0), "_researchButton");
+			player.Frames(2);
+
+			var upgrade = Opened("HomeSite", UserInterfaceStateType.ResearchUpgrade).transform;
+			Assert.Equal("Research to Level 1", Text(upgrade, "headerText"));
+			Assert.Equal("100", Text(upgrade, "researchButtonText"));
+			Click(upgrade, "researchButton");
+			Assert.Equal(before - 100, water.Amount);
+			Assert.True(Get<jalnemex.strategy.entity.laboratory.ResearchService>().IsAnyLaboratoryResearching());
+			// Closed, the upgrade closes the laboratory too (back to the entity menu); opened again, it shows the research in progress.
+			Click(upgrade, "closeButton");
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
+			Assert.True(MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory).Find("_progressView").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

@@ -96,6 +96,16 @@ namespace Game.Tests
 			type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 
+		/// <summary>The home screen's prefab: its view and its three mission highlight slots.</summary>
+		private static void HomePrefab(HomeView v, GameObject r)
+		{
+			var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
+			var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
+			for (int i = 0; i < 3; i++)
+				slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
+			Field(Fill(v), "HighlightSlots", slots);
+		}
+
 		private GameObject Opened(string scene, UserInterfaceStateType type)
 		{
 			var found = ((GameObject)((MVCSContext)player.ContextOf(scene)).contextView).transform.Find("UI/SafeArea/" + type);
@@ -551,14 +561,7 @@ namespace Game.Tests
 		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
 		{
 			StartGame();
-			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
-			{
-				var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
-				var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
-				for (int i = 0; i < 3; i++)
-					slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
-				Field(Fill(v), "HighlightSlots", slots);
-			});
+			Prefab<HomeView>(UserInterfaceStateType.Home, HomePrefab);
 			var ui = Get<UIControllerNew>();
 			ui.Switch(UserInterfaceStateType.Menu);
 			ui.Switch(UserInterfaceStateType.Home);
@@ -830,6 +833,32 @@ namespace Game.Tests
 			Click(upgrade, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 			Assert.True(MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory).Find("_progressView").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheHomeScreensLevelPanelFollowsTheExperienceAndTheLevelUp()
+		{
+			StartGame();
+			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
+			{
+				Fill(Part<LevelPanelView>(r, "LevelPanel"));
+				HomePrefab(v, r);
+			});
+			Get<PlayerProfileModel>().Name = "Rex";
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.Menu);
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.Home);
+			player.Frames(2);
+			var panel = Opened("HomeSite", UserInterfaceStateType.Home).transform.Find("LevelPanel");
+			Assert.Equal("0/30", Text(panel, "_experienceText"));
+			Assert.Equal("Rex", Text(panel, "_nameText"));
+
+			// 40 experience: level 2, 10 of its 70; the level-up lifts the panel for its animation.
+			Get<jalnemex.strategy.experience.AddExperienceSignal>().Dispatch(40);
+			Assert.Equal("2", Text(panel, "_levelText"));
+			Assert.Equal("10/70", Text(panel, "_experienceText"));
+			Assert.True(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
+			player.Frames(5, 1f);
+			Assert.False(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

@@ -581,6 +581,18 @@ namespace Game.Tests
 
 		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
 
+		/// <summary>Starts the game with a level 1 laboratory, selected as the entity menu's research opens its screen (it has no view here to select); gives the water.</summary>
+		private jalnemex.strategy.currency.CurrencyMutableModel StartWithALaboratory()
+		{
+			StartGame();
+			var item = Asleep<ResearchItemPanel>().gameObject;
+			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.SelectedEntityID = 50;
+			return Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
+		}
+
 		/// <summary>Runs an entity menu's action, as its button does, and gives the screen it opens.</summary>
 		private Transform MenuAction(EntityActionType action, UserInterfaceStateType opens)
 		{
@@ -806,17 +818,10 @@ namespace Game.Tests
 		[Fact]
 		public void TheLaboratoryListsItsResearchesWhoseUpgradePopupPricesAndStartsOne()
 		{
-			StartGame();
-			var item = Asleep<ResearchItemPanel>().gameObject;
-			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
+			var water = StartWithALaboratory();
+			var before = water.Amount;
 			var level = Asleep<ResearchItemLevelPanel>().gameObject;
 			Prefab<ResearchUpgradeView>(UserInterfaceStateType.ResearchUpgrade, (v, r) => Field(Fill(v), "researchLevelItemObject", level));
-			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
-			var before = water.Amount;
-			// A laboratory, selected as the entity menu's research opens it (it has no view here to select).
-			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
-			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
-			entities.SelectedEntityID = 50;
 
 			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory);
 			Assert.False(lab.Find("_progressView").gameObject.activeSelf);
@@ -859,6 +864,35 @@ namespace Game.Tests
 			Assert.True(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
 			player.Frames(5, 1f);
 			Assert.False(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLaboratorysTroopResearchListsTheTroopsWhoseUpgradePopupStartsTheirResearch()
+		{
+			var water = StartWithALaboratory();
+			var before = water.Amount;
+			Prefab<ArmyResearchView>(UserInterfaceStateType.ArmyResearch, (v, r) =>
+				Field(Fill(v), "_troopPanels", Enumerable.Range(0, 2).Select(i => Fill(Part<ArmyEntityUpgradableItem>(r, "Troop" + i))).ToArray()));
+			Prefab<ArmyEntityUpgradeView>(UserInterfaceStateType.ArmyEntityUpgrade, (v, r) => Fill(v));
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
+
+			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory).Find("_contentTransform");
+			Click(lab.GetChild(lab.childCount - 1), "_researchButton");
+			player.Frames(2);
+
+			// A panel a troop: the gunner, unlocked, priced for its next level.
+			var troops = Opened("HomeSite", UserInterfaceStateType.ArmyResearch).transform;
+			Assert.Equal("100", Text(troops, "Troop0/_priceTextField"));
+			Click(troops, "Troop0/_troopButton");
+			player.Frames(2);
+			var upgrade = Opened("HomeSite", UserInterfaceStateType.ArmyEntityUpgrade).transform;
+			Assert.Equal("100", Text(upgrade, "_upgradeCurrencyPrice"));
+			Click(upgrade, "_upgradeButton");
+			// The purchase is charged at the troop's current level's price, which the screens don't show.
+			Assert.True(water.Amount < before);
+			Assert.True(Get<jalnemex.strategy.entity.laboratory.ResearchService>().IsAnyLaboratoryResearching());
+			Assert.DoesNotContain(UserInterfaceStateType.ArmyEntityUpgrade, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

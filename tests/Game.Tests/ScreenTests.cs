@@ -895,5 +895,30 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.ArmyEntityUpgrade, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void TheTutorialsCharacterDialogShowsItsLinesAndItsClickMovesToTheNextThenCloses()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			Prefab<CharacterDialogView>(UserInterfaceStateType.CharacterDialog, (v, r) =>
+			{
+				var panel = Fill(v).TutorialDialogPanel.transform;
+				panel.Find("Character").gameObject.AddComponent<Animator>();
+				panel.Find("Dialog").gameObject.AddComponent<Animator>();
+			});
+			// The config turns the tutorial on as it loads; the base's load then starts the missions.
+			player.Run(1);
+			((MVCSContext)player.ContextOf("Loading")).injectionBinder.GetInstance<Config>().General.TutorialActive = true;
+			player.Frames(300);
+
+			var dialog = Opened("HomeSite", UserInterfaceStateType.CharacterDialog).transform;
+			Assert.Equal("Welcome, commander!", Text(dialog, "TutorialDialogPanel/DialogText"));
+			Click(dialog, "BackgroundButton");
+			Assert.Equal("What is your name?", Text(dialog, "TutorialDialogPanel/DialogText"));
+			Click(dialog, "BackgroundButton");
+			Assert.DoesNotContain(UserInterfaceStateType.CharacterDialog, Get<UIData>().ActivePopups);
+			Assert.True(Get<jalnemex.strategy.missions.Tutorial>().Active);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

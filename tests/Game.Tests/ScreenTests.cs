@@ -920,5 +920,24 @@ namespace Game.Tests
 			Assert.True(Get<jalnemex.strategy.missions.Tutorial>().Active);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void ATroopsInfoShowsItsNameLevelAndItsImagePanel()
+		{
+			StartGame();
+			Prefab<ArmyEntityInfoView>(UserInterfaceStateType.ArmyEntityInfo, (v, r) => Fill(v));
+			Resources.AddPrefab("prefabs/userInterface/army/GunnerImagePanel", Asleep<RectTransform>().gameObject);
+
+			// As the training center's info button opens it.
+			Get<jalnemex.strategy.army.controller.SelectArmyTroopTypeSignal>().Dispatch(jalnemex.strategy.entity.EntityType.Gunner);
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ArmyEntityInfo);
+			player.Frames(2);
+
+			var info = Opened("HomeSite", UserInterfaceStateType.ArmyEntityInfo).transform;
+			Assert.Equal("Gunner Level 1", Text(info, "entityHeaderText"));
+			Assert.Equal(1, info.Find("_imagePanelsParent").childCount);
+			Click(info, "closeButton");
+			Assert.Empty(Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -939,5 +939,42 @@ namespace Game.Tests
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void TheTrainingCentersArmyTabShowsTheTrainedTroopsThenTheQueueAndTheCampsRoom()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
+			{
+				var army = Part<TrainingCenterArmyView>(r, "Army");
+				Field(army, "_troopPanelPrefab", Asleep<SimpleTroopPanel>().gameObject);
+				Field(army, "_gridRowColumCount", 2);
+				army.gameObject.SetActive(false);
+				v.ArmyPanel = Fill(army).gameObject;
+				Fill(v);
+			});
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			Run<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>();
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
+			// Two gunners trained, a third queued.
+			var train = Get<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRequestSignal>();
+			train.Dispatch(new List<int> { gunner.ID, gunner.ID });
+			Get<jalnemex.strategy.entity.trainingCenter.ConfirmFinishNowTrainTroopsSignal>().Dispatch();
+			train.Dispatch(new List<int> { gunner.ID });
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+			var center = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform;
+			Click(center, "ArmyButton");
+
+			var army = center.Find("Army");
+			Assert.Equal("2/10", Text(army, "_capacityTextField"));
+			var panels = army.Find("_troopContentTransform");
+			Assert.Equal("x2", Text(panels.GetChild(panels.childCount - 2), "_troopCountTextField"));
+			Assert.Equal("x1", Text(panels.GetChild(panels.childCount - 1), "_troopCountTextField"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

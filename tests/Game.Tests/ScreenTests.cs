@@ -593,6 +593,24 @@ namespace Game.Tests
 			return Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
 		}
 
+		/// <summary>With an army camp and a training center, two gunners trained and a third queued, opens the training center.</summary>
+		private Transform OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued()
+		{
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			Run<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>();
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
+			var train = Get<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRequestSignal>();
+			train.Dispatch(new List<int> { gunner.ID, gunner.ID });
+			Get<jalnemex.strategy.entity.trainingCenter.ConfirmFinishNowTrainTroopsSignal>().Dispatch();
+			train.Dispatch(new List<int> { gunner.ID });
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+			return Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform;
+		}
+
 		/// <summary>Runs an entity menu's action, as its button does, and gives the screen it opens.</summary>
 		private Transform MenuAction(EntityActionType action, UserInterfaceStateType opens)
 		{
@@ -952,21 +970,7 @@ namespace Game.Tests
 				v.ArmyPanel = Fill(army).gameObject;
 				Fill(v);
 			});
-			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
-			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
-			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
-			Run<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>();
-			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
-			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
-			// Two gunners trained, a third queued.
-			var train = Get<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRequestSignal>();
-			train.Dispatch(new List<int> { gunner.ID, gunner.ID });
-			Get<jalnemex.strategy.entity.trainingCenter.ConfirmFinishNowTrainTroopsSignal>().Dispatch();
-			train.Dispatch(new List<int> { gunner.ID });
-
-			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
-			player.Frames(2);
-			var center = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform;
+			var center = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued();
 			Click(center, "ArmyButton");
 
 			var army = center.Find("Army");
@@ -974,6 +978,25 @@ namespace Game.Tests
 			var panels = army.Find("_troopContentTransform");
 			Assert.Equal("x2", Text(panels.GetChild(panels.childCount - 2), "_troopCountTextField"));
 			Assert.Equal("x1", Text(panels.GetChild(panels.childCount - 1), "_troopCountTextField"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheTrainingQueueListsTheQueuedTroopsWhoseRemoveButtonCancelsAndRefundsThem()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) => v.TrainPanel = Fill(Part<ArmyQueueView>(Fill(v).gameObject, "Queue")).gameObject);
+			Resources.AddPrefab("prefabs/userInterface/QueueItem", Asleep<QueueItem>().gameObject);
+			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
+
+			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("Queue/ContentTransform");
+			var before = water.Amount;
+			Assert.Equal(1, items.childCount);
+			var remove = items.GetChild(0).Find("_repeatableRemoveClickButton").GetComponent<RepeatableClickButton>();
+			remove.OnPointerDown(null);
+			remove.OnPointerUp(null);
+
+			Assert.True(water.Amount > before);
+			Assert.Equal(0, Get<jalnemex.strategy.services.ContractService>().GetTroopContractsCount());
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

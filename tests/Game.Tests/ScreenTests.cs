@@ -96,6 +96,16 @@ namespace Game.Tests
 			type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
 		}
 
+		/// <summary>The home screen's prefab: its view and its three mission highlight slots.</summary>
+		private static void HomePrefab(HomeView v, GameObject r)
+		{
+			var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
+			var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
+			for (int i = 0; i < 3; i++)
+				slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
+			Field(Fill(v), "HighlightSlots", slots);
+		}
+
 		private GameObject Opened(string scene, UserInterfaceStateType type)
 		{
 			var found = ((GameObject)((MVCSContext)player.ContextOf(scene)).contextView).transform.Find("UI/SafeArea/" + type);
@@ -551,14 +561,7 @@ namespace Game.Tests
 		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
 		{
 			StartGame();
-			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
-			{
-				var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
-				var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
-				for (int i = 0; i < 3; i++)
-					slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
-				Field(Fill(v), "HighlightSlots", slots);
-			});
+			Prefab<HomeView>(UserInterfaceStateType.Home, HomePrefab);
 			var ui = Get<UIControllerNew>();
 			ui.Switch(UserInterfaceStateType.Menu);
 			ui.Switch(UserInterfaceStateType.Home);
@@ -577,6 +580,44 @@ namespace Game.Tests
 		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;
 
 		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
+
+		/// <summary>Starts the game with a level 1 laboratory, selected as the entity menu's research opens its screen (it has no view here to select); gives the water.</summary>
+		private jalnemex.strategy.currency.CurrencyMutableModel StartWithALaboratory()
+		{
+			StartGame();
+			var item = Asleep<ResearchItemPanel>().gameObject;
+			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.SelectedEntityID = 50;
+			return Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
+		}
+
+		/// <summary>With an army camp and a training center, two gunners trained and a third queued, opens the training center.</summary>
+		private Transform OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued()
+		{
+			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			Run<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>();
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
+			var train = Get<jalnemex.strategy.purchases.controller.ArmyUnitPurchaseRequestSignal>();
+			train.Dispatch(new List<int> { gunner.ID, gunner.ID });
+			Get<jalnemex.strategy.entity.trainingCenter.ConfirmFinishNowTrainTroopsSignal>().Dispatch();
+			train.Dispatch(new List<int> { gunner.ID });
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+			return Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform;
+		}
+
+		/// <summary>Runs an entity menu's action, as its button does, and gives the screen it opens.</summary>
+		private Transform MenuAction(EntityActionType action, UserInterfaceStateType opens)
+		{
+			Get<PerformEntityMenuActionSignal>().Dispatch(action);
+			player.Frames(2);
+			return Opened("HomeSite", opens).transform;
+		}
 
 		/// <summary>A part's prefab, as a screen instantiates it: filled, under a sleeping root.</summary>
 		private static T Asleep<T>() where T : Component
@@ -627,10 +668,7 @@ namespace Game.Tests
 			var before = rubies.Amount;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(mine);
 
-			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Boost);
-			player.Frames(2);
-
-			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
+			var popup = MenuAction(EntityActionType.Boost, UserInterfaceStateType.EntityBoost);
 			Assert.Equal("10", Text(popup, "boostButtonText"));
 			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
 			Click(popup, "boostButton");
@@ -793,6 +831,172 @@ namespace Game.Tests
 			Click(byType[jalnemex.strategy.entity.EntityType.GoldMine], "Button");
 			Assert.Equal(count + 1, entities.EntityInstances.Count);
 			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, entities.EntityInstances.Values.Last().Type);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLaboratoryListsItsResearchesWhoseUpgradePopupPricesAndStartsOne()
+		{
+			var water = StartWithALaboratory();
+			var before = water.Amount;
+			var level = Asleep<ResearchItemLevelPanel>().gameObject;
+			Prefab<ResearchUpgradeView>(UserInterfaceStateType.ResearchUpgrade, (v, r) => Field(Fill(v), "researchLevelItemObject", level));
+
+			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory);
+			Assert.False(lab.Find("_progressView").gameObject.activeSelf);
+			Click(lab.Find("_contentTransform").GetChild(0), "_researchButton");
+			player.Frames(2);
+
+			var upgrade = Opened("HomeSite", UserInterfaceStateType.ResearchUpgrade).transform;
+			Assert.Equal("Research to Level 1", Text(upgrade, "headerText"));
+			Assert.Equal("100", Text(upgrade, "researchButtonText"));
+			Click(upgrade, "researchButton");
+			Assert.Equal(before - 100, water.Amount);
+			Assert.True(Get<jalnemex.strategy.entity.laboratory.ResearchService>().IsAnyLaboratoryResearching());
+			// Closed, the upgrade closes the laboratory too (back to the entity menu); opened again, it shows the research in progress.
+			Click(upgrade, "closeButton");
+			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
+			Assert.True(MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory).Find("_progressView").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheHomeScreensLevelPanelFollowsTheExperienceAndTheLevelUp()
+		{
+			StartGame();
+			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
+			{
+				Fill(Part<LevelPanelView>(r, "LevelPanel"));
+				HomePrefab(v, r);
+			});
+			Get<PlayerProfileModel>().Name = "Rex";
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.Menu);
+			Get<UIControllerNew>().Switch(UserInterfaceStateType.Home);
+			player.Frames(2);
+			var panel = Opened("HomeSite", UserInterfaceStateType.Home).transform.Find("LevelPanel");
+			Assert.Equal("0/30", Text(panel, "_experienceText"));
+			Assert.Equal("Rex", Text(panel, "_nameText"));
+
+			// 40 experience: level 2, 10 of its 70; the level-up lifts the panel for its animation.
+			Get<jalnemex.strategy.experience.AddExperienceSignal>().Dispatch(40);
+			Assert.Equal("2", Text(panel, "_levelText"));
+			Assert.Equal("10/70", Text(panel, "_experienceText"));
+			Assert.True(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
+			player.Frames(5, 1f);
+			Assert.False(panel.Find("_canvas").GetComponent<Canvas>().overrideSorting);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheLaboratorysTroopResearchListsTheTroopsWhoseUpgradePopupStartsTheirResearch()
+		{
+			var water = StartWithALaboratory();
+			var before = water.Amount;
+			Prefab<ArmyResearchView>(UserInterfaceStateType.ArmyResearch, (v, r) =>
+				Field(Fill(v), "_troopPanels", Enumerable.Range(0, 2).Select(i => Fill(Part<ArmyEntityUpgradableItem>(r, "Troop" + i))).ToArray()));
+			Prefab<ArmyEntityUpgradeView>(UserInterfaceStateType.ArmyEntityUpgrade, (v, r) => Fill(v));
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
+
+			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory).Find("_contentTransform");
+			Click(lab.GetChild(lab.childCount - 1), "_researchButton");
+			player.Frames(2);
+
+			// A panel a troop: the gunner, unlocked, priced for its next level.
+			var troops = Opened("HomeSite", UserInterfaceStateType.ArmyResearch).transform;
+			Assert.Equal("100", Text(troops, "Troop0/_priceTextField"));
+			Click(troops, "Troop0/_troopButton");
+			player.Frames(2);
+			var upgrade = Opened("HomeSite", UserInterfaceStateType.ArmyEntityUpgrade).transform;
+			Assert.Equal("100", Text(upgrade, "_upgradeCurrencyPrice"));
+			Click(upgrade, "_upgradeButton");
+			// The purchase is charged at the troop's current level's price, which the screens don't show.
+			Assert.True(water.Amount < before);
+			Assert.True(Get<jalnemex.strategy.entity.laboratory.ResearchService>().IsAnyLaboratoryResearching());
+			Assert.DoesNotContain(UserInterfaceStateType.ArmyEntityUpgrade, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheTutorialsCharacterDialogShowsItsLinesAndItsClickMovesToTheNextThenCloses()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			Prefab<CharacterDialogView>(UserInterfaceStateType.CharacterDialog, (v, r) =>
+			{
+				var panel = Fill(v).TutorialDialogPanel.transform;
+				panel.Find("Character").gameObject.AddComponent<Animator>();
+				panel.Find("Dialog").gameObject.AddComponent<Animator>();
+			});
+			// The config turns the tutorial on as it loads; the base's load then starts the missions.
+			player.Run(1);
+			((MVCSContext)player.ContextOf("Loading")).injectionBinder.GetInstance<Config>().General.TutorialActive = true;
+			player.Frames(300);
+
+			var dialog = Opened("HomeSite", UserInterfaceStateType.CharacterDialog).transform;
+			Assert.Equal("Welcome, commander!", Text(dialog, "TutorialDialogPanel/DialogText"));
+			Click(dialog, "BackgroundButton");
+			Assert.Equal("What is your name?", Text(dialog, "TutorialDialogPanel/DialogText"));
+			Click(dialog, "BackgroundButton");
+			Assert.DoesNotContain(UserInterfaceStateType.CharacterDialog, Get<UIData>().ActivePopups);
+			Assert.True(Get<jalnemex.strategy.missions.Tutorial>().Active);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void ATroopsInfoShowsItsNameLevelAndItsImagePanel()
+		{
+			StartGame();
+			Prefab<ArmyEntityInfoView>(UserInterfaceStateType.ArmyEntityInfo, (v, r) => Fill(v));
+			Resources.AddPrefab("prefabs/userInterface/army/GunnerImagePanel", Asleep<RectTransform>().gameObject);
+
+			// As the training center's info button opens it.
+			Get<jalnemex.strategy.army.controller.SelectArmyTroopTypeSignal>().Dispatch(jalnemex.strategy.entity.EntityType.Gunner);
+			Get<UIControllerNew>().Show(UserInterfaceStateType.ArmyEntityInfo);
+			player.Frames(2);
+
+			var info = Opened("HomeSite", UserInterfaceStateType.ArmyEntityInfo).transform;
+			Assert.Equal("Gunner Level 1", Text(info, "entityHeaderText"));
+			Assert.Equal(1, info.Find("_imagePanelsParent").childCount);
+			Click(info, "closeButton");
+			Assert.Empty(Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheTrainingCentersArmyTabShowsTheTrainedTroopsThenTheQueueAndTheCampsRoom()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
+			{
+				var army = Part<TrainingCenterArmyView>(r, "Army");
+				Field(army, "_troopPanelPrefab", Asleep<SimpleTroopPanel>().gameObject);
+				Field(army, "_gridRowColumCount", 2);
+				army.gameObject.SetActive(false);
+				v.ArmyPanel = Fill(army).gameObject;
+				Fill(v);
+			});
+			var center = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued();
+			Click(center, "ArmyButton");
+
+			var army = center.Find("Army");
+			Assert.Equal("2/10", Text(army, "_capacityTextField"));
+			var panels = army.Find("_troopContentTransform");
+			Assert.Equal("x2", Text(panels.GetChild(panels.childCount - 2), "_troopCountTextField"));
+			Assert.Equal("x1", Text(panels.GetChild(panels.childCount - 1), "_troopCountTextField"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheTrainingQueueListsTheQueuedTroopsWhoseRemoveButtonCancelsAndRefundsThem()
+		{
+			StartGame();
+			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) => v.TrainPanel = Fill(Part<ArmyQueueView>(Fill(v).gameObject, "Queue")).gameObject);
+			Resources.AddPrefab("prefabs/userInterface/QueueItem", Asleep<QueueItem>().gameObject);
+			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
+
+			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("Queue/ContentTransform");
+			var before = water.Amount;
+			Assert.Equal(1, items.childCount);
+			var remove = items.GetChild(0).Find("_repeatableRemoveClickButton").GetComponent<RepeatableClickButton>();
+			remove.OnPointerDown(null);
+			remove.OnPointerUp(null);
+
+			Assert.True(water.Amount > before);
+			Assert.Equal(0, Get<jalnemex.strategy.services.ContractService>().GetTroopContractsCount());
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

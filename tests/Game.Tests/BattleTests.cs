@@ -154,7 +154,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADeployedTroopSpawnsWhereItIsDroppedAndStartsTheBattle()
+		public void ADeployedTroopSpawnsWhereItIsDroppedStartsTheBattleAndDamagesABuilding()
 		{
 			LoadFirstLevel();
 			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
@@ -174,6 +174,19 @@ namespace Game.Tests
 			Assert.Equal(jalnemex.strategy.army.UnitType.AgressiveAttack, unit.UnitType);
 			Assert.Equal(new Coordinate(1, 1), unit.Coordinate);
 			Assert.Equal(BattleSiteStateType.Battle, state.State);
+
+			// The site's frames (its SiteView's ticks) run the troop: it walks to a building and fires at it.
+			var entities = Get<jalnemex.strategy.ai.GameEntityService>();
+			var buildings = Get<EntitySetModel>().EntityInstances.Keys.Select(GameEntity.Building).ToList();
+			float health = buildings.Sum(entities.GetHealth);
+			for (int frame = 0; frame < 600 && buildings.Sum(entities.GetHealth) == health; frame++)
+			{
+				Get<jalnemex.strategy.scene.site.FramePassedSignal>().Dispatch();
+				player.Frames(1, 0.1f);
+				// A shot lands when its flight time has passed on the clock.
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(buildings.Sum(entities.GetHealth) < health);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

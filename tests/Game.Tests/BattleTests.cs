@@ -35,12 +35,12 @@ namespace Game.Tests
 		/// a gold balance, as the home base's load would, and the buildings' prefabs, as the art
 		/// would, then loads the single-player battle site and the selected level.
 		/// </summary>
-		private SinglePlayerBattleService LoadFirstLevel()
+		private SinglePlayerBattleService LoadFirstLevel(int level = 1)
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add);
 			player.Run(300);
-			foreach (var name in new[] { "Headquarters", "GoldStorage" })
+			foreach (var name in new[] { "Headquarters", "GoldStorage", "Turret" })
 			{
 				UnityEngine.Resources.AddPrefab("entity/" + name, new UnityEngine.GameObject(name));
 			}
@@ -52,6 +52,7 @@ namespace Game.Tests
 			service.DeserializeBattleDescriptions(loader.LoadFile(ResourceType.SinglePlayerBattleDescriptions));
 			service.CreateMissingBattleInstances();
 			service.CalculateLastUnlocked();
+			main.injectionBinder.GetInstance<SinglePlayerBattleSetModel>().SelectedLevelID = level;
 
 			main.injectionBinder.GetInstance<LoadSinglePlayerBattleSiteSignal>().Dispatch();
 			player.Frames(100);
@@ -157,36 +158,63 @@ namespace Game.Tests
 		public void ADeployedTroopSpawnsWhereItIsDroppedStartsTheBattleAndDamagesABuilding()
 		{
 			LoadFirstLevel();
-			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
-			// A level 1 gunner the player unlocked and trained, as the home site leaves them.
-			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 1 };
-			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
-			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
-			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(unit);
-			Get<Selection>().SelectedUnit = typeData.ID;
+			var unit = DeployGunner(new Coordinate(1, 1));
 			var state = Get<BattleSiteStateModel>();
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
-
-			Get<jalnemex.strategy.army.DeploySelectedArmyUnitSignal>().Dispatch(new Coordinate(1, 1));
-			player.Frames(5);
 
 			Assert.Equal(jalnemex.strategy.army.UnitType.AgressiveAttack, unit.UnitType);
 			Assert.Equal(new Coordinate(1, 1), unit.Coordinate);
 			Assert.Equal(BattleSiteStateType.Battle, state.State);
 
-			// The site's frames (its SiteView's ticks) run the troop: it walks to a building and fires at it.
+			// The site's frames run the troop: it walks to a building and fires at it.
 			var entities = Get<jalnemex.strategy.ai.GameEntityService>();
 			var buildings = Get<EntitySetModel>().EntityInstances.Keys.Select(GameEntity.Building).ToList();
 			float health = buildings.Sum(entities.GetHealth);
-			for (int frame = 0; frame < 600 && buildings.Sum(entities.GetHealth) == health; frame++)
+			TickUntil(() => buildings.Sum(entities.GetHealth) < health);
+			Assert.True(buildings.Sum(entities.GetHealth) < health);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		/// <summary>
+		/// Deploys a level 1 gunner the player unlocked and trained, as the home site leaves them, at the given tile.
+		/// </summary>
+		private jalnemex.strategy.army.UnitRuntimeData DeployGunner(Coordinate at)
+		{
+			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
+			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 1 };
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
+			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(unit);
+			Get<Selection>().SelectedUnit = typeData.ID;
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
+			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
+			Get<jalnemex.strategy.army.DeploySelectedArmyUnitSignal>().Dispatch(at);
+			player.Frames(5);
+			return unit;
+		}
+
+		/// <summary>Runs the site's frames (its SiteView's ticks) until the condition holds, or 600 of them; a shot lands when its flight time has passed on the clock.</summary>
+		private void TickUntil(Func<bool> done)
+		{
+			for (int frame = 0; frame < 600 && !done(); frame++)
 			{
 				Get<jalnemex.strategy.scene.site.FramePassedSignal>().Dispatch();
 				player.Frames(1, 0.1f);
-				// A shot lands when its flight time has passed on the clock.
 				System.Threading.Thread.Sleep(5);
 			}
-			Assert.True(buildings.Sum(entities.GetHealth) < health);
+		}
+
+		[Fact]
+		public void ADefenceTowerFiresAtATroopInItsRange()
+		{
+			LoadFirstLevel(2);
+			var unit = DeployGunner(new Coordinate(16, 14));
+			var troop = GameEntity.Unit(unit.ID);
+			var entities = Get<jalnemex.strategy.ai.GameEntityService>();
+			float health = entities.GetHealth(troop);
+
+			TickUntil(() => entities.GetHealth(troop) < health);
+
+			Assert.True(entities.GetHealth(troop) < health);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

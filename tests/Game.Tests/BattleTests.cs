@@ -192,10 +192,10 @@ namespace Game.Tests
 			return unit;
 		}
 
-		/// <summary>Runs the site's frames (its SiteView's ticks) until the condition holds, or 600 of them; a shot lands when its flight time has passed on the clock.</summary>
+		/// <summary>Runs the site's frames (its SiteView's ticks) until the condition holds, or 1200 of them; a shot lands when its flight time has passed on the clock.</summary>
 		private void TickUntil(Func<bool> done)
 		{
-			for (int frame = 0; frame < 600 && !done(); frame++)
+			for (int frame = 0; frame < 1200 && !done(); frame++)
 			{
 				Get<jalnemex.strategy.scene.site.FramePassedSignal>().Dispatch();
 				player.Frames(1, 0.1f);
@@ -204,7 +204,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ADefenceTowerFiresAtATroopInItsRange()
+		public void ADefenceTowerFiresAtATroopInItsRangeUntilItDies()
 		{
 			LoadFirstLevel(2);
 			var unit = DeployGunner(new Coordinate(16, 14));
@@ -213,8 +213,13 @@ namespace Game.Tests
 			float health = entities.GetHealth(troop);
 
 			TickUntil(() => entities.GetHealth(troop) < health);
-
 			Assert.True(entities.GetHealth(troop) < health);
+
+			// Its shots go on until the troop dies and its view leaves the battle.
+			var views = Get<jalnemex.core.repositories.IUnindexedComponentRepository<jalnemex.strategy.buildings.GameEntityView, GameEntity>>();
+			Assert.NotNull(views.FindByKey(troop));
+			TickUntil(() => views.FindByKey(troop) == null);
+			Assert.Null(views.FindByKey(troop));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

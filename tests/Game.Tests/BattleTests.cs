@@ -268,7 +268,10 @@ namespace Game.Tests
 		{
 			FightAnotherPlayersBase();
 			var battle = Get<BattleModel>();
-			Damage(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters), 1f);
+			var headquarters = GameEntity.Building(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters));
+			Damage(headquarters.ID, 1f);
+			// The battle's building mediator shows the fallen building as rubble.
+			Assert.Equal(jalnemex.strategy.entity.wall.AnimatorPartSettings.Rubble, Get<jalnemex.core.repositories.IUnindexedComponentRepository<jalnemex.strategy.buildings.GameEntityView, GameEntity>>().FindByKey(headquarters).ActivePattern);
 
 			Assert.True(battle.IsMultiplayerBattle);
 			// The start read the match prices that the battle selection charges by headquarters level.

@@ -40,7 +40,7 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add);
 			player.Run(300);
-			foreach (var name in new[] { "Headquarters", "GoldStorage", "Turret" })
+			foreach (var name in new[] { "Headquarters", "GoldStorage", "Turret", "OilTrap" })
 			{
 				UnityEngine.Resources.AddPrefab("entity/" + name, new UnityEngine.GameObject(name));
 			}
@@ -220,6 +220,23 @@ namespace Game.Tests
 			Assert.NotNull(views.FindByKey(troop));
 			TickUntil(() => views.FindByKey(troop) == null);
 			Assert.Null(views.FindByKey(troop));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void AHiddenTrapShowsItselfAndFiresWhenATroopComesNear()
+		{
+			LoadFirstLevel(3);
+			var stealth = Get<jalnemex.strategy.entity.stealth.EntityStealthSetModel>().InstanceVisibility;
+			Assert.False(stealth[2]);
+			var troop = GameEntity.Unit(DeployGunner(new Coordinate(16, 14)).ID);
+			var entities = Get<jalnemex.strategy.ai.GameEntityService>();
+			float health = entities.GetHealth(troop);
+
+			TickUntil(() => entities.GetHealth(troop) < health);
+
+			Assert.True(entities.GetHealth(troop) < health);
+			Assert.True(stealth[2]);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

@@ -155,6 +155,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DestroyingEveryBuildingEndsTheBattle()
+		{
+			LoadFirstLevel();
+			DeployGunner(new Coordinate(1, 1));
+			Damage(1, 1f);
+			Assert.Equal(BattleSiteStateType.Battle, Get<BattleSiteStateModel>().State);
+
+			Damage(2, 1f);
+			// The end waits for the shots in flight, at least the configured end delay.
+			player.Frames(50, 0.1f);
+
+			Assert.Equal(1f, Get<BattleModel>().DestroyedBuildingPercentage);
+			Assert.Equal(BattleSiteStateType.BattleEnd, Get<BattleSiteStateModel>().State);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
 		public void ADeployedTroopSpawnsWhereItIsDroppedStartsTheBattleAndDamagesABuilding()
 		{
 			LoadFirstLevel();

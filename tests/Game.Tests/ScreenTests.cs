@@ -172,7 +172,7 @@ namespace Game.Tests
 			Assert.Equal(UserInterfaceStateType.Menu, Get<UIData>().CurrentScreen);
 
 			// The menu's game button switches back home, which unloads the menu.
-			menu.transform.Find("Game").GetComponent<Button>().onClick.Invoke();
+			Click(menu.transform, "Game");
 			player.Frames(2);
 
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
@@ -355,7 +355,7 @@ namespace Game.Tests
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
-			info.Find("closeButton").GetComponent<Button>().onClick.Invoke();
+			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
 		[Fact]
@@ -382,7 +382,7 @@ namespace Game.Tests
 			player.Frames(2);
 			var surrender = Opened("SinglePlayerBattleSite", UserInterfaceStateType.Surrender);
 			Assert.Equal("SurrenderConfirmTitle", surrender.transform.Find("_headerText").GetComponent<TextMeshProUGUI>().text);
-			surrender.transform.Find("_okayButton").GetComponent<Button>().onClick.Invoke();
+			Click(surrender.transform, "_okayButton");
 			player.Frames(2);
 
 			var end = Opened("SinglePlayerBattleSite", UserInterfaceStateType.BattleEnd);
@@ -394,7 +394,7 @@ namespace Game.Tests
 			// The end closes the surrender popup.
 			Assert.DoesNotContain(UserInterfaceStateType.Surrender, battle.injectionBinder.GetInstance<UIData>().ActivePopups);
 
-			end.transform.Find("ReturnButton").GetComponent<Button>().onClick.Invoke();
+			Click(end.transform, "ReturnButton");
 			player.Frames(100);
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "SinglePlayerBattleSiteContext", "HomeSiteContext" }, player.StartedContexts);
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
@@ -422,7 +422,7 @@ namespace Game.Tests
 			Assert.True(inventory.Find("Panel0/BuyButton").gameObject.activeSelf);
 			Assert.True(inventory.Find("SpeedUpInventoryTopPanel").gameObject.activeSelf);
 
-			inventory.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Click(inventory, "CloseButton");
 			Assert.DoesNotContain(UserInterfaceStateType.SpeedUpTokenInventory, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -443,7 +443,7 @@ namespace Game.Tests
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount;
 			Assert.Equal(1, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
 
-			confirmation.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			Click(confirmation, "confirmButton");
 
 			Assert.Equal(2, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
 			Assert.Equal(rubies - price, Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount);
@@ -467,7 +467,7 @@ namespace Game.Tests
 			var popup = Opened("HomeSite", UserInterfaceStateType.InsufficientFunds).transform;
 			Assert.Equal("Buy the missing 500 Gold?", popup.Find("_infoTextField").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("5", popup.Find("_priceTextField").GetComponent<TextMeshProUGUI>().text);
-			popup.Find("_closeButton").GetComponent<Button>().onClick.Invoke();
+			Click(popup, "_closeButton");
 			Assert.Equal(1, cancelled);
 			Assert.DoesNotContain(UserInterfaceStateType.InsufficientFunds, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -499,7 +499,7 @@ namespace Game.Tests
 			var popup = Opened("HomeSite", UserInterfaceStateType.StarBonus).transform;
 			Assert.Equal("+250", popup.Find("Slot/Amount").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
-			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Click(popup, "OkButton");
 			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -527,7 +527,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "1/2", "1/2", "1/1", "1/2", "1/1" }, new[] { 0, 1, 2, 3, 4 }.Select(count));
 
 			// A gold mine can be built: its card begins the purchase and leaves the shop.
-			cards.GetChild(1).Find("Button").GetComponent<Button>().onClick.Invoke();
+			Click(cards.GetChild(1), "Button");
 			var bought = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
 			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldMine, bought.Type);
 			Assert.True(bought.IsBeingBuilt);
@@ -551,7 +551,7 @@ namespace Game.Tests
 			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[1].EntityState);
 			var popup = Opened("HomeSite", UserInterfaceStateType.BuildersBusy).transform;
 			Assert.True(int.Parse(popup.Find("freeBuilderButtonText").GetComponent<TextMeshProUGUI>().text) > 0);
-			popup.Find("freeBuilderButton").GetComponent<Button>().onClick.Invoke();
+			Click(popup, "freeBuilderButton");
 			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[4].EntityState);
 			Assert.Equal(2, entities[4].Level);
 			Assert.DoesNotContain(UserInterfaceStateType.BuildersBusy, Get<UIData>().ActivePopups);
@@ -569,7 +569,7 @@ namespace Game.Tests
 
 			var home = Opened("HomeSite", UserInterfaceStateType.Home);
 			Assert.NotNull(home.GetComponent<HomeMediator>());
-			home.transform.Find("attackButton").GetComponent<Button>().onClick.Invoke();
+			Click(home.transform, "attackButton");
 
 			Assert.Equal(new[] { UserInterfaceStateType.TrainingCenter }, Get<UIData>().ActivePopups);
 			Assert.True(Get<Selection>().OpenMissionSelection);
@@ -1029,10 +1029,10 @@ namespace Game.Tests
 			Assert.Equal(offered[1].Type, card.GetComponent<ShopShieldButton>().Type);
 			Assert.True(card.Find("Background").gameObject.activeSelf);
 
-			card.Find("_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			Click(card, "_purchaseButton");
 			player.Frames(2);
 			var before = rubies.Amount;
-			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.Confirmation).transform, "confirmButton");
 			player.Frames(2);
 
 			Assert.Equal(before - offered[1].Price, rubies.Amount);
@@ -1058,7 +1058,7 @@ namespace Game.Tests
 			player.Frames(2);
 			var warning = Opened("HomeSite", UserInterfaceStateType.ShieldActive).transform;
 			Assert.Equal("Attacking will reduce your shield by 3h!", warning.Find("description").GetComponent<TextMeshProUGUI>().text);
-			warning.Find("CancelButton").GetComponent<Button>().onClick.Invoke();
+			Click(warning, "CancelButton");
 			Assert.DoesNotContain(UserInterfaceStateType.ShieldActive, Get<UIData>().ActivePopups);
 
 			// As the shield panel's shield button opens it.
@@ -1068,11 +1068,11 @@ namespace Game.Tests
 			Func<string, string> text = name => info.Find(name).GetComponent<TextMeshProUGUI>().text;
 			Assert.Equal("Shield Active", text("_headerText"));
 			Assert.True(info.Find("_activeShieldTransform").gameObject.activeSelf);
-			info.Find("_nextButton").GetComponent<Button>().onClick.Invoke();
+			Click(info, "_nextButton");
 			Assert.Equal(Get<ShieldInfoSetModel>().GetShieldInfoDescription(jalnemex.strategy.shield.ShieldStateType.Guard).LongInfo, text("_descriptionText"));
 
 			// Removing the shield ends it: at the next shield second the guard that follows a shield begins.
-			info.Find("_removeButton").GetComponent<Button>().onClick.Invoke();
+			Click(info, "_removeButton");
 			Assert.True(shields.ShieldInstance.TimeLeft <= TimeSpan.Zero);
 			Get<jalnemex.strategy.shield.ShieldSecondPassedSignal>().Dispatch();
 			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Guard, shields.ShieldInstance.ShieldStateType);
@@ -1135,7 +1135,7 @@ namespace Game.Tests
 			Assert.Equal(Get<PlayerProfileModel>().Name, text("_nameText"));
 			Assert.Equal("Bronze III", text("_leagueNameText"));
 			Assert.Equal(new[] { "1 000", "1 200", "3" }, new[] { text("_trophiesText"), text("_bestTrophiesText"), text("_attacksWonText") });
-			profile.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Click(profile, "CloseButton");
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -1159,7 +1159,7 @@ namespace Game.Tests
 			var home = Opened("HomeSite", UserInterfaceStateType.VipHome).transform;
 			Assert.Equal(vip.Level.ToString(), home.Find("level").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("Inactive", home.Find("timeLeft").GetComponent<TextMeshProUGUI>().text);
-			home.Find("addPointsButton").GetComponent<Button>().onClick.Invoke();
+			Click(home, "addPointsButton");
 			player.Frames(2);
 
 			// One panel a pack; buying one (confirmed) adds its points at once, as no pack is in use.
@@ -1168,9 +1168,9 @@ namespace Game.Tests
 			Assert.Equal(new[] { 0, 1, 2, 3, 4 }.Select(i => i < order.Count), new[] { 0, 1, 2, 3, 4 }.Select(i => packs.Find("Pack" + i).gameObject.activeSelf));
 			var before = vip.CurrentPoints;
 			var level = vip.Level;
-			packs.Find("Pack1/BuyButton").GetComponent<Button>().onClick.Invoke();
+			Click(packs, "Pack1/BuyButton");
 			player.Frames(2);
-			Opened("HomeSite", UserInterfaceStateType.Confirmation).transform.Find("confirmButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.Confirmation).transform, "confirmButton");
 			player.Frames(2);
 
 			Assert.Equal(before + service.GetVipPointsInfoDescription(order[1]).Points, vip.CurrentPoints);
@@ -1178,7 +1178,7 @@ namespace Game.Tests
 			// The points raised the level, which the level-up popup shows.
 			Assert.Equal(vip.Level.ToString(), Opened("HomeSite", UserInterfaceStateType.VipLevelUp).transform.Find("Description").GetComponent<TextMeshProUGUI>().text);
 			Assert.True(vip.Level > level);
-			packs.Find("CloseButton").GetComponent<Button>().onClick.Invoke();
+			Click(packs, "CloseButton");
 			Assert.DoesNotContain(UserInterfaceStateType.VipHome, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -1199,7 +1199,7 @@ namespace Game.Tests
 
 			var popup = Opened("HomeSite", UserInterfaceStateType.WallRowUpgrade).transform;
 			Assert.Equal("Are you sure you want to upgrade walls for 300 gold!", popup.Find("description").GetComponent<TextMeshProUGUI>().text);
-			popup.Find("OkButton").GetComponent<Button>().onClick.Invoke();
+			Click(popup, "OkButton");
 			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, entities.EntityInstances[id].Level));
 			Assert.Equal(before - 300, gold.Amount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -1236,7 +1236,7 @@ namespace Game.Tests
 			Assert.Equal(1, Get<jalnemex.strategy.services.ContractService>().GetTroopContractsCount());
 			Assert.True(int.Parse(capacity.text.Split('/')[0]) > taken);
 
-			locked.Find("_lockedButton").GetComponent<Button>().onClick.Invoke();
+			Click(locked, "_lockedButton");
 			Assert.Equal(new[] { jalnemex.strategy.alerts.AlertMessageType.TrainingCenterRequired }, alerts);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -1254,7 +1254,7 @@ namespace Game.Tests
 			player.Frames(2);
 
 			Assert.Equal(before, gold.Amount);
-			Opened("HomeSite", UserInterfaceStateType.StorageConfirmation).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.StorageConfirmation).transform, "AcceptButton");
 
 			var storage = Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance();
 			Assert.Equal(jalnemex.strategy.entity.EntityType.GoldStorage, storage.Type);
@@ -1271,7 +1271,7 @@ namespace Game.Tests
 			player.Frames(2);
 
 			var prompt = Opened("HomeSite", UserInterfaceStateType.RestoreSave).transform;
-			prompt.Find("NoButton").GetComponent<Button>().onClick.Invoke();
+			Click(prompt, "NoButton");
 			Assert.True(prompt.Find("Loader").gameObject.activeSelf);
 			Assert.False(prompt.Find("Panel").gameObject.activeSelf);
 			player.Frames(300);
@@ -1290,7 +1290,7 @@ namespace Game.Tests
 			Get<UIControllerNew>().Show(UserInterfaceStateType.Privacy);
 			player.Frames(2);
 
-			Opened("HomeSite", UserInterfaceStateType.Privacy).transform.Find("AcceptButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.Privacy).transform, "AcceptButton");
 			Assert.True(application.PrivacyAccepted);
 			Assert.Empty(Get<UIData>().ActivePopups);
 		}
@@ -1311,7 +1311,7 @@ namespace Game.Tests
 			Assert.False(shop.Find("Pack1").gameObject.activeSelf);
 			Func<string, string> text = name => shop.Find("Pack0/" + name).GetComponent<TextMeshProUGUI>().text;
 			Assert.Equal(new[] { "Pile of Rubies", "500", "Loading" }, new[] { text("_name"), text("_value"), text("_cost") });
-			shop.Find("Pack0/_purchaseButton").GetComponent<Button>().onClick.Invoke();
+			Click(shop, "Pack0/_purchaseButton");
 			player.Frames(10);
 			Assert.Equal(before, rubies.Amount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -1331,7 +1331,7 @@ namespace Game.Tests
 			Assert.False(home.Find("AttackButton").gameObject.activeSelf);
 			Get<ShowAttackButtonSignal>().Dispatch();
 			Assert.True(home.Find("AttackButton").gameObject.activeSelf);
-			home.Find("SettingsButton").GetComponent<Button>().onClick.Invoke();
+			Click(home, "SettingsButton");
 			Assert.Equal(new[] { UserInterfaceStateType.Settings }, Get<UIData>().ActivePopups);
 		}
 
@@ -1381,7 +1381,7 @@ namespace Game.Tests
 			var completed = rows.FindIndex(t => t.name == "Category(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
 			Assert.Equal(task.Name, rows[completed + 1].Find("TaskName").GetComponent<TextMeshProUGUI>().text);
 
-			rows[completed + 1].Find("CollectButton").GetComponent<Button>().onClick.Invoke();
+			Click(rows[completed + 1], "CollectButton");
 			Assert.True(quests.IsTaskDone(task.Id));
 			Assert.Equal(experience + 20, Get<jalnemex.strategy.experience.ExperienceSetModel>().Experience);
 			Assert.True(missions.Find("CompletedScreen").gameObject.activeSelf);
@@ -1407,13 +1407,13 @@ namespace Game.Tests
 			quests.OpenSpecialQuestsPopup();
 			player.Frames(2);
 			var popup = Opened("HomeSite", UserInterfaceStateType.SpecialQuests);
-			popup.transform.Find("Main/CloseButton").GetComponent<Button>().onClick.Invoke();
+			Click(popup.transform, "Main/CloseButton");
 			quests.OpenSpecialQuestsPopup();
 			Assert.Empty(Get<UIData>().ActivePopups);
 
 			Get<UIControllerNew>().Show(UserInterfaceStateType.SpecialQuests);
 			player.Frames(2);
-			Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform.Find("Main/ToMissionsButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform, "Main/ToMissionsButton");
 			Assert.Equal(new[] { UserInterfaceStateType.Missions }, Get<UIData>().ActivePopups);
 			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -1429,14 +1429,14 @@ namespace Game.Tests
 			var service = Get<jalnemex.strategy.vip.VipService>();
 			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
 			player.Frames(2);
-			Opened("HomeSite", UserInterfaceStateType.VipHome).transform.Find("activateButton").GetComponent<Button>().onClick.Invoke();
+			Click(Opened("HomeSite", UserInterfaceStateType.VipHome).transform, "activateButton");
 			player.Frames(2);
 
 			// One panel a subscription; the cheapest, under the ruby threshold, is bought and started at once.
 			var subscriptions = Opened("HomeSite", UserInterfaceStateType.VipSubscriptionPurchase).transform;
 			Assert.Equal(new[] { true, true, true, true, true, false }, new[] { 0, 1, 2, 3, 4, 5 }.Select(i => subscriptions.Find("Days" + i).gameObject.activeSelf));
 			Assert.False(service.IsVipSubscriptionActive());
-			subscriptions.Find("Days0/BuyButton").GetComponent<Button>().onClick.Invoke();
+			Click(subscriptions, "Days0/BuyButton");
 			Assert.True(service.IsVipSubscriptionActive());
 			Assert.InRange(service.GetVipTimespanLeft().TotalHours, 23.9, 24);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

@@ -177,7 +177,7 @@ namespace Game.Tests
 
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
 			Assert.Null(Opened("HomeSite", UserInterfaceStateType.Menu));
-			Assert.Equal(new[] { "screen+Menu", "screen+Home", "screen-Menu" }, announced.ToArray());
+			Assert.Equal(new[] { "screen+Menu", "screen-Home", "screen+Home", "screen-Menu" }, announced.ToArray());
 		}
 
 		[Fact]

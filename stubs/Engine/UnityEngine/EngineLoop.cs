@@ -125,6 +125,28 @@ namespace UnityEngine
 			}
 		}
 
+		// Host hook for the StrangeIoC stand-in: adds a component whose Awake and OnEnable wait until prepare has
+		// run (a mediator is injected before it is enabled).
+		public static Component AddComponent(GameObject go, Type type, Action<Component> prepare)
+		{
+			activationSuspended++;
+			Component component;
+			try
+			{
+				component = go.AddComponent(type);
+			}
+			finally
+			{
+				activationSuspended--;
+			}
+			prepare(component);
+			if (component is MonoBehaviour behaviour)
+			{
+				SyncBehaviour(behaviour);
+			}
+			return component;
+		}
+
 		// --- activation ---
 
 		internal static void SuspendActivation()

@@ -149,7 +149,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static bool IsSerialized(FieldInfo field)
+		internal static bool IsSerialized(FieldInfo field)
 		{
 			return (field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && !field.IsDefined(typeof(NonSerializedAttribute), false) && IsSerializableType(field.FieldType);
 		}
@@ -176,7 +176,7 @@ namespace UnityEngine
 		}
 
 		// The engine stand-in's own types (UnityEngine.*, TMPro, DG.Tweening), as opposed to the game's.
-		private static bool IsEngineType(Type type)
+		internal static bool IsEngineType(Type type)
 		{
 			var ns = type.Namespace;
 			return type.Assembly == typeof(Object).Assembly && ns != null

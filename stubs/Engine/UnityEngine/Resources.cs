@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.Resources: text assets are the files under the Resources folder next to the running
 // assembly (tried with the extensions .txt, .json, .csv, .bytes, .xml, .yaml, then none); art is not rebuilt,
-// so a sprite is a blank placeholder named after its path and LoadAll of sprites finds none; a GameObject
-// prefab is only found if the host registered it with AddPrefab; a text the host registered with AddText
-// stands in for the file at its path.
+// so a sprite is a blank placeholder named after its path and LoadAll of sprites finds none; a text the
+// host registered with AddText stands in for the file at its path.
+// A GameObject prefab is built from the prefab file at its path (<path>.prefab, see PrefabFile), or found if the
+// host registered it with AddPrefab.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,6 +52,12 @@ namespace UnityEngine
 			if (prefabs.TryGetValue(path, out var prefab) && !prefab.destroyed && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
 			{
 				return prefab;
+			}
+			string prefabFile = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".prefab");
+			if (systemTypeInstance.IsAssignableFrom(typeof(GameObject)) && File.Exists(prefabFile))
+			{
+				prefabs[path] = PrefabFile.Build(path, File.ReadAllText(prefabFile));
+				return prefabs[path];
 			}
 			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
 			{

@@ -1,7 +1,7 @@
 // Stand-in for StrangeIoC's MediationBinder. A view's AWAKE first registers the not yet registered views below
 // it (so views that skip their own registration still get mediated) and injects the view; then each mediator
-// bound to the view's type is added to its GameObject, injected (the view goes into its property of the view's
-// type, or the abstraction) and told OnRegister. DESTROYED, ENABLED and DISABLED reach the same mediators.
+// bound to the view's type is added to its GameObject and injected (the view goes into its property of the view's
+// type, or the abstraction) before its Awake and OnEnable run, then told OnRegister. DESTROYED, ENABLED and DISABLED reach the same mediators.
 using System;
 using System.Collections.Generic;
 using strange.extensions.injector.api;
@@ -95,12 +95,10 @@ namespace strange.extensions.mediation.impl
 				{
 					continue;
 				}
-				var mediator = view.gameObject.AddComponent(mediatorType) as IMediator;
-				if (mediator == null)
+				if (!typeof(IMediator).IsAssignableFrom(mediatorType))
 				{
 					throw new MediationException(mediatorType + " is bound as a mediator of " + view.GetType() + " but is not an IMediator", MediationExceptionType.NULL_MEDIATOR);
 				}
-				mediator.PreRegister();
 				var values = new Dictionary<Type, object>();
 				values[view.GetType()] = view;
 				values[(Type)binding.key] = view;
@@ -108,7 +106,12 @@ namespace strange.extensions.mediation.impl
 				{
 					values[(Type)binding.abstraction] = view;
 				}
-				injectionBinder.injector.Inject(mediator, values);
+				// The mediator is injected before its Awake and OnEnable run, so that these read its members.
+				var mediator = (IMediator)EngineLoop.AddComponent(view.gameObject, mediatorType, added =>
+				{
+					((IMediator)added).PreRegister();
+					injectionBinder.injector.Inject(added, values);
+				});
 				mediator.OnRegister();
 			}
 		}

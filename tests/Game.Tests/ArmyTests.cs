@@ -28,9 +28,9 @@ namespace Game.Tests
 		private GamePlayer player;
 
 		/// <summary>
-		/// Starts the game and sets up the player's base as its load does: an army camp (level 1,
+		/// Starts the game and sets up the player's base as its load does: an army camp (level 0,
 		/// room for 10 housing), a training center (ID 2) and an army laboratory (ID 3), each of
-		/// level 1, 1000 water and 50 rubies, and the base's models that the jobs read. A next run
+		/// level 0, 1000 water and 50 rubies, and the base's models that the jobs read. A next run
 		/// passes the persistent folder and the game server of the run before.
 		/// </summary>
 		private string Start(string persistentPath = null, GameServerStandIn.GameServer server = null)
@@ -45,9 +45,9 @@ namespace Game.Tests
 			homeSite = (HomeSiteContext)player.ContextOf("HomeSite");
 			Assert.True(homeSite != null, string.Join("\n", printed));
 			var entities = Get<EntitySetModel>();
-			entities.AddEntity(new EntityMutableModel { ID = 1, Type = EntityType.ArmyCamp, Level = 1, EntityState = EntityStateType.Idle });
-			entities.AddEntity(new EntityMutableModel { ID = 2, Type = EntityType.TrainingCenter, Level = 1, EntityState = EntityStateType.Idle });
-			entities.AddEntity(new EntityMutableModel { ID = 3, Type = EntityType.ArmyLaboratory, Level = 1, EntityState = EntityStateType.Idle });
+			entities.AddEntity(new EntityMutableModel { ID = 1, Type = EntityType.ArmyCamp, Level = 0, EntityState = EntityStateType.Idle });
+			entities.AddEntity(new EntityMutableModel { ID = 2, Type = EntityType.TrainingCenter, Level = 0, EntityState = EntityStateType.Idle });
+			entities.AddEntity(new EntityMutableModel { ID = 3, Type = EntityType.ArmyLaboratory, Level = 0, EntityState = EntityStateType.Idle });
 			Get<CurrencySetModel>().CurrencyInstances = new Dictionary<CurrencyType, CurrencyMutableModel>
 			{
 				{ CurrencyType.Water, new CurrencyMutableModel(CurrencyType.Water, 1000) },
@@ -149,12 +149,12 @@ namespace Game.Tests
 			Assert.Equal(0, unitTypes.GetByOwner(EntityType.Gunner).Level);
 			Assert.Null(unitTypes.GetByOwner(EntityType.Goliath));
 
-			Get<EntitySetModel>().EntityInstances[2].Level = 2;
+			Get<EntitySetModel>().EntityInstances[2].Level = 1;
 			Get<UnlockArmyEntitiesSignal>().Dispatch(2);
 			Get<UnlockArmyEntitiesSignal>().Dispatch(2);
 			Assert.NotNull(unitTypes.GetByOwner(EntityType.Goliath));
 			Assert.Equal(2, unitTypes.Count());
-			Assert.Equal(2, Get<UnitService>().GetRequiredTrainingCenterLevelForTroop(EntityType.Goliath));
+			Assert.Equal(1, Get<UnitService>().GetRequiredTrainingCenterLevelForTroop(EntityType.Goliath));
 		}
 
 		[Fact]
@@ -201,7 +201,7 @@ namespace Game.Tests
 			Assert.True(rubies < 50);
 			Assert.Equal(1000, Amount(CurrencyType.Water));
 
-			// Level 1 is the cap of a level 1 laboratory.
+			// Level 1 is the cap of a level 0 laboratory.
 			Get<RequestSelectedResearchInstantUpgradePurchaseSignal>().Dispatch();
 			Assert.Equal(1, Get<ResearchService>().GetResearchLevel(ResearchType.ArmyCampCapacity));
 		}
@@ -238,7 +238,7 @@ namespace Game.Tests
 			Assert.Null(Get<ResearchService>().GetCurrentResearch());
 			Assert.Equal(1, gunner.Level);
 
-			// Level 1 is the gunner's cap in a level 1 laboratory.
+			// Level 1 is the gunner's cap in a level 0 laboratory.
 			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyTroop, gunner.ID);
 			Assert.Null(Get<ResearchService>().GetCurrentResearch());
 			Get<UpgradeArmyEntityTypeSignal>().Dispatch(gunner.ID, false);

@@ -192,12 +192,12 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Deploys a level 1 gunner the player unlocked and trained, as the home site leaves them, at the given tile.
+		/// Deploys a level 0 gunner the player unlocked and trained, as the home site leaves them, at the given tile.
 		/// </summary>
 		private jalnemex.strategy.army.UnitRuntimeData DeployGunner(Coordinate at)
 		{
 			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
-			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 1 };
+			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
 			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(unit);
@@ -309,7 +309,7 @@ namespace Game.Tests
 
 			Assert.True(battle.IsMultiplayerBattle);
 			// The start read the match prices that the battle selection charges by headquarters level.
-			Assert.Equal(50, Main.injectionBinder.GetInstance<jalnemex.strategy.multiplayer.MatchMakingModel>().GetMatchDescription(1).Price);
+			Assert.Equal(50, Main.injectionBinder.GetInstance<jalnemex.strategy.multiplayer.MatchMakingModel>().GetMatchDescription(0).Price);
 			Assert.Equal(10, Get<EntitySetModel>().EntityInstances.Count);
 			Assert.Equal(new UnityEngine.Vector2(30, 14), Get<EntitySetModel>().EntityInstances[8].Coordinates);
 			Assert.True(battle.CupMaximum > 0 && battle.CupPenalty < 0);

@@ -125,7 +125,7 @@ namespace Game.Tests
 			// A speed-up buys the minute left for special currency and ends the upgrade at once.
 			Get<jalnemex.strategy.entity.builder.SpeedupEntityContractSignal>().Dispatch(4);
 			Assert.True(Amount(CurrencyType.Ruby) < 100);
-			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(1, Entity(4).Level);
 			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
 			Assert.Equal(1000 + 3000, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
 			AssertNoFailures();
@@ -139,7 +139,7 @@ namespace Game.Tests
 			Get<SelectEntitySignal>().Dispatch(4);
 			Get<RequestSelectedEntityInstantUpgradePurchaseSignal>().Dispatch();
 
-			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(1, Entity(4).Level);
 			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
 			Assert.True(Amount(CurrencyType.Ruby) < 100);
 			Assert.Equal(1000, Amount(CurrencyType.Water));
@@ -147,10 +147,10 @@ namespace Game.Tests
 			Assert.Equal(1, Get<BuilderService>().GetFreeBuilderCount());
 			Assert.Equal(1000 + 3000, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
 
-			// Level 2 is the cap that the headquarters' level 1 sets: nothing more is bought.
+			// Level 1 is the cap that the headquarters' level 0 sets: nothing more is bought.
 			var rubies = Amount(CurrencyType.Ruby);
 			Get<RequestSelectedEntityInstantUpgradePurchaseSignal>().Dispatch();
-			Assert.Equal(2, Entity(4).Level);
+			Assert.Equal(1, Entity(4).Level);
 			Assert.Equal(rubies, Amount(CurrencyType.Ruby));
 			AssertNoFailures();
 		}
@@ -165,7 +165,7 @@ namespace Game.Tests
 
 			Get<OffloadCollectorSignal>().Dispatch(3);
 
-			// 200 an hour at level 1.
+			// 200 an hour at level 0.
 			Assert.Equal(1000 + 200, Amount(CurrencyType.Gold));
 			Assert.Equal(0, collector.ProducedAmount);
 			AssertNoFailures();
@@ -267,7 +267,7 @@ namespace Game.Tests
 			Assert.False(Get<EntitySetModel>().EntityInstances.ContainsKey(mine.ID));
 			Assert.Equal(1000, Amount(CurrencyType.Water));
 
-			// One water storage stands already, and the headquarters' level 1 allows one.
+			// One water storage stands already, and the headquarters' level 0 allows one.
 			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.WaterStorage);
 			Assert.Equal(10, Get<EntitySetModel>().EntityInstances.Count);
 			AssertNoFailures();
@@ -301,7 +301,7 @@ namespace Game.Tests
 
 			Assert.Equal(1000 - 300 + 150, Amount(CurrencyType.Water));
 			Assert.Equal(EntityStateType.Idle, Entity(4).EntityState);
-			Assert.Equal(1, Entity(4).Level);
+			Assert.Equal(0, Entity(4).Level);
 			AssertNoFailures();
 		}
 
@@ -350,7 +350,7 @@ namespace Game.Tests
 			Get<jalnemex.strategy.entity.wall.UpgradeSelectedWallRowSignal>().Dispatch();
 			Assert.Equal(1000 - 3 * 100, Amount(CurrencyType.Gold));
 			// Walls upgrade at once.
-			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, Entity(id).Level));
+			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(1, Entity(id).Level));
 			AssertNoFailures();
 		}
 

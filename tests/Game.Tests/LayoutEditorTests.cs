@@ -174,7 +174,7 @@ namespace Game.Tests
 
 			var saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/singlePlayerBattleSite/SinglePlayerBattleDescriptions")))["battles"][0];
 			var entries = saved["entities"];
-			Assert.Equal("1:2@20,20 2:0@16,10", string.Join(" ", Enumerable.Range(0, entries.Count).Select(i => entries[i]["id"] + ":" + entries[i]["level"] + "@" + entries[i]["x"] + "," + entries[i]["y"])));
+			Assert.Equal("1:1@20,20 2:0@16,10", string.Join(" ", Enumerable.Range(0, entries.Count).Select(i => entries[i]["id"] + ":" + entries[i]["level"] + "@" + entries[i]["x"] + "," + entries[i]["y"])));
 			Assert.Equal(new[] { 500, 300 }, new[] { (int)saved["entityLoot"][0]["amount"], (int)saved["entityLoot"][1]["amount"] });
 
 			test.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();

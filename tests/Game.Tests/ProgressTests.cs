@@ -110,7 +110,7 @@ namespace Game.Tests
 			Assert.Equal(1, levelUps);
 			Assert.Equal(10, experience.GetCurrentLevelAccumulatedExperience());
 			Assert.Equal(70, experience.GetRequiredExperienceForNextLevel());
-			Assert.Equal(10, experience.ExperienceAwardDescriptions[EntityType.Headquarters].GetExperience(1));
+			Assert.Equal(10, experience.ExperienceAwardDescriptions[EntityType.Headquarters].GetExperience(0));
 		}
 
 		[Fact]
@@ -140,8 +140,8 @@ namespace Game.Tests
 		public void PowerIsRecalculatedFromBuildingsAndAddedForGains()
 		{
 			StartGame();
-			AddEntity(EntityType.Headquarters, 2);
-			AddEntity(EntityType.GoldMine, 1);
+			AddEntity(EntityType.Headquarters, 1);
+			AddEntity(EntityType.GoldMine, 0);
 			// A level past the end of the table gives no power.
 			AddEntity(EntityType.GoldMine, 9);
 			var statistics = Get<jalnemex.strategy.StatisticsModel>();

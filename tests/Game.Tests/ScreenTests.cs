@@ -314,7 +314,7 @@ namespace Game.Tests
 
 			var menu = Opened("HomeSite", UserInterfaceStateType.EntityMenu);
 			Assert.NotNull(menu.GetComponent<EntityMenuMediator>());
-			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", menu.transform.Find("entityNameText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Gold Storage <size=23>(Level 1)</size>", menu.transform.Find("entityNameText").GetComponent<TextMeshProUGUI>().text);
 			var buttons = menu.transform.Find("_buttonContainer");
 			Assert.Equal(new[] { "Info", "Upgrade", "UpgradeNow" }, new[] { 0, 1, 2 }.Select(i => buttons.GetChild(i).Find("Text").GetComponent<TextMeshProUGUI>().text));
 
@@ -353,7 +353,7 @@ namespace Game.Tests
 			// Opened again, the header is filled and the close button returns to the entity menu.
 			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
-			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Gold Storage Level 1", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
 			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
@@ -441,11 +441,11 @@ namespace Game.Tests
 			Assert.Equal("Instant Upgrade", confirmation.Find("titleText").GetComponent<TextMeshProUGUI>().text);
 			var price = int.Parse(confirmation.Find("confirmButtonText").GetComponent<TextMeshProUGUI>().text);
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount;
-			Assert.Equal(1, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+			Assert.Equal(0, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
 
 			Click(confirmation, "confirmButton");
 
-			Assert.Equal(2, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
+			Assert.Equal(1, Get<jalnemex.strategy.entity.EntityService>().GetSelectedInstance().Level);
 			Assert.Equal(rubies - price, Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby].Amount);
 			Assert.DoesNotContain(UserInterfaceStateType.Confirmation, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -553,7 +553,7 @@ namespace Game.Tests
 			Assert.True(int.Parse(popup.Find("freeBuilderButtonText").GetComponent<TextMeshProUGUI>().text) > 0);
 			Click(popup, "freeBuilderButton");
 			Assert.Equal(jalnemex.strategy.entity.EntityStateType.Idle, entities[4].EntityState);
-			Assert.Equal(2, entities[4].Level);
+			Assert.Equal(1, entities[4].Level);
 			Assert.DoesNotContain(UserInterfaceStateType.BuildersBusy, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
@@ -597,8 +597,8 @@ namespace Game.Tests
 		private Transform OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued()
 		{
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
-			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
-			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 60, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 0, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
+			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 61, Type = jalnemex.strategy.entity.EntityType.TrainingCenter, Level = 0, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
 			Run<jalnemex.strategy.entity.trainingCenter.controller.InitializeTrainingCenterModelCommand>();
 			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
@@ -1200,7 +1200,7 @@ namespace Game.Tests
 			var popup = Opened("HomeSite", UserInterfaceStateType.WallRowUpgrade).transform;
 			Assert.Equal("Are you sure you want to upgrade walls for 300 gold!", popup.Find("description").GetComponent<TextMeshProUGUI>().text);
 			Click(popup, "OkButton");
-			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(2, entities.EntityInstances[id].Level));
+			Assert.All(new[] { 8, 9, 10 }, id => Assert.Equal(1, entities.EntityInstances[id].Level));
 			Assert.Equal(before - 300, gold.Amount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}

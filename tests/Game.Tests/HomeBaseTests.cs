@@ -111,6 +111,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheArmysBuildingsAreBoughtAndBuiltFromTheShopAndTrainTroops()
+		{
+			LoadBase();
+			foreach (var type in new[] { EntityType.ArmyCamp, EntityType.TrainingCenter, EntityType.ArmyLaboratory })
+			{
+				Get<BeginEntityPurchaseSignal>().Dispatch(type);
+				var building = Get<EntityService>().GetSelectedInstance();
+				Get<ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+				Get<EntityFinishNowPuchaseConfirmedSignal>().Dispatch(building.ID);
+				Assert.Equal((type, 0, EntityStateType.Idle), (building.Type, building.Level, building.EntityState));
+			}
+			Assert.Equal(1000 - 200 - 200 - 300, Amount(CurrencyType.Gold));
+
+			// The built training center unlocks the gunner, trained at level 0 into the camp.
+			var gunner = Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, EntityType>>().GetByOwner(EntityType.Gunner);
+			Get<ArmyUnitPurchaseRequestSignal>().Dispatch(new List<int> { gunner.ID });
+			Get<jalnemex.strategy.entity.trainingCenter.ConfirmFinishNowTrainTroopsSignal>().Dispatch();
+			Assert.Equal(10 - 1, Get<UnitService>().GetAvailableHousingSpace());
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void ABuildingUpgradesForItsPrice()
 		{
 			LoadBase();
@@ -168,6 +190,23 @@ namespace Game.Tests
 			// 200 an hour at level 0.
 			Assert.Equal(1000 + 200, Amount(CurrencyType.Gold));
 			Assert.Equal(0, collector.ProducedAmount);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ANewlyBuiltMineFillsAndIsCollected()
+		{
+			LoadBase();
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.GoldMine);
+			var mine = Get<EntityService>().GetSelectedInstance();
+			Get<ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+			Get<EntityFinishNowPuchaseConfirmedSignal>().Dispatch(mine.ID);
+			Get<CollectorService>().GetCollectorModel(mine.ID).CollectionTimestamp = DateTime.Now.AddHours(-1);
+
+			Get<OffloadCollectorSignal>().Dispatch(mine.ID);
+
+			// 200 an hour at level 0.
+			Assert.Equal(1000 + 200, Amount(CurrencyType.Gold));
 			AssertNoFailures();
 		}
 

@@ -227,8 +227,9 @@ namespace Game.Tests
 			Start();
 			var gunner = Unlock(EntityType.Gunner);
 
+			// Charged the price of level 1, the level being reached, as the research screen shows it.
 			Get<ConfirmResearchPurchaseSignal>().Dispatch(ResearchType.ArmyTroop, gunner.ID);
-			Assert.Equal(950, Amount(CurrencyType.Water));
+			Assert.Equal(900, Amount(CurrencyType.Water));
 			var research = Get<ResearchService>().GetCurrentResearch();
 			Assert.Equal(gunner.ID, research.TargetEntity);
 			Assert.Equal(60, research.Duration);
@@ -243,7 +244,7 @@ namespace Game.Tests
 			Assert.Null(Get<ResearchService>().GetCurrentResearch());
 			Get<UpgradeArmyEntityTypeSignal>().Dispatch(gunner.ID, false);
 			Assert.Equal(1, gunner.Level);
-			Assert.Equal(950, Amount(CurrencyType.Water));
+			Assert.Equal(900, Amount(CurrencyType.Water));
 		}
 
 		[Fact]

@@ -907,8 +907,7 @@ namespace Game.Tests
 			var upgrade = Opened("HomeSite", UserInterfaceStateType.ArmyEntityUpgrade).transform;
 			Assert.Equal("100", Text(upgrade, "_upgradeCurrencyPrice"));
 			Click(upgrade, "_upgradeButton");
-			// The purchase is charged at the troop's current level's price, which the screens don't show.
-			Assert.True(water.Amount < before);
+			Assert.Equal(before - 100, water.Amount);
 			Assert.True(Get<jalnemex.strategy.entity.laboratory.ResearchService>().IsAnyLaboratoryResearching());
 			Assert.DoesNotContain(UserInterfaceStateType.ArmyEntityUpgrade, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

@@ -56,9 +56,8 @@ namespace jalnemex.strategy.entity.laboratory
             if (currentLevel < maxResearchLevel)
             {
                 var upgradeConfig = EntityUpgradeService.GetUpgradeConfigEntry(unitType.EntityType);
-                // The price is looked up by the current level, that is the cost of reaching the
-                // next level.
-                var price = upgradeConfig.Price.TryGet(currentLevel);
+                // The price is looked up by the level being reached, as the screen shows it.
+                var price = upgradeConfig.Price.TryGet(currentLevel + 1);
                 var priceType = upgradeConfig.CurrencyType;
                 var purchase = new Purchase(priceType, price, ResearchPurchaseConfirmedSignal, new object[] { ResearchType, TargetID });
                 PurchaseController.Purchase(purchase);

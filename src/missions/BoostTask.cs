@@ -4,7 +4,7 @@ using jalnemex.strategy.scene.userInterface;
 namespace jalnemex.strategy.missions
 {
     /// <summary>
-    /// IsCompleted always returns false, so a boost received while registered never raises OnDone.
+    /// Completes when an entity of the task's type is boosted.
     /// </summary>
     public class BoostTask : Task
     {
@@ -18,6 +18,7 @@ namespace jalnemex.strategy.missions
         public override void Setup()
         {
             string entityType = _data["entityType"].ToString();
+            _entityType = (EntityType)System.Enum.Parse(typeof(EntityType), entityType);
         }
 
         public override void Register()
@@ -32,7 +33,7 @@ namespace jalnemex.strategy.missions
 
         public override bool IsCompleted()
         {
-            return false;
+            return Context.EntitySetModel.GetEntityInstanceCount(_entityType, EntityStateType.Boosting) > 0;
         }
 
         private void HandleEntityBoosted(int entityId)

@@ -364,6 +364,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBoostQuestCompletesWhenAGoldMineIsBoosted()
+		{
+			StartGame();
+			var task = Get<Quests>().Categories["Build & Upgrade"][1].ActiveTask;
+			AddEntity(EntityType.Headquarters, 1);
+			var mine = AddEntity(EntityType.GoldMine, 1);
+			var ruby = jalnemex.strategy.currency.CurrencyType.Ruby;
+			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[ruby] = new jalnemex.strategy.currency.CurrencyMutableModel(ruby, 10);
+			Assert.False(task.Collectable);
+
+			// The boost popup's button buys the boost of the mine that its menu selected.
+			Get<jalnemex.strategy.entity.boost.SelectEntityForBoostSignal>().Dispatch(mine.ID);
+			Get<jalnemex.strategy.entity.boost.ConfirmSelectedEntityBoostPurchaseSignal>().Dispatch();
+			Assert.True(task.Collectable);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void TheTutorialStepsThroughItsTasksAndDialogsAndFinishesThenTheQuestsStart()
 		{
 			StartGame(tutorial: true);

@@ -232,6 +232,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheGoldRushQuestIsDoneByTheDefaultBasesMineAndCollectedForItsReward()
+		{
+			LoadBase();
+			var task = Assert.Single(Get<jalnemex.strategy.missions.Quests>().Categories["Build & Upgrade"][0].TasksCollectible);
+			Assert.Equal("Gold rush", task.Name);
+
+			// The missions screen's collect button collects the task.
+			task.Collect();
+			Assert.Equal(25, Get<jalnemex.strategy.experience.ExperienceSetModel>().Experience);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void TheSavedBaseLoadsBackInTheNextRun()
 		{
 			var path = LoadBase();

@@ -368,8 +368,8 @@ namespace Game.Tests
 		{
 			StartGame();
 			var task = Get<Quests>().Categories["Build & Upgrade"][1].ActiveTask;
-			AddEntity(EntityType.Headquarters, 1);
-			var mine = AddEntity(EntityType.GoldMine, 1);
+			AddEntity(EntityType.Headquarters, 0);
+			var mine = AddEntity(EntityType.GoldMine, 0);
 			var ruby = jalnemex.strategy.currency.CurrencyType.Ruby;
 			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[ruby] = new jalnemex.strategy.currency.CurrencyMutableModel(ruby, 10);
 			Assert.False(task.Collectable);

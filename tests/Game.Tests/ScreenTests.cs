@@ -116,13 +116,6 @@ namespace Game.Tests
 		public void APopupOpensThroughShowFromItsCommandItsMediatorReadsItsModelAndItsButtonDispatchesItsSignal()
 		{
 			StartGame();
-			Prefab<PlayerNameView>(UserInterfaceStateType.PlayerName, (v, r) =>
-			{
-				v.NameInput = Part<TMP_InputField>(r, "Name");
-				v.ConfirmButton = Part<Button>(r, "Confirm");
-				v.LaterButton = Part<Button>(r, "Later");
-				v.CloseButton = Part<Button>(r, "Close");
-			});
 			var profile = Get<PlayerProfileModel>();
 			profile.Name = "Player";
 			Get<Config>().General.PlayerNameGameplaySeconds = 0;
@@ -158,7 +151,6 @@ namespace Game.Tests
 		public void SwitchReplacesTheCurrentScreenAndUIServiceAnnouncesIt()
 		{
 			StartGame();
-			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) => Field(v, "gameButton", Part<Button>(r, "Game")));
 			var controller = Get<UIControllerNew>();
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
 
@@ -172,7 +164,7 @@ namespace Game.Tests
 			Assert.Equal(UserInterfaceStateType.Menu, Get<UIData>().CurrentScreen);
 
 			// The menu's game button switches back home, which unloads the menu.
-			Click(menu.transform, "Game");
+			Click(menu.transform, "gameButton");
 			player.Frames(2);
 
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
@@ -184,14 +176,6 @@ namespace Game.Tests
 		public void TheLoadingScreenOpensInTheMainContextWhoseMediatorFollowsTheSiteLoading()
 		{
 			StartGame();
-			Prefab<SceneLoadingView>(UserInterfaceStateType.SceneLoading, (v, r) =>
-			{
-				v.animator = r.AddComponent<Animator>();
-				v.background = Part<Image>(r, "Background");
-				v.cancelButton = Part<Button>(r, "Cancel");
-				v.textField = Part<TextMeshProUGUI>(r, "Text");
-			});
-
 			Get<UIControllerNew>().Show(UserInterfaceStateType.SceneLoading);
 			player.Frames(2);
 
@@ -262,11 +246,6 @@ namespace Game.Tests
 		public void ConnectionLostUnloadsTheGameAndItsReloadButtonReloadsIt()
 		{
 			StartGame();
-			Prefab<ReloadView>(UserInterfaceStateType.Reload, (v, r) =>
-			{
-				v.ReloadButton = Part<Button>(r, "Reload");
-				v.BackgroundButton = Part<Button>(r, "Background");
-			});
 
 			Get<ShowConnectionLostSignal>().Dispatch();
 			Assert.True(Get<LoadingModel>().Unloaded);
@@ -362,8 +341,6 @@ namespace Game.Tests
 		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
 		{
 			StartGame();
-			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) => Fill(v));
-			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) => Fill(v));
 			// The first level, as HttpGetPlayerCommand leaves the levels from their descriptions.
 			var main = (MVCSContext)player.ContextOf("Loading");
 			var levels = main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>();
@@ -430,7 +407,6 @@ namespace Game.Tests
 		public void AnInstantUpgradeAtTheRubyThresholdAsksForConfirmationWhoseButtonBuysIt()
 		{
 			StartGame();
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 
@@ -454,7 +430,6 @@ namespace Game.Tests
 		public void AShortPurchaseThePlayerCanCoverWithRubiesOpensInsufficientFundsWhoseCloseCancelsIt()
 		{
 			StartGame();
-			Prefab<InsufficientFundsView>(UserInterfaceStateType.InsufficientFunds, (v, r) => Fill(v));
 			var purchase = Get<PurchaseModel>();
 			purchase.SelectedPurchasable = new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, 1500);
 			purchase.NecessarySpecialCurrencyAmount = 5;
@@ -538,7 +513,6 @@ namespace Game.Tests
 		public void WithItsBuilderBusyAnUpgradeOffersToFinishTheSoonestContractForRubies()
 		{
 			StartGame();
-			Prefab<BuildersBusyView>(UserInterfaceStateType.BuildersBusy, (v, r) => Fill(v));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
@@ -561,7 +535,6 @@ namespace Game.Tests
 		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
 		{
 			StartGame();
-			Prefab<HomeView>(UserInterfaceStateType.Home, HomePrefab);
 			var ui = Get<UIControllerNew>();
 			ui.Switch(UserInterfaceStateType.Menu);
 			ui.Switch(UserInterfaceStateType.Home);
@@ -662,7 +635,6 @@ namespace Game.Tests
 		public void TheEntityMenusBoostAsksToBoostTheSelectedMineAndItsButtonBuysTheBoost()
 		{
 			StartGame();
-			Prefab<EntityBoostView>(UserInterfaceStateType.EntityBoost, (v, r) => Fill(v));
 			var mine = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
 			var before = rubies.Amount;
@@ -681,9 +653,6 @@ namespace Game.Tests
 		public void TheAccountScreensChangeTheAccountsPasswordAndLogInWithItWhichReloadsTheGame()
 		{
 			StartGame();
-			Prefab<ChangeAccountDataView>(UserInterfaceStateType.ChangeAccountData, (v, r) => Fill(v));
-			Prefab<ForceCreateAccountView>(UserInterfaceStateType.ForceCreateAccount, (v, r) => Fill(v));
-			Prefab<LoginView>(UserInterfaceStateType.Login, (v, r) => Fill(v));
 			var profile = Get<PlayerProfileModel>();
 			profile.Email = "player@example.org";
 			profile.Password = "secret";

@@ -267,19 +267,6 @@ namespace Game.Tests
 		public void TheEntityMenuReopensForTheSelectedBuildingWithItsActionsAndItsButtonsRunThem()
 		{
 			StartGame();
-			var buttonPrefab = new GameObject("Action", typeof(RectTransform));
-			buttonPrefab.AddComponent<Button>();
-			Part<TextMeshProUGUI>(buttonPrefab, "Text");
-			Prefab<EntityMenuView>(UserInterfaceStateType.EntityMenu, (v, r) =>
-			{
-				Field(Fill(v), "_buttons", new Button[0]);
-				var mapping = typeof(EntityMenuView).Assembly.GetType("jalnemex.strategy.scene.userInterface.ActionTypeToButtonPrefab");
-				var fallback = Activator.CreateInstance(mapping);
-				mapping.GetField("Prefab").SetValue(fallback, buttonPrefab);
-				var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(mapping));
-				list.Add(fallback);
-				Field(v, "_actionToPrefab", list);
-			});
 			var ui = Get<UIControllerNew>();
 
 			// The menu opens once the last popup closes while a building is selected, and not before.
@@ -307,32 +294,21 @@ namespace Game.Tests
 		public void TheEntityInfoPopupShowsTheSelectedBuildingsStatisticsFromTheConfigs()
 		{
 			StartGame();
-			Prefab<EntityInfoView>(UserInterfaceStateType.EntityInfo, (v, r) =>
-			{
-				Fill(v);
-				var statistics = Part<StorageStatisticPanelsView>(r, "Statistics");
-				var rows = new UpgradeStatisticPanel[3];
-				for (int i = 0; i < rows.Length; i++)
-					rows[i] = Fill(Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i));
-				Field(statistics, "_statisticPanels", rows);
-			});
-
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			player.Frames(2);
 
-			// The info's own mediator fills the header on each enable, which comes before its injection
-			// at the first opening; the statistics' mediator fills them as it registers.
+			// At its first opening the info's mediator fills the header and the statistics' mediator the rows.
 			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			var rowsShown = info.Find("Statistics");
 			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
 
-			// Opened again, the header is filled and the close button returns to the entity menu.
+			// Opened again, its close button returns to the entity menu.
 			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
-			Assert.Equal("Gold Storage Level 2", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
 			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
@@ -381,8 +357,6 @@ namespace Game.Tests
 		public void TheSpeedUpInventoryShowsTheTokensForTheUpgradingBuildingAndCloses()
 		{
 			StartGame();
-			Prefab<SpeedUpTokenInventoryView>(UserInterfaceStateType.SpeedUpTokenInventory, (v, r) =>
-				Field(Fill(v), "_speedUpPanels", new[] { 0, 1, 2, 3 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Panel" + i))).ToArray()));
 			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
@@ -451,14 +425,6 @@ namespace Game.Tests
 		public void StarsReachingTheThresholdPayTheLeaguesStarBonusAndShowIt()
 		{
 			StartGame();
-			Prefab<StarBonusView>(UserInterfaceStateType.StarBonus, (v, r) =>
-			{
-				Fill(v);
-				var slot = Part<RectTransform>(r, "Slot").gameObject;
-				Field(v, "_rewardSlots", new[] { slot, Part<RectTransform>(r, "Slot2").gameObject });
-				Field(v, "_rewardIcons", new[] { Part<Image>(slot, "Icon"), Part<Image>(r, "Icon2") });
-				Field(v, "_rewardAmounts", new[] { Part<TextMeshProUGUI>(slot, "Amount"), Part<TextMeshProUGUI>(r, "Amount2") });
-			});
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			var buffers = Get<jalnemex.strategy.starBonus.StarBonusModel>().Buffers;
@@ -472,8 +438,8 @@ namespace Game.Tests
 			Assert.Equal(before + 250, gold.Amount);
 			Assert.Equal(new[] { 0, 2, 0 }, buffers.Select(b => b.StarCount));
 			var popup = Opened("HomeSite", UserInterfaceStateType.StarBonus).transform;
-			Assert.Equal("+250", popup.Find("Slot/Amount").GetComponent<TextMeshProUGUI>().text);
-			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
+			Assert.Equal("+250", popup.Find("Amount0").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(popup.Find("Slot1").gameObject.activeSelf);
 			Click(popup, "OkButton");
 			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -482,17 +448,6 @@ namespace Game.Tests
 		public void TheResourceShopOffersWhatTheHeadquartersAllowsAndACardBeginsItsPurchase()
 		{
 			StartGame();
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			var card = new GameObject("Card", typeof(RectTransform));
-			card.transform.SetParent(asleep.transform);
-			Fill(card.AddComponent<ShopEntityButton>()).Button.gameObject.AddComponent<jalnemex.strategy.missions.Hintable>();
-			Prefab<ShopResourceView>(UserInterfaceStateType.ShopResource, (v, r) =>
-			{
-				v.buttonPrefab = card;
-				v.Category = ShopCategory.Resources;
-				Fill(v);
-			});
 			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopResource);
 			player.Frames(2);
 
@@ -558,8 +513,6 @@ namespace Game.Tests
 		private jalnemex.strategy.currency.CurrencyMutableModel StartWithALaboratory()
 		{
 			StartGame();
-			var item = Asleep<ResearchItemPanel>().gameObject;
-			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
 			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
 			entities.SelectedEntityID = 50;
@@ -604,11 +557,6 @@ namespace Game.Tests
 		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
 		{
 			StartGame();
-			Prefab<BattleSelectionView>(UserInterfaceStateType.BattleSelection, (v, r) =>
-			{
-				Fill(v);
-				v.SinglePlayerView.ScrollViewButton.gameObject.AddComponent<ScrollRect>();
-			});
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 7;

@@ -2,7 +2,8 @@
 // rebuilt: a prefab ships as a small JSON file, <path>.prefab under Resources, built here asleep, as an asset is.
 // A node is {"name", "active", "components": [type names], "fields": {field: value}, "children": [nodes]}; a
 // field's value is a node (a part named after the field, or the node's "name"), a prefab path (a string, for a
-// GameObject or Component field), a list of those, or a plain value. Then Fill gives every serialized field of
+// GameObject or Component field), a list of those, an object of such values for a field of a plain serializable
+// class, or a plain value. Then Fill gives every serialized field of
 // the game's scripts that is still unset what a prefab would: a GameObject or Component field a part named after
 // it (filled in turn), a list or array an empty one.
 using System;
@@ -121,6 +122,16 @@ namespace UnityEngine
 				var array = Array.CreateInstance(item, list.Count);
 				list.CopyTo(array, 0);
 				return array;
+			}
+			if (value.ValueKind == JsonValueKind.Object && kind != typeof(GameObject) && !typeof(Component).IsAssignableFrom(kind))
+			{
+				object item = Activator.CreateInstance(kind, true);
+				foreach (var member in value.EnumerateObject())
+				{
+					var field = kind.GetField(member.Name, InstanceMembers);
+					field.SetValue(item, Value(go, member.Name, field.FieldType, member.Value));
+				}
+				return item;
 			}
 			if (value.ValueKind == JsonValueKind.Object)
 			{

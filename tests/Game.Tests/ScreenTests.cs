@@ -503,6 +503,33 @@ namespace Game.Tests
 			Assert.True(Get<Selection>().OpenMissionSelection);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void AfterTheStartTheShippedHomeScreenStandsInTheSafeAreaAndItsButtonsOpenTheirScreens()
+		{
+			StartGame();
+			var home = Opened("HomeSite", UserInterfaceStateType.Home).transform;
+			Assert.NotNull(home.GetComponent<HomeMediator>());
+
+			// The shop's menu opens the resource shop, one card a resource building.
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Click(home, "shopButton");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ShopMenu).transform, "ResourcesButton");
+			player.Frames(2);
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopResource).transform;
+			Assert.Equal(5, shop.Find("buttonContainer").childCount);
+
+			// Closing the shop shows the selected building's menu.
+			Click(shop, "closeButton");
+			player.Frames(2);
+			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", Text(Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform, "entityNameText"));
+
+			Click(home, "MissionsButton");
+			Assert.Equal(UserInterfaceStateType.Missions, Get<UIData>().CurrentPopup);
+			Click(home, "SettingsButton");
+			Assert.Equal(UserInterfaceStateType.Settings, Get<UIData>().CurrentPopup);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 
 		// --- Second pass (issue 11, files A to L): battle selection, level panel, army, research, item shop, leagues, accounts ---
 		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;

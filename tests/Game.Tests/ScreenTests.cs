@@ -116,13 +116,6 @@ namespace Game.Tests
 		public void APopupOpensThroughShowFromItsCommandItsMediatorReadsItsModelAndItsButtonDispatchesItsSignal()
 		{
 			StartGame();
-			Prefab<PlayerNameView>(UserInterfaceStateType.PlayerName, (v, r) =>
-			{
-				v.NameInput = Part<TMP_InputField>(r, "Name");
-				v.ConfirmButton = Part<Button>(r, "Confirm");
-				v.LaterButton = Part<Button>(r, "Later");
-				v.CloseButton = Part<Button>(r, "Close");
-			});
 			var profile = Get<PlayerProfileModel>();
 			profile.Name = "Player";
 			Get<Config>().General.PlayerNameGameplaySeconds = 0;
@@ -158,7 +151,6 @@ namespace Game.Tests
 		public void SwitchReplacesTheCurrentScreenAndUIServiceAnnouncesIt()
 		{
 			StartGame();
-			Prefab<MenuView>(UserInterfaceStateType.Menu, (v, r) => Field(v, "gameButton", Part<Button>(r, "Game")));
 			var controller = Get<UIControllerNew>();
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
 
@@ -172,7 +164,7 @@ namespace Game.Tests
 			Assert.Equal(UserInterfaceStateType.Menu, Get<UIData>().CurrentScreen);
 
 			// The menu's game button switches back home, which unloads the menu.
-			Click(menu.transform, "Game");
+			Click(menu.transform, "gameButton");
 			player.Frames(2);
 
 			Assert.Equal(UserInterfaceStateType.Home, Get<UIData>().CurrentScreen);
@@ -184,14 +176,6 @@ namespace Game.Tests
 		public void TheLoadingScreenOpensInTheMainContextWhoseMediatorFollowsTheSiteLoading()
 		{
 			StartGame();
-			Prefab<SceneLoadingView>(UserInterfaceStateType.SceneLoading, (v, r) =>
-			{
-				v.animator = r.AddComponent<Animator>();
-				v.background = Part<Image>(r, "Background");
-				v.cancelButton = Part<Button>(r, "Cancel");
-				v.textField = Part<TextMeshProUGUI>(r, "Text");
-			});
-
 			Get<UIControllerNew>().Show(UserInterfaceStateType.SceneLoading);
 			player.Frames(2);
 
@@ -262,11 +246,6 @@ namespace Game.Tests
 		public void ConnectionLostUnloadsTheGameAndItsReloadButtonReloadsIt()
 		{
 			StartGame();
-			Prefab<ReloadView>(UserInterfaceStateType.Reload, (v, r) =>
-			{
-				v.ReloadButton = Part<Button>(r, "Reload");
-				v.BackgroundButton = Part<Button>(r, "Background");
-			});
 
 			Get<ShowConnectionLostSignal>().Dispatch();
 			Assert.True(Get<LoadingModel>().Unloaded);
@@ -288,19 +267,6 @@ namespace Game.Tests
 		public void TheEntityMenuReopensForTheSelectedBuildingWithItsActionsAndItsButtonsRunThem()
 		{
 			StartGame();
-			var buttonPrefab = new GameObject("Action", typeof(RectTransform));
-			buttonPrefab.AddComponent<Button>();
-			Part<TextMeshProUGUI>(buttonPrefab, "Text");
-			Prefab<EntityMenuView>(UserInterfaceStateType.EntityMenu, (v, r) =>
-			{
-				Field(Fill(v), "_buttons", new Button[0]);
-				var mapping = typeof(EntityMenuView).Assembly.GetType("jalnemex.strategy.scene.userInterface.ActionTypeToButtonPrefab");
-				var fallback = Activator.CreateInstance(mapping);
-				mapping.GetField("Prefab").SetValue(fallback, buttonPrefab);
-				var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(mapping));
-				list.Add(fallback);
-				Field(v, "_actionToPrefab", list);
-			});
 			var ui = Get<UIControllerNew>();
 
 			// The menu opens once the last popup closes while a building is selected, and not before.
@@ -328,32 +294,21 @@ namespace Game.Tests
 		public void TheEntityInfoPopupShowsTheSelectedBuildingsStatisticsFromTheConfigs()
 		{
 			StartGame();
-			Prefab<EntityInfoView>(UserInterfaceStateType.EntityInfo, (v, r) =>
-			{
-				Fill(v);
-				var statistics = Part<StorageStatisticPanelsView>(r, "Statistics");
-				var rows = new UpgradeStatisticPanel[3];
-				for (int i = 0; i < rows.Length; i++)
-					rows[i] = Fill(Part<UpgradeStatisticPanel>(statistics.gameObject, "Row" + i));
-				Field(statistics, "_statisticPanels", rows);
-			});
-
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			player.Frames(2);
 
-			// The info's own mediator fills the header on each enable, which comes before its injection
-			// at the first opening; the statistics' mediator fills them as it registers.
+			// At its first opening the info's mediator fills the header and the statistics' mediator the rows.
 			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			Assert.Equal("Gold Storage Level 1", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			var rowsShown = info.Find("Statistics");
 			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
 
-			// Opened again, the header is filled and the close button returns to the entity menu.
+			// Opened again, its close button returns to the entity menu.
 			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
-			Assert.Equal("Gold Storage Level 1", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
 			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
@@ -362,8 +317,6 @@ namespace Game.Tests
 		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
 		{
 			StartGame();
-			Prefab<SurrenderView>(UserInterfaceStateType.Surrender, (v, r) => Fill(v));
-			Prefab<SinglePlayerBattleEndView>(UserInterfaceStateType.BattleEnd, (v, r) => Fill(v));
 			// The first level, as HttpGetPlayerCommand leaves the levels from their descriptions.
 			var main = (MVCSContext)player.ContextOf("Loading");
 			var levels = main.injectionBinder.GetInstance<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleService>();
@@ -404,8 +357,6 @@ namespace Game.Tests
 		public void TheSpeedUpInventoryShowsTheTokensForTheUpgradingBuildingAndCloses()
 		{
 			StartGame();
-			Prefab<SpeedUpTokenInventoryView>(UserInterfaceStateType.SpeedUpTokenInventory, (v, r) =>
-				Field(Fill(v), "_speedUpPanels", new[] { 0, 1, 2, 3 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Panel" + i))).ToArray()));
 			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
@@ -430,7 +381,6 @@ namespace Game.Tests
 		public void AnInstantUpgradeAtTheRubyThresholdAsksForConfirmationWhoseButtonBuysIt()
 		{
 			StartGame();
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 
@@ -454,7 +404,6 @@ namespace Game.Tests
 		public void AShortPurchaseThePlayerCanCoverWithRubiesOpensInsufficientFundsWhoseCloseCancelsIt()
 		{
 			StartGame();
-			Prefab<InsufficientFundsView>(UserInterfaceStateType.InsufficientFunds, (v, r) => Fill(v));
 			var purchase = Get<PurchaseModel>();
 			purchase.SelectedPurchasable = new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, 1500);
 			purchase.NecessarySpecialCurrencyAmount = 5;
@@ -476,14 +425,6 @@ namespace Game.Tests
 		public void StarsReachingTheThresholdPayTheLeaguesStarBonusAndShowIt()
 		{
 			StartGame();
-			Prefab<StarBonusView>(UserInterfaceStateType.StarBonus, (v, r) =>
-			{
-				Fill(v);
-				var slot = Part<RectTransform>(r, "Slot").gameObject;
-				Field(v, "_rewardSlots", new[] { slot, Part<RectTransform>(r, "Slot2").gameObject });
-				Field(v, "_rewardIcons", new[] { Part<Image>(slot, "Icon"), Part<Image>(r, "Icon2") });
-				Field(v, "_rewardAmounts", new[] { Part<TextMeshProUGUI>(slot, "Amount"), Part<TextMeshProUGUI>(r, "Amount2") });
-			});
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			var buffers = Get<jalnemex.strategy.starBonus.StarBonusModel>().Buffers;
@@ -497,8 +438,8 @@ namespace Game.Tests
 			Assert.Equal(before + 250, gold.Amount);
 			Assert.Equal(new[] { 0, 2, 0 }, buffers.Select(b => b.StarCount));
 			var popup = Opened("HomeSite", UserInterfaceStateType.StarBonus).transform;
-			Assert.Equal("+250", popup.Find("Slot/Amount").GetComponent<TextMeshProUGUI>().text);
-			Assert.False(popup.Find("Slot2").gameObject.activeSelf);
+			Assert.Equal("+250", popup.Find("Amount0").GetComponent<TextMeshProUGUI>().text);
+			Assert.False(popup.Find("Slot1").gameObject.activeSelf);
 			Click(popup, "OkButton");
 			Assert.DoesNotContain(UserInterfaceStateType.StarBonus, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -507,17 +448,6 @@ namespace Game.Tests
 		public void TheResourceShopOffersWhatTheHeadquartersAllowsAndACardBeginsItsPurchase()
 		{
 			StartGame();
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			var card = new GameObject("Card", typeof(RectTransform));
-			card.transform.SetParent(asleep.transform);
-			Fill(card.AddComponent<ShopEntityButton>()).Button.gameObject.AddComponent<jalnemex.strategy.missions.Hintable>();
-			Prefab<ShopResourceView>(UserInterfaceStateType.ShopResource, (v, r) =>
-			{
-				v.buttonPrefab = card;
-				v.Category = ShopCategory.Resources;
-				Fill(v);
-			});
 			Get<UIControllerNew>().Show(UserInterfaceStateType.ShopResource);
 			player.Frames(2);
 
@@ -538,7 +468,6 @@ namespace Game.Tests
 		public void WithItsBuilderBusyAnUpgradeOffersToFinishTheSoonestContractForRubies()
 		{
 			StartGame();
-			Prefab<BuildersBusyView>(UserInterfaceStateType.BuildersBusy, (v, r) => Fill(v));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances;
 			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
 			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
@@ -561,7 +490,6 @@ namespace Game.Tests
 		public void TheHomeScreensAttackButtonTrainsTroopsFirstWhenTheArmyIsTooSmall()
 		{
 			StartGame();
-			Prefab<HomeView>(UserInterfaceStateType.Home, HomePrefab);
 			var ui = Get<UIControllerNew>();
 			ui.Switch(UserInterfaceStateType.Menu);
 			ui.Switch(UserInterfaceStateType.Home);
@@ -575,6 +503,33 @@ namespace Game.Tests
 			Assert.True(Get<Selection>().OpenMissionSelection);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+		[Fact]
+		public void AfterTheStartTheShippedHomeScreenStandsInTheSafeAreaAndItsButtonsOpenTheirScreens()
+		{
+			StartGame();
+			var home = Opened("HomeSite", UserInterfaceStateType.Home).transform;
+			Assert.NotNull(home.GetComponent<HomeMediator>());
+
+			// The shop's menu opens the resource shop, one card a resource building.
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
+			Click(home, "shopButton");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ShopMenu).transform, "ResourcesButton");
+			player.Frames(2);
+			var shop = Opened("HomeSite", UserInterfaceStateType.ShopResource).transform;
+			Assert.Equal(5, shop.Find("buttonContainer").childCount);
+
+			// Closing the shop shows the selected building's menu.
+			Click(shop, "closeButton");
+			player.Frames(2);
+			Assert.Equal("Gold Storage <size=23>(Level 1)</size>", Text(Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform, "entityNameText"));
+
+			Click(home, "MissionsButton");
+			Assert.Equal(UserInterfaceStateType.Missions, Get<UIData>().CurrentPopup);
+			Click(home, "SettingsButton");
+			Assert.Equal(UserInterfaceStateType.Settings, Get<UIData>().CurrentPopup);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 
 		// --- Second pass (issue 11, files A to L): battle selection, level panel, army, research, item shop, leagues, accounts ---
 		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;
@@ -585,8 +540,6 @@ namespace Game.Tests
 		private jalnemex.strategy.currency.CurrencyMutableModel StartWithALaboratory()
 		{
 			StartGame();
-			var item = Asleep<ResearchItemPanel>().gameObject;
-			Prefab<ResearchLaboratoryView>(UserInterfaceStateType.ResearchLaboratory, (v, r) => Field(Fill(v), "_researchPanelPrefab", item));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
 			entities.AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 50, Type = jalnemex.strategy.entity.EntityType.ArmyLaboratory, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
 			entities.SelectedEntityID = 50;
@@ -631,11 +584,6 @@ namespace Game.Tests
 		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
 		{
 			StartGame();
-			Prefab<BattleSelectionView>(UserInterfaceStateType.BattleSelection, (v, r) =>
-			{
-				Fill(v);
-				v.SinglePlayerView.ScrollViewButton.gameObject.AddComponent<ScrollRect>();
-			});
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 7;
@@ -662,7 +610,6 @@ namespace Game.Tests
 		public void TheEntityMenusBoostAsksToBoostTheSelectedMineAndItsButtonBuysTheBoost()
 		{
 			StartGame();
-			Prefab<EntityBoostView>(UserInterfaceStateType.EntityBoost, (v, r) => Fill(v));
 			var mine = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
 			var before = rubies.Amount;
@@ -681,9 +628,6 @@ namespace Game.Tests
 		public void TheAccountScreensChangeTheAccountsPasswordAndLogInWithItWhichReloadsTheGame()
 		{
 			StartGame();
-			Prefab<ChangeAccountDataView>(UserInterfaceStateType.ChangeAccountData, (v, r) => Fill(v));
-			Prefab<ForceCreateAccountView>(UserInterfaceStateType.ForceCreateAccount, (v, r) => Fill(v));
-			Prefab<LoginView>(UserInterfaceStateType.Login, (v, r) => Fill(v));
 			var profile = Get<PlayerProfileModel>();
 			profile.Email = "player@example.org";
 			profile.Password = "secret";

@@ -730,19 +730,6 @@ namespace Game.Tests
 		public void MyLeagueShowsAPendingPromotionWhichEntersTheNextLeagueThenItsTopAndItsLevels()
 		{
 			StartGame();
-			Prefab<MyLeagueView>(UserInterfaceStateType.MyLeague, (v, r) =>
-			{
-				Field(v, "TopPanel", Fill(Part<MyLeagueTopView>(r, "Top")).gameObject);
-				var promotion = Fill(Part<MyLeaguePromotionView>(r, "Promotion")).gameObject;
-				var levels = Part<MyLeagueLevelsView>(r, "Leagues");
-				levels.Leagues = new[] { Fill(Part<LeagueLevelPanel>(levels.gameObject, "Level")) };
-				Field(levels.Leagues[0], "HighlightSlots", new HighlightSlot[0]);
-				promotion.SetActive(false);
-				levels.gameObject.SetActive(false);
-				Field(v, "Promotion", promotion);
-				Field(v, "LeaguesPanel", levels.gameObject);
-				Fill(v);
-			});
 			var league = Get<jalnemex.strategy.player.PlayerModel>().League;
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(420);
 			Get<jalnemex.strategy.league.LeagueService>().Calibrate();
@@ -760,35 +747,18 @@ namespace Game.Tests
 
 			Click(screen, "OkButton");
 			Assert.False(screen.Find("Promotion").gameObject.activeSelf);
-			Assert.Equal("Bronze II", Text(screen, "Top/LeagueName"));
-			Assert.Equal("400 - 499", Text(screen, "Top/LeagueRankRange"));
-			Assert.Equal("Bronze I", Text(screen, "Top/NextLeagueName"));
+			Assert.Equal("Bronze II", Text(screen, "TopPanel/LeagueName"));
+			Assert.Equal("400 - 499", Text(screen, "TopPanel/LeagueRankRange"));
+			Assert.Equal("Bronze I", Text(screen, "TopPanel/NextLeagueName"));
 			Click(screen, "InfoButton");
-			Assert.Equal("Bronze", Text(screen, "Leagues/Level/Name"));
-			Assert.True(screen.Find("Leagues/Level/DivisionText").gameObject.activeSelf);
+			Assert.Equal("Bronze", Text(screen, "LeaguesPanel/Bronze/Name"));
+			Assert.True(screen.Find("LeaguesPanel/Bronze/DivisionText").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]
 		public void AGoldPurchaseShortOfGoldOffersTheInventoryWhoseAcceptOpensTheItemShopsGoldTab()
 		{
 			StartGame();
-			Prefab<InventoryConfirmationView>(UserInterfaceStateType.ItemInventoryConfirmation, (v, r) => Fill(v));
-			Prefab<ItemShopView>(UserInterfaceStateType.ItemShop, (v, r) =>
-			{
-				v.Panels = new[] { ItemShopTabType.Gold, ItemShopTabType.Water }.Select(type => new ItemShopView.PanelType
-				{
-					Type = type,
-					TabButton = Part<Button>(r, type + "Tab"),
-					Text = Part<TextMeshProUGUI>(r, type + "Text"),
-					Panel = Part<RectTransform>(r, type + "Panel").gameObject,
-					FillBackground = Part<RectTransform>(r, type + "Fill").gameObject
-				}).ToArray();
-				// The inventory sits in the resource tabs' panel, asleep until a tab shows it.
-				v.Panels[0].Panel.SetActive(false);
-				v.InventoryView = Fill(Part<jalnemex.strategy.playerStash.ResourceInventoryView>(v.Panels[0].Panel, "Inventory"));
-				Fill(v);
-			});
-			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", Asleep<StashItemPanel>().gameObject);
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 
 			Get<jalnemex.strategy.purchases.controller.PurchaseController>().Purchase(new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, gold.Amount + 100));
@@ -798,11 +768,11 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { UserInterfaceStateType.ItemShop }, Get<UIData>().ActivePopups);
 			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
-			Assert.True(shop.Find("GoldPanel").gameObject.activeSelf);
-			Assert.False(shop.Find("WaterPanel").gameObject.activeSelf);
+			Assert.True(shop.Find("GoldFill").gameObject.activeSelf && shop.Find("ResourcePanel").gameObject.activeSelf);
+			Assert.False(shop.Find("WaterFill").gameObject.activeSelf);
 			// The gold's storage and production (their texts are localization terms, which nothing loads).
 			Assert.True(shop.Find("AdditionalDescriptionPanel").gameObject.activeSelf);
-			var items = shop.Find("GoldPanel/Inventory/containter");
+			var items = shop.Find("ResourcePanel/Inventory/containter");
 			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
 			Assert.True(items.GetChild(0).Find("BuyButton").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -811,8 +781,6 @@ namespace Game.Tests
 		public void TheLayoutEditScreenListsTheBuildingsWhosePanelsAddThemToTheDefaultLayout()
 		{
 			StartGame();
-			var panel = Asleep<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>().gameObject;
-			Prefab<LayoutEditView>(UserInterfaceStateType.LayoutEdit, (v, r) => Field(Fill(v), "_prefab", panel));
 			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Test", UnityEngine.SceneManagement.LoadSceneMode.Additive);
 			player.Frames(10);
 
@@ -838,8 +806,6 @@ namespace Game.Tests
 		{
 			var water = StartWithALaboratory();
 			var before = water.Amount;
-			var level = Asleep<ResearchItemLevelPanel>().gameObject;
-			Prefab<ResearchUpgradeView>(UserInterfaceStateType.ResearchUpgrade, (v, r) => Field(Fill(v), "researchLevelItemObject", level));
 
 			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory);
 			Assert.False(lab.Find("_progressView").gameObject.activeSelf);

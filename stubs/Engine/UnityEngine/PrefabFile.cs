@@ -1,8 +1,9 @@
 // Engine stand-in machinery (not a Unity type) behind Resources.Load of a prefab. Unity's prefab assets are not
 // rebuilt: a prefab ships as a small JSON file, <path>.prefab under Resources, built here asleep, as an asset is.
 // A node is {"name", "active", "components": [type names], "fields": {field: value}, "children": [nodes]}; a
-// field's value is a node (a part named after the field, or the node's "name"), a prefab path (a string, for a
-// GameObject or Component field), a list of those, or a plain value. Then Fill gives every serialized field of
+// field's value is a node (a part named after the field, or the node's "name": a part already there by that name or
+// path is the one meant), a prefab path (a string, for a GameObject or Component field), a list of those, a
+// serializable struct or class whose fields are given so, or a plain value. Then Fill gives every serialized field of
 // the game's scripts that is still unset what a prefab would: a GameObject or Component field a part named after
 // it (filled in turn), a list or array an empty one.
 using System;
@@ -122,10 +123,22 @@ namespace UnityEngine
 				list.CopyTo(array, 0);
 				return array;
 			}
+			if (value.ValueKind == JsonValueKind.Object && kind != typeof(GameObject) && !typeof(Component).IsAssignableFrom(kind))
+			{
+				object record = Activator.CreateInstance(kind);
+				foreach (var member in value.EnumerateObject())
+				{
+					var field = kind.GetField(member.Name, InstanceMembers);
+					field.SetValue(record, Value(go, member.Name, field.FieldType, member.Value));
+				}
+				return record;
+			}
 			if (value.ValueKind == JsonValueKind.Object)
 			{
 				JsonElement partName;
-				var part = Part(go, value.TryGetProperty("name", out partName) ? partName.GetString() : name);
+				var path = value.TryGetProperty("name", out partName) ? partName.GetString() : name;
+				var found = go.transform.Find(path);
+				var part = found != null ? found.gameObject : Part(go, path);
 				BuildNode(part, value);
 				return Reference(part, kind);
 			}

@@ -855,9 +855,6 @@ namespace Game.Tests
 		{
 			var water = StartWithALaboratory();
 			var before = water.Amount;
-			Prefab<ArmyResearchView>(UserInterfaceStateType.ArmyResearch, (v, r) =>
-				Field(Fill(v), "_troopPanels", Enumerable.Range(0, 2).Select(i => Fill(Part<ArmyEntityUpgradableItem>(r, "Troop" + i))).ToArray()));
-			Prefab<ArmyEntityUpgradeView>(UserInterfaceStateType.ArmyEntityUpgrade, (v, r) => Fill(v));
 			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
 
@@ -884,12 +881,6 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add);
-			Prefab<CharacterDialogView>(UserInterfaceStateType.CharacterDialog, (v, r) =>
-			{
-				var panel = Fill(v).TutorialDialogPanel.transform;
-				panel.Find("Character").gameObject.AddComponent<Animator>();
-				panel.Find("Dialog").gameObject.AddComponent<Animator>();
-			});
 			// The config turns the tutorial on as it loads; the base's load then starts the missions.
 			player.Run(1);
 			((MVCSContext)player.ContextOf("Loading")).injectionBinder.GetInstance<Config>().General.TutorialActive = true;
@@ -908,8 +899,6 @@ namespace Game.Tests
 		public void ATroopsInfoShowsItsNameLevelAndItsImagePanel()
 		{
 			StartGame();
-			Prefab<ArmyEntityInfoView>(UserInterfaceStateType.ArmyEntityInfo, (v, r) => Fill(v));
-			Resources.AddPrefab("prefabs/userInterface/army/GunnerImagePanel", Asleep<RectTransform>().gameObject);
 
 			// As the training center's info button opens it.
 			Get<jalnemex.strategy.army.controller.SelectArmyTroopTypeSignal>().Dispatch(jalnemex.strategy.entity.EntityType.Gunner);
@@ -927,19 +916,10 @@ namespace Game.Tests
 		public void TheTrainingCentersArmyTabShowsTheTrainedTroopsThenTheQueueAndTheCampsRoom()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
-			{
-				var army = Part<TrainingCenterArmyView>(r, "Army");
-				Field(army, "_troopPanelPrefab", Asleep<SimpleTroopPanel>().gameObject);
-				Field(army, "_gridRowColumCount", 2);
-				army.gameObject.SetActive(false);
-				v.ArmyPanel = Fill(army).gameObject;
-				Fill(v);
-			});
 			var center = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued();
 			Click(center, "ArmyButton");
 
-			var army = center.Find("Army");
+			var army = center.Find("ArmyPanel");
 			Assert.Equal("2/10", Text(army, "_capacityTextField"));
 			var panels = army.Find("_troopContentTransform");
 			Assert.Equal("x2", Text(panels.GetChild(panels.childCount - 2), "_troopCountTextField"));
@@ -950,11 +930,9 @@ namespace Game.Tests
 		public void TheTrainingQueueListsTheQueuedTroopsWhoseRemoveButtonCancelsAndRefundsThem()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) => v.TrainPanel = Fill(Part<ArmyQueueView>(Fill(v).gameObject, "Queue")).gameObject);
-			Resources.AddPrefab("prefabs/userInterface/QueueItem", Asleep<QueueItem>().gameObject);
 			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
 
-			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("Queue/ContentTransform");
+			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("TrainPanel/Queue/ContentTransform");
 			var before = water.Amount;
 			Assert.Equal(1, items.childCount);
 			var remove = items.GetChild(0).Find("_repeatableRemoveClickButton").GetComponent<RepeatableClickButton>();
@@ -1175,11 +1153,6 @@ namespace Game.Tests
 		public void TheTrainingCentersTroopsTabTrainsAnUnlockedTroopIntoTheQueueAndAlertsForALockedOne()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
-			{
-				var troops = Fill(Fill(v).TrainPanel.AddComponent<TrainingCenterTrainTroopsView>());
-				Field(troops, "_troopPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<TroopPanel>(v.TrainPanel, "Troop" + i))).ToArray());
-			});
 			// An army camp and the first troop unlocked, as a base with a training center has.
 			Get<jalnemex.strategy.entity.EntitySetModel>().AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 100, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
 			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner });
@@ -1192,7 +1165,7 @@ namespace Game.Tests
 			var tab = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform.Find("TrainPanel");
 			var capacity = tab.Find("_capacityTextField").GetComponent<TextMeshProUGUI>();
 			var taken = int.Parse(capacity.text.Split('/')[0]);
-			var panels = Enumerable.Range(0, 6).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
+			var panels = Enumerable.Range(0, 2).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
 			var open = panels.First(t => t.Find("_unlockedTroopPanel").gameObject.activeSelf);
 			var locked = panels.First(t => t.Find("_lockedTroopPanel").gameObject.activeSelf);
 

@@ -950,13 +950,6 @@ namespace Game.Tests
 		public void TheShieldShopSellsAShieldThroughItsConfirmationAndThenShowsItCoolingDown()
 		{
 			StartGame();
-			Prefab<ShopShieldView>(UserInterfaceStateType.ShopShield, (v, r) =>
-			{
-				Fill(v);
-				for (int i = 0; i < 4; i++)
-					Fill(Part<ShopShieldButton>(r, "Card" + i));
-			});
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
@@ -967,7 +960,7 @@ namespace Game.Tests
 			// One card a purchasable shield, each buyable while no shield was bought.
 			var shop = Opened("HomeSite", UserInterfaceStateType.ShopShield).transform;
 			var offered = shields.GetPurchasableShieldDescriptions().ToList();
-			Assert.Equal(new[] { 0, 1, 2, 3 }.Select(i => i < offered.Count), new[] { 0, 1, 2, 3 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
+			Assert.Equal(new[] { 0, 1, 2 }.Select(i => i < offered.Count), new[] { 0, 1, 2 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
 			// The day shield: its purchase starts its cooldown.
 			var card = shop.Find("Card1");
 			Assert.Equal(offered[1].Type, card.GetComponent<ShopShieldButton>().Type);

@@ -674,19 +674,6 @@ namespace Game.Tests
 		public void MyLeagueShowsAPendingPromotionWhichEntersTheNextLeagueThenItsTopAndItsLevels()
 		{
 			StartGame();
-			Prefab<MyLeagueView>(UserInterfaceStateType.MyLeague, (v, r) =>
-			{
-				Field(v, "TopPanel", Fill(Part<MyLeagueTopView>(r, "Top")).gameObject);
-				var promotion = Fill(Part<MyLeaguePromotionView>(r, "Promotion")).gameObject;
-				var levels = Part<MyLeagueLevelsView>(r, "Leagues");
-				levels.Leagues = new[] { Fill(Part<LeagueLevelPanel>(levels.gameObject, "Level")) };
-				Field(levels.Leagues[0], "HighlightSlots", new HighlightSlot[0]);
-				promotion.SetActive(false);
-				levels.gameObject.SetActive(false);
-				Field(v, "Promotion", promotion);
-				Field(v, "LeaguesPanel", levels.gameObject);
-				Fill(v);
-			});
 			var league = Get<jalnemex.strategy.player.PlayerModel>().League;
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(420);
 			Get<jalnemex.strategy.league.LeagueService>().Calibrate();
@@ -704,35 +691,18 @@ namespace Game.Tests
 
 			Click(screen, "OkButton");
 			Assert.False(screen.Find("Promotion").gameObject.activeSelf);
-			Assert.Equal("Bronze II", Text(screen, "Top/LeagueName"));
-			Assert.Equal("400 - 499", Text(screen, "Top/LeagueRankRange"));
-			Assert.Equal("Bronze I", Text(screen, "Top/NextLeagueName"));
+			Assert.Equal("Bronze II", Text(screen, "TopPanel/LeagueName"));
+			Assert.Equal("400 - 499", Text(screen, "TopPanel/LeagueRankRange"));
+			Assert.Equal("Bronze I", Text(screen, "TopPanel/NextLeagueName"));
 			Click(screen, "InfoButton");
-			Assert.Equal("Bronze", Text(screen, "Leagues/Level/Name"));
-			Assert.True(screen.Find("Leagues/Level/DivisionText").gameObject.activeSelf);
+			Assert.Equal("Bronze", Text(screen, "LeaguesPanel/Bronze/Name"));
+			Assert.True(screen.Find("LeaguesPanel/Bronze/DivisionText").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]
 		public void AGoldPurchaseShortOfGoldOffersTheInventoryWhoseAcceptOpensTheItemShopsGoldTab()
 		{
 			StartGame();
-			Prefab<InventoryConfirmationView>(UserInterfaceStateType.ItemInventoryConfirmation, (v, r) => Fill(v));
-			Prefab<ItemShopView>(UserInterfaceStateType.ItemShop, (v, r) =>
-			{
-				v.Panels = new[] { ItemShopTabType.Gold, ItemShopTabType.Water }.Select(type => new ItemShopView.PanelType
-				{
-					Type = type,
-					TabButton = Part<Button>(r, type + "Tab"),
-					Text = Part<TextMeshProUGUI>(r, type + "Text"),
-					Panel = Part<RectTransform>(r, type + "Panel").gameObject,
-					FillBackground = Part<RectTransform>(r, type + "Fill").gameObject
-				}).ToArray();
-				// The inventory sits in the resource tabs' panel, asleep until a tab shows it.
-				v.Panels[0].Panel.SetActive(false);
-				v.InventoryView = Fill(Part<jalnemex.strategy.playerStash.ResourceInventoryView>(v.Panels[0].Panel, "Inventory"));
-				Fill(v);
-			});
-			Resources.AddPrefab("prefabs/userInterface/StashItemPanel", Asleep<StashItemPanel>().gameObject);
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 
 			Get<jalnemex.strategy.purchases.controller.PurchaseController>().Purchase(new Purchase(jalnemex.strategy.currency.CurrencyType.Gold, gold.Amount + 100));
@@ -742,11 +712,11 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { UserInterfaceStateType.ItemShop }, Get<UIData>().ActivePopups);
 			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
-			Assert.True(shop.Find("GoldPanel").gameObject.activeSelf);
-			Assert.False(shop.Find("WaterPanel").gameObject.activeSelf);
+			Assert.True(shop.Find("GoldFill").gameObject.activeSelf && shop.Find("ResourcePanel").gameObject.activeSelf);
+			Assert.False(shop.Find("WaterFill").gameObject.activeSelf);
 			// The gold's storage and production (their texts are localization terms, which nothing loads).
 			Assert.True(shop.Find("AdditionalDescriptionPanel").gameObject.activeSelf);
-			var items = shop.Find("GoldPanel/Inventory/containter");
+			var items = shop.Find("ResourcePanel/Inventory/containter");
 			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
 			Assert.True(items.GetChild(0).Find("BuyButton").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -755,8 +725,6 @@ namespace Game.Tests
 		public void TheLayoutEditScreenListsTheBuildingsWhosePanelsAddThemToTheDefaultLayout()
 		{
 			StartGame();
-			var panel = Asleep<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>().gameObject;
-			Prefab<LayoutEditView>(UserInterfaceStateType.LayoutEdit, (v, r) => Field(Fill(v), "_prefab", panel));
 			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Test", UnityEngine.SceneManagement.LoadSceneMode.Additive);
 			player.Frames(10);
 
@@ -782,8 +750,6 @@ namespace Game.Tests
 		{
 			var water = StartWithALaboratory();
 			var before = water.Amount;
-			var level = Asleep<ResearchItemLevelPanel>().gameObject;
-			Prefab<ResearchUpgradeView>(UserInterfaceStateType.ResearchUpgrade, (v, r) => Field(Fill(v), "researchLevelItemObject", level));
 
 			var lab = MenuAction(EntityActionType.Research, UserInterfaceStateType.ResearchLaboratory);
 			Assert.False(lab.Find("_progressView").gameObject.activeSelf);
@@ -833,9 +799,6 @@ namespace Game.Tests
 		{
 			var water = StartWithALaboratory();
 			var before = water.Amount;
-			Prefab<ArmyResearchView>(UserInterfaceStateType.ArmyResearch, (v, r) =>
-				Field(Fill(v), "_troopPanels", Enumerable.Range(0, 2).Select(i => Fill(Part<ArmyEntityUpgradableItem>(r, "Troop" + i))).ToArray()));
-			Prefab<ArmyEntityUpgradeView>(UserInterfaceStateType.ArmyEntityUpgrade, (v, r) => Fill(v));
 			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(gunner);
 
@@ -861,12 +824,6 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add);
-			Prefab<CharacterDialogView>(UserInterfaceStateType.CharacterDialog, (v, r) =>
-			{
-				var panel = Fill(v).TutorialDialogPanel.transform;
-				panel.Find("Character").gameObject.AddComponent<Animator>();
-				panel.Find("Dialog").gameObject.AddComponent<Animator>();
-			});
 			// The config turns the tutorial on as it loads; the base's load then starts the missions.
 			player.Run(1);
 			((MVCSContext)player.ContextOf("Loading")).injectionBinder.GetInstance<Config>().General.TutorialActive = true;
@@ -885,8 +842,6 @@ namespace Game.Tests
 		public void ATroopsInfoShowsItsNameLevelAndItsImagePanel()
 		{
 			StartGame();
-			Prefab<ArmyEntityInfoView>(UserInterfaceStateType.ArmyEntityInfo, (v, r) => Fill(v));
-			Resources.AddPrefab("prefabs/userInterface/army/GunnerImagePanel", Asleep<RectTransform>().gameObject);
 
 			// As the training center's info button opens it.
 			Get<jalnemex.strategy.army.controller.SelectArmyTroopTypeSignal>().Dispatch(jalnemex.strategy.entity.EntityType.Gunner);
@@ -904,19 +859,10 @@ namespace Game.Tests
 		public void TheTrainingCentersArmyTabShowsTheTrainedTroopsThenTheQueueAndTheCampsRoom()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
-			{
-				var army = Part<TrainingCenterArmyView>(r, "Army");
-				Field(army, "_troopPanelPrefab", Asleep<SimpleTroopPanel>().gameObject);
-				Field(army, "_gridRowColumCount", 2);
-				army.gameObject.SetActive(false);
-				v.ArmyPanel = Fill(army).gameObject;
-				Fill(v);
-			});
 			var center = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued();
 			Click(center, "ArmyButton");
 
-			var army = center.Find("Army");
+			var army = center.Find("ArmyPanel");
 			Assert.Equal("2/10", Text(army, "_capacityTextField"));
 			var panels = army.Find("_troopContentTransform");
 			Assert.Equal("x2", Text(panels.GetChild(panels.childCount - 2), "_troopCountTextField"));
@@ -927,11 +873,9 @@ namespace Game.Tests
 		public void TheTrainingQueueListsTheQueuedTroopsWhoseRemoveButtonCancelsAndRefundsThem()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) => v.TrainPanel = Fill(Part<ArmyQueueView>(Fill(v).gameObject, "Queue")).gameObject);
-			Resources.AddPrefab("prefabs/userInterface/QueueItem", Asleep<QueueItem>().gameObject);
 			var water = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Water];
 
-			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("Queue/ContentTransform");
+			var items = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("TrainPanel/Queue/ContentTransform");
 			var before = water.Amount;
 			Assert.Equal(1, items.childCount);
 			var remove = items.GetChild(0).Find("_repeatableRemoveClickButton").GetComponent<RepeatableClickButton>();
@@ -949,13 +893,6 @@ namespace Game.Tests
 		public void TheShieldShopSellsAShieldThroughItsConfirmationAndThenShowsItCoolingDown()
 		{
 			StartGame();
-			Prefab<ShopShieldView>(UserInterfaceStateType.ShopShield, (v, r) =>
-			{
-				Fill(v);
-				for (int i = 0; i < 4; i++)
-					Fill(Part<ShopShieldButton>(r, "Card" + i));
-			});
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
@@ -966,7 +903,7 @@ namespace Game.Tests
 			// One card a purchasable shield, each buyable while no shield was bought.
 			var shop = Opened("HomeSite", UserInterfaceStateType.ShopShield).transform;
 			var offered = shields.GetPurchasableShieldDescriptions().ToList();
-			Assert.Equal(new[] { 0, 1, 2, 3 }.Select(i => i < offered.Count), new[] { 0, 1, 2, 3 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
+			Assert.Equal(new[] { 0, 1, 2 }.Select(i => i < offered.Count), new[] { 0, 1, 2 }.Select(i => shop.Find("Card" + i).gameObject.activeSelf));
 			// The day shield: its purchase starts its cooldown.
 			var card = shop.Find("Card1");
 			Assert.Equal(offered[1].Type, card.GetComponent<ShopShieldButton>().Type);
@@ -1152,11 +1089,6 @@ namespace Game.Tests
 		public void TheTrainingCentersTroopsTabTrainsAnUnlockedTroopIntoTheQueueAndAlertsForALockedOne()
 		{
 			StartGame();
-			Prefab<TrainingCenterView>(UserInterfaceStateType.TrainingCenter, (v, r) =>
-			{
-				var troops = Fill(Fill(v).TrainPanel.AddComponent<TrainingCenterTrainTroopsView>());
-				Field(troops, "_troopPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<TroopPanel>(v.TrainPanel, "Troop" + i))).ToArray());
-			});
 			// An army camp and the first troop unlocked, as a base with a training center has.
 			Get<jalnemex.strategy.entity.EntitySetModel>().AddEntity(new jalnemex.strategy.entity.EntityMutableModel { ID = 100, Type = jalnemex.strategy.entity.EntityType.ArmyCamp, Level = 1, EntityState = jalnemex.strategy.entity.EntityStateType.Idle });
 			Get<jalnemex.core.repositories.IComponentRepository<jalnemex.strategy.army.UnitTypeData, jalnemex.strategy.entity.EntityType>>().Add(new jalnemex.strategy.army.UnitTypeData { EntityType = jalnemex.strategy.entity.EntityType.Gunner });
@@ -1169,7 +1101,7 @@ namespace Game.Tests
 			var tab = Opened("HomeSite", UserInterfaceStateType.TrainingCenter).transform.Find("TrainPanel");
 			var capacity = tab.Find("_capacityTextField").GetComponent<TextMeshProUGUI>();
 			var taken = int.Parse(capacity.text.Split('/')[0]);
-			var panels = Enumerable.Range(0, 6).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
+			var panels = Enumerable.Range(0, 2).Select(i => tab.Find("Troop" + i)).Where(t => t.gameObject.activeSelf).ToList();
 			var open = panels.First(t => t.Find("_unlockedTroopPanel").gameObject.activeSelf);
 			var locked = panels.First(t => t.Find("_lockedTroopPanel").gameObject.activeSelf);
 

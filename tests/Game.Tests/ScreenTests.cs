@@ -1045,9 +1045,6 @@ namespace Game.Tests
 		public void TheAttackWarningTellsTheShieldsPenaltyAndTheShieldInfoShowsTheShieldAndRemovesIt()
 		{
 			StartGame();
-			Prefab<ShieldActiveView>(UserInterfaceStateType.ShieldActive, (v, r) => Fill(v));
-			Prefab<ShieldInfoView>(UserInterfaceStateType.ShieldInfo, (v, r) =>
-				Field(Fill(v), "shieldInfoButtons", new[] { 0, 1, 2 }.Select(i => Fill(Part<ShieldInfoButton>(r, "Tile" + i))).ToArray()));
 			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
 			Get<jalnemex.strategy.shield.SelectShieldTypeSignal>().Dispatch(jalnemex.strategy.shield.ShieldType.OneDayShield);
 			Get<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().Dispatch();
@@ -1084,7 +1081,6 @@ namespace Game.Tests
 		public void TheSettingsShowTheAccountAndLetTheNameChangeFromHeadquartersLevelFourWhileChangesAreLeft()
 		{
 			StartGame();
-			Prefab<SettingsView>(UserInterfaceStateType.Settings, (v, r) => Fill(v));
 			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
 			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
 			var profile = Get<PlayerProfileModel>();
@@ -1121,7 +1117,6 @@ namespace Game.Tests
 		public void TheProfileShowsTheLeagueWithItsDivisionTheTrophiesAndTheStatistics()
 		{
 			StartGame();
-			Prefab<ProfileView>(UserInterfaceStateType.Profile, (v, r) => Fill(v));
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(1200);
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(-200);
 			Get<jalnemex.strategy.StatisticsModel>().AttacksWon = 3;
@@ -1187,7 +1182,6 @@ namespace Game.Tests
 		public void TheWallRowUpgradeAsksTheRowsPriceAndItsOkUpgradesTheRow()
 		{
 			StartGame();
-			Prefab<WallRowUpgradeView>(UserInterfaceStateType.WallRowUpgrade, (v, r) => Fill(v));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
@@ -1245,7 +1239,6 @@ namespace Game.Tests
 		public void AStashPackOverflowingTheStoragesAsksToUpgradeAndItsAcceptOpensTheLowestStoragesUpgrade()
 		{
 			StartGame();
-			Prefab<StorageConfirmationView>(UserInterfaceStateType.StorageConfirmation, (v, r) => Fill(v));
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			// The item shop's gold tab, then a pack used from the inventory beyond the storages' room.
@@ -1265,7 +1258,6 @@ namespace Game.Tests
 		public void TheRestoreSavePromptsNoResetsTheProfileBehindItsLoaderAndTheGameReloads()
 		{
 			StartGame();
-			Prefab<RestoreSaveView>(UserInterfaceStateType.RestoreSave, (v, r) => Fill(v));
 			// As the profile's handshake opens it for a returning player.
 			Get<UIControllerNew>().Show(UserInterfaceStateType.RestoreSave);
 			player.Frames(2);
@@ -1285,7 +1277,6 @@ namespace Game.Tests
 			StartGame();
 			var application = Get<ApplicationModel>();
 			application.PrivacyAccepted = false;
-			Prefab<PrivacyView>(UserInterfaceStateType.Privacy, (v, r) => Fill(v));
 			// As the account creation's policy link opens it.
 			Get<UIControllerNew>().Show(UserInterfaceStateType.Privacy);
 			player.Frames(2);

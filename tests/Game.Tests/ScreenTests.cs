@@ -1290,8 +1290,6 @@ namespace Game.Tests
 		public void TheCurrencyShopOffersTheStoresPacksWhoseCardOnADeviceWithoutTheStoreCreditsNothing()
 		{
 			StartGame();
-			Prefab<ShopCurrencyView>(UserInterfaceStateType.ShopCurrency, (v, r) =>
-				Field(Fill(v), "currencyButtons", new[] { 0, 1 }.Select(i => Fill(Part<ShopCurrencyButton>(r, "Pack" + i))).ToArray()));
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
 			var before = rubies.Amount;
 			// As the shop menu's currency button opens it.
@@ -1312,7 +1310,6 @@ namespace Game.Tests
 		public void TheTutorialHomeShowsItsAttackButtonOnceTheTutorialRevealsItAndOpensTheSettings()
 		{
 			StartGame();
-			Prefab<TutorialHomeView>(UserInterfaceStateType.TutorialHome, (v, r) => Fill(v).AttackButton.gameObject.SetActive(false));
 			Get<jalnemex.strategy.missions.Tutorial>().ShowAttackButton = false;
 			// As the home site's load switches to it while the tutorial runs.
 			Get<UIControllerNew>().Switch(UserInterfaceStateType.TutorialHome);
@@ -1384,7 +1381,6 @@ namespace Game.Tests
 		public void TheSpecialQuestsPopupShowsOnceWhileUnseenAndItsMissionsButtonOpensTheMissionsOnItsTab()
 		{
 			StartGame();
-			Prefab<SpecialQuestsView>(UserInterfaceStateType.SpecialQuests, (v, r) => v.SpecialQuestsMain = Fill(Part<SpecialQuestsMain>(r, "Main")));
 			var quests = Get<jalnemex.strategy.missions.Quests>();
 			// A new player's first minute holds it back at the start.
 			Assert.DoesNotContain(UserInterfaceStateType.SpecialQuests, Get<UIData>().ActivePopups);
@@ -1398,13 +1394,13 @@ namespace Game.Tests
 			quests.OpenSpecialQuestsPopup();
 			player.Frames(2);
 			var popup = Opened("HomeSite", UserInterfaceStateType.SpecialQuests);
-			Click(popup.transform, "Main/CloseButton");
+			Click(popup.transform, "SpecialQuestsMain/CloseButton");
 			quests.OpenSpecialQuestsPopup();
 			Assert.Empty(Get<UIData>().ActivePopups);
 
 			Get<UIControllerNew>().Show(UserInterfaceStateType.SpecialQuests);
 			player.Frames(2);
-			Click(Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform, "Main/ToMissionsButton");
+			Click(Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform, "SpecialQuestsMain/ToMissionsButton");
 			Assert.Equal(new[] { UserInterfaceStateType.Missions }, Get<UIData>().ActivePopups);
 			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

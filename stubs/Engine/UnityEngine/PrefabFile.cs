@@ -1,8 +1,8 @@
 // Engine stand-in machinery (not a Unity type) behind Resources.Load of a prefab. Unity's prefab assets are not
 // rebuilt: a prefab ships as a small JSON file, <path>.prefab under Resources, built here asleep, as an asset is.
 // A node is {"name", "active", "components": [type names], "fields": {field: value}, "children": [nodes]}; a
-// field's value is a node (a part named after the field, or the node's "name"), a prefab path (a string, for a
-// GameObject or Component field), a list of those, or a plain value. Then Fill gives every serialized field of
+// field's value is a node (a part named after the field, or the node's "name"), a prefab path or the path of a part
+// already built (a string, for a GameObject or Component field), a list of those, or a plain value. Then Fill gives every serialized field of
 // the game's scripts that is still unset what a prefab would: a GameObject or Component field a part named after
 // it (filled in turn), a list or array an empty one.
 using System;
@@ -131,6 +131,11 @@ namespace UnityEngine
 			}
 			if (value.ValueKind == JsonValueKind.String && (kind == typeof(GameObject) || typeof(Component).IsAssignableFrom(kind)))
 			{
+				var built = go.transform.Find(value.GetString());
+				if (built != null)
+				{
+					return Reference(built.gameObject, kind);
+				}
 				var prefab = Resources.Load<GameObject>(value.GetString());
 				if (prefab == null)
 				{

@@ -1327,34 +1327,6 @@ namespace Game.Tests
 		public void TheMissionsListACompletedQuestUnderCompletedWhoseCollectGivesItsRewardAndShowsIt()
 		{
 			StartGame();
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			Func<string, Type[], GameObject> template = (name, parts) =>
-			{
-				var go = new GameObject(name, typeof(RectTransform));
-				go.transform.SetParent(asleep.transform);
-				foreach (var part in parts)
-					if (part.Assembly == typeof(MissionsView).Assembly)
-						Fill(go.AddComponent(part));
-					else
-						go.AddComponent(part);
-				return go;
-			};
-			var row = template("Row", new[] { typeof(Button), typeof(jalnemex.strategy.missions.Hintable) });
-			// A prefab's unset string is empty.
-			row.GetComponent<jalnemex.strategy.missions.Hintable>().HintId = "";
-			Fill(row.AddComponent<MissionTask>()).SmallRewards = new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<SmallMissionReward>(row, "Small" + i))).ToArray();
-			var names = typeof(MissionsView).Assembly;
-			Prefab<MissionsView>(UserInterfaceStateType.Missions, (v, r) =>
-			{
-				v.Prefab_MissionTask = row;
-				v.Prefab_MissionCategory = template("Category", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionCategoryName") });
-				v.RewardsItem = template("Reward", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionReward") });
-				Fill(v).ScrollContent = v.Content;
-				v.CompletedScreen.AddComponent<Animator>();
-				foreach (var tab in new[] { v.BaseQuestsTab, v.DailyQuestsTab, v.SpecialQuestsTab, v.VipQuestsTab })
-					tab.gameObject.AddComponent<Button>();
-			});
 			var quests = Get<jalnemex.strategy.missions.Quests>();
 			var task = quests.Categories["Profile"][0].ActiveTask;
 			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
@@ -1366,7 +1338,7 @@ namespace Game.Tests
 			var missions = Opened("HomeSite", UserInterfaceStateType.Missions).transform;
 			var content = missions.Find("Content");
 			var rows = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).ToList();
-			var completed = rows.FindIndex(t => t.name == "Category(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
+			var completed = rows.FindIndex(t => t.name == "MissionCategory(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
 			Assert.Equal(task.Name, rows[completed + 1].Find("TaskName").GetComponent<TextMeshProUGUI>().text);
 
 			Click(rows[completed + 1], "CollectButton");

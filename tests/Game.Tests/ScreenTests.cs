@@ -1139,11 +1139,6 @@ namespace Game.Tests
 		public void TheVipHomesAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnceAndShowsTheLevelReached()
 		{
 			StartGame();
-			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
-			Prefab<jalnemex.strategy.vip.view.VipPointPurchaseView>(UserInterfaceStateType.VipPointPurchase, (v, r) =>
-				Field(Fill(v), "_vipPointPanels", new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<VipPointPanel>(r, "Pack" + i))).ToArray()));
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
-			Prefab<jalnemex.strategy.vip.view.VipLevelUpView>(UserInterfaceStateType.VipLevelUp, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			var vip = Get<jalnemex.strategy.vip.VipStatusModel>();
 			var service = Get<jalnemex.strategy.vip.VipService>();
@@ -1382,9 +1377,6 @@ namespace Game.Tests
 		public void TheVipHomesActivateButtonOpensTheSubscriptionsWhoseBoughtOneStartsAtOnce()
 		{
 			StartGame();
-			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
-			Prefab<jalnemex.strategy.vip.view.VipSubscriptionPurchaseView>(UserInterfaceStateType.VipSubscriptionPurchase, (v, r) =>
-				Field(Fill(v), "_subscriptionPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Days" + i))).ToArray()));
 			var service = Get<jalnemex.strategy.vip.VipService>();
 			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
 			player.Frames(2);

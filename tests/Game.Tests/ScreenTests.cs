@@ -925,9 +925,6 @@ namespace Game.Tests
 		public void TheAttackWarningTellsTheShieldsPenaltyAndTheShieldInfoShowsTheShieldAndRemovesIt()
 		{
 			StartGame();
-			Prefab<ShieldActiveView>(UserInterfaceStateType.ShieldActive, (v, r) => Fill(v));
-			Prefab<ShieldInfoView>(UserInterfaceStateType.ShieldInfo, (v, r) =>
-				Field(Fill(v), "shieldInfoButtons", new[] { 0, 1, 2 }.Select(i => Fill(Part<ShieldInfoButton>(r, "Tile" + i))).ToArray()));
 			var shields = Get<jalnemex.strategy.shield.ShieldSetModel>();
 			Get<jalnemex.strategy.shield.SelectShieldTypeSignal>().Dispatch(jalnemex.strategy.shield.ShieldType.OneDayShield);
 			Get<jalnemex.strategy.shield.ConfirmSelectedShieldTypePurchaseSignal>().Dispatch();
@@ -964,7 +961,6 @@ namespace Game.Tests
 		public void TheSettingsShowTheAccountAndLetTheNameChangeFromHeadquartersLevelFourWhileChangesAreLeft()
 		{
 			StartGame();
-			Prefab<SettingsView>(UserInterfaceStateType.Settings, (v, r) => Fill(v));
 			var alerts = new List<jalnemex.strategy.alerts.AlertMessageType>();
 			Get<jalnemex.strategy.alerts.ConstructAlertMessageSignal>().AddListener((type, args) => alerts.Add(type));
 			var profile = Get<PlayerProfileModel>();
@@ -1001,7 +997,6 @@ namespace Game.Tests
 		public void TheProfileShowsTheLeagueWithItsDivisionTheTrophiesAndTheStatistics()
 		{
 			StartGame();
-			Prefab<ProfileView>(UserInterfaceStateType.Profile, (v, r) => Fill(v));
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(1200);
 			Get<jalnemex.strategy.league.AddTrophiesSignal>().Dispatch(-200);
 			Get<jalnemex.strategy.StatisticsModel>().AttacksWon = 3;
@@ -1024,11 +1019,6 @@ namespace Game.Tests
 		public void TheVipHomesAddButtonOpensThePointsWhoseBoughtPackIsUsedAtOnceAndShowsTheLevelReached()
 		{
 			StartGame();
-			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
-			Prefab<jalnemex.strategy.vip.view.VipPointPurchaseView>(UserInterfaceStateType.VipPointPurchase, (v, r) =>
-				Field(Fill(v), "_vipPointPanels", new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<VipPointPanel>(r, "Pack" + i))).ToArray()));
-			Prefab<ConfirmationView>(UserInterfaceStateType.Confirmation, (v, r) => Fill(v));
-			Prefab<jalnemex.strategy.vip.view.VipLevelUpView>(UserInterfaceStateType.VipLevelUp, (v, r) => Fill(v));
 			Get<Config>().General.RubyConfirmationThreshold = 1;
 			var vip = Get<jalnemex.strategy.vip.VipStatusModel>();
 			var service = Get<jalnemex.strategy.vip.VipService>();
@@ -1067,7 +1057,6 @@ namespace Game.Tests
 		public void TheWallRowUpgradeAsksTheRowsPriceAndItsOkUpgradesTheRow()
 		{
 			StartGame();
-			Prefab<WallRowUpgradeView>(UserInterfaceStateType.WallRowUpgrade, (v, r) => Fill(v));
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
@@ -1120,7 +1109,6 @@ namespace Game.Tests
 		public void AStashPackOverflowingTheStoragesAsksToUpgradeAndItsAcceptOpensTheLowestStoragesUpgrade()
 		{
 			StartGame();
-			Prefab<StorageConfirmationView>(UserInterfaceStateType.StorageConfirmation, (v, r) => Fill(v));
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			// The item shop's gold tab, then a pack used from the inventory beyond the storages' room.
@@ -1140,7 +1128,6 @@ namespace Game.Tests
 		public void TheRestoreSavePromptsNoResetsTheProfileBehindItsLoaderAndTheGameReloads()
 		{
 			StartGame();
-			Prefab<RestoreSaveView>(UserInterfaceStateType.RestoreSave, (v, r) => Fill(v));
 			// As the profile's handshake opens it for a returning player.
 			Get<UIControllerNew>().Show(UserInterfaceStateType.RestoreSave);
 			player.Frames(2);
@@ -1160,7 +1147,6 @@ namespace Game.Tests
 			StartGame();
 			var application = Get<ApplicationModel>();
 			application.PrivacyAccepted = false;
-			Prefab<PrivacyView>(UserInterfaceStateType.Privacy, (v, r) => Fill(v));
 			// As the account creation's policy link opens it.
 			Get<UIControllerNew>().Show(UserInterfaceStateType.Privacy);
 			player.Frames(2);
@@ -1174,8 +1160,6 @@ namespace Game.Tests
 		public void TheCurrencyShopOffersTheStoresPacksWhoseCardOnADeviceWithoutTheStoreCreditsNothing()
 		{
 			StartGame();
-			Prefab<ShopCurrencyView>(UserInterfaceStateType.ShopCurrency, (v, r) =>
-				Field(Fill(v), "currencyButtons", new[] { 0, 1 }.Select(i => Fill(Part<ShopCurrencyButton>(r, "Pack" + i))).ToArray()));
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
 			var before = rubies.Amount;
 			// As the shop menu's currency button opens it.
@@ -1196,7 +1180,6 @@ namespace Game.Tests
 		public void TheTutorialHomeShowsItsAttackButtonOnceTheTutorialRevealsItAndOpensTheSettings()
 		{
 			StartGame();
-			Prefab<TutorialHomeView>(UserInterfaceStateType.TutorialHome, (v, r) => Fill(v).AttackButton.gameObject.SetActive(false));
 			Get<jalnemex.strategy.missions.Tutorial>().ShowAttackButton = false;
 			// As the home site's load switches to it while the tutorial runs.
 			Get<UIControllerNew>().Switch(UserInterfaceStateType.TutorialHome);
@@ -1214,34 +1197,6 @@ namespace Game.Tests
 		public void TheMissionsListACompletedQuestUnderCompletedWhoseCollectGivesItsRewardAndShowsIt()
 		{
 			StartGame();
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			Func<string, Type[], GameObject> template = (name, parts) =>
-			{
-				var go = new GameObject(name, typeof(RectTransform));
-				go.transform.SetParent(asleep.transform);
-				foreach (var part in parts)
-					if (part.Assembly == typeof(MissionsView).Assembly)
-						Fill(go.AddComponent(part));
-					else
-						go.AddComponent(part);
-				return go;
-			};
-			var row = template("Row", new[] { typeof(Button), typeof(jalnemex.strategy.missions.Hintable) });
-			// A prefab's unset string is empty.
-			row.GetComponent<jalnemex.strategy.missions.Hintable>().HintId = "";
-			Fill(row.AddComponent<MissionTask>()).SmallRewards = new[] { 0, 1, 2, 3, 4 }.Select(i => Fill(Part<SmallMissionReward>(row, "Small" + i))).ToArray();
-			var names = typeof(MissionsView).Assembly;
-			Prefab<MissionsView>(UserInterfaceStateType.Missions, (v, r) =>
-			{
-				v.Prefab_MissionTask = row;
-				v.Prefab_MissionCategory = template("Category", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionCategoryName") });
-				v.RewardsItem = template("Reward", new[] { names.GetType("jalnemex.strategy.scene.userInterface.MissionReward") });
-				Fill(v).ScrollContent = v.Content;
-				v.CompletedScreen.AddComponent<Animator>();
-				foreach (var tab in new[] { v.BaseQuestsTab, v.DailyQuestsTab, v.SpecialQuestsTab, v.VipQuestsTab })
-					tab.gameObject.AddComponent<Button>();
-			});
 			var quests = Get<jalnemex.strategy.missions.Quests>();
 			var task = quests.Categories["Profile"][0].ActiveTask;
 			Get<jalnemex.strategy.playerProfile.controller.ChangePlayerNameSignal>().Dispatch("Ayla");
@@ -1253,7 +1208,7 @@ namespace Game.Tests
 			var missions = Opened("HomeSite", UserInterfaceStateType.Missions).transform;
 			var content = missions.Find("Content");
 			var rows = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).ToList();
-			var completed = rows.FindIndex(t => t.name == "Category(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
+			var completed = rows.FindIndex(t => t.name == "MissionCategory(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
 			Assert.Equal(task.Name, rows[completed + 1].Find("TaskName").GetComponent<TextMeshProUGUI>().text);
 
 			Click(rows[completed + 1], "CollectButton");
@@ -1268,7 +1223,6 @@ namespace Game.Tests
 		public void TheSpecialQuestsPopupShowsOnceWhileUnseenAndItsMissionsButtonOpensTheMissionsOnItsTab()
 		{
 			StartGame();
-			Prefab<SpecialQuestsView>(UserInterfaceStateType.SpecialQuests, (v, r) => v.SpecialQuestsMain = Fill(Part<SpecialQuestsMain>(r, "Main")));
 			var quests = Get<jalnemex.strategy.missions.Quests>();
 			// A new player's first minute holds it back at the start.
 			Assert.DoesNotContain(UserInterfaceStateType.SpecialQuests, Get<UIData>().ActivePopups);
@@ -1282,13 +1236,13 @@ namespace Game.Tests
 			quests.OpenSpecialQuestsPopup();
 			player.Frames(2);
 			var popup = Opened("HomeSite", UserInterfaceStateType.SpecialQuests);
-			Click(popup.transform, "Main/CloseButton");
+			Click(popup.transform, "SpecialQuestsMain/CloseButton");
 			quests.OpenSpecialQuestsPopup();
 			Assert.Empty(Get<UIData>().ActivePopups);
 
 			Get<UIControllerNew>().Show(UserInterfaceStateType.SpecialQuests);
 			player.Frames(2);
-			Click(Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform, "Main/ToMissionsButton");
+			Click(Opened("HomeSite", UserInterfaceStateType.SpecialQuests).transform, "SpecialQuestsMain/ToMissionsButton");
 			Assert.Equal(new[] { UserInterfaceStateType.Missions }, Get<UIData>().ActivePopups);
 			Assert.Equal(MissionTabType.SpecialQuests, Get<Selection>().SelectedQuestTab);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
@@ -1298,9 +1252,6 @@ namespace Game.Tests
 		public void TheVipHomesActivateButtonOpensTheSubscriptionsWhoseBoughtOneStartsAtOnce()
 		{
 			StartGame();
-			Prefab<VipHomeView>(UserInterfaceStateType.VipHome, (v, r) => Field(Fill(v), "_children", new ScrollerPooler[0]));
-			Prefab<jalnemex.strategy.vip.view.VipSubscriptionPurchaseView>(UserInterfaceStateType.VipSubscriptionPurchase, (v, r) =>
-				Field(Fill(v), "_subscriptionPanels", new[] { 0, 1, 2, 3, 4, 5 }.Select(i => Fill(Part<SpeedUpPanel>(r, "Days" + i))).ToArray()));
 			var service = Get<jalnemex.strategy.vip.VipService>();
 			Get<UIControllerNew>().Show(UserInterfaceStateType.VipHome);
 			player.Frames(2);

@@ -1441,5 +1441,26 @@ namespace Game.Tests
 			Assert.InRange(service.GetVipTimespanLeft().TotalHours, 23.9, 24);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void TheEntityUpgradeShowsTheHeadquartersNextLevelAndItsUpgradeButtonStartsTheUpgrade()
+		{
+			StartGame();
+			var entities = Get<jalnemex.strategy.entity.EntityService>();
+			var headquarters = entities.GetFirstEntityID(jalnemex.strategy.entity.EntityType.Headquarters);
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(headquarters);
+
+			// Filled at its first opening from the shipped prefab: its name, the statistics and what the next level unlocks.
+			var popup = MenuAction(EntityActionType.Upgrade, UserInterfaceStateType.EntityUpgrade);
+			Assert.Equal("Headquarters", Text(popup, "entityName"));
+			Assert.Equal("Hitpoints: 1 500 + 300", Text(popup, "StatisticPanels/Row0/_statisticText"));
+			Assert.Equal("Unlock buildings and upgrades:", Text(popup, "UnlockPanels/Header"));
+			Assert.True(popup.Find("UnlockPanels/Tile12").gameObject.activeSelf);
+
+			Click(popup, "upgradeButton");
+			Assert.NotNull(Get<jalnemex.strategy.services.ContractService>().GetFirstContractForEntity(headquarters));
+			Assert.DoesNotContain(UserInterfaceStateType.EntityUpgrade, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -1333,6 +1333,8 @@ namespace Game.Tests
 			Assert.True(home.Find("AttackButton").gameObject.activeSelf);
 			Click(home, "SettingsButton");
 			Assert.Equal(new[] { UserInterfaceStateType.Settings }, Get<UIData>().ActivePopups);
+			Click(home, "AttackButton");
+			Assert.Contains(UserInterfaceStateType.BattleSelection, Get<UIData>().ActivePopups);
 		}
 
 		[Fact]

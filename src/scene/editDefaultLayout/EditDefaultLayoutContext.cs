@@ -253,6 +253,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 				To<CheckConstructionPossibleCommand>().To<ConfirmSelectedObstacleRemovalPurchaseCommand>();
 			injectionBinder.Bind<CancelObstacleRemovalSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<CancelObstacleRemovalSignal>().To<CancelSelectedObstacleRemovalCommand>();
+			injectionBinder.Bind<ObstacleRemovalCanceledSignal>().ToSingleton();
 
 			// special currency purchases
 			injectionBinder.Bind<ConfirmSpecialCurrencyPurchaseSignal>().ToSingleton().CrossContext();
@@ -273,6 +274,8 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 			commandBinder.Bind<InitializePathSeekerModelSignal> ().InSequence ().To<InitializePathSeekerModelCommand> ().To<UpdateWalkableNodesCommand> ();
 
 			injectionBinder.Bind<EditDefaultLayoutStartedSignal>().ToSingleton();
+			// Injected by EntityRangeCanvasMediator; this scene never dispatches it.
+			injectionBinder.Bind<HomeSiteStartedSignal>().ToSingleton();
 			// Bound only so the training center model can be injected with it, even though this
 			// scene does not start a full site.
 			injectionBinder.Bind<SiteStartedSignal>().ToSingleton();			// for trainingcenter model

@@ -251,6 +251,7 @@ namespace jalnemex.strategy.scene.homesite
 			injectionBinder.Bind<jalnemex.strategy.entity.RemoveEntitySignal> ().ToSingleton().CrossContext();
 
 			smartBinder.Bind<jalnemex.strategy.entity.DeselectSelectedEntitySignal> ();
+			commandBinder.Bind<jalnemex.strategy.entity.DeselectSelectedEntitySignal> ().To<jalnemex.strategy.entity.DeselectSelectedEntityCommand> ();
 			smartBinder.Bind<jalnemex.strategy.entity.AddEntitySignal> ();
 			smartBinder.Bind<jalnemex.strategy.entity.EntitySelectedSignal> ();
 			smartBinder.Bind<jalnemex.strategy.entity.SelectEntitySignal> ();

@@ -754,6 +754,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().To<jalnemex.strategy.scene.camera.SaveCameraModelCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.SetCameraLock>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.camera.SetCameraLock>().To<jalnemex.strategy.scene.camera.SetCameraLockCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.ZoomOutCameraSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.editDefaultLayout
 			injectionBinder.Bind<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().ToSingleton().CrossContext();

@@ -115,8 +115,7 @@ namespace jalnemex.strategy.scene.userInterface
 			}
 			else
 			{
-				// Uses Switch, not Show, unlike the shop, settings and profile buttons.
-				this.UIController.Switch(UserInterfaceStateType.BattleSelection);
+				this.UIController.Show(UserInterfaceStateType.BattleSelection);
 			}
 		}
 

@@ -249,6 +249,22 @@ namespace Game.Tests
 		private static LitJson.JsonData Offer(string id, string fields) => LitJson.JsonMapper.ToObject("{\"ID\":\"" + id + "\",\"Title\":\"Offer\",\"Subtitle\":\"\",\"Subtitle2\":\"\",\"ImageUrl\":\"\",\"ImageUrlSmall\":\"\",\"Discount\":\"50%\",\"Theme\":\"Red\"," + fields + "}");
 
 		[Fact]
+		public void AnOffersBuyAsksTheStoreForItsProductWhichOnADeviceWithoutTheStoreCreditsNothing()
+		{
+			StartGame();
+			Get<SpecialOffersService>().AddOffer(Offer("bundle1", "\"ValidUntil\":\"" + DateTime.UtcNow.AddHours(1).ToString("o") + "\",\"Offers\":{\"Gems\":50}"));
+
+			// As the offers window's BUY hands on the offer.
+			Get<SpecialOfferBuy>().Dispatch("bundle1");
+			Assert.Contains(UserInterfaceStateType.SimpleLoading, Get<UIData>().ActivePopups);
+			player.Frames(5);
+
+			Assert.Equal(100, Amount(CurrencyType.Ruby));
+			Assert.NotNull(Get<SpecialOffersModel>().GetSpecialOffer("bundle1"));
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void SpecialOffersAppearOnTheirScheduleExpireAndAreBoughtInTheStore()
 		{
 			StartGame();

@@ -908,6 +908,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecializedOfferActivatedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBought>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBuy>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBuy>().To<jalnemex.strategy.specialOffers.SpecialOfferBuyCommand>();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersService>().ToSingleton().CrossContext();
 			// jalnemex.strategy.speedUpToken

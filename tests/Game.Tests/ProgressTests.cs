@@ -137,6 +137,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARequestedSoundPlaysOnAnAudioSourceOfTheLoadingSceneAndTheSettingsStopIt()
+		{
+			StartGame();
+			Get<ChangeSoundEffectSettingSignal>().Dispatch(true);
+			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.OpenClick);
+			var effects = _player.LoadingRoot.GetComponent<UnityEngine.AudioSource>();
+			Assert.True(effects.isPlaying);
+			Assert.Equal(Get<SoundSetModel>().GetDescription(UISoundType.OpenClick).Volume, effects.volume);
+
+			// Music on plays the home screen's ambience; off stops it, as effects off stops the effects.
+			Get<ChangeMusicSettingSignal>().Dispatch(true);
+			var ambience = _player.LoadingRoot.GetComponentsInChildren<UnityEngine.AudioSource>()[1];
+			Assert.True(ambience.isPlaying);
+			Get<ChangeMusicSettingSignal>().Dispatch(false);
+			Get<ChangeSoundEffectSettingSignal>().Dispatch(false);
+			Assert.False(ambience.isPlaying);
+			Assert.False(effects.isPlaying);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void PowerIsRecalculatedFromBuildingsAndAddedForGains()
 		{
 			StartGame();

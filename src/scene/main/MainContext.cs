@@ -121,10 +121,12 @@ namespace jalnemex.strategy.scene.main
 
 		/// <summary>
 		/// Once the start's steps have loaded the descriptions and configs, the shop's models read
-		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache.
+		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache;
+		/// the sound controller starts playing the requested sounds.
 		/// </summary>
 		public override void PostLaunch()
 		{
+			injectionBinder.GetInstance<jalnemex.strategy.sound.SoundController>();
 			injectionBinder.GetInstance<jalnemex.strategy.currency.CurrencySetModel>().Initialize();
 			injectionBinder.GetInstance<PurchaseModel>().Initialize();
 			injectionBinder.GetInstance<jalnemex.strategy.vip.VipService>().Load();
@@ -900,6 +902,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.sound.ResumeAmbienceSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundImmutableModelDeserializer>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.SoundController>().ToSingleton();
 			injectionBinder.Bind<jalnemex.strategy.sound.StopAmbienceSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.StopSfxSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.TuneDownAmbienceSignal>().ToSingleton().CrossContext();

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using Assets.Scripts.serialization.universal;
 using jalnemex.strategy.strings;
 using jalnemex.strategy.services;
 using strange.extensions.command.impl;
@@ -15,9 +18,6 @@ namespace jalnemex.strategy.entity
         public ResourceSaverService ResourceSaverService { get; set; }
 
         [Inject]
-        public EntityMutableSetModelSerializer EntityMutableSetModelSerializer { get; set; }
-
-        [Inject]
         public EntitySetModel EntitySetModel { get; set; }
         #endregion Injects
 
@@ -27,13 +27,14 @@ namespace jalnemex.strategy.entity
         }
 
         /// <summary>
-        /// Writes the whole entity set as one string, replacing the previous saved EntityModels
-        /// resource.
+        /// Writes the whole entity set as FakeData reads it back, replacing the previous saved
+        /// EntityModels resource.
         /// </summary>
         public void Save()
         {
-            var entitySetString = EntityMutableSetModelSerializer.Serialize(EntitySetModel.EntityInstances);
-            ResourceSaverService.SaverFileString(ResourceType.EntityModels, entitySetString);
+            var writer = new StringWriter();
+            new CsvCollectionSerializer<EntityMutableModel> { Serializer = new EntityMutableModelSerializerNew() }.Serialize(new List<EntityMutableModel>(EntitySetModel.EntityInstances.Values), writer);
+            ResourceSaverService.SaverFileString(ResourceType.EntityModels, writer.ToString());
         }
     }
 }

@@ -38,7 +38,8 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? NewFolder());
 			_printed = new List<string>();
-			_player = new GamePlayer(_printed.Add);
+			// A restart on the same folder is the same device, which the same server knows.
+			_player = new GamePlayer(_printed.Add, persistentPath == null ? null : _player?.Server);
 			// The server gives a new player an empty layout: each test adds its buildings.
 			_player.Server.UpdateDefaultLayout(new Dictionary<string, string> { { "Layout", "[]" } });
 			if (tutorial)
@@ -134,6 +135,23 @@ namespace Game.Tests
 			Get<AddExperienceSignal>().Dispatch(10);
 			Assert.Equal(1005, experience.Experience);
 			NoScriptFailed();
+		}
+
+		[Fact]
+		public void ExperienceAndTheProfileAreReadBackAfterARestartWithoutTheServer()
+		{
+			StartGame(NewFolder());
+			Get<AddExperienceSignal>().Dispatch(40);
+			string id = Get<PlayerProfileModel>().ID;
+			_player.Server.Stop();
+
+			var offline = new GamePlayer(_printed.Add, _player.Server);
+			offline.Run(30);
+
+			var loading = (SignalContext)offline.ContextOf("Loading");
+			Assert.Equal(40, loading.injectionBinder.GetInstance<ExperienceSetModel>().Experience);
+			Assert.False(string.IsNullOrEmpty(id));
+			Assert.Equal(id, loading.injectionBinder.GetInstance<PlayerProfileModel>().ID);
 		}
 
 		[Fact]

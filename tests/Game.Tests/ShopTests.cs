@@ -35,7 +35,7 @@ namespace Game.Tests
 		private void StartGame(string save = null)
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", save ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
-			player = new GamePlayer(printed.Add);
+			player = new GamePlayer(printed.Add, save == null ? null : player?.Server);
 			player.Run(300);
 			context = (HomeSiteContext)player.ContextOf("HomeSite");
 			Get<CurrencySetModel>().Initialize();

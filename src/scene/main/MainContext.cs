@@ -106,6 +106,7 @@ namespace jalnemex.strategy.scene.main
 				.To<jalnemex.strategy.settings.controller.InitializeSettingsModelCommand>()
 				.To<InitializeApplicationSettingsCommand>()
 				.To<jalnemex.strategy.experience.InitializeExperienceModelCommand>()
+				.To<jalnemex.strategy.playerProfile.controller.InitializePlayerProfileModelCommand>()
 				.To<jalnemex.strategy.sound.InitializeSoundSetModelCommand>()
 				.To<jalnemex.strategy.shield.InitializeShieldModelCommand>()
 				.To<jalnemex.strategy.currency.InitializeCurrencyStoreSetModelCommand>()
@@ -514,6 +515,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.experience.PlayerExperienceChangedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.experience.PlayerLevelChangedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.experience.SaveExperienceModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.experience.SaveExperienceModelSignal>().To<jalnemex.strategy.experience.SaveExperienceModelCommand>();
 			// jalnemex.strategy.http
 			injectionBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().To<jalnemex.strategy.http.CancelHttpGetBattleSiteCommand>();

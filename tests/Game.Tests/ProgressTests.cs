@@ -38,7 +38,8 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? NewFolder());
 			_printed = new List<string>();
-			_player = new GamePlayer(_printed.Add);
+			// A restart on the same folder is the same device, which the same server knows.
+			_player = new GamePlayer(_printed.Add, persistentPath == null ? null : _player?.Server);
 			// The server gives a new player an empty layout: each test adds its buildings.
 			_player.Server.UpdateDefaultLayout(new Dictionary<string, string> { { "Layout", "[]" } });
 			if (tutorial)
@@ -133,6 +134,44 @@ namespace Game.Tests
 			// At the max level experience is no longer added.
 			Get<AddExperienceSignal>().Dispatch(10);
 			Assert.Equal(1005, experience.Experience);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void ExperienceAndTheProfileAreReadBackAfterARestartWithoutTheServer()
+		{
+			StartGame(NewFolder());
+			Get<AddExperienceSignal>().Dispatch(40);
+			string id = Get<PlayerProfileModel>().ID;
+			_player.Server.Stop();
+
+			var offline = new GamePlayer(_printed.Add, _player.Server);
+			offline.Run(30);
+
+			var loading = (SignalContext)offline.ContextOf("Loading");
+			Assert.Equal(40, loading.injectionBinder.GetInstance<ExperienceSetModel>().Experience);
+			Assert.False(string.IsNullOrEmpty(id));
+			Assert.Equal(id, loading.injectionBinder.GetInstance<PlayerProfileModel>().ID);
+		}
+
+		[Fact]
+		public void ARequestedSoundPlaysOnAnAudioSourceOfTheLoadingSceneAndTheSettingsStopIt()
+		{
+			StartGame();
+			Get<ChangeSoundEffectSettingSignal>().Dispatch(true);
+			Get<PlaySoundTypeSignal>().Dispatch(UISoundType.OpenClick);
+			var effects = _player.LoadingRoot.GetComponent<UnityEngine.AudioSource>();
+			Assert.True(effects.isPlaying);
+			Assert.Equal(Get<SoundSetModel>().GetDescription(UISoundType.OpenClick).Volume, effects.volume);
+
+			// Music on plays the home screen's ambience; off stops it, as effects off stops the effects.
+			Get<ChangeMusicSettingSignal>().Dispatch(true);
+			var ambience = _player.LoadingRoot.GetComponentsInChildren<UnityEngine.AudioSource>()[1];
+			Assert.True(ambience.isPlaying);
+			Get<ChangeMusicSettingSignal>().Dispatch(false);
+			Get<ChangeSoundEffectSettingSignal>().Dispatch(false);
+			Assert.False(ambience.isPlaying);
+			Assert.False(effects.isPlaying);
 			NoScriptFailed();
 		}
 

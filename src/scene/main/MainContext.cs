@@ -106,6 +106,7 @@ namespace jalnemex.strategy.scene.main
 				.To<jalnemex.strategy.settings.controller.InitializeSettingsModelCommand>()
 				.To<InitializeApplicationSettingsCommand>()
 				.To<jalnemex.strategy.experience.InitializeExperienceModelCommand>()
+				.To<jalnemex.strategy.playerProfile.controller.InitializePlayerProfileModelCommand>()
 				.To<jalnemex.strategy.sound.InitializeSoundSetModelCommand>()
 				.To<jalnemex.strategy.shield.InitializeShieldModelCommand>()
 				.To<jalnemex.strategy.currency.InitializeCurrencyStoreSetModelCommand>()
@@ -121,10 +122,12 @@ namespace jalnemex.strategy.scene.main
 
 		/// <summary>
 		/// Once the start's steps have loaded the descriptions and configs, the shop's models read
-		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache.
+		/// their files: the currencies, the conversion rates, the VIP status and the offers' cache;
+		/// the sound controller starts playing the requested sounds.
 		/// </summary>
 		public override void PostLaunch()
 		{
+			injectionBinder.GetInstance<jalnemex.strategy.sound.SoundController>();
 			injectionBinder.GetInstance<jalnemex.strategy.currency.CurrencySetModel>().Initialize();
 			injectionBinder.GetInstance<PurchaseModel>().Initialize();
 			injectionBinder.GetInstance<jalnemex.strategy.vip.VipService>().Load();
@@ -512,6 +515,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.experience.PlayerExperienceChangedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.experience.PlayerLevelChangedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.experience.SaveExperienceModelSignal>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.experience.SaveExperienceModelSignal>().To<jalnemex.strategy.experience.SaveExperienceModelCommand>();
 			// jalnemex.strategy.http
 			injectionBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.http.CancelHttpGetBattleSiteSignal>().To<jalnemex.strategy.http.CancelHttpGetBattleSiteCommand>();
@@ -754,6 +758,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().ToSingleton().CrossContext();
 			commandBinder.Bind<jalnemex.strategy.scene.camera.SaveCameraModelSignal>().To<jalnemex.strategy.scene.camera.SaveCameraModelCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.SetCameraLock>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.scene.camera.SetCameraLock>().To<jalnemex.strategy.scene.camera.SetCameraLockCommand>();
 			injectionBinder.Bind<jalnemex.strategy.scene.camera.ZoomOutCameraSignal>().ToSingleton().CrossContext();
 			// jalnemex.strategy.scene.editDefaultLayout
 			injectionBinder.Bind<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().ToSingleton().CrossContext();
@@ -899,6 +904,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.sound.ResumeAmbienceSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundImmutableModelDeserializer>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.SoundSetModel>().ToSingleton().CrossContext();
+			injectionBinder.Bind<jalnemex.strategy.sound.SoundController>().ToSingleton();
 			injectionBinder.Bind<jalnemex.strategy.sound.StopAmbienceSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.StopSfxSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.sound.TuneDownAmbienceSignal>().ToSingleton().CrossContext();
@@ -907,6 +913,7 @@ namespace jalnemex.strategy.scene.main
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecializedOfferActivatedSignal>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBought>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBuy>().ToSingleton().CrossContext();
+			commandBinder.Bind<jalnemex.strategy.specialOffers.SpecialOfferBuy>().To<jalnemex.strategy.specialOffers.SpecialOfferBuyCommand>();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersModel>().ToSingleton().CrossContext();
 			injectionBinder.Bind<jalnemex.strategy.specialOffers.SpecialOffersService>().ToSingleton().CrossContext();
 			// jalnemex.strategy.speedUpToken

@@ -53,59 +53,6 @@ namespace Game.Tests
 			command.Execute();
 		}
 
-		/// <summary>Registers a screen's prefab as Unity's would hold it: a RectTransform root with the view and its fields, built asleep.</summary>
-		private static void Prefab<T>(UserInterfaceStateType type, Action<T, GameObject> fill) where T : Component
-		{
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			var root = new GameObject(type.ToString(), typeof(RectTransform));
-			root.transform.SetParent(asleep.transform);
-			fill(root.AddComponent<T>(), root);
-			Resources.AddPrefab("prefabs/userInterface/screens/" + type, root);
-		}
-
-		private static TPart Part<TPart>(GameObject root, string name) where TPart : Component
-		{
-			var child = new GameObject(name, typeof(RectTransform));
-			child.transform.SetParent(root.transform);
-			return child.AddComponent<TPart>();
-		}
-
-		/// <summary>Sets a view's unset UI fields to parts named after them, filled in turn, as the prefab's would be.</summary>
-		private static T Fill<T>(T view) where T : Component
-		{
-			for (var type = view.GetType(); typeof(MonoBehaviour).IsAssignableFrom(type) && type != typeof(MonoBehaviour); type = type.BaseType)
-				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
-				{
-					var kind = field.FieldType;
-					if (field.GetValue(view) != null || !(kind == typeof(GameObject) || typeof(Component).IsAssignableFrom(kind)))
-						continue;
-					var child = new GameObject(field.Name, typeof(RectTransform));
-					child.transform.SetParent(view.transform);
-					var part = kind == typeof(GameObject) ? (object)child : child.GetComponent(kind) ?? Fill(child.AddComponent(kind));
-					field.SetValue(view, part);
-				}
-			return view;
-		}
-
-		private static void Field(object target, string name, object value)
-		{
-			var type = target.GetType();
-			while (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) == null)
-				type = type.BaseType;
-			type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
-		}
-
-		/// <summary>The home screen's prefab: its view and its three mission highlight slots.</summary>
-		private static void HomePrefab(HomeView v, GameObject r)
-		{
-			var slotType = typeof(HomeView).Assembly.GetType("jalnemex.strategy.scene.userInterface.MissionHighlightSlot");
-			var slots = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slotType));
-			for (int i = 0; i < 3; i++)
-				slots.Add(Fill(Part<RectTransform>(r, "Slot" + i).gameObject.AddComponent(slotType)));
-			Field(Fill(v), "HighlightSlots", slots);
-		}
-
 		private GameObject Opened(string scene, UserInterfaceStateType type)
 		{
 			var found = ((GameObject)((MVCSContext)player.ContextOf(scene)).contextView).transform.Find("UI/SafeArea/" + type);
@@ -526,8 +473,12 @@ namespace Game.Tests
 
 			Click(home, "MissionsButton");
 			Assert.Equal(UserInterfaceStateType.Missions, Get<UIData>().CurrentPopup);
+			player.Frames(2);
+			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.Missions).GetComponent<MissionsMediator>());
 			Click(home, "SettingsButton");
 			Assert.Equal(UserInterfaceStateType.Settings, Get<UIData>().CurrentPopup);
+			player.Frames(2);
+			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.Settings).GetComponent<SettingsMediator>());
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
@@ -570,14 +521,6 @@ namespace Game.Tests
 			Get<PerformEntityMenuActionSignal>().Dispatch(action);
 			player.Frames(2);
 			return Opened("HomeSite", opens).transform;
-		}
-
-		/// <summary>A part's prefab, as a screen instantiates it: filled, under a sleeping root.</summary>
-		private static T Asleep<T>() where T : Component
-		{
-			var asleep = new GameObject("Asleep");
-			asleep.SetActive(false);
-			return Fill(Part<T>(asleep, typeof(T).Name));
 		}
 
 		[Fact]
@@ -772,11 +715,6 @@ namespace Game.Tests
 		public void TheHomeScreensLevelPanelFollowsTheExperienceAndTheLevelUp()
 		{
 			StartGame();
-			Prefab<HomeView>(UserInterfaceStateType.Home, (v, r) =>
-			{
-				Fill(Part<LevelPanelView>(r, "LevelPanel"));
-				HomePrefab(v, r);
-			});
 			Get<PlayerProfileModel>().Name = "Rex";
 			Get<UIControllerNew>().Switch(UserInterfaceStateType.Menu);
 			Get<UIControllerNew>().Switch(UserInterfaceStateType.Home);

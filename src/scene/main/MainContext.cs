@@ -175,6 +175,7 @@ namespace jalnemex.strategy.scene.main
 			addConfig(gameConfigs, new jalnemex.strategy.entity.obstacle.ObstacleConfigSerializer(), x => x.EntityType, entityTypes);
 			addConfig(gameConfigs, new jalnemex.strategy.entity.obstacle.ObstacleAwardConfigEntrySerializer(), x => x.EntityType, entityTypes);
 			addConfig(gameConfigs, new jalnemex.strategy.entity.dialog.DialogConfigEntrySerializer(), x => x.DialogType);
+			addConfig(gameConfigs, new jalnemex.strategy.repositionCarpets.CarpetSerializer(), x => x.Size, ints);
 			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchInfoImmutableModelSerializer(), x => x.Type);
 			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchCostImmutableModelSerializer(), x => x.Type);
 			addConfig(gameConfigs, new jalnemex.strategy.entity.laboratory.ResearchImprovementImmutableModelSerializer(), x => x.Type);

@@ -15,8 +15,13 @@ namespace DG.Tweening
 			return tween;
 		}
 
+		// As DOTween's, it leaves a null tween alone.
 		public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
 		{
+			if (tween == null)
+			{
+				return tween;
+			}
 			tween.onComplete = action;
 			return tween;
 		}

@@ -190,14 +190,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ConnectionLostUnloadsTheGameAndItsReloadButtonReloadsIt()
+		public void ConnectionLostUnloadsTheGameAndShowsItsPopupWhichUnloadsTheLoadingScene()
 		{
 			StartGame();
 
 			Get<ShowConnectionLostSignal>().Dispatch();
 			Assert.True(Get<LoadingModel>().Unloaded);
 			Assert.Contains(UserInterfaceStateType.ConnectionLost, Get<UIData>().ActivePopups);
+			player.Frames(2);
 
+			// Its mediator unloads the Loading scene, which holds the main context, so nothing is left to reload.
+			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.ConnectionLost).GetComponent<ConnectionLostMediator>());
+			Assert.Contains("scene unloaded: Loading", printed);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+		[Fact]
+		public void TheReloadPopupsButtonReloadsTheGame()
+		{
+			StartGame();
 			var loading = Get<LoadingModel>();
 			// The reload popup (as the idle check opens it): its button runs ReloadGameCommand.
 			Get<UIControllerNew>().Show(UserInterfaceStateType.Reload);
@@ -210,6 +220,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext", "MainContext", "HomeSiteContext" }, player.StartedContexts);
 		}
+
 		[Fact]
 		public void TheEntityMenuReopensForTheSelectedBuildingWithItsActionsAndItsButtonsRunThem()
 		{

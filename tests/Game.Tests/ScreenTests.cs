@@ -297,7 +297,7 @@ namespace Game.Tests
 			player.Frames(2);
 
 			var end = Opened("SinglePlayerBattleSite", UserInterfaceStateType.BattleEnd);
-			Assert.NotNull(end.GetComponent<SinglePlayerBattleEndMediator>());
+			Assert.NotNull(end.GetComponent<BattleEndMediator>());
 			Assert.False(end.transform.Find("VictoryObject").gameObject.activeSelf);
 			Assert.True(end.transform.Find("DefeatObject").gameObject.activeSelf);
 			Assert.Equal("0%", end.transform.Find("DamagePercentText").GetComponent<TextMeshProUGUI>().text);

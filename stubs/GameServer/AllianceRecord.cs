@@ -8,8 +8,8 @@ namespace GameServerStandIn
 	{
 		/// <summary>Id, Name, Description, Location, ClanType, MinimumTrophies, BadgeBackgroundId, BadgeIconId.</summary>
 		public JsonObject Info;
-		public readonly List<string> MemberIds = new List<string>();
-		public readonly List<JsonObject> Mail = new List<JsonObject>();
+		public List<string> MemberIds = new List<string>();
+		public List<JsonObject> Mail = new List<JsonObject>();
 
 		public string Id
 		{

@@ -25,6 +25,10 @@ namespace GameServerStandIn
 		private Task acceptLoop;
 		private ServerState state;
 
+		/// <summary>The file where the server keeps its players, devices, accounts, alliances and battles between runs, as the
+		/// game's server keeps them: read at Start, written at Stop; none when null.</summary>
+		public string StateFile { get; set; }
+
 		/// <summary>The API version the server speaks; the game's ConfigGeneral.ApiVersion must equal it.</summary>
 		public int ApiVersion { get; set; } = 1;
 
@@ -65,6 +69,10 @@ namespace GameServerStandIn
 			Address = "http://" + ServerName;
 			SecureAddress = "https://" + ServerName;
 			state = new ServerState(ServerName, ApiVersion);
+			if (StateFile != null && File.Exists(StateFile))
+			{
+				state.Load(File.ReadAllText(StateFile));
+			}
 			stopping = new CancellationTokenSource();
 			acceptLoop = AcceptLoop(stopping.Token);
 			return Address;
@@ -86,6 +94,10 @@ namespace GameServerStandIn
 			{
 			}
 			listener = null;
+			if (StateFile != null)
+			{
+				File.WriteAllText(StateFile, state.Save());
+			}
 		}
 
 		/// <summary>Adds a special offer (a JSON object with ID, Offers{...}, Title…) that special_offers hands out.</summary>

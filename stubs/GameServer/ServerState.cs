@@ -86,6 +86,59 @@ namespace GameServerStandIn
 			}
 		}
 
+		/// <summary>What the server keeps between runs.</summary>
+		private class Kept
+		{
+			public Dictionary<string, PlayerRecord> Players;
+			public Dictionary<string, string> Devices, Links, DefaultCurrencies;
+			public Dictionary<string, AccountRecord> Accounts;
+			public Dictionary<string, AllianceRecord> Alliances;
+			public Dictionary<int, BattleRecord> Battles;
+			public string DefaultLayout;
+			public int PlayersCreated, LastBattleId, LastAllianceId;
+		}
+
+		private static readonly JsonSerializerOptions KeptOptions = new JsonSerializerOptions { IncludeFields = true };
+
+		public string Save()
+		{
+			lock (gate)
+			{
+				return JsonSerializer.Serialize(new Kept
+				{
+					Players = players, Devices = devices, Links = links, DefaultCurrencies = defaultCurrencies, Accounts = accounts, Alliances = alliances,
+					Battles = battles, DefaultLayout = defaultLayout, PlayersCreated = playersCreated, LastBattleId = lastBattleId, LastAllianceId = lastAllianceId
+				}, KeptOptions);
+			}
+		}
+
+		public void Load(string saved)
+		{
+			lock (gate)
+			{
+				var kept = JsonSerializer.Deserialize<Kept>(saved, KeptOptions);
+				Copy(kept.Players, players);
+				Copy(kept.Devices, devices);
+				Copy(kept.Links, links);
+				Copy(kept.DefaultCurrencies, defaultCurrencies);
+				Copy(kept.Accounts, accounts);
+				Copy(kept.Alliances, alliances);
+				Copy(kept.Battles, battles);
+				defaultLayout = kept.DefaultLayout;
+				playersCreated = kept.PlayersCreated;
+				lastBattleId = kept.LastBattleId;
+				lastAllianceId = kept.LastAllianceId;
+			}
+		}
+
+		private static void Copy<TKey, TValue>(Dictionary<TKey, TValue> from, Dictionary<TKey, TValue> to)
+		{
+			foreach (var pair in from)
+			{
+				to[pair.Key] = pair.Value;
+			}
+		}
+
 		public Reply Answer(Dictionary<string, string> form)
 		{
 			lock (gate)

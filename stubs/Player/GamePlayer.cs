@@ -48,7 +48,8 @@ public class GamePlayer
 		// it, and the game trusts its certificate.
 		if (server == null)
 		{
-			server = new GameServer();
+			// The server keeps its players beside this device's folder between runs, as the game's server keeps them.
+			server = new GameServer { StateFile = Application.persistentDataPath.TrimEnd(Path.DirectorySeparatorChar) + ".server" };
 			server.Start();
 			// A new player starts with the server's default layout, which the game's developers send with
 			// update_default_layout (the EditDefaultLayout scene's save): the game's default base.

@@ -24,5 +24,26 @@ namespace Game.Tests
 			var mainContext = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
 			Assert.Equal(180, mainContext.injectionBinder.GetInstance<Config>().General.MaxBattleTime);
 		}
+
+		[Fact]
+		public void ASecondRunOnTheSameDeviceStartsAsTheSamePlayer()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var first = new GamePlayer(line => { });
+			first.Run(300);
+			string id = ProfileOf(first).ID;
+			first.Server.Stop();
+
+			var second = new GamePlayer(line => { });
+			second.Run(300);
+
+			Assert.Equal(new[] { "MainContext", "HomeSiteContext" }, second.StartedContexts);
+			Assert.Equal(id, ProfileOf(second).ID);
+		}
+
+		private static PlayerProfileModel ProfileOf(GamePlayer player)
+		{
+			return ((MainContext)player.LoadingRoot.GetComponent<MainContextView>().context).injectionBinder.GetInstance<PlayerProfileModel>();
+		}
 	}
 }

@@ -800,6 +800,8 @@ namespace Game.Tests
 			var info = Opened("HomeSite", UserInterfaceStateType.ArmyEntityInfo).transform;
 			Assert.Equal("Gunner Level 1", Text(info, "entityHeaderText"));
 			Assert.Equal(1, info.Find("_imagePanelsParent").childCount);
+			Assert.Equal(1, info.Find("_statisticPanelsParent").childCount);
+			Assert.Equal(1, info.Find("_descriptionPanelsParent").childCount);
 			Click(info, "closeButton");
 			Assert.Empty(Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

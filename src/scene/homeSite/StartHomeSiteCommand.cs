@@ -116,6 +116,9 @@ namespace jalnemex.strategy.scene.homesite
         
         [Inject]
         public ShieldInfoSetModel ShieldInfoSetModel { get; set; }
+
+        [Inject]
+        public jalnemex.strategy.entity.armyCamp.ArmyCampSetModel ArmyCampSetModel { get; set; }
         
         [Inject]
         public EntityMenuSetModel EntityMenuSetModel { get; set; }
@@ -139,6 +142,7 @@ namespace jalnemex.strategy.scene.homesite
             ShopMenuModel.Initialize();
             ShopShieldViewSetModel.Initialize();
             ShieldInfoSetModel.Initialize();
+            ArmyCampSetModel.Initialize();
             EntityMenuSetModel.Initialize();
             EntityInfoViewSetModel.Initialize();
             ResearchService.Initialized = true;

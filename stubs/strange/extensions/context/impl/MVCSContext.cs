@@ -1,7 +1,9 @@
 // Stand-in for StrangeIoC's MVCSContext: binds the context's core parts (its injection binder, itself under
 // ContextKeys.CONTEXT, its view's GameObject under CONTEXT_VIEW, a command binder, a dispatcher, a mediation
 // binder), passes views on to the mediation binder (keeping the ones that register before Start), mediates
-// everything under the ContextView after mapBindings, and Launch dispatches ContextEvent.START.
+// everything under the ContextView after mapBindings, and Launch dispatches ContextEvent.START. Host hook (not
+// StrangeIoC's): BindingsMapped lets the player build the scene's objects there before they are mediated.
+using System;
 using System.Collections.Generic;
 using strange.extensions.command.api;
 using strange.extensions.command.impl;
@@ -38,6 +40,8 @@ namespace strange.extensions.context.impl
 		public IEventDispatcher dispatcher { get; set; }
 
 		public IMediationBinder mediationBinder { get; set; }
+
+		public static Action<MVCSContext> BindingsMapped;
 
 		public override IContext SetContextView(object view)
 		{
@@ -138,6 +142,7 @@ namespace strange.extensions.context.impl
 				mediationBinder.Trigger(MediationEvent.AWAKE, view as IView);
 			}
 			viewCache.Clear();
+			BindingsMapped?.Invoke(this);
 			var root = contextView as GameObject;
 			var rootView = root == null ? null : root.GetComponent<ContextView>();
 			if (rootView != null)

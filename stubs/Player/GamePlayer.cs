@@ -1,10 +1,14 @@
 // Stand-in for Unity's player: it builds the root of each scene that the game loads by name (the
 // scene's ContextView on a GameObject, with the children that the code finds by name), removes it
-// on unload, and runs the frame loop. Unity scenes themselves are not written.
+// on unload, and what the scene holds beside it (the views its context binds that no code instantiates from a
+// prefab), and runs the frame loop. Unity scenes themselves are not written.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
+using System.Text.Json;
 using Assets.Scripts.serialization.universal;
 using GameServerStandIn;
 using jalnemex.strategy.entity;
@@ -42,8 +46,8 @@ public class GamePlayer
 		EngineLoop.Reset();
 		Context.firstContext = null;
 		SceneManager.SceneBuilder = BuildScene;
+		MVCSContext.BindingsMapped = BuildSceneViews;
 		EngineLoop.ScriptFailed += exception => print("script failed: " + exception.GetType().Name + ": " + exception.Message);
-		AddEntityPrefabs();
 		// The game's server is the stand-in on 127.0.0.1: the player's server data file points the game at
 		// it, and the game trusts its certificate.
 		if (server == null)
@@ -66,26 +70,6 @@ public class GamePlayer
 		network["TelemetryServer"] = Server.SecureAddress;
 		Resources.AddText("data/config/Network", network.ToJson());
 		UnityEngine.Networking.UnityWebRequest.TrustedCertificate = GameServer.Certificate;
-	}
-
-	/// <summary>
-	/// The entities' prefabs are Unity assets, which this player doesn't rebuild: a blank stand-in at each
-	/// prefab path that the game's entity views name (the connected start loads the base).
-	/// </summary>
-	private static void AddEntityPrefabs()
-	{
-		string views = Resources.Load<TextAsset>("data/configs/EntityViewImmutableModel").text;
-		List<string[]> rows = new CSVFileParserService().GetRowDataListFromDataString(views, false);
-		foreach (string[] row in rows.GetRange(1, rows.Count - 1))
-		{
-			for (int column = 0; column < row.Length && column < rows[0].Length; column++)
-			{
-				if (rows[0][column].StartsWith("Prefab") && row[column].Length > 0)
-				{
-					Resources.AddPrefab(row[column], new GameObject(Path.GetFileName(row[column])));
-				}
-			}
-		}
 	}
 
 	/// <summary>
@@ -261,6 +245,147 @@ public class GamePlayer
 				string contextName = contextView.context.GetType().Name;
 				StartedContexts.Add(contextName);
 				print("context started: " + contextName);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Builds what a scene that this player loaded holds beside its root, once its context has mapped its
+	/// bindings and before it mediates the views under its ContextView and launches: each view that the context binds in its mediationBinder and that no code
+	/// instantiates from a prefab, under the root (so that the context mediates it), its serialized
+	/// fields filled as a prefab's are. The user interface's views come from the screens' prefabs: a screen is
+	/// named after its UserInterfaceStateType (as UIControllerNew loads it), and its parts are the views of the
+	/// user interface's namespaces. A site view gets the site camera and a touch handler on the scene.
+	/// </summary>
+	private void BuildSceneViews(MVCSContext context)
+	{
+		var root = (GameObject)context.contextView;
+		string scene = null;
+		foreach (var pair in sceneRoots)
+		{
+			scene = pair.Value == root ? pair.Key : scene;
+		}
+		if (scene == null)
+		{
+			return;
+		}
+		var bindings = (IDictionary)typeof(strange.framework.impl.Binder).GetField("bindings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context.mediationBinder);
+		foreach (Type viewType in new ArrayList(bindings.Keys))
+		{
+			if (FromPrefab(viewType))
+			{
+				continue;
+			}
+			// An object that needs more than a prefab's default parts ships as a prefab file under scenes/<scene>/.
+			var shipped = Resources.Load<GameObject>("scenes/" + scene + "/" + viewType.Name);
+			if (shipped != null)
+			{
+				UnityEngine.Object.Instantiate(shipped, root.transform).name = viewType.Name;
+				continue;
+			}
+			var view = new GameObject(viewType.Name);
+			view.SetActive(false);
+			view.transform.SetParent(root.transform);
+			var component = view.AddComponent(viewType);
+			if (component is jalnemex.strategy.scene.site.SiteView site)
+			{
+				site._camera = root.transform.Find("Camera").GetComponent<Camera>();
+				var touchHandler = new GameObject("TouchHandler").AddComponent<jalnemex.strategy.scene.touch.TouchHandler>();
+				touchHandler.transform.SetParent(root.transform);
+				typeof(jalnemex.strategy.scene.site.SiteView).GetField("_touchHandler", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(site, touchHandler);
+			}
+			PrefabFile.Fill(component);
+			view.SetActive(true);
+		}
+	}
+
+	/// <summary>
+	/// A view comes from a prefab, not from the scene, when it is a screen (named after its UserInterfaceStateType,
+	/// as UIControllerNew loads it), a component that a shipped prefab file names, or a part that a serialized
+	/// field of such a component holds (which the default fill makes), and so on.
+	/// </summary>
+	private static bool FromPrefab(Type viewType)
+	{
+		string name = viewType.Name.EndsWith("View") ? viewType.Name.Substring(0, viewType.Name.Length - 4) : viewType.Name;
+		if (Enum.IsDefined(typeof(jalnemex.strategy.scene.userInterface.UserInterfaceStateType), name) || viewType.Namespace == typeof(jalnemex.strategy.scene.userInterface.UserInterfaceStateType).Namespace || IsWindow(viewType))
+		{
+			return true;
+		}
+		if (prefabTypes == null)
+		{
+			var names = new HashSet<string>();
+			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.prefab", SearchOption.AllDirectories))
+			{
+				ComponentNames(JsonDocument.Parse(File.ReadAllText(file)).RootElement, names);
+			}
+			prefabTypes = new HashSet<Type>();
+			foreach (Type type in viewType.Assembly.GetTypes())
+			{
+				if (names.Contains(type.Name) || names.Contains(type.FullName))
+				{
+					AddWithParts(type);
+				}
+			}
+		}
+		return prefabTypes.Contains(viewType);
+	}
+
+	private static HashSet<Type> prefabTypes;
+
+	private static bool IsWindow(Type type)
+	{
+		for (; type != null; type = type.BaseType)
+		{
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(jalnemex.core.ui.UIWindow<>))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private static void ComponentNames(JsonElement node, HashSet<string> names)
+	{
+		if (node.ValueKind == JsonValueKind.Array)
+		{
+			foreach (var item in node.EnumerateArray())
+			{
+				ComponentNames(item, names);
+			}
+		}
+		else if (node.ValueKind == JsonValueKind.Object)
+		{
+			foreach (var property in node.EnumerateObject())
+			{
+				if (property.Name == "components")
+				{
+					foreach (var component in property.Value.EnumerateArray())
+					{
+						names.Add(component.GetString());
+					}
+				}
+				ComponentNames(property.Value, names);
+			}
+		}
+	}
+
+	/// <summary>A type and, in turn, the components that its serialized fields hold (a list's or an array's items).</summary>
+	private static void AddWithParts(Type type)
+	{
+		if (!prefabTypes.Add(type))
+		{
+			return;
+		}
+		for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+		{
+			foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				var kind = field.FieldType;
+				kind = kind.IsArray ? kind.GetElementType() : kind.IsGenericType ? kind.GetGenericArguments()[0] : kind;
+				if ((field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && typeof(MonoBehaviour).IsAssignableFrom(kind))
+				{
+					AddWithParts(kind);
+				}
 			}
 		}
 	}

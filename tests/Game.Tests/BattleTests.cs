@@ -32,18 +32,14 @@ namespace Game.Tests
 		/// <summary>
 		/// Starts the game, fills the single-player levels as HttpGetPlayerCommand does from the
 		/// level descriptions (the player's data comes from the server otherwise), gives the player
-		/// a gold balance, as the home base's load would, and the buildings' prefabs, as the art
-		/// would, then loads the single-player battle site and the selected level.
+		/// a gold balance, as the home base's load would, then loads the single-player battle site
+		/// and the selected level.
 		/// </summary>
 		private SinglePlayerBattleService LoadFirstLevel(int level = 1)
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add);
 			player.Run(300);
-			foreach (var name in new[] { "Headquarters", "GoldStorage", "Turret", "OilTrap" })
-			{
-				UnityEngine.Resources.AddPrefab("entity/" + name, new UnityEngine.GameObject(name));
-			}
 			var main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
 			main.injectionBinder.GetInstance<CurrencySetModel>().CurrencyInstances = new Dictionary<CurrencyType, CurrencyMutableModel> { { CurrencyType.Gold, new CurrencyMutableModel(CurrencyType.Gold, 100) } };
 			var loader = main.injectionBinder.GetInstance<ResourceLoaderService>();
@@ -58,8 +54,6 @@ namespace Game.Tests
 			player.Frames(100);
 			site = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
 			Assert.NotNull(site);
-			// The battle screen's mediator dispatches it when it opens.
-			site.injectionBinder.GetInstance<PrepareBattleSignal>().Dispatch();
 			player.Frames(10);
 			return service;
 		}
@@ -196,7 +190,6 @@ namespace Game.Tests
 		/// </summary>
 		private jalnemex.strategy.army.UnitRuntimeData DeployGunner(Coordinate at)
 		{
-			UnityEngine.Resources.AddPrefab("units/Gunner", new UnityEngine.GameObject("Gunner"));
 			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
 			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
@@ -282,16 +275,14 @@ namespace Game.Tests
 			player.Frames(40, 1f);
 
 			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")), player.Server);
-			((MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<PlayerAttackSignal>().Dispatch();
-			player.Frames(100);
+			// The battle selection's find-match button pays the match and attacks; the battle screen then searches.
+			home = (MVCSContext)player.ContextOf("HomeSite");
+			home.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			((UnityEngine.GameObject)home.contextView).transform.Find("UI/SafeArea/BattleSelection/MultiplayerView/FindMatchButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(130);
 			site = (MVCSContext)player.ContextOf("BattleSite");
 			Assert.NotNull(site);
-			// The scene's layers of the buildings' and the troops' views, which their mediators drive.
-			new UnityEngine.GameObject("BuildingViewLayer", typeof(jalnemex.strategy.entity.wall.BuildingViewLayer)).transform.SetParent(((UnityEngine.GameObject)site.contextView).transform);
-			new UnityEngine.GameObject("UnitViewLayer", typeof(jalnemex.strategy.army.controller.UnitViewLayer)).transform.SetParent(((UnityEngine.GameObject)site.contextView).transform);
-			// The battle screen's mediator dispatches it when it opens, and moves on to preparation once the opponent is loaded.
-			Get<PrepareBattleSignal>().Dispatch();
-			player.Frames(30);
 			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
 			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
 			return defenderPath;

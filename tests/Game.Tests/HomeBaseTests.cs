@@ -37,9 +37,6 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath);
 			player = new GamePlayer(printed.Add, server);
 			EngineLoop.ScriptFailed += e => printed.Add(e.ToString());
-			// The buildings' prefabs are Unity assets: blank stand-ins.
-			foreach (var name in new[] { "Headquarters", "BuildersDock", "GoldMine", "GoldStorage", "WaterPump", "WaterStorage", "Wall", "Tree1" })
-				Resources.AddPrefab("entity/" + name, new GameObject(name));
 			player.Run(300);
 			context = (HomeSiteContext)player.ContextOf("HomeSite");
 			return persistentPath;

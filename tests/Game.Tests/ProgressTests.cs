@@ -284,10 +284,9 @@ namespace Game.Tests
 
 			// Each second of play counts towards the play time and the idle time.
 			var loading = Get<LoadingModel>();
-			int idle = loading.TimeIdle;
-			Get<SecondPassedSignal>().Dispatch();
-			Get<SecondPassedSignal>().Dispatch();
-			Assert.Equal(2, application.GameplayTimeInSeconds);
+			int idle = loading.TimeIdle, played = application.GameplayTimeInSeconds;
+			_player.Frames(2, 1f);
+			Assert.Equal(played + 2, application.GameplayTimeInSeconds);
 			Assert.Equal(idle + 2, loading.TimeIdle);
 			Get<jalnemex.strategy.scene.loading.ResetIdlingSignal>().Dispatch();
 			Assert.Equal(0, loading.TimeIdle);
@@ -295,6 +294,7 @@ namespace Game.Tests
 			// Losing focus stamps the time and saves the model.
 			var before = DateTime.Now;
 			Get<ApplicationLostFocusSignal>().Dispatch();
+			int saved = application.GameplayTimeInSeconds;
 			Assert.True(application.FocusLost >= before);
 			Get<ApplicationRegainedFocusSignal>().Dispatch();
 			NoScriptFailed();
@@ -304,7 +304,8 @@ namespace Game.Tests
 			Assert.False(loaded.LoadedForFirstTime);
 			Assert.True(loaded.PrivacyAccepted);
 			Assert.Equal(1, loaded.Sessions);
-			Assert.Equal(2, loaded.GameplayTimeInSeconds);
+			// Loaded back, the play time goes on from the saved one, by the seconds that this start ticked as the first did.
+			Assert.Equal(saved + played, loaded.GameplayTimeInSeconds);
 			Assert.Equal(application.CreatedTime, loaded.CreatedTime);
 			NoScriptFailed();
 		}
@@ -460,10 +461,8 @@ namespace Game.Tests
 			var quests = Get<Quests>();
 			LoadMissions();
 			var daily = quests.GetExploration(Quests.ExplorationDaily);
-			// A new player has no last daily generation, so the first frame makes a new batch.
-			var first = new List<Task>(daily.ActiveTasks);
-			Get<FramePassedSignal>().Dispatch();
-			Assert.DoesNotContain(daily.ActiveTasks, first.Contains);
+			// A new player has no last daily generation, so the start's first frame made a new batch.
+			Assert.NotEmpty(daily.ActiveTasks);
 			Assert.True(quests.DailyResetTime > DateTime.Now);
 			var finished = new List<ExplorationTask>();
 			Get<ExplorationTaskFinishedSignal>().AddListener(finished.Add);
@@ -472,10 +471,10 @@ namespace Game.Tests
 			var exploration = (ExplorationTask)daily.ActiveTasks[0];
 			exploration.Start();
 			Assert.Same(exploration, quests.GetActiveExplorationTask(Quests.ExplorationDaily));
-			Get<FramePassedSignal>().Dispatch();
+			_player.Frames(1);
 			Assert.Empty(finished);
 			exploration.Speedup(exploration.Duration + 1);
-			Get<FramePassedSignal>().Dispatch();
+			_player.Frames(1);
 			Assert.Equal(new[] { exploration }, finished);
 			Assert.True(exploration.Collectable);
 			exploration.Collect();
@@ -499,9 +498,20 @@ namespace Game.Tests
 		[Fact]
 		public void AResearchStillAdvancesItsTaskAfterABattleHasLoadedTheHomeSiteAgain()
 		{
-			StartGame();
-			Get<jalnemex.strategy.scene.userInterface.PlayerAttackSignal>().Dispatch();
-			_player.Frames(100);
+			// Another player's install, whose base is the opponent that the battle selection's find-match button attacks.
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", NewFolder());
+			_player = new GamePlayer(line => { });
+			_player.Run(300);
+			StartGame(NewFolder());
+			foreach (var currency in new[] { jalnemex.strategy.currency.CurrencyType.Gold, jalnemex.strategy.currency.CurrencyType.Water })
+			{
+				Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[currency] = new jalnemex.strategy.currency.CurrencyMutableModel(currency, 100);
+			}
+			AddEntity(EntityType.Headquarters, 0);
+			Get<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
+			_player.Frames(2);
+			((UnityEngine.GameObject)_home.contextView).transform.Find("UI/SafeArea/BattleSelection/MultiplayerView/FindMatchButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			_player.Frames(130);
 			Assert.NotNull(_player.ContextOf("BattleSite"));
 			((SignalContext)_player.ContextOf("Loading")).injectionBinder.GetInstance<jalnemex.strategy.scene.homesite.LoadHomeSiteSignal>().Dispatch();
 			_player.Frames(200);

@@ -33,10 +33,11 @@ namespace Game.Tests
 
 		private T Get<T>() => Home.injectionBinder.GetInstance<T>();
 
-		private void StartGame()
+		/// <summary>Starts a new install, against a new server or the given one.</summary>
+		private void StartGame(GameServerStandIn.GameServer server = null)
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
-			player = new GamePlayer(printed.Add);
+			player = new GamePlayer(printed.Add, server);
 			player.Run(300);
 			var ui = Get<UIService>();
 			ui.ScreenLoaded += t => announced.Add("screen+" + t);
@@ -154,6 +155,8 @@ namespace Game.Tests
 			profile.Email = null;
 			profile.Name = "Player";
 
+			// The seconds of the start count as idle: from none.
+			Get<ResetIdlingSignal>().Dispatch();
 			Run<CheckIdleCommand>();
 			Assert.DoesNotContain(UserInterfaceStateType.Reload, ui.ActivePopups);
 			Run<CheckIdleCommand>();
@@ -537,7 +540,9 @@ namespace Game.Tests
 		[Fact]
 		public void TheBattleSelectionShowsTheMatchPriceTrophiesAndStarsAndFindMatchPaysAndAttacks()
 		{
+			// Another player's install, whose base is the opponent found.
 			StartGame();
+			StartGame(player.Server);
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
 			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 7;

@@ -119,7 +119,7 @@ namespace jalnemex.strategy.scene.editSiteLayout
 			mediationBinder.Bind<LayoutEditView>().To<LayoutEditMediator>();
 			// Every building view gets the base mediator plus one mediator for each building kind.
 			// StrangeIoC attaches all of them to the same view.
-			mediationBinder.Bind<BuildingViewLayer>().To<BuildingMediator>().To<BuildingHomesiteMediator>().To<homesite.StorageSetMediator>().To<WallSetMediator>().To<CollectorSetMediator>().To<BuildersDocksSetMediator>().To<ArmyCampSetMediator>().To<LaboratorySetMediator>();
+			mediationBinder.Bind<BuildingViewLayer>().To<BuildingMediator>().To<BuildingHomesiteMediator>().To<homesite.StorageSetMediator>().To<homesite.WallSetMediator>().To<CollectorSetMediator>().To<BuildersDocksSetMediator>().To<ArmyCampSetMediator>().To<LaboratorySetMediator>();
 
 			#endregion
 

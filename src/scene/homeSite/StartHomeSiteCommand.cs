@@ -236,6 +236,8 @@ namespace jalnemex.strategy.scene.homesite
                 UnlockArmyEntitiesSignal.Dispatch(trainingCenterModel.ID);
             }
 
+            // Stop comes before start, as in the battle's start, so that no views of a battle's map are left.
+            BuildingViewController.StopBuildingViews();
             BuildingViewController.StartBuildingViews();
             BattleLogLoadSignal.Dispatch();
             HomeSiteStartedSignal.Dispatch();

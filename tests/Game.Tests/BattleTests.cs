@@ -87,8 +87,6 @@ namespace Game.Tests
 			// The battle screen moves the site to loading, then preparation; the first troop
 			// that spawns starts the battle, and only the first.
 			var state = Get<BattleSiteStateModel>();
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
 			Assert.Equal(BattleSiteStateType.Preparation, state.State);
 			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
 			Assert.Equal(BattleSiteStateType.Battle, state.State);
@@ -175,6 +173,10 @@ namespace Game.Tests
 			Assert.Equal(jalnemex.strategy.army.UnitType.AgressiveAttack, unit.UnitType);
 			Assert.Equal(new Coordinate(1, 1), unit.Coordinate);
 			Assert.Equal(BattleSiteStateType.Battle, state.State);
+			// The scene's view layers hold the level's buildings and the troop.
+			var root = ((UnityEngine.GameObject)site.contextView).transform;
+			Assert.Equal(Get<EntitySetModel>().EntityInstances.Count, root.Find("BuildingViewLayer").childCount);
+			Assert.Equal(1, root.Find("UnitViewLayer").childCount);
 
 			// The site's frames run the troop: it walks to a building and fires at it.
 			var entities = Get<jalnemex.strategy.ai.GameEntityService>();
@@ -195,8 +197,6 @@ namespace Game.Tests
 			var unit = new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome };
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(unit);
 			Get<Selection>().SelectedUnit = typeData.ID;
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToLoading);
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
 			Get<jalnemex.strategy.army.DeploySelectedArmyUnitSignal>().Dispatch(at);
 			player.Frames(5);
 			return unit;
@@ -207,7 +207,6 @@ namespace Game.Tests
 		{
 			for (int frame = 0; frame < 1200 && !done(); frame++)
 			{
-				Get<jalnemex.strategy.scene.site.FramePassedSignal>().Dispatch();
 				player.Frames(1, 0.1f);
 				System.Threading.Thread.Sleep(5);
 			}
@@ -283,7 +282,6 @@ namespace Game.Tests
 			player.Frames(130);
 			site = (MVCSContext)player.ContextOf("BattleSite");
 			Assert.NotNull(site);
-			Get<ExecuteBattleSiteStateTransitionSignal>().Dispatch(BattleSiteCommandType.ToPreparation);
 			Get<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
 			return defenderPath;
 		}

@@ -190,6 +190,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheScenesSecondsFinishAContractAndShowAFilledCollectorsBubble()
+		{
+			LoadBase();
+			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.GoldMine);
+			var mine = Get<EntityService>().GetSelectedInstance();
+			Get<ConfirmSelectedEntityPurchaseSignal>().Dispatch();
+			var contract = Assert.Single(Contracts(Get<ContractService>().GetBuildingContracts));
+			var bubbles = ((GameObject)context.contextView).transform.Find("CollectorDialogSetView");
+			int shown = bubbles.childCount;
+			Get<CollectorService>().GetCollectorModel(3).CollectionTimestamp = DateTime.Now.AddHours(-1);
+
+			// The contracts' clock passes the construction's end; the scene's SiteView ticks the seconds.
+			Get<ContractService>().CheatTimeSpan = TimeSpan.FromSeconds(contract.Duration + 1);
+			player.Frames(3, 1f);
+
+			Assert.Equal(EntityStateType.Idle, mine.EntityState);
+			Assert.True(bubbles.childCount > shown);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void ACollectorHandsItsProductionToTheStorages()
 		{
 			LoadBase();

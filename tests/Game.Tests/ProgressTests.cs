@@ -328,13 +328,13 @@ namespace Game.Tests
 			Assert.InRange(service.TimeLeftSeconds(timed), 58, 60);
 
 			// A second passes with time left: the contract keeps running.
-			Get<SecondPassedSignal>().Dispatch();
+			_player.Frames(1, 1f);
 			Assert.Equal(ContractState.Running, timed.State);
 
 			// Once the time is up the next second finishes it; a downgrade is not collected on its
 			// own, but when the player collects it.
 			service.CheatTimeSpan = TimeSpan.FromSeconds(61);
-			Get<SecondPassedSignal>().Dispatch();
+			_player.Frames(1, 1f);
 			Assert.Equal(ContractState.Finished, timed.State);
 			Assert.Empty(collected);
 			Get<ContractCollectSignal>().Dispatch(timed);

@@ -907,7 +907,7 @@ namespace Game.Tests
 			// Removing the shield ends it: at the next shield second the guard that follows a shield begins.
 			Click(info, "_removeButton");
 			Assert.True(shields.ShieldInstance.TimeLeft <= TimeSpan.Zero);
-			Get<jalnemex.strategy.shield.ShieldSecondPassedSignal>().Dispatch();
+			player.Frames(1, 1f);
 			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Guard, shields.ShieldInstance.ShieldStateType);
 			Assert.Equal("Guard Active", text("_headerText"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

@@ -82,13 +82,13 @@ namespace Game.Tests
 			BuyShield(ShieldType.OneDayShield);
 
 			shields.ShieldInstance.AvailabilityTimeStamp = DateTime.Now.AddSeconds(-1);
-			Get<ShieldSecondPassedSignal>().Dispatch();
+			player.Frames(1, 1f);
 
 			Assert.Equal(ShieldStateType.Guard, shields.ShieldInstance.ShieldStateType);
 			Assert.InRange(shields.ShieldInstance.TimeLeft.TotalMinutes, 58, 60);
 
 			shields.ShieldInstance.AvailabilityTimeStamp = DateTime.Now.AddSeconds(-1);
-			Get<ShieldSecondPassedSignal>().Dispatch();
+			player.Frames(1, 1f);
 
 			Assert.Equal(ShieldStateType.None, shields.ShieldInstance.ShieldStateType);
 			NoScriptFailed();

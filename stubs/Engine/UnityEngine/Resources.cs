@@ -2,8 +2,7 @@
 // assembly (tried with the extensions .txt, .json, .csv, .bytes, .xml, .yaml, then none); art is not rebuilt,
 // so a sprite is a blank placeholder named after its path and LoadAll of sprites finds none; a text the
 // host registered with AddText stands in for the file at its path.
-// A GameObject prefab is built from the prefab file at its path (<path>.prefab, see PrefabFile), or found if the
-// host registered it with AddPrefab.
+// A GameObject prefab is built from the prefab file at its path (<path>.prefab, see PrefabFile).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,16 +15,6 @@ namespace UnityEngine
 		private static readonly string[] TextExtensions = { ".txt", ".json", ".csv", ".bytes", ".xml", ".yaml", "" };
 		private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		private static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-
-		// Host hook: registers a GameObject as the prefab at path. It leaves the scene and the frame loop and is
-		// only copied by Instantiate.
-		public static void AddPrefab(string path, GameObject prefab)
-		{
-			prefab.transform.Detach();
-			prefab.isAsset = true;
-			EngineLoop.Retire(prefab);
-			prefabs[path] = prefab;
-		}
 
 		// Host hook: the text of the file at path, as the host's build would ship it.
 		public static void AddText(string path, string text)

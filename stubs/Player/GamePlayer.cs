@@ -314,9 +314,14 @@ public class GamePlayer
 		if (prefabTypes == null)
 		{
 			var names = new HashSet<string>();
-			foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.prefab", SearchOption.AllDirectories))
+			string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+			foreach (string file in Directory.GetFiles(resources, "*.prefab", SearchOption.AllDirectories))
 			{
-				ComponentNames(JsonDocument.Parse(File.ReadAllText(file)).RootElement, names);
+				// The scenes' own objects (scenes/<scene>/) are no prefabs that the game instantiates.
+				if (!file.StartsWith(Path.Combine(resources, "scenes")))
+				{
+					ComponentNames(JsonDocument.Parse(File.ReadAllText(file)).RootElement, names);
+				}
 			}
 			prefabTypes = new HashSet<Type>();
 			foreach (Type type in viewType.Assembly.GetTypes())

@@ -163,6 +163,7 @@ namespace Game.Tests
 			var effects = _player.LoadingRoot.GetComponent<UnityEngine.AudioSource>();
 			Assert.True(effects.isPlaying);
 			Assert.Equal(Get<SoundSetModel>().GetDescription(UISoundType.OpenClick).Volume, effects.volume);
+			Assert.Equal(Path.GetFileName(Get<SoundSetModel>().GetDescription(UISoundType.OpenClick).Path), effects.clip.name);
 
 			// Music on plays the home screen's ambience; off stops it, as effects off stops the effects.
 			Get<ChangeMusicSettingSignal>().Dispatch(true);

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: text assets are the files under the Resources folder next to the running
 // assembly (tried with the extensions .txt, .json, .csv, .bytes, .xml, .yaml, then none); art is not rebuilt,
-// so a sprite is a blank placeholder named after its path and LoadAll of sprites finds none; a text the
+// so a sprite (and a sound's clip) is a blank placeholder named after its path and LoadAll of sprites finds none; a text the
 // host registered with AddText stands in for the file at its path.
 // A GameObject prefab is built from the prefab file at its path (<path>.prefab, see PrefabFile).
 using System;
@@ -59,6 +59,10 @@ namespace UnityEngine
 			if (systemTypeInstance == typeof(Sprite))
 			{
 				return Cached("sprite:" + path, () => new Sprite { name = Path.GetFileName(path) });
+			}
+			if (systemTypeInstance == typeof(AudioClip))
+			{
+				return Cached("audio:" + path, () => new AudioClip { name = Path.GetFileName(path) });
 			}
 			return null;
 		}

@@ -46,9 +46,8 @@ namespace jalnemex.strategy.scene.touch
 			//there are touches
 			if (Input.touchCount > 0)
 			{
-				// This fires for every frame with touches, including ones over UI, and throws if
-				// nothing is subscribed.
-				TouchEvent.Invoke();
+				// This fires for every frame with touches, including ones over UI.
+				TouchEvent?.Invoke();
 				//test if we touched an UI
 				if (Input.GetTouch(0).phase == TouchPhase.Began)
 				{

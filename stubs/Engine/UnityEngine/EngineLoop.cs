@@ -57,6 +57,7 @@ namespace UnityEngine
 					DestroyNow(pending.Key);
 				}
 			}
+			Input.EndFrame();
 		}
 
 		// Clears every object and all engine state (time, scenes, loaded resources, log settings), for tests.
@@ -72,6 +73,7 @@ namespace UnityEngine
 			pendingOperations.Clear();
 			activationSuspended = 0;
 			Time.ResetTime();
+			Input.EndFrame();
 			SceneManager.ResetScenes();
 			Resources.ResetResources();
 			Debug.ResetLogger();

@@ -1,23 +1,31 @@
-// Stand-in for UnityEngine.Input: a device with no touches, no mouse buttons and no keys pressed.
+// Stand-in for UnityEngine.Input: a device with no mouse buttons and no keys pressed, whose touches are
+// those the host hands in for the next frame (Input.Touch), as a device's screen reports them.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Input
 	{
+		private static readonly List<Touch> frameTouches = new List<Touch>();
+
 		public static int touchCount
 		{
-			get { return 0; }
+			get { return frameTouches.Count; }
 		}
 
 		public static Touch[] touches
 		{
-			get { return new Touch[0]; }
+			get { return frameTouches.ToArray(); }
 		}
 
 		public static Touch GetTouch(int index)
 		{
-			throw new ArgumentException("Index out of bounds.");
+			if (index < 0 || index >= frameTouches.Count)
+			{
+				throw new ArgumentException("Index out of bounds.");
+			}
+			return frameTouches[index];
 		}
 
 		public static Vector3 mousePosition
@@ -35,5 +43,16 @@ namespace UnityEngine
 			return false;
 		}
 
+		// Host hook: the touches of the next frame (a finger down, moved or up at a screen point);
+		// EngineLoop.Frame clears them once that frame has run.
+		public static void Touch(params Touch[] frame)
+		{
+			frameTouches.AddRange(frame);
+		}
+
+		internal static void EndFrame()
+		{
+			frameTouches.Clear();
+		}
 	}
 }

@@ -504,7 +504,7 @@ namespace Game.Tests
 			_player = new GamePlayer(line => { });
 			_player.Run(300);
 			StartGame(NewFolder());
-			foreach (var currency in new[] { jalnemex.strategy.currency.CurrencyType.Gold, jalnemex.strategy.currency.CurrencyType.Water })
+			foreach (var currency in new[] { jalnemex.strategy.currency.CurrencyType.Gold, jalnemex.strategy.currency.CurrencyType.Water, jalnemex.strategy.currency.CurrencyType.Ruby })
 			{
 				Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[currency] = new jalnemex.strategy.currency.CurrencyMutableModel(currency, 100);
 			}

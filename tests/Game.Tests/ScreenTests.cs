@@ -1246,5 +1246,31 @@ namespace Game.Tests
 			Assert.DoesNotContain(UserInterfaceStateType.EntityUpgrade, Get<UIData>().ActivePopups);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		// --- Issue 25: the screens' own parts ---
+		[Fact]
+		public void TheHomeScreensTopBarShowsTheCurrenciesAndItsButtonsOpenTheItemShopOnRubiesShieldInfoAndVipHome()
+		{
+			StartGame();
+			var home = Opened("HomeSite", UserInterfaceStateType.Home).transform;
+			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold].Amount;
+			Assert.NotNull(home.Find("CurrencyPanel").GetComponent<CurrencyPanelMediator>());
+			Assert.Equal(gold.ToSpaceString(), home.Find("CurrencyPanel/Gold").GetComponent<CurrencyProgressView>().Amount.text);
+
+			Click(home, "CurrencyPanel/addOpalsButton");
+			player.Frames(2);
+			Assert.Equal(UserInterfaceStateType.ItemShop, Get<UIData>().CurrentPopup);
+			Assert.True(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform.Find("RubyPanel").gameObject.activeSelf);
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.ItemShop);
+
+			Click(home, "ShieldPanel/_shieldButton");
+			Assert.Equal(UserInterfaceStateType.ShieldInfo, Get<UIData>().CurrentPopup);
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.ShieldInfo);
+			Click(home, "VipStatus/vipButton");
+			Assert.Equal(UserInterfaceStateType.VipHome, Get<UIData>().CurrentPopup);
+			player.Frames(2);
+			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.VipHome));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -2,7 +2,7 @@
 // rebuilt: a prefab ships as a small JSON file, <path>.prefab under Resources, built here asleep, as an asset is.
 // A node is {"name", "active", "components": [type names], "fields": {field: value}, "children": [nodes]}; a
 // field's value is a node (a part named after the field, or the node's "name": a part already there by that name or
-// path is the one meant), a prefab path or the path of a part already built (a string, for a GameObject or
+// path is the one meant), a prefab path or the path of a part already built, from the node or a parent (a string, for a GameObject or
 // Component field), a list of those, a serializable struct or class whose fields are given so, or a plain value.
 // Then Fill gives every serialized field of the game's scripts that is still unset what a prefab would: a
 // GameObject or Component field a part named after it (filled in turn), a list or array an empty one.
@@ -144,7 +144,12 @@ namespace UnityEngine
 			}
 			if (value.ValueKind == JsonValueKind.String && (kind == typeof(GameObject) || typeof(Component).IsAssignableFrom(kind)))
 			{
-				var built = go.transform.Find(value.GetString());
+				// The path of a part already built, from the node or, failing that, from one of its parents.
+				Transform built = null;
+				for (var from = go.transform; built == null && from != null; from = from.parent)
+				{
+					built = from.Find(value.GetString());
+				}
 				if (built != null)
 				{
 					return Reference(built.gameObject, kind);

@@ -272,15 +272,16 @@ public class GamePlayer
 		var bindings = (IDictionary)typeof(strange.framework.impl.Binder).GetField("bindings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(context.mediationBinder);
 		foreach (Type viewType in new ArrayList(bindings.Keys))
 		{
-			if (FromPrefab(viewType))
-			{
-				continue;
-			}
-			// An object that needs more than a prefab's default parts ships as a prefab file under scenes/<scene>/.
+			// An object that needs more than a prefab's default parts ships as a prefab file under scenes/<scene>/,
+			// named after its view or as the file names it; a part of the user interface stands under UI/SafeArea.
 			var shipped = Resources.Load<GameObject>("scenes/" + scene + "/" + viewType.Name);
 			if (shipped != null)
 			{
-				UnityEngine.Object.Instantiate(shipped, root.transform).name = viewType.Name;
+				UnityEngine.Object.Instantiate(shipped, FromPrefab(viewType) ? root.transform.Find("UI/SafeArea") : root.transform).name = shipped.name;
+				continue;
+			}
+			if (FromPrefab(viewType))
+			{
 				continue;
 			}
 			var view = new GameObject(viewType.Name);

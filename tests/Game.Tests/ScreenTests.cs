@@ -1272,5 +1272,23 @@ namespace Game.Tests
 			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.VipHome));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void AnUpgradeThatTheStoragesCannotHoldShowsAnAlertInTheScenesAlerts()
+		{
+			StartGame();
+			var headquarters = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.Headquarters);
+			Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[headquarters].Level = 1;
+			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(headquarters);
+
+			// The next level costs 4 000 gold, more than the gold storages hold.
+			Click(MenuAction(EntityActionType.Upgrade, UserInterfaceStateType.EntityUpgrade), "upgradeButton");
+
+			var alerts = ((GameObject)Home.contextView).transform.Find("UI/SafeArea/Alerts");
+			var alert = Assert.Single(alerts.GetComponentsInChildren<AlertView>());
+			Assert.Equal("The storages can't hold that much", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
+			Assert.Null(Get<jalnemex.strategy.services.ContractService>().GetFirstContractForEntity(headquarters));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

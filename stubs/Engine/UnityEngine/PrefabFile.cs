@@ -29,6 +29,12 @@ namespace UnityEngine
 			root.isAsset = true;
 			using (var document = JsonDocument.Parse(json))
 			{
+				// A scene's own object may name itself; a prefab is named after its file.
+				JsonElement name;
+				if (document.RootElement.TryGetProperty("name", out name))
+				{
+					root.name = name.GetString();
+				}
 				BuildNode(root, document.RootElement);
 			}
 			return root;

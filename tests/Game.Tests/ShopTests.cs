@@ -305,5 +305,40 @@ namespace Game.Tests
 			Assert.Null(model.GetSpecialOffer("bundle1"));
 			NoScriptFailed();
 		}
+
+		private UnityEngine.Transform Screen(UserInterfaceStateType type) => ((UnityEngine.GameObject)context.contextView).transform.Find("UI/SafeArea/" + type);
+
+		private void Click(UnityEngine.Transform root, string path) => root.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+		[Fact]
+		public void TokensAreBoughtFromTheItemShopsSpeedUpTabAtOnceOrAboveTheThresholdOnceConfirmed()
+		{
+			StartGame();
+			Click(Screen(UserInterfaceStateType.Home), "SpeedUpInventoryButton");
+			player.Frames(2);
+			var shop = Screen(UserInterfaceStateType.ItemShop);
+			Click(shop, "SpeedUpTab");
+			player.Frames(2);
+
+			// A panel a token of the config, each with its name and price.
+			var tab = shop.Find("SpeedUpPanel");
+			Assert.NotNull(tab.GetComponent<StashSpeedUpInventoryMediator>());
+			Assert.Equal("1 minute", tab.Find("Token0/NameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal("60", tab.Find("Token2/PriceText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			var inventory = Get<SpeedUpTokenSetModel>().Inventory;
+			int hours = inventory[SpeedUpTokenType.Token3];
+
+			// Under the ruby threshold a token is bought at once; above it, once confirmed.
+			Click(tab, "Token0/BuyButton");
+			Assert.Equal(99, Amount(CurrencyType.Ruby));
+			Assert.Equal(11, inventory[SpeedUpTokenType.Token1]);
+			Click(tab, "Token2/BuyButton");
+			player.Frames(2);
+			Assert.Equal(99, Amount(CurrencyType.Ruby));
+			Click(Screen(UserInterfaceStateType.Confirmation), "confirmButton");
+			Assert.Equal(39, Amount(CurrencyType.Ruby));
+			Assert.Equal(hours + 1, inventory[SpeedUpTokenType.Token3]);
+			NoScriptFailed();
+		}
 	}
 }

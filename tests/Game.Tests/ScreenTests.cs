@@ -1290,5 +1290,30 @@ namespace Game.Tests
 			Assert.Null(Get<jalnemex.strategy.services.ContractService>().GetFirstContractForEntity(headquarters));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void TheLeaguesTopListShowsThePlayersThatTheServerRanksWithThePlayersOwnRowHighlighted()
+		{
+			// Another player's install, with more trophies.
+			StartGame();
+			Get<jalnemex.strategy.player.PlayerModel>().League.Trophies = 30;
+			Get<PlayerProfileModel>().Name = "Ace";
+			Get<jalnemex.strategy.http.HttpUpdatePlayerProfileSignal>().Dispatch();
+			player.Frames(2);
+			StartGame(player.Server);
+
+			Click(Opened("HomeSite", UserInterfaceStateType.Home).transform, "TrophiesButton");
+			player.Frames(3);
+
+			var rows = Opened("HomeSite", UserInterfaceStateType.MyLeague).transform.Find("TopPanel/TopList/Content");
+			Assert.Equal("1.", Text(rows, "Row0/Rank"));
+			Assert.Equal("Ace", Text(rows, "Row0/PlayerName"));
+			Assert.Equal("30", Text(rows, "Row0/CupsTotal"));
+			Assert.Equal("2.", Text(rows, "Row1/Rank"));
+			Assert.True(rows.Find("Row1/Highlight").gameObject.activeSelf);
+			Assert.False(rows.Find("Row0/Highlight").gameObject.activeSelf);
+			Assert.False(rows.Find("Row2").gameObject.activeSelf);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -254,8 +254,13 @@ namespace Game.Tests
 			StartGame();
 			Get<SpecialOffersService>().AddOffer(Offer("bundle1", "\"ValidUntil\":\"" + DateTime.UtcNow.AddHours(1).ToString("o") + "\",\"Offers\":{\"Gems\":50}"));
 
-			// As the offers window's BUY hands on the offer.
-			Get<SpecialOfferBuy>().Dispatch("bundle1");
+			// The offers' window opens once the session has lasted the config's delay (here none); its panel shows
+			// the offer and BUY hands it on.
+			Get<jalnemex.strategy.config.Config>().General.SpecialOffersFirstSessionDelay = 0;
+			player.Frames(3, 1f);
+			var offer = Screen(UserInterfaceStateType.SpecialOffers).Find("Group/Offer0");
+			Assert.Equal("Offer", offer.Find("PackName").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Click(offer, "BuyButton");
 			Assert.Contains(UserInterfaceStateType.SimpleLoading, Get<UIData>().ActivePopups);
 			player.Frames(5);
 

@@ -1315,5 +1315,27 @@ namespace Game.Tests
 			Assert.False(rows.Find("Row2").gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void TheSettingsSwitchesShowTheSavedValuesAndOnePressOnTheSideShownTurnsOne()
+		{
+			StartGame();
+			var settings = Get<jalnemex.strategy.settings.SettingsModel>();
+			Assert.False(settings.MusicEnabled);
+			Click(Opened("HomeSite", UserInterfaceStateType.Home).transform, "SettingsButton");
+			player.Frames(2);
+			var popup = Opened("HomeSite", UserInterfaceStateType.Settings).transform;
+			Func<string, bool> shows = path => popup.Find(path + "/Selected").gameObject.activeSelf;
+
+			// Music off, high definition on: each switch shows its side.
+			Assert.True(shows("MusicToggle/ToggleOff") && !shows("MusicToggle/ToggleOn"));
+			Assert.True(shows("HDToggle/ToggleOn") && !shows("HDToggle/ToggleOff"));
+
+			popup.Find("MusicToggle/ToggleOff").GetComponent<Toggle>().OnPointerClick(null);
+
+			Assert.True(settings.MusicEnabled);
+			Assert.True(shows("MusicToggle/ToggleOn") && !shows("MusicToggle/ToggleOff"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -271,6 +271,8 @@ namespace Game.Tests
 			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
+			// Enabled under the scene, its description panel shows the building's description.
+			Assert.Equal("Stores gold", info.Find("Description/entityDescriptionText").GetComponent<TextMeshProUGUI>().text);
 			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
 		}
@@ -1335,6 +1337,44 @@ namespace Game.Tests
 
 			Assert.True(settings.MusicEnabled);
 			Assert.True(shows("MusicToggle/ToggleOn") && !shows("MusicToggle/ToggleOff"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheTrainPanelsSpeedUpButtonSpendsATokenOnTheTrainingAndItsBoostButtonOffersToBoostTheTrainingCenter()
+		{
+			StartGame();
+			var train = OpenTrainingCenterWithTwoGunnersTrainedAndOneQueued().Find("TrainPanel");
+			var contracts = Get<jalnemex.strategy.services.ContractService>();
+			Assert.InRange(contracts.GetTroopContractsTime(), 1, 59);
+
+			// The queued training outlasts the free finish: its speed-up button opens the tokens for the troops.
+			Click(train, "SpeedUpArmyButton/button");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.SpeedUpTokenInventory).transform, "Panel0/SpeedUpButton");
+			// A minute's token finishes the gunner's shorter training.
+			Assert.Equal(0, contracts.GetTroopContractsTime());
+			Assert.Equal(9, Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]);
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.SpeedUpTokenInventory);
+
+			Click(train, "TrainBoostButton/_boostButton");
+			player.Frames(2);
+			Assert.Contains(UserInterfaceStateType.EntityBoost, Get<UIData>().ActivePopups);
+			Assert.Equal(61, Get<jalnemex.strategy.entity.boost.BoostService>().SelectedForBoost);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheBattleSelectionShowsTheStarsCollectedTowardsTheStarBonus()
+		{
+			StartGame();
+			Get<jalnemex.strategy.starBonus.IncreaseStarBonusStarCountSignal>().Dispatch(4);
+
+			Get<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+
+			var stars = Opened("HomeSite", UserInterfaceStateType.BattleSelection).transform.Find("MultiplayerView/WinBonus");
+			Assert.Equal(new[] { true, true, true, true, false }, new[] { 0, 1, 2, 3, 4 }.Select(i => stars.Find("Star" + i).gameObject.activeSelf));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

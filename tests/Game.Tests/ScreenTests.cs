@@ -1251,7 +1251,7 @@ namespace Game.Tests
 
 		// --- Issue 25: the screens' own parts ---
 		[Fact]
-		public void TheHomeScreensTopBarShowsTheCurrenciesAndItsButtonsOpenTheItemShopOnRubiesShieldInfoAndVipHome()
+		public void TheHomeScreensTopBarShowsTheCurrenciesAndItsButtonsOpenTheItemShopOnRubiesShieldInfoVipHomeAndTheResourceShop()
 		{
 			StartGame();
 			var home = Opened("HomeSite", UserInterfaceStateType.Home).transform;
@@ -1272,6 +1272,9 @@ namespace Game.Tests
 			Assert.Equal(UserInterfaceStateType.VipHome, Get<UIData>().CurrentPopup);
 			player.Frames(2);
 			Assert.NotNull(Opened("HomeSite", UserInterfaceStateType.VipHome));
+			Get<UIControllerNew>().Hide(UserInterfaceStateType.VipHome);
+			Click(home, "BuilderPanel/_addButton");
+			Assert.Equal(UserInterfaceStateType.ShopResource, Get<UIData>().CurrentPopup);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

@@ -357,6 +357,39 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
+		private UnityEngine.Transform HomeScreen(string path) => ((UnityEngine.GameObject)((MVCSContext)player.ContextOf("HomeSite")).contextView).transform.Find("UI/SafeArea/" + path);
+
+		private void Press(UnityEngine.Transform button)
+		{
+			button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+		}
+
+		[Fact]
+		public void TheBattleSelectionListsTheSinglePlayerLevelsAndTheAttackButtonStartsThePickedOne()
+		{
+			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			((MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			var levels = HomeScreen("BattleSelection/SinglePlayerView/Levels");
+			var cells = levels.GetComponentsInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>();
+			Assert.Equal(3, cells.Length);
+			// The last unlocked level, the first, is selected: its attack button shows; a locked level can't be picked.
+			Assert.True(cells[0].transform.Find("AttackButton").gameObject.activeSelf);
+			Assert.True(cells[1].transform.Find("SelectionLocked").gameObject.activeSelf);
+			Press(cells[1].transform);
+			Assert.False(cells[0].transform.Find("AttackButton").gameObject.activeSelf || cells[1].transform.Find("AttackButton").gameObject.activeSelf);
+			Press(cells[0].transform);
+			Assert.Equal(1, Main.injectionBinder.GetInstance<SinglePlayerBattleSetModel>().SelectedLevelID);
+
+			Press(cells[0].transform.Find("AttackButton"));
+			player.Frames(100);
+			site = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
+			Assert.NotNull(site);
+			Assert.Equal(new[] { 1, 2 }, Get<EntitySetModel>().EntityInstances.Keys);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
 		[Fact]
 		public void TheBattleLogKeepsTheLastTenDefencesAndReadsThemBack()
 		{

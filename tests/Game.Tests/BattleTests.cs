@@ -390,6 +390,81 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
+		/// <summary>Taps the battle ground at the tile: a finger down in one frame, up at the same screen point in the next.</summary>
+		private void Tap(Coordinate at)
+		{
+			var camera = ((UnityEngine.GameObject)site.contextView).GetComponentInChildren<jalnemex.strategy.scene.site.SiteView>()._camera;
+			var viewport = camera.WorldToViewportPoint(Get<jalnemex.strategy.scene.map.MapService>().GetPosition(at));
+			var point = new UnityEngine.Vector2(viewport.x * UnityEngine.Screen.width, viewport.y * UnityEngine.Screen.height);
+			UnityEngine.Input.Touch(new UnityEngine.Touch { position = point, phase = UnityEngine.TouchPhase.Began });
+			player.Frames(1);
+			UnityEngine.Input.Touch(new UnityEngine.Touch { position = point, phase = UnityEngine.TouchPhase.Ended });
+			player.Frames(2);
+		}
+
+		private int Gunners(MVCSContext context)
+		{
+			var units = new List<jalnemex.strategy.army.UnitRuntimeData>();
+			context.injectionBinder.GetInstance<UnitService>().GetUnitsByType(EntityType.Gunner, units);
+			return units.Count;
+		}
+
+		[Fact]
+		public void ATroopPickedFromTheTroopBarIsDroppedByATapOutsideTheRedAndTheEndScreenBringsTheLootHomeWithoutIt()
+		{
+			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var home = (MVCSContext)player.ContextOf("HomeSite");
+			// Two gunners trained at home.
+			var typeData = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 0 };
+			home.injectionBinder.GetInstance<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(typeData);
+			for (int i = 0; i < 2; i++)
+			{
+				home.injectionBinder.GetInstance<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(new jalnemex.strategy.army.UnitRuntimeData { EntityId = home.injectionBinder.GetInstance<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = typeData.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome });
+			}
+			// The home site saves its data every second.
+			player.Frames(40);
+			var gold = Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold);
+			int goldBefore = gold.Amount;
+			home.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			Press(HomeScreen("BattleSelection/SinglePlayerView/Levels").GetComponentInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>().transform.Find("AttackButton"));
+			player.Frames(100);
+			site = (MVCSContext)player.ContextOf("SinglePlayerBattleSite");
+			var screen = ((UnityEngine.GameObject)site.contextView).transform.Find("UI/SafeArea/SinglePlayerBattle");
+
+			// The troop bar shows the gunners; its panel picks them.
+			var panel = screen.Find("BattleUnits/Content/UnitPanel1");
+			Assert.Equal("x2", panel.Find("_countText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Get<Selection>().SelectedUnit = 0;
+			Press(panel.Find("_button"));
+			Assert.Equal(typeData.ID, Get<Selection>().SelectedUnit);
+			// A tap on the headquarters' tile is in the red: nothing spawns; one outside drops a gunner.
+			Tap(new Coordinate(10, 10));
+			Assert.Equal(BattleSiteStateType.Preparation, Get<BattleSiteStateModel>().State);
+			Tap(new Coordinate(1, 1));
+			Assert.Equal(BattleSiteStateType.Battle, Get<BattleSiteStateModel>().State);
+			Assert.Equal("x1", panel.Find("_countText").GetComponent<TMPro.TextMeshProUGUI>().text);
+
+			// The gold storage's loot counts up on the player's own gold.
+			Damage(2, 1f);
+			player.Frames(15, 0.1f);
+			Assert.Equal((goldBefore + 500).ToString(), screen.Find("BattleCurrencyPanel/Gold/Amount").GetComponent<TMPro.TextMeshProUGUI>().text.Replace(" ", ""));
+			Damage(1, 1f);
+			TickUntil(() => Get<BattleSiteStateModel>().State == BattleSiteStateType.BattleEnd);
+			Assert.Equal(500, Get<BattleModel>().EarnedResources[CurrencyType.Gold]);
+			Assert.Equal(BattleSiteStateType.BattleEnd, Get<BattleSiteStateModel>().State);
+			player.Frames(2);
+			var end = ((UnityEngine.GameObject)site.contextView).transform.Find("UI/SafeArea/BattleEnd");
+			Press(end.Find("ReturnButton"));
+			player.Frames(200);
+
+			home = (MVCSContext)player.ContextOf("HomeSite");
+			Assert.NotNull(home);
+			Assert.Equal(goldBefore + 500, gold.Amount);
+			Assert.Equal(1, Gunners(home));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
 		[Fact]
 		public void TheBattleLogKeepsTheLastTenDefencesAndReadsThemBack()
 		{

@@ -7,8 +7,8 @@ using UnityEngine;
 namespace jalnemex.strategy.scene.battlesite
 {
     /// <summary>
-    /// Switches the UI to the battle-end screen when that state is entered, logs the attack and,
-    /// after a multiplayer battle, queues its result for the server; other states are ignored.
+    /// Switches the UI to the battle-end screen when that state is entered, logs the attack, saves
+    /// the data and, after a multiplayer battle, queues its result for the server; other states are ignored.
     /// </summary>
     public class HandleBattleSiteStateEnteredCommand : Command
     {
@@ -27,6 +27,9 @@ namespace jalnemex.strategy.scene.battlesite
         [Inject]
         public HttpService HttpService { get; set; }
 
+        [Inject]
+        public jalnemex.strategy.services.FakeData FakeData { get; set; }
+
         public override void Execute()
         {
             if (BattleSiteStateType == BattleSiteStateType.BattleEnd)
@@ -34,6 +37,8 @@ namespace jalnemex.strategy.scene.battlesite
                 Debug.Log("END BATTLE");
                 UIController.Switch(UserInterfaceStateType.BattleEnd);
                 CreateAttackLogSignal.Dispatch();
+                // The troops deployed are saved as attacking, so the home site's load drops them.
+                FakeData.SaveData();
                 if (BattleModel.IsMultiplayerBattle)
                     HttpService.Request("battle_result");
             }

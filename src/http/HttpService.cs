@@ -272,6 +272,8 @@ namespace jalnemex.strategy.http
         private void HandleHandshakingDone()
         {
             HttpModel.State = HttpState.Connected;
+            // The raids on this base since the last start come with the first update.
+            Request("get_defences");
             Start();
             HttpHandshakingDone.Dispatch();
         }

@@ -341,10 +341,10 @@ namespace Game.Tests
 			var logs = Main.injectionBinder.GetInstance<jalnemex.strategy.battleLog.BattleLogSetModel>();
 			var gold = Main.injectionBinder.GetInstance<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold);
 			int goldBefore = gold.Amount;
-			// As the shield controller asks after a shield change, and the regained focus applies the raids due.
-			Main.injectionBinder.GetInstance<RequestGetDefensesSignal>().Dispatch();
+			// The start asks for the raids with its first update; the regained focus applies them.
 			player.Frames(40, 1f);
-			Main.injectionBinder.GetInstance<LoadEnemyRaidSignal>().Dispatch();
+			UnityEngine.EngineLoop.SendApplicationFocus(false);
+			UnityEngine.EngineLoop.SendApplicationFocus(true);
 
 			var raid = logs.DefenseLogs.Last();
 			Assert.True(raid.Victory);

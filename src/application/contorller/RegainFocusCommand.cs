@@ -20,6 +20,9 @@ namespace jalnemex.strategy.application.contorller
 		[Inject]
 		public LoadEnemyRaidSignal LoadEnemyRaidSignal{ get; set; }
 
+		[Inject]
+		public jalnemex.strategy.http.RequestGetDefensesSignal RequestGetDefensesSignal{ get; set; }
+
         public override void Execute()
         {
             // Seconds since WaitFocusCommand stamped FocusLost; e.g. a 10-minute blur gives 600.
@@ -29,8 +32,10 @@ namespace jalnemex.strategy.application.contorller
             {
             }
 
-			// Runs on every regain, whatever the blur length.
+			// Runs on every regain, whatever the blur length: the raids fetched so far are applied,
+			// and those since are asked for.
 			LoadEnemyRaidSignal.Dispatch();
+			RequestGetDefensesSignal.Dispatch();
         }
     }
 }

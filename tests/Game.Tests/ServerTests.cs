@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using jalnemex.core.repositories;
 using jalnemex.strategy.alliance;
 using jalnemex.strategy.army;
@@ -355,6 +356,51 @@ namespace Game.Tests
 			Assert.Equal("test-message", chat.LocalMessages[chat.LocalMessages.Count - 1].Text);
 			Assert.Equal("hi all", chat.GlobalMessages[chat.GlobalMessages.Count - 1].Text);
 			Assert.Equal(Get<PlayerProfileModel>().ID, chat.GlobalMessages[chat.GlobalMessages.Count - 1].Id);
+		}
+			private UnityEngine.Transform HomeScreen(string path) => ((UnityEngine.GameObject)((strange.extensions.context.impl.MVCSContext)player.ContextOf("HomeSite")).contextView).transform.Find("UI/SafeArea/" + path);
+
+		private void Press(UnityEngine.Transform button)
+		{
+			button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+		}
+
+		/// <summary>Starts another install, a player of its own, against this player's server.</summary>
+		private string StartAnotherInstall()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add, player.Server);
+			player.Run(300);
+			main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+			return Get<PlayerProfileModel>().ID;
+		}
+
+		[Fact]
+		public void AShieldBoughtInTheShopReachesTheServerAndKeepsThePlayerOutOfAnotherInstallsMatchmaking()
+		{
+			StartGame();
+			// The first update has told the server of no shield.
+			player.Frames(40, 1f);
+			var home = (strange.extensions.context.impl.MVCSContext)player.ContextOf("HomeSite");
+			home.injectionBinder.GetInstance<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.ShopShield);
+			player.Frames(2);
+			var card = HomeScreen("ShopShield").GetComponentsInChildren<ShopShieldButton>().Single(button => button.Type == jalnemex.strategy.shield.ShieldType.OneWeekShield);
+			Press(card.transform.Find("_purchaseButton"));
+			Press(HomeScreen("Confirmation/confirmButton"));
+			Assert.True(Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance.TimeLeft > TimeSpan.FromDays(6));
+			// The purchase goes to the server, the shield's time with the next update's defences.
+			player.Frames(40, 1f);
+
+			// Of the two other players, the one without a shield is found, though the shielded one is older.
+			string unshielded = StartAnotherInstall();
+			StartAnotherInstall();
+			((strange.extensions.context.impl.MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			Press(HomeScreen("BattleSelection/MultiplayerView/FindMatchButton"));
+			player.Frames(130);
+			Assert.NotNull(player.ContextOf("BattleSite"));
+			Assert.Equal(unshielded, Get<jalnemex.strategy.multiplayer.MultiplayerModel>().BattleEntry.opponentID);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}
 }

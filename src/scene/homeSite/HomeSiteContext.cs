@@ -620,8 +620,9 @@ namespace jalnemex.strategy.scene.homesite
 			commandBinder.Bind<jalnemex.strategy.purchases.controller.FinishArmyTroopsPuchaseConfirmedSignal> ().To<jalnemex.strategy.entity.trainingCenter.FinishTrainTroopsCommand>();
 
 			injectionBinder.Bind<jalnemex.strategy.purchases.controller.ShieldPuchaseConfirmedSignal> ().ToSingleton().CrossContext();
-			// The purchased shield is added before its purchase model is recorded.
-			commandBinder.Bind<jalnemex.strategy.purchases.controller.ShieldPuchaseConfirmedSignal> ().InSequence().To<jalnemex.strategy.shield.AddPurchasedShieldCommand>().To<jalnemex.strategy.shield.AddShieldPurchaseModelCommand>();
+			// The purchased shield is added before its purchase model is recorded; then the server hears of
+			// the purchase and, with the defences asked next, of the shield's time.
+			commandBinder.Bind<jalnemex.strategy.purchases.controller.ShieldPuchaseConfirmedSignal> ().InSequence().To<jalnemex.strategy.shield.AddPurchasedShieldCommand>().To<jalnemex.strategy.shield.AddShieldPurchaseModelCommand>().To<jalnemex.strategy.http.HttpBuyShieldCommand>().To<jalnemex.strategy.http.RequestGetDefensesCommand>();
 
 			injectionBinder.Bind<jalnemex.strategy.entity.obstacle.ObstacleRemovalCanceledSignal> ().ToSingleton ();
 				

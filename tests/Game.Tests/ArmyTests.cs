@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using jalnemex.core.repositories;
 using jalnemex.strategy.army;
 using jalnemex.strategy.army.controller;
@@ -110,6 +111,38 @@ namespace Game.Tests
 			Assert.Equal(2, units.Count);
 			Assert.All(units, unit => Assert.Equal(1, unit.HomeBuilding));
 			Assert.Equal(8, Get<UnitService>().GetAvailableHousingSpace());
+		}
+
+		[Fact]
+		public void AQueueOfTroopsLeftForItsWholeTimeIsAllTrainedAndMovesIntoTheCampsAsFarAsTheirRoomAllows()
+		{
+			Start();
+			Unlock(EntityType.Gunner);
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+			// Twelve presses of the gunner's button on the training center's screen; the camp has room for ten.
+			var button = ((UnityEngine.GameObject)homeSite.contextView).transform.Find("UI/SafeArea/TrainingCenter/TrainPanel/Troop0/_repeatableTroopClickButton").GetComponent<RepeatableClickButton>();
+			for (int i = 0; i < 12; i++)
+			{
+				button.OnPointerDown(null);
+				button.OnPointerUp(null);
+			}
+			player.Frames(2, 1f);
+			var contracts = new List<Contract>();
+			Get<ContractService>().GetTroopContracts(contracts);
+			Assert.Equal(12, contracts.Count);
+
+			// The game is away for the whole queue's time.
+			Get<ContractService>().CheatTimeSpan = TimeSpan.FromSeconds(contracts.Sum(contract => contract.Duration) + 1);
+			player.Frames(2, 1f);
+
+			var units = new List<UnitRuntimeData>();
+			Get<UnitService>().GetUnitsByType(EntityType.Gunner, units);
+			Assert.Equal(10, units.Count);
+			contracts.Clear();
+			Get<ContractService>().GetTroopContracts(contracts);
+			Assert.Equal(2, contracts.Count);
+			Assert.All(contracts, contract => Assert.Equal(ContractState.Finished, contract.State));
 		}
 
 		[Fact]

@@ -65,12 +65,22 @@ namespace jalnemex.strategy.contracts.controller
         }
 
         /// <summary>
-        /// The timer runs from now for the contract's Duration.
+        /// The end of the last troop contract whose time ran out: the next queued one starts there.
+        /// </summary>
+        private System.DateTime troopTimeRanOut;
+
+        /// <summary>
+        /// The timer runs from now for the contract's Duration; a troop queued before the one ahead
+        /// of it ran out starts where that one ended, so time away trains the whole queue.
         /// </summary>
         private void LaunchContract(Contract contract)
         {
             contract.State = ContractState.Running;
             contract.StartTime = ContractService.DateTimeNow();
+            if (contract.Type == ContractType.TroopTraining && troopTimeRanOut > contract.Created && troopTimeRanOut < contract.StartTime)
+            {
+                contract.StartTime = troopTimeRanOut;
+            }
             contract.EndTime = contract.StartTime.AddSeconds(contract.Duration);
 
             ContractLaunchedSignal.Dispatch(contract);
@@ -106,6 +116,10 @@ namespace jalnemex.strategy.contracts.controller
                 var contract = contracts[i];
                 if (contract.State == ContractState.Running && ContractService.TimeLeftSeconds(contract) <= 0)
                 {
+                    if (contract.Type == ContractType.TroopTraining)
+                    {
+                        troopTimeRanOut = contract.EndTime;
+                    }
                     FinishContract(contract);
                 }
                 else if (contract.State == ContractState.Finished && ContractService.CanAutoCollect(contract))
@@ -148,6 +162,11 @@ namespace jalnemex.strategy.contracts.controller
             if (next != null)
             {
                 ContractLaunchSignal.Dispatch(next);
+                // One whose time has run out too finishes at once, and the next starts.
+                if (ContractService.TimeLeftSeconds(next) <= 0)
+                {
+                    UpdateContracts();
+                }
             }
         }
 

@@ -56,6 +56,25 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed") || line.Contains("Exception"));
 		}
 
+		/// <summary>The screen point of a map tile's centre (coordinates, footprint size), through the site camera.</summary>
+		private Vector2 ScreenPoint(Vector2 coordinates, int size = 1)
+		{
+			var camera = ((GameObject)context.contextView).transform.Find("Camera").GetComponent<Camera>();
+			var viewport = camera.WorldToViewportPoint(Get<MapService>().GetCenterPosition(coordinates, size));
+			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+		}
+
+		private Vector2 ScreenPointOf(int entityID) { return ScreenPoint(Entity(entityID).Coordinates, Get<EntityService>().GetViewSize(entityID)); }
+
+		/// <summary>A finger down at a screen point in one frame and up in the next, read by the scene's touch handler.</summary>
+		private void Tap(Vector2 point)
+		{
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Began });
+			player.Frames(1);
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Ended });
+			player.Frames(1);
+		}
+
 		[Fact]
 		public void TheBaseLoadsTheDefaultLayoutWithItsMapCollectorsStoragesAndViews()
 		{
@@ -93,6 +112,48 @@ namespace Game.Tests
 			Get<DownHomeSitePointerSignal>().Dispatch(tap);
 			Get<UpHomeSitePointerSignal>().Dispatch(tap);
 
+			Assert.False(Get<EntityService>().IsAnySelected());
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ATapOnABuildingOpensItsMenuAndATapOnTheGroundClosesIt()
+		{
+			LoadBase();
+
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+
+			var menu = ((GameObject)context.contextView).transform.Find("UI/SafeArea/EntityMenu");
+			Assert.Equal(4, Get<EntitySetModel>().SelectedEntityID);
+			Assert.True(menu.gameObject.activeSelf);
+			Assert.StartsWith("Gold Storage", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal(1f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+
+			Tap(ScreenPoint(new Vector2(30, 30)));
+			player.Frames(30);
+
+			Assert.False(Get<EntityService>().IsAnySelected());
+			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void APointerClickOnTheHomeScreenSelectsTheBuildingUnderItAndAClickOnTheGroundClearsIt()
+		{
+			LoadBase();
+			var mouse = ((GameObject)context.contextView).transform.Find("UI/SafeArea/Home").GetComponentInChildren<jalnemex.strategy.scene.userInterface.MouseHandler>();
+			Action<Vector2> click = point =>
+			{
+				var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = point, pressPosition = point };
+				mouse.OnPointerDown(pointer);
+				mouse.OnPointerUp(pointer);
+			};
+
+			click(ScreenPointOf(4));
+			Assert.Equal(4, Get<EntitySetModel>().SelectedEntityID);
+
+			click(ScreenPoint(new Vector2(30, 30)));
 			Assert.False(Get<EntityService>().IsAnySelected());
 			AssertNoFailures();
 		}

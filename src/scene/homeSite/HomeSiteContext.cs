@@ -747,6 +747,9 @@ namespace jalnemex.strategy.scene.homesite
 			commandBinder.Bind<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionSignal> ().To<jalnemex.strategy.scene.userInterface.PerformEntityMenuActionCommand> ();
 			// Once the last popup closes, the menu of the entity still selected opens again.
 			commandBinder.Bind<jalnemex.strategy.scene.userInterface.PopupSwitchedSignal> ().To<jalnemex.strategy.scene.userInterface.OpenSuspendesPopupsCommand> ();
+			// A selection opens the entity menu; a construction started refreshes it.
+			commandBinder.Bind<jalnemex.strategy.entity.EntitySelectedSignal> ().To<jalnemex.strategy.scene.userInterface.OpenEntityMenuCommand> ();
+			commandBinder.Bind<jalnemex.strategy.scene.userInterface.RefreshEntityMenuSignal> ().To<jalnemex.strategy.scene.userInterface.RefreshEntityMenuCommand> ();
 
 			mediationBinder.Bind<jalnemex.strategy.scene.userInterface.CancelObstacleRemovalView> ().To<jalnemex.strategy.scene.userInterface.CancelObstacleRemovalMediator> ();
 

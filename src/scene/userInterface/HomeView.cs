@@ -129,18 +129,17 @@ namespace jalnemex.strategy.scene.userInterface
 		}
 
 		/// <summary>
-		/// Forwards an up event through DownedPointer, and HandlePointerDowned forwards through
-		/// UppedPointer; listeners receive the swapped event. These events are raised without null
-		/// checks, so each needs a subscriber.
+		/// Forwards an up event through UppedPointer and a down event through DownedPointer. These
+		/// events are raised without null checks, so each needs a subscriber.
 		/// </summary>
 		private void HandlePointerUpped(PointerEventData eventData)
 		{
-			DownedPointer(eventData);
+			UppedPointer(eventData);
 		}
 
 		private void HandlePointerDowned(PointerEventData eventData)
 		{
-			UppedPointer(eventData);
+			DownedPointer(eventData);
 		}
 
 		private void HandlePointerDragged(PointerEventData eventData)

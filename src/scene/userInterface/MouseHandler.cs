@@ -14,18 +14,22 @@ namespace jalnemex.strategy.scene.userInterface
 
         public void OnPointerDown(PointerEventData eventData)
         {
+            DownedPointer?.Invoke(eventData);
         }
 
         public void OnPointerUp(PointerEventData eventData)
         {
+            UppedPointer?.Invoke(eventData);
         }
 
         public void OnDrag(PointerEventData eventData)
         {
+            DraggedPointer?.Invoke(eventData);
         }
 
         public void OnScroll(PointerEventData eventData)
         {
+            ScrolledWheel?.Invoke(eventData);
         }
     }
 }

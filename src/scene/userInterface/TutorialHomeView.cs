@@ -68,12 +68,12 @@ namespace jalnemex.strategy.scene.userInterface
 		/// </summary>
 		private void HandlePointerUpped(PointerEventData eventData)
 		{
-			DownedPointer(eventData);
+			UppedPointer(eventData);
 		}
 
 		private void HandlePointerDowned(PointerEventData eventData)
 		{
-			UppedPointer(eventData);
+			DownedPointer(eventData);
 		}
 
 		private void HandlePointerDragged(PointerEventData eventData)

@@ -22,7 +22,7 @@ public class Selection
     public CurrencyType SelectedStashCurrency;
     public int SelectedStashValue;
     public ItemShopTabType SelectedItemTab;
-    public MissionTabType SelectedQuestTab;
+    public MissionTabType SelectedQuestTab = MissionTabType.BaseQuests;
     public AccountInfoType AccountInfoType;
     public BuilderWorkType SelectedBuilderWork;
     public ConfirmationData SelectedConfirmationData;

@@ -420,6 +420,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APurchaseCanceledOnThePlacementCanvasKeepsTheStoragesTheirCapacityAndTheUpgradePopup()
+		{
+			LoadBase();
+			var root = ((GameObject)context.contextView).transform;
+			int storages = Get<StorageSetModel>().Instances.Count;
+
+			// The home screen's shop, its resources, the water pump's card; then the placement's cancel.
+			root.Find("UI/SafeArea/Home/shopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopMenu/ResourcesButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopResource/buttonContainer").GetChild(3).Find("Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.Equal(EntityType.WaterPump, Get<EntityService>().GetSelectedInstance().Type);
+			root.GetComponentInChildren<jalnemex.strategy.scene.site.EntityPlacementCanvasView>().transform.Find("_cancelButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(storages, Get<StorageSetModel>().Instances.Count);
+			Assert.Equal(1000 + 1500, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
+			// The gold storage's menu opens its upgrade popup.
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			root.Find("UI/SafeArea/EntityMenu/_buttonContainer").GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			Assert.Equal(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.EntityUpgrade, Get<jalnemex.strategy.scene.userInterface.UIData>().CurrentPopup);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void AMovedBuildingTakesItsNewPlaceOnlyOnFreeTiles()
 		{
 			LoadBase();

@@ -405,6 +405,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMissionsOpenOnTheBaseQuestsTab()
+		{
+			StartGame();
+			var root = ((UnityEngine.GameObject)_home.contextView).transform;
+
+			root.Find("UI/SafeArea/Home/MissionsButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			_player.Frames(2);
+
+			var missions = root.Find("UI/SafeArea/Missions").GetComponent<jalnemex.strategy.scene.userInterface.MissionsView>();
+			Assert.Equal(jalnemex.strategy.scene.userInterface.MissionTabType.BaseQuests, missions.TabType);
+			Assert.True(missions.Content.transform.childCount > 0);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void TheBoostQuestCompletesWhenAGoldMineIsBoosted()
 		{
 			StartGame();

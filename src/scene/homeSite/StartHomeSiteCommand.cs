@@ -172,6 +172,8 @@ namespace jalnemex.strategy.scene.homesite
                     ListPool<CurrencyType>.Free(ref storageCurrencies);
                 }
             }
+            // The storages made here are kept: a later discard (a cancelled purchase) drops only what came after.
+            StorageSetModel.FlushBuffer();
 
             TimeConversionSetModel.Initialize();
 

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using jalnemex.strategy.config;
 using jalnemex.strategy.scene.main;
+using jalnemex.strategy.scene.userInterface;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -39,6 +42,25 @@ namespace Game.Tests
 
 			Assert.Equal(new[] { "MainContext", "HomeSiteContext" }, second.StartedContexts);
 			Assert.Equal(id, ProfileOf(second).ID);
+		}
+
+		[Fact]
+		public void MusicThatTheSettingsKeepOnPlaysTheHomeAmbienceAfterARestart()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var first = new GamePlayer(line => { });
+			first.Run(300);
+			var home = ((GameObject)((strange.extensions.context.impl.MVCSContext)first.ContextOf("HomeSite")).contextView).transform;
+			home.Find("UI/SafeArea/Home/SettingsButton").GetComponent<Button>().onClick.Invoke();
+			first.Frames(2);
+			// The settings popup's music switch turned on.
+			home.Find("UI/SafeArea/Settings").GetComponent<SettingsMediator>().HandleMusicToggle(true);
+			first.Server.Stop();
+
+			var second = new GamePlayer(line => { });
+			second.Run(300);
+
+			Assert.Contains(second.LoadingRoot.GetComponentsInChildren<AudioSource>(), source => source.isPlaying && source.clip.name == "Home");
 		}
 
 		private static PlayerProfileModel ProfileOf(GamePlayer player)

@@ -1,4 +1,5 @@
 using jalnemex.strategy.missions;
+using jalnemex.strategy.sound;
 using strange.extensions.command.impl;
 
 namespace jalnemex.strategy.scene.userInterface
@@ -15,6 +16,9 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject]
         public Tutorial Tutorial { get; set; }
 
+        [Inject]
+        public ChangeAmbienceSignal ChangeAmbienceSignal { get; set; }
+
         public override void Execute()
         {
             if (Tutorial.Active)
@@ -25,6 +29,8 @@ namespace jalnemex.strategy.scene.userInterface
             {
                 UIControllerNew.Switch(UserInterfaceStateType.Home);
             }
+            // The first screen's ambience plays once it is shown.
+            ChangeAmbienceSignal.Dispatch();
         }
     }
 }

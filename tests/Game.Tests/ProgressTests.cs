@@ -471,6 +471,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ANewPlayerNamesItselfInTheTutorialAndFinishesIt()
+		{
+			StartGame(tutorial: true);
+			var popups = ((UnityEngine.GameObject)_home.contextView).transform.Find("UI/SafeArea");
+			Action clickDialog = () =>
+			{
+				popups.Find("CharacterDialog").GetComponent<jalnemex.strategy.scene.userInterface.CharacterDialogView>().BackgroundButton.onClick.Invoke();
+				_player.Frames(2);
+			};
+
+			// The welcome's two lines, then the name popup of the tutorial's Name task.
+			clickDialog();
+			clickDialog();
+			var name = popups.Find("PlayerName").GetComponent<jalnemex.strategy.scene.userInterface.PlayerNameView>();
+			name.NameInput.text = "Ayla";
+			name.ConfirmButton.onClick.Invoke();
+			_player.Frames(2);
+			Assert.Equal("Ayla", Get<PlayerProfileModel>().Name);
+			clickDialog();
+
+			Assert.False(Get<Tutorial>().Active);
+			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void DailyExplorationsAreStartedFinishedAndCollectedAndTheDailyResetGeneratesNewOnes()
 		{
 			StartGame();

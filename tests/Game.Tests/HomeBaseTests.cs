@@ -139,6 +139,28 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APurchaseConfirmedOnThePlacementCanvasOpensTheNewBuildingsMenu()
+		{
+			LoadBase();
+			var root = ((GameObject)context.contextView).transform;
+
+			// The home screen's shop, its resources, the gold mine's card; then the placement's confirm.
+			root.Find("UI/SafeArea/Home/shopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopMenu/ResourcesButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopResource/buttonContainer").GetChild(1).Find("Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			root.GetComponentInChildren<jalnemex.strategy.scene.site.EntityPlacementCanvasView>().transform.Find("_confirmButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(30);
+
+			Assert.Equal(EntityStateType.Building, Get<EntityService>().GetSelectedInstance().EntityState);
+			var menu = root.Find("UI/SafeArea/EntityMenu");
+			Assert.StartsWith("Gold Mine", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal(1f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void APointerClickOnTheHomeScreenSelectsTheBuildingUnderItAndAClickOnTheGroundClearsIt()
 		{
 			LoadBase();

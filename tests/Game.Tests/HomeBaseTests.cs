@@ -56,6 +56,25 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed") || line.Contains("Exception"));
 		}
 
+		/// <summary>The screen point of a map tile's centre (coordinates, footprint size), through the site camera.</summary>
+		private Vector2 ScreenPoint(Vector2 coordinates, int size = 1)
+		{
+			var camera = ((GameObject)context.contextView).transform.Find("Camera").GetComponent<Camera>();
+			var viewport = camera.WorldToViewportPoint(Get<MapService>().GetCenterPosition(coordinates, size));
+			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+		}
+
+		private Vector2 ScreenPointOf(int entityID) { return ScreenPoint(Entity(entityID).Coordinates, Get<EntityService>().GetViewSize(entityID)); }
+
+		/// <summary>A finger down at a screen point in one frame and up in the next, read by the scene's touch handler.</summary>
+		private void Tap(Vector2 point)
+		{
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Began });
+			player.Frames(1);
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Ended });
+			player.Frames(1);
+		}
+
 		[Fact]
 		public void TheBaseLoadsTheDefaultLayoutWithItsMapCollectorsStoragesAndViews()
 		{
@@ -93,6 +112,70 @@ namespace Game.Tests
 			Get<DownHomeSitePointerSignal>().Dispatch(tap);
 			Get<UpHomeSitePointerSignal>().Dispatch(tap);
 
+			Assert.False(Get<EntityService>().IsAnySelected());
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void ATapOnABuildingOpensItsMenuAndATapOnTheGroundClosesIt()
+		{
+			LoadBase();
+
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+
+			var menu = ((GameObject)context.contextView).transform.Find("UI/SafeArea/EntityMenu");
+			Assert.Equal(4, Get<EntitySetModel>().SelectedEntityID);
+			Assert.True(menu.gameObject.activeSelf);
+			Assert.StartsWith("Gold Storage", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal(1f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+
+			Tap(ScreenPoint(new Vector2(30, 30)));
+			player.Frames(30);
+
+			Assert.False(Get<EntityService>().IsAnySelected());
+			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void APurchaseConfirmedOnThePlacementCanvasOpensTheNewBuildingsMenu()
+		{
+			LoadBase();
+			var root = ((GameObject)context.contextView).transform;
+
+			// The home screen's shop, its resources, the gold mine's card; then the placement's confirm.
+			root.Find("UI/SafeArea/Home/shopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopMenu/ResourcesButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopResource/buttonContainer").GetChild(1).Find("Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			root.GetComponentInChildren<jalnemex.strategy.scene.site.EntityPlacementCanvasView>().transform.Find("_confirmButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(30);
+
+			Assert.Equal(EntityStateType.Building, Get<EntityService>().GetSelectedInstance().EntityState);
+			var menu = root.Find("UI/SafeArea/EntityMenu");
+			Assert.StartsWith("Gold Mine", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal(1f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void APointerClickOnTheHomeScreenSelectsTheBuildingUnderItAndAClickOnTheGroundClearsIt()
+		{
+			LoadBase();
+			var mouse = ((GameObject)context.contextView).transform.Find("UI/SafeArea/Home").GetComponentInChildren<jalnemex.strategy.scene.userInterface.MouseHandler>();
+			Action<Vector2> click = point =>
+			{
+				var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = point, pressPosition = point };
+				mouse.OnPointerDown(pointer);
+				mouse.OnPointerUp(pointer);
+			};
+
+			click(ScreenPointOf(4));
+			Assert.Equal(4, Get<EntitySetModel>().SelectedEntityID);
+
+			click(ScreenPoint(new Vector2(30, 30)));
 			Assert.False(Get<EntityService>().IsAnySelected());
 			AssertNoFailures();
 		}
@@ -355,6 +438,34 @@ namespace Game.Tests
 			// One water storage stands already, and the headquarters' level 0 allows one.
 			Get<BeginEntityPurchaseSignal>().Dispatch(EntityType.WaterStorage);
 			Assert.Equal(10, Get<EntitySetModel>().EntityInstances.Count);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void APurchaseCanceledOnThePlacementCanvasKeepsTheStoragesTheirCapacityAndTheUpgradePopup()
+		{
+			LoadBase();
+			var root = ((GameObject)context.contextView).transform;
+			int storages = Get<StorageSetModel>().Instances.Count;
+
+			// The home screen's shop, its resources, the water pump's card; then the placement's cancel.
+			root.Find("UI/SafeArea/Home/shopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopMenu/ResourcesButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			root.Find("UI/SafeArea/ShopResource/buttonContainer").GetChild(3).Find("Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.Equal(EntityType.WaterPump, Get<EntityService>().GetSelectedInstance().Type);
+			root.GetComponentInChildren<jalnemex.strategy.scene.site.EntityPlacementCanvasView>().transform.Find("_cancelButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(storages, Get<StorageSetModel>().Instances.Count);
+			Assert.Equal(1000 + 1500, Get<StorageSetModel>().GetCombinedCapacity(CurrencyType.Gold));
+			// The gold storage's menu opens its upgrade popup.
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			root.Find("UI/SafeArea/EntityMenu/_buttonContainer").GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			Assert.Equal(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.EntityUpgrade, Get<jalnemex.strategy.scene.userInterface.UIData>().CurrentPopup);
 			AssertNoFailures();
 		}
 

@@ -405,6 +405,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMissionsOpenOnTheBaseQuestsTab()
+		{
+			StartGame();
+			var root = ((UnityEngine.GameObject)_home.contextView).transform;
+
+			root.Find("UI/SafeArea/Home/MissionsButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			_player.Frames(2);
+
+			var missions = root.Find("UI/SafeArea/Missions").GetComponent<jalnemex.strategy.scene.userInterface.MissionsView>();
+			Assert.Equal(jalnemex.strategy.scene.userInterface.MissionTabType.BaseQuests, missions.TabType);
+			Assert.True(missions.Content.transform.childCount > 0);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void TheBoostQuestCompletesWhenAGoldMineIsBoosted()
 		{
 			StartGame();
@@ -452,6 +467,32 @@ namespace Game.Tests
 			Assert.Equal(1, finished);
 			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
 			Assert.True(quests.Loaded);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void ANewPlayerNamesItselfInTheTutorialAndFinishesIt()
+		{
+			StartGame(tutorial: true);
+			var popups = ((UnityEngine.GameObject)_home.contextView).transform.Find("UI/SafeArea");
+			Action clickDialog = () =>
+			{
+				popups.Find("CharacterDialog").GetComponent<jalnemex.strategy.scene.userInterface.CharacterDialogView>().BackgroundButton.onClick.Invoke();
+				_player.Frames(2);
+			};
+
+			// The welcome's two lines, then the name popup of the tutorial's Name task.
+			clickDialog();
+			clickDialog();
+			var name = popups.Find("PlayerName").GetComponent<jalnemex.strategy.scene.userInterface.PlayerNameView>();
+			name.NameInput.text = "Ayla";
+			name.ConfirmButton.onClick.Invoke();
+			_player.Frames(2);
+			Assert.Equal("Ayla", Get<PlayerProfileModel>().Name);
+			clickDialog();
+
+			Assert.False(Get<Tutorial>().Active);
+			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
 			NoScriptFailed();
 		}
 

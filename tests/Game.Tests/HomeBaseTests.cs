@@ -102,21 +102,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TappingTheGroundClearsTheSelection()
-		{
-			LoadBase();
-			Get<SelectEntitySignal>().Dispatch(4);
-
-			// The home screen hands on its pointer's down and up: a tap away from the buildings.
-			var tap = new UnityEngine.EventSystems.PointerEventData(null) { pressPosition = Vector2.zero };
-			Get<DownHomeSitePointerSignal>().Dispatch(tap);
-			Get<UpHomeSitePointerSignal>().Dispatch(tap);
-
-			Assert.False(Get<EntityService>().IsAnySelected());
-			AssertNoFailures();
-		}
-
-		[Fact]
 		public void ATapOnABuildingOpensItsMenuAndATapOnTheGroundClosesIt()
 		{
 			LoadBase();

@@ -122,9 +122,10 @@ public class GamePlayer
 
 	/// <summary>
 	/// Loads the Loading scene and runs frames until the home site's context has started and a
-	/// few frames more have run, or until the frame limit.
+	/// few frames more have run, or until the frame limit. A scene given beside (such as the Test scene) is
+	/// loaded on top of the game once the home site stands, as the editor opens it beside the running game.
 	/// </summary>
-	public void Run(int frameLimit, float deltaTime = 1f / 30f)
+	public void Run(int frameLimit, float deltaTime = 1f / 30f, string scene = null)
 	{
 		SceneManager.LoadScene("Loading");
 		int framesAfterHomeSite = -1;
@@ -136,7 +137,10 @@ public class GamePlayer
 			ReportContexts();
 			if (framesAfterHomeSite >= 0 || StartedContexts.Contains("HomeSiteContext"))
 			{
-				framesAfterHomeSite++;
+				if (framesAfterHomeSite++ < 0 && scene != null)
+				{
+					SceneManager.LoadSceneAsync(scene, LoadSceneMode.Additive);
+				}
 			}
 		}
 	}

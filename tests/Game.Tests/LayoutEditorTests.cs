@@ -25,7 +25,6 @@ using jalnemex.strategy.scene.test;
 using jalnemex.strategy.scene.userInterface;
 using scene.editSiteLayout.controller;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -38,35 +37,52 @@ namespace Game.Tests
 		{
 			var printed = new List<string>();
 			var player = StartWithTestScene(printed);
-			var test = (TestContext)player.ContextOf("Test");
-			var panel = AddView<DebugPanelView>((GameObject)test.contextView);
+			var test = Root(player, "Test");
 
-			// A selected level opens the site layout editor in place of the home site.
-			test.injectionBinder.GetInstance<LevelSelectedSignal>().Dispatch(1);
+			// A level of the single-player panel opens the site layout editor in place of the home site.
+			PressLevel(test, "Level 1");
 			player.Frames(100);
 			Assert.Contains("scene loaded: EditSiteLayout", printed);
 			Assert.Contains("scene unloaded: HomeSite", printed);
 
-			Click(panel, "_openHomeSiteButton");
+			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditSiteLayout", printed);
 			Assert.NotNull(player.ContextOf("HomeSite"));
 
-			Click(panel, "_editLayoutButton");
+			Press(test, "DebugPanelView/_editLayoutButton");
 			player.Frames(100);
 			Assert.Contains("scene loaded: EditDefaultLayout", printed);
 			Assert.Null(player.ContextOf("HomeSite"));
 
-			Click(panel, "_openHomeSiteButton");
+			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditDefaultLayout", printed);
 			Assert.NotNull(player.ContextOf("HomeSite"));
 
-			// The test scene's level selection still opens the editor over the home site loaded again.
-			test.injectionBinder.GetInstance<SelectLevelSignal>().Dispatch(1);
+			// The level panel still opens the editor over the home site loaded again.
+			PressLevel(test, "Level 1");
 			player.Frames(100);
 			Assert.Equal(2, printed.Count(line => line == "scene loaded: EditSiteLayout"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheStartCommandOpensTheNamedSceneOnTopOfTheGame()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			var printed = new StringWriter();
+			var console = Console.Out;
+			Console.SetOut(printed);
+			try
+			{
+				Assert.Equal(0, Program.Main(new[] { "Test" }));
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			Assert.Contains("context started: TestContext", printed.ToString());
 		}
 
 		[Fact]
@@ -157,27 +173,33 @@ namespace Game.Tests
 		{
 			var printed = new List<string>();
 			var player = StartWithTestScene(printed);
-			var test = (TestContext)player.ContextOf("Test");
-			test.injectionBinder.GetInstance<SelectLevelSignal>().Dispatch(1);
+			var test = Root(player, "Test");
+			PressLevel(test, "Level 1");
 			player.Frames(100);
-			var editor = ((EditSiteLayoutContext)player.ContextOf("EditSiteLayout")).injectionBinder;
+			var editor = Root(player, "EditSiteLayout");
 			// Level 1 of the single-player descriptions, not the home base.
-			Assert.Equal(new[] { EntityType.Headquarters, EntityType.GoldStorage }, editor.GetInstance<EntitySetModel>().EntityInstances.Values.Select(x => x.Type));
+			Assert.Equal(new[] { EntityType.Headquarters, EntityType.GoldStorage }, ((EditSiteLayoutContext)player.ContextOf("EditSiteLayout")).injectionBinder.GetInstance<EntitySetModel>().EntityInstances.Values.Select(x => x.Type));
+			Func<string, InputField> loot = currency => editor.Find("EditLayoutEntityPlacementCanvasView/_currencyContentGameObject/" + currency).GetComponent<CurrencyInputPanel>().InputField;
+			Action<string, string> type = (currency, amount) => { loot(currency).text = amount; loot(currency).onEndEdit.Invoke(amount); };
 
-			editor.GetInstance<SelectEntitySignal>().Dispatch(1);
-			editor.GetInstance<MoveSelectedEntitySignal>().Dispatch(new Vector2(20, 20));
-			editor.GetInstance<jalnemex.strategy.scene.homesite.ApplySelectedEntityViewRepositionSignal>().Dispatch();
-			editor.GetInstance<jalnemex.strategy.scene.editSiteLayout.UpgradeEntitySignal>().Dispatch(1);
-			editor.GetInstance<jalnemex.strategy.scene.editSiteLayout.DowngradeEntitySignal>().Dispatch(2);
-			editor.GetInstance<SelectedEntityLootAmountChangedSignal>().Dispatch(CurrencyType.Water, 300);
-			editor.GetInstance<jalnemex.strategy.scene.editDefaultLayout.SaveLayoutSignal>().Dispatch();
+			// The headquarters is tapped, dragged to 20,20, raised a level and given water to loot.
+			Drag(player, "EditSiteLayout", new Vector2(10, 10), new Vector2(10, 10));
+			Drag(player, "EditSiteLayout", new Vector2(10, 10), new Vector2(20, 20));
+			Press(editor, "EditLayoutEntityPlacementCanvasView/_increaseLevelButton");
+			type("Water", "300");
+			// The gold storage shows its loot, which is typed over.
+			Drag(player, "EditSiteLayout", new Vector2(16, 10), new Vector2(16, 10));
+			Assert.Equal("500", loot("Gold").text);
+			type("Gold", "250");
+			Press(editor, "UI/SafeArea/LayoutEdit/_saveButton");
 
 			var saved = LitJson.JsonMapper.ToObject(File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/singlePlayerBattleSite/SinglePlayerBattleDescriptions")))["battles"][0];
 			var entries = saved["entities"];
 			Assert.Equal("1:1@20,20 2:0@16,10", string.Join(" ", Enumerable.Range(0, entries.Count).Select(i => entries[i]["id"] + ":" + entries[i]["level"] + "@" + entries[i]["x"] + "," + entries[i]["y"])));
-			Assert.Equal(new[] { 500, 300 }, new[] { (int)saved["entityLoot"][0]["amount"], (int)saved["entityLoot"][1]["amount"] });
+			var loots = saved["entityLoot"];
+			Assert.Equal("2:2:250 1:1:300", string.Join(" ", Enumerable.Range(0, loots.Count).Select(i => loots[i]["id"] + ":" + loots[i]["type"] + ":" + loots[i]["amount"])));
 
-			test.injectionBinder.GetInstance<LoadHomeSiteSignal>().Dispatch();
+			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			// The player's base comes back as it was.
 			var home = ((jalnemex.strategy.scene.homesite.HomeSiteContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<EntitySetModel>();
@@ -191,38 +213,60 @@ namespace Game.Tests
 		{
 			var printed = new List<string>();
 			var player = StartWithTestScene(printed);
-			((TestContext)player.ContextOf("Test")).injectionBinder.GetInstance<jalnemex.strategy.scene.editDefaultLayout.LoadEditDefaultLayoutSignal>().Dispatch();
+			Press(Root(player, "Test"), "DebugPanelView/_editLayoutButton");
 			player.Frames(100);
-			var editor = ((jalnemex.strategy.scene.editDefaultLayout.EditDefaultLayoutContext)player.ContextOf("EditDefaultLayout")).injectionBinder;
-			var entities = editor.GetInstance<EntitySetModel>();
-			var map = editor.GetInstance<jalnemex.strategy.scene.map.MapService>();
-			Action<Vector2, Vector2> drag = (from, to) =>
-			{
-				editor.GetInstance<jalnemex.strategy.scene.homesite.BeginMapEntityTouchSignal>().Dispatch(map.GetCenterPosition(from, 1));
-				editor.GetInstance<RepositionSelectedEntityViewSignal>().Dispatch(map.GetCenterPosition(to, 1));
-			};
-
-			// The tree is dragged from 6,6 to 8,30, a new gold mine placed at 20,30 and a wall removed.
-			editor.GetInstance<SelectEntitySignal>().Dispatch(7);
-			drag(new Vector2(6, 6), new Vector2(8, 30));
-			editor.GetInstance<jalnemex.strategy.scene.homesite.ApplySelectedEntityViewRepositionSignal>().Dispatch();
-			editor.GetInstance<jalnemex.strategy.entity.AddEntitySignal>().Dispatch(EntityType.GoldMine);
-			drag(entities.SelectedEntityViewCoordinates, new Vector2(20, 30));
-			editor.GetInstance<jalnemex.strategy.scene.homesite.ConfirmSelectedEntityPurchaseSignal>().Dispatch();
-			editor.GetInstance<RemoveEntitySignal>().Dispatch(8);
-			editor.GetInstance<jalnemex.strategy.scene.editDefaultLayout.SaveLayoutSignal>().Dispatch();
-			// The queued update_default_layout goes out with the next network update.
-			player.Frames(3, 31f);
+			var placed = EditTheDefaultLayout(player);
 
 			// The file keeps the default layout's header; new players start at level 0.
 			Assert.StartsWith("ID|EntityType|Level|CoordinateX|CoordinateY\n1|10100|0|18|18\n", File.ReadAllText(Path.Combine(Application.persistentDataPath, "data/entity/EntityModelsDefault")));
-			string playerID = (string)Ask(player, "login", "MPID", "another device")["PlayerID"];
-			var layout = LitJson.JsonMapper.ToObject((string)Ask(player, "get_player", "PlayerID", playerID)["Layout"]);
-			var placed = Enumerable.Range(0, layout.Count).ToDictionary(i => (int)layout[i]["id"], i => (int)layout[i]["type"] + "@" + layout[i]["x"] + "," + layout[i]["y"]);
 			Assert.Equal((int)EntityType.Tree1 + "@8,30", placed[7]);
 			Assert.Equal((int)EntityType.GoldMine + "@20,30", placed[11]);
 			Assert.False(placed.ContainsKey(8));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheDefaultLayoutEditorOpenedAfterTheSiteEditorMovesAndPlacesBuildingsAsWell()
+		{
+			var printed = new List<string>();
+			var player = StartWithTestScene(printed);
+			var test = Root(player, "Test");
+			PressLevel(test, "Level 1");
+			player.Frames(100);
+			Press(test, "DebugPanelView/_openHomeSiteButton");
+			player.Frames(100);
+			Press(test, "DebugPanelView/_editLayoutButton");
+			player.Frames(100);
+			var placed = EditTheDefaultLayout(player);
+
+			Assert.Equal((int)EntityType.Tree1 + "@8,30", placed[7]);
+			Assert.Equal((int)EntityType.GoldMine + "@20,30", placed[11]);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		/// <summary>
+		/// In the default layout editor: the tree tapped and dragged from 6,6 to 8,30, a wall tapped and taken
+		/// away with the placement canvas's cancel, a gold mine taken from the palette, dragged to 20,30 and
+		/// confirmed, and the layout saved; gives the layout that a new player then gets (id: type@x,y).
+		/// </summary>
+		private static Dictionary<int, string> EditTheDefaultLayout(GamePlayer player)
+		{
+			var editor = Root(player, "EditDefaultLayout");
+			Drag(player, "EditDefaultLayout", new Vector2(6, 6), new Vector2(6, 6));
+			Drag(player, "EditDefaultLayout", new Vector2(6, 6), new Vector2(8, 30));
+			Drag(player, "EditDefaultLayout", new Vector2(30, 10), new Vector2(30, 10));
+			Press(editor, "EntityPlacementCanvasView/_cancelButton");
+			var palette = editor.GetComponentsInChildren<jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel>();
+			Press(palette.First(panel => (EntityType)typeof(jalnemex.strategy.scene.userInterface.siteEdit.EntityPanel).GetField("_entityType", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel) == EntityType.GoldMine).transform, "Button");
+			Drag(player, "EditDefaultLayout", new Vector2(0, 0), new Vector2(20, 30));
+			Press(editor, "EntityPlacementCanvasView/_confirmButton");
+			Press(editor, "UI/SafeArea/LayoutEdit/_saveButton");
+			// The queued update_default_layout goes out with the next network update.
+			player.Frames(3, 31f);
+
+			string playerID = (string)Ask(player, "login", "MPID", "another device")["PlayerID"];
+			var layout = LitJson.JsonMapper.ToObject((string)Ask(player, "get_player", "PlayerID", playerID)["Layout"]);
+			return Enumerable.Range(0, layout.Count).ToDictionary(i => (int)layout[i]["id"], i => (int)layout[i]["type"] + "@" + layout[i]["x"] + "," + layout[i]["y"]);
 		}
 
 		/// <summary>
@@ -241,10 +285,8 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			var player = new GamePlayer(printed.Add);
-			player.Run(300);
-			// The debug scene is opened on top of the running game, as in the editor.
-			SceneManager.LoadSceneAsync("Test", LoadSceneMode.Additive);
-			player.Frames(10);
+			// The debug scene is opened on top of the running game, as the start command's scene argument does.
+			player.Run(300, scene: "Test");
 			return player;
 		}
 
@@ -266,9 +308,40 @@ namespace Game.Tests
 			return view;
 		}
 
-		private static void Click(object view, string field)
+		/// <summary>The root of a loaded scene's context view.</summary>
+		private static Transform Root(GamePlayer player, string scene)
 		{
-			((Button)view.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view)).onClick.Invoke();
+			return ((GameObject)player.ContextOf(scene).GetContextView()).transform;
+		}
+
+		private static void Press(Transform root, string path)
+		{
+			root.Find(path).GetComponent<Button>().onClick.Invoke();
+		}
+
+		/// <summary>
+		/// A finger put down on a tile of a scene's map, moved over a few frames to another and lifted there
+		/// (on the same tile: a tap), through the scene's touch handler.
+		/// </summary>
+		private static void Drag(GamePlayer player, string scene, Vector2 from, Vector2 to)
+		{
+			var context = (strange.extensions.context.impl.MVCSContext)player.ContextOf(scene);
+			var camera = ((GameObject)context.contextView).GetComponentInChildren<jalnemex.strategy.scene.site.SiteView>()._camera;
+			var map = context.injectionBinder.GetInstance<jalnemex.strategy.scene.map.MapService>();
+			Func<Vector2, Vector2> screen = tile => Vector2.Scale(camera.WorldToViewportPoint(map.GetCenterPosition(tile, 1)), new Vector2(Screen.width, Screen.height));
+			int steps = from == to ? 1 : 4;
+			for (int step = 0; step <= steps; step++)
+			{
+				// The last move reaches the end tile, where the finger is lifted.
+				Input.Touch(new Touch { phase = step == 0 ? TouchPhase.Began : step == steps ? TouchPhase.Ended : TouchPhase.Moved, position = Vector2.Lerp(screen(from), screen(to), step / 3f) });
+				player.Frames(1);
+			}
+		}
+
+		/// <summary>Presses the row of the Test scene's single-player panel that shows the level's name.</summary>
+		private static void PressLevel(Transform test, string name)
+		{
+			Press(test.GetComponentsInChildren<SinglePlayerDebugItem>().First(item => item.GetComponentInChildren<Text>().text == name).transform, "button");
 		}
 	}
 }

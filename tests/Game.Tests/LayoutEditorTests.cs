@@ -233,6 +233,8 @@ namespace Game.Tests
 			var test = Root(player, "Test");
 			PressLevel(test, "Level 1");
 			player.Frames(100);
+			// The level's headquarters is tapped before going home.
+			Drag(player, "EditSiteLayout", new Vector2(10, 10), new Vector2(10, 10));
 			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			Press(test, "DebugPanelView/_editLayoutButton");

@@ -301,6 +301,7 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 
 			// entity selection
 			smartBinder.Bind<DeselectSelectedEntitySignal>();
+			commandBinder.Bind<DeselectSelectedEntitySignal>().To<DeselectSelectedEntityCommand>();
 			smartBinder.Bind<AddEntitySignal>();
 			smartBinder.Bind<EntitySelectedSignal>();
 			smartBinder.Bind<SelectEntitySignal>();

@@ -182,10 +182,12 @@ namespace Game.Tests
 			Func<string, InputField> loot = currency => editor.Find("EditLayoutEntityPlacementCanvasView/_currencyContentGameObject/" + currency).GetComponent<CurrencyInputPanel>().InputField;
 			Action<string, string> type = (currency, amount) => { loot(currency).text = amount; loot(currency).onEndEdit.Invoke(amount); };
 
-			// The headquarters is tapped, dragged to 20,20, raised a level and given water to loot.
+			// The headquarters is tapped, dragged to 20,20, raised two levels and lowered one, and given water to loot.
 			Drag(player, "EditSiteLayout", new Vector2(10, 10), new Vector2(10, 10));
 			Drag(player, "EditSiteLayout", new Vector2(10, 10), new Vector2(20, 20));
 			Press(editor, "EditLayoutEntityPlacementCanvasView/_increaseLevelButton");
+			Press(editor, "EditLayoutEntityPlacementCanvasView/_increaseLevelButton");
+			Press(editor, "EditLayoutEntityPlacementCanvasView/_decreaseLevelButton");
 			type("Water", "300");
 			// The gold storage shows its loot, which is typed over.
 			Drag(player, "EditSiteLayout", new Vector2(16, 10), new Vector2(16, 10));

@@ -55,12 +55,11 @@ namespace Game.Tests
 				_player.Run(300);
 			}
 			_home = (SignalContext)_player.ContextOf("HomeSite");
-			// The shield, the wallet, the storages and the buildings' names, which the per-second
+			// The shield, the storages and the buildings' names, which the per-second
 			// and construction handlers and the telemetry read, start empty here.
 			Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance = new jalnemex.strategy.shield.ShieldMutableModel();
 			Get<jalnemex.strategy.entity.storage.StorageSetModel>().Initialize();
 			Get<jalnemex.strategy.scene.userInterface.EntityInfoViewSetModel>().EntityInfoViewDescriptions = new Dictionary<EntityType, jalnemex.strategy.scene.userInterface.EntityInfoViewImmutableModel>();
-			Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances = new Dictionary<jalnemex.strategy.currency.CurrencyType, jalnemex.strategy.currency.CurrencyMutableModel>();
 		}
 
 		private static string NewFolder()
@@ -405,6 +404,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheMissionsOpenOnTheBaseQuestsTab()
+		{
+			StartGame();
+			var root = ((UnityEngine.GameObject)_home.contextView).transform;
+
+			root.Find("UI/SafeArea/Home/MissionsButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			_player.Frames(2);
+
+			var missions = root.Find("UI/SafeArea/Missions").GetComponent<jalnemex.strategy.scene.userInterface.MissionsView>();
+			Assert.Equal(jalnemex.strategy.scene.userInterface.MissionTabType.BaseQuests, missions.TabType);
+			Assert.True(missions.Content.transform.childCount > 0);
+			NoScriptFailed();
+		}
+
+		[Fact]
 		public void TheBoostQuestCompletesWhenAGoldMineIsBoosted()
 		{
 			StartGame();
@@ -452,6 +466,32 @@ namespace Game.Tests
 			Assert.Equal(1, finished);
 			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
 			Assert.True(quests.Loaded);
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void ANewPlayerNamesItselfInTheTutorialAndFinishesIt()
+		{
+			StartGame(tutorial: true);
+			var popups = ((UnityEngine.GameObject)_home.contextView).transform.Find("UI/SafeArea");
+			Action clickDialog = () =>
+			{
+				popups.Find("CharacterDialog").GetComponent<jalnemex.strategy.scene.userInterface.CharacterDialogView>().BackgroundButton.onClick.Invoke();
+				_player.Frames(2);
+			};
+
+			// The welcome's two lines, then the name popup of the tutorial's Name task.
+			clickDialog();
+			clickDialog();
+			var name = popups.Find("PlayerName").GetComponent<jalnemex.strategy.scene.userInterface.PlayerNameView>();
+			name.NameInput.text = "Ayla";
+			name.ConfirmButton.onClick.Invoke();
+			_player.Frames(2);
+			Assert.Equal("Ayla", Get<PlayerProfileModel>().Name);
+			clickDialog();
+
+			Assert.False(Get<Tutorial>().Active);
+			Assert.True(Get<jalnemex.strategy.player.PlayerService>().Model.TutorialCompleted);
 			NoScriptFailed();
 		}
 
@@ -504,7 +544,7 @@ namespace Game.Tests
 			_player = new GamePlayer(line => { });
 			_player.Run(300);
 			StartGame(NewFolder());
-			foreach (var currency in new[] { jalnemex.strategy.currency.CurrencyType.Gold, jalnemex.strategy.currency.CurrencyType.Water, jalnemex.strategy.currency.CurrencyType.Ruby })
+			foreach (var currency in new[] { jalnemex.strategy.currency.CurrencyType.Gold, jalnemex.strategy.currency.CurrencyType.Water })
 			{
 				Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[currency] = new jalnemex.strategy.currency.CurrencyMutableModel(currency, 100);
 			}

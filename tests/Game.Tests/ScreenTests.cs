@@ -1279,20 +1279,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnUpgradeThatTheStoragesCannotHoldShowsAnAlertInTheScenesAlerts()
+		public void ATapOnAFilledMineWithTheGoldStorageFullShowsAnAlertInTheScenesAlerts()
 		{
 			StartGame();
-			var headquarters = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.Headquarters);
-			Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[headquarters].Level = 1;
-			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(headquarters);
+			var entities = Get<jalnemex.strategy.entity.EntityService>();
+			var mine = entities.GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
+			Get<jalnemex.strategy.entity.collector.CollectorService>().GetCollectorModel(mine).CollectionTimestamp = DateTime.Now.AddHours(-1);
+			var gold = jalnemex.strategy.currency.CurrencyType.Gold;
+			Get<jalnemex.strategy.currency.controller.CurrencyIncreaseAmountSignal>().Dispatch(gold, Get<jalnemex.strategy.entity.storage.StorageSetModel>().GetCombinedCapacity(gold));
 
-			// The next level costs 4 000 gold, more than the gold storages hold.
-			Click(MenuAction(EntityActionType.Upgrade, UserInterfaceStateType.EntityUpgrade), "upgradeButton");
+			// A finger down on the mine in one frame and up in the next.
+			var root = ((GameObject)Home.contextView).transform;
+			var center = Get<jalnemex.strategy.scene.map.MapService>().GetCenterPosition(Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[mine].Coordinates, entities.GetViewSize(mine));
+			var viewport = root.Find("Camera").GetComponent<Camera>().WorldToViewportPoint(center);
+			var point = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Began });
+			player.Frames(1);
+			Input.Touch(new Touch { position = point, phase = TouchPhase.Ended });
+			player.Frames(1);
 
-			var alerts = ((GameObject)Home.contextView).transform.Find("UI/SafeArea/Alerts");
-			var alert = Assert.Single(alerts.GetComponentsInChildren<AlertView>());
-			Assert.Equal("The storages can't hold that much", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
-			Assert.Null(Get<jalnemex.strategy.services.ContractService>().GetFirstContractForEntity(headquarters));
+			var alert = Assert.Single(root.Find("UI/SafeArea/Alerts").GetComponentsInChildren<AlertView>());
+			Assert.Equal("The Gold storage is full", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

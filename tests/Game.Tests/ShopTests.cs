@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using jalnemex.core.commerce;
 using jalnemex.strategy.currency;
 using jalnemex.strategy.purchases.controller;
@@ -343,6 +344,7 @@ namespace Game.Tests
 			Click(Screen(UserInterfaceStateType.Confirmation), "confirmButton");
 			Assert.Equal(39, Amount(CurrencyType.Ruby));
 			Assert.Equal(hours + 1, inventory[SpeedUpTokenType.Token3]);
+			Assert.Equal(new[] { "1 minute", "5 minutes", "1 hour" }, new[] { 0, 1, 2 }.Select(i => tab.Find("Token" + i + "/NameText").GetComponent<TMPro.TextMeshProUGUI>().text));
 			NoScriptFailed();
 		}
 	}

@@ -153,9 +153,9 @@ namespace jalnemex.strategy.scene.userInterface
         {
             int count = SpeedUpTokenService.GetInventoryAmount(tokenType);
             SpeedupTokenConfig description = SpeedUpTokenService.GetDescription(tokenType);
-            // This update uses description.ID as the panel index, while OnRegister used list
-            // position, so IDs must match token list order.
-            View.SetSpeedUpPanel(description.ID, description.Name, description.Time, description.Description, LocalizationModel.GetLocalizedValue(LocalizationTermType.OwnedCLN__0_), count, description.Price, _onlyBuy, _onlyBuy ? "Buy" : "Buy & Use", true);
+            // The configs' IDs count from 1 in the token list's order, which OnRegister's panel
+            // positions follow from 0.
+            View.SetSpeedUpPanel(description.ID - 1, description.Name, description.Time, description.Description, LocalizationModel.GetLocalizedValue(LocalizationTermType.OwnedCLN__0_), count, description.Price, _onlyBuy, _onlyBuy ? "Buy" : "Buy & Use", true);
         }
 
         void OnSpeedUpClicked(SpeedUpTokenType tokenType)

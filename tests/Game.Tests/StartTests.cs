@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using jalnemex.strategy.config;
 using jalnemex.strategy.scene.main;
-using jalnemex.strategy.scene.userInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -54,7 +53,7 @@ namespace Game.Tests
 			home.Find("UI/SafeArea/Home/SettingsButton").GetComponent<Button>().onClick.Invoke();
 			first.Frames(2);
 			// The settings popup's music switch turned on.
-			home.Find("UI/SafeArea/Settings").GetComponent<SettingsMediator>().HandleMusicToggle(true);
+			home.Find("UI/SafeArea/Settings/MusicToggle/ToggleOff").GetComponent<Toggle>().OnPointerClick(null);
 			first.Server.Stop();
 
 			var second = new GamePlayer(line => { });

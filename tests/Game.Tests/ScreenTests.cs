@@ -297,7 +297,7 @@ namespace Game.Tests
 			battle.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.Surrender);
 			player.Frames(2);
 			var surrender = Opened("SinglePlayerBattleSite", UserInterfaceStateType.Surrender);
-			Assert.Equal("SurrenderConfirmTitle", surrender.transform.Find("_headerText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Surrender", surrender.transform.Find("_headerText").GetComponent<TextMeshProUGUI>().text);
 			Click(surrender.transform, "_okayButton");
 			player.Frames(2);
 
@@ -675,7 +675,7 @@ namespace Game.Tests
 			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
 			Assert.True(shop.Find("GoldFill").gameObject.activeSelf && shop.Find("ResourcePanel").gameObject.activeSelf);
 			Assert.False(shop.Find("WaterFill").gameObject.activeSelf);
-			// The gold's storage and production (their texts are localization terms, which nothing loads).
+			// The gold's storage and production.
 			Assert.True(shop.Find("AdditionalDescriptionPanel").gameObject.activeSelf);
 			var items = shop.Find("ResourcePanel/Inventory/containter");
 			Assert.Equal("Small gold pack", Text(items.GetChild(0), "NameText"));
@@ -1288,19 +1288,24 @@ namespace Game.Tests
 			var gold = jalnemex.strategy.currency.CurrencyType.Gold;
 			Get<jalnemex.strategy.currency.controller.CurrencyIncreaseAmountSignal>().Dispatch(gold, Get<jalnemex.strategy.entity.storage.StorageSetModel>().GetCombinedCapacity(gold));
 
-			// A finger down on the mine in one frame and up in the next.
+			Tap(mine);
+
 			var root = ((GameObject)Home.contextView).transform;
-			var center = Get<jalnemex.strategy.scene.map.MapService>().GetCenterPosition(Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[mine].Coordinates, entities.GetViewSize(mine));
-			var viewport = root.Find("Camera").GetComponent<Camera>().WorldToViewportPoint(center);
+			var alert = Assert.Single(root.Find("UI/SafeArea/Alerts").GetComponentsInChildren<AlertView>());
+			Assert.Equal("The Gold storage is full", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		/// <summary>A finger down on the entity in one frame and up in the next.</summary>
+		private void Tap(int entityID)
+		{
+			var center = Get<jalnemex.strategy.scene.map.MapService>().GetCenterPosition(Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[entityID].Coordinates, Get<jalnemex.strategy.entity.EntityService>().GetViewSize(entityID));
+			var viewport = ((GameObject)Home.contextView).transform.Find("Camera").GetComponent<Camera>().WorldToViewportPoint(center);
 			var point = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
 			Input.Touch(new Touch { position = point, phase = TouchPhase.Began });
 			player.Frames(1);
 			Input.Touch(new Touch { position = point, phase = TouchPhase.Ended });
 			player.Frames(1);
-
-			var alert = Assert.Single(root.Find("UI/SafeArea/Alerts").GetComponentsInChildren<AlertView>());
-			Assert.Equal("The Gold storage is full", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
-			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
 		[Fact]
@@ -1385,6 +1390,41 @@ namespace Game.Tests
 
 			var stars = Opened("HomeSite", UserInterfaceStateType.BattleSelection).transform.Find("MultiplayerView/WinBonus");
 			Assert.Equal(new[] { true, true, true, true, false }, new[] { 0, 1, 2, 3, 4 }.Select(i => stars.Find("Star" + i).gameObject.activeSelf));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		// --- Issue 30: the localization terms ---
+		[Fact]
+		public void TheShippedTermsGiveTheCurrencyHintsTheOwnedCountsAndTheUpgradeHeaderTheirValues()
+		{
+			StartGame();
+			var home = Opened("HomeSite", UserInterfaceStateType.Home).transform;
+			var gold = jalnemex.strategy.currency.CurrencyType.Gold;
+			Click(home, "CurrencyPanel/Gold");
+			var hint = home.Find("CurrencyHintPanel/GoldHint");
+			Assert.True(hint.gameObject.activeSelf);
+			Assert.Equal("Max: " + Get<jalnemex.strategy.entity.storage.StorageSetModel>().GetCombinedCapacity(gold), Text(hint, "MaxAmount"));
+			Assert.Equal("Production per hour: " + Get<jalnemex.strategy.entity.collector.CollectorService>().GetCombinedProductionRate(gold), Text(hint, "ProductionPerHour"));
+			Assert.Equal("In treasury: 0", Text(hint, "InTreasury"));
+
+			Click(home, "SpeedUpInventoryButton");
+			player.Frames(2);
+			var shop = Opened("HomeSite", UserInterfaceStateType.ItemShop).transform;
+			Click(shop, "SpeedUpTab");
+			player.Frames(2);
+			Assert.Equal("Owned: " + Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1], Text(shop, "SpeedUpPanel/Token0/CountText"));
+			Click(shop, "GoldTab");
+			player.Frames(2);
+			Assert.Equal("Owned: 0", Text(shop.Find("ResourcePanel/Inventory/containter").GetChild(0), "CountText"));
+			Click(shop, "CloseButton");
+			player.Frames(2);
+
+			// A tap on the headquarters opens its menu, whose Upgrade opens the upgrade popup.
+			Tap(Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.Headquarters));
+			player.Frames(2);
+			Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer").GetChild(1).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Assert.Equal("Upgrade to level 2?", Text(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "headerText"));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 	}

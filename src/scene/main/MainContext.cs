@@ -113,6 +113,7 @@ namespace jalnemex.strategy.scene.main
 				.To<jalnemex.strategy.speedUpToken.InitializeSpeedUpTokenSetModelCommand>()
 				.To<jalnemex.strategy.league.LoadLeaguesCommand>()
 				.To<jalnemex.strategy.multiplayer.InitializeMatchMakingModelCommand>()
+				.To<jalnemex.strategy.localization.InitializeLocalizationModelCommand>()
 				.To<jalnemex.strategy.http.LoadHttpModelCommand>()
 				.To<jalnemex.strategy.http.HttpConnectCommand>()
 				.To<LoadHomeSiteCommand>()

@@ -390,7 +390,7 @@ namespace jalnemex.strategy.playerStash
 
             // If the shop is already open only the tab is switched, so the popup is not shown
             // twice.
-            if (UIData.CurrentPopup == UserInterfaceStateType.ItemShop)
+            if (UIData.ActivePopups.Contains(UserInterfaceStateType.ItemShop))
             {
                 SwitchItemShopTabSignal.Dispatch(tab);
             }

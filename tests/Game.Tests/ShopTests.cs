@@ -250,7 +250,7 @@ namespace Game.Tests
 		private static LitJson.JsonData Offer(string id, string fields) => LitJson.JsonMapper.ToObject("{\"ID\":\"" + id + "\",\"Title\":\"Offer\",\"Subtitle\":\"\",\"Subtitle2\":\"\",\"ImageUrl\":\"\",\"ImageUrlSmall\":\"\",\"Discount\":\"50%\",\"Theme\":\"Red\"," + fields + "}");
 
 		[Fact]
-		public void AnOffersBuyAsksTheStoreForItsProductWhichOnADeviceWithoutTheStoreCreditsNothing()
+		public void AnOffersBuyAsksTheStoreForItsProductWhichOnADeviceWithoutTheStoreCreditsNothingAndEndsTheLoading()
 		{
 			StartGame();
 			Get<SpecialOffersService>().AddOffer(Offer("bundle1", "\"ValidUntil\":\"" + DateTime.UtcNow.AddHours(1).ToString("o") + "\",\"Offers\":{\"Gems\":50}"));
@@ -265,6 +265,8 @@ namespace Game.Tests
 			Assert.Contains(UserInterfaceStateType.SimpleLoading, Get<UIData>().ActivePopups);
 			player.Frames(5);
 
+			// The store reports a billing error, which hides the loading.
+			Assert.DoesNotContain(UserInterfaceStateType.SimpleLoading, Get<UIData>().ActivePopups);
 			Assert.Equal(100, Amount(CurrencyType.Ruby));
 			Assert.NotNull(Get<SpecialOffersModel>().GetSpecialOffer("bundle1"));
 			NoScriptFailed();
@@ -345,6 +347,49 @@ namespace Game.Tests
 			Assert.Equal(39, Amount(CurrencyType.Ruby));
 			Assert.Equal(hours + 1, inventory[SpeedUpTokenType.Token3]);
 			Assert.Equal(new[] { "1 minute", "5 minutes", "1 hour" }, new[] { 0, 1, 2 }.Select(i => tab.Find("Token" + i + "/NameText").GetComponent<TMPro.TextMeshProUGUI>().text));
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void TheTopBarsWaterButtonOpensTheItemShopsWaterTabWhosePackBuysWaterForRubies()
+		{
+			StartGame();
+			Get<jalnemex.strategy.entity.storage.StorageSetModel>().CombinedCapacities[CurrencyType.Water] = 5000;
+			var water = Amount(CurrencyType.Water);
+			Click(Screen(UserInterfaceStateType.Home), "CurrencyPanel/WaterStashButton/_openButton");
+			player.Frames(2);
+
+			var shop = Screen(UserInterfaceStateType.ItemShop);
+			Assert.True(shop.Find("WaterFill").gameObject.activeSelf && shop.Find("ResourcePanel").gameObject.activeSelf);
+			var items = shop.Find("ResourcePanel/Inventory/containter");
+			Assert.Equal(1, items.childCount);
+			Assert.Equal("Small water pack", items.GetChild(0).Find("NameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Click(items.GetChild(0), "BuyButton");
+
+			Assert.Equal(90, Amount(CurrencyType.Ruby));
+			Assert.Equal(water + 500, Amount(CurrencyType.Water));
+			NoScriptFailed();
+		}
+
+		[Fact]
+		public void TooFewRubiesForATokenOnTheSpeedUpTabOnceConfirmedTurnTheOpenItemShopToTheRubyTab()
+		{
+			StartGame();
+			Get<CurrencySetModel>().CurrencyInstances[CurrencyType.Ruby].Amount = 30;
+			Click(Screen(UserInterfaceStateType.Home), "SpeedUpInventoryButton");
+			player.Frames(2);
+			var shop = Screen(UserInterfaceStateType.ItemShop);
+			Click(shop, "SpeedUpTab");
+			player.Frames(2);
+
+			Click(shop, "SpeedUpPanel/Token2/BuyButton");
+			player.Frames(2);
+			Click(Screen(UserInterfaceStateType.Confirmation), "confirmButton");
+			player.Frames(2);
+
+			Assert.True(shop.Find("RubyPanel").gameObject.activeSelf);
+			Assert.False(shop.Find("SpeedUpPanel").gameObject.activeSelf);
+			Assert.Equal(30, Amount(CurrencyType.Ruby));
 			NoScriptFailed();
 		}
 	}

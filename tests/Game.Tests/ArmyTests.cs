@@ -303,5 +303,27 @@ namespace Game.Tests
 			Get<ExecuteLaboratoryStateTransitionSignal>().Dispatch(3, LaboratoryCommandType.ToIdle);
 			Assert.Equal(LaboratoryStateType.Idle, laboratory.StateType);
 		}
+
+		[Fact]
+		public void ABoostBoughtFromTheTrainPanelsBoostButtonShowsItsCountdownOnTheButton()
+		{
+			Start();
+			// The boost needs a headquarters of the config's level.
+			Get<EntitySetModel>().AddEntity(new EntityMutableModel { ID = 4, Type = EntityType.Headquarters, Level = 0, EntityState = EntityStateType.Idle });
+			Get<UIControllerNew>().Show(UserInterfaceStateType.TrainingCenter);
+			player.Frames(2);
+			var ui = ((UnityEngine.GameObject)homeSite.contextView).transform.Find("UI/SafeArea");
+			var button = ui.Find("TrainingCenter/TrainPanel/TrainBoostButton");
+			Assert.True(button.Find("_costPanel").gameObject.activeSelf);
+
+			button.Find("_boostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+			ui.Find("EntityBoost/boostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal(40, Amount(CurrencyType.Ruby));
+			Assert.False(button.Find("_costPanel").gameObject.activeSelf);
+			Assert.StartsWith("23", button.Find("_timeLeftText").GetComponent<TMPro.TextMeshProUGUI>().text);
+		}
 	}
 }

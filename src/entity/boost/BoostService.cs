@@ -30,12 +30,12 @@ namespace jalnemex.strategy.entity.boost
         }
 
         /// <summary>
-        /// Result is elapsed time minus duration: negative while the boost is running and positive
-        /// once it has expired.
+        /// Result is the time left: positive while the boost is running and negative once it has
+        /// expired.
         /// </summary>
         public float GetBoostTimeLeftSeconds(PlayerProductionBoost boost, float duration)
         {
-            return (float)(System.DateTime.Now - boost.BoostStartTimestamp - System.TimeSpan.FromHours(duration)).TotalSeconds;
+            return (float)(GetBoostEndTime(boost, duration) - System.DateTime.Now).TotalSeconds;
         }
 
         public bool AddEntityBoost(PlayerProductionBoost playerProductionBoostModel)

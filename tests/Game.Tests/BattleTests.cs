@@ -500,5 +500,26 @@ namespace Game.Tests
 			Assert.Equal(3, logs.DefenseLogs[9].Stars);
 			Assert.Empty(logs.AttackLogs);
 		}
+
+		// --- Issue 30: the battle log's screen ---
+		[Fact]
+		public void TheBattleLogWithADefenceShowsItsPlateAndNoEmptyLogText()
+		{
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			player = new GamePlayer(printed.Add);
+			player.Run(300);
+			var main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
+			main.injectionBinder.GetInstance<CreateDefenceLogSignal>().Dispatch(new LogMutableModel("Raider", " ", 1, 100, -5, true, 2, 0.25f, false, DateTime.UtcNow,
+				new Dictionary<EntityType, LogTroopModel>(), new Dictionary<CurrencyType, int> { { CurrencyType.Gold, 10 } }));
+
+			var ui = ((UnityEngine.GameObject)((MVCSContext)player.ContextOf("HomeSite")).contextView).transform.Find("UI/SafeArea");
+			ui.Find("Home/LogButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			player.Frames(2);
+
+			var log = ui.Find("BattleLog");
+			Assert.Equal(1, log.Find("LogContainer").childCount);
+			Assert.False(log.GetComponent<BattleLogView>().NoLogDescription.gameObject.activeInHierarchy);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -323,7 +323,8 @@ namespace Game.Tests
 
 			Assert.Equal(40, Amount(CurrencyType.Ruby));
 			Assert.False(button.Find("_costPanel").gameObject.activeSelf);
-			Assert.StartsWith("23", button.Find("_timeLeftText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			// A day's boost, its seconds left a float (within a few milliseconds a day reads whole).
+			Assert.Matches("^(23h|1d 0h)", button.Find("_timeLeftText").GetComponent<TMPro.TextMeshProUGUI>().text);
 		}
 	}
 }

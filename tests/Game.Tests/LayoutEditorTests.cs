@@ -39,8 +39,9 @@ namespace Game.Tests
 			var player = StartWithTestScene(printed);
 			var test = Root(player, "Test");
 
-			// A level of the single-player panel opens the site layout editor in place of the home site.
-			PressLevel(test, "Level 1");
+			// A level of the single-player panel opens the site layout editor in place of the home site;
+			// level 2 holds a turret, whose behaviour the editor loads and the home site's frames must not run.
+			PressLevel(test, "Level 2");
 			player.Frames(100);
 			Assert.Contains("scene loaded: EditSiteLayout", printed);
 			Assert.Contains("scene unloaded: HomeSite", printed);

@@ -671,7 +671,8 @@ namespace jalnemex.strategy.scene.homesite
 			// previous one finishes, and a failing command stops every command after it. The map,
 			// camera and health models are initialized before the entity set. The entity border is
 			// initialized before the mask border is calculated. Walkable nodes are updated before
-			// building behaviours load. FinishContextLoadingCommand is last, so loading is
+			// building behaviours load, and the behaviours that another site left in the shared
+			// repository are cleared before them. FinishContextLoadingCommand is last, so loading is
 			// reported finished only when every earlier step has completed.
 			commandBinder.Bind<UpdateHomeSiteSignal> ().InSequence ().
 			To<TryRewriteEntityModelCommand>().
@@ -692,6 +693,7 @@ namespace jalnemex.strategy.scene.homesite
 			To<jalnemex.strategy.entity.collector.CalculateCollectorsProducedAmountCommand>().
 			To<jalnemex.strategy.battleLog.controller.LimitBattleLogsCommand>().
 			To<jalnemex.strategy.pathfinding.UpdateWalkableNodesCommand>().
+			To<jalnemex.strategy.ai.ClearRuntimeBehaviorsCommand>().
 			To<jalnemex.strategy.ai.LoadHomesiteBuildingBehaviorsCommand>().
 			To<StartHomeSiteCommand>().
 			To<AwardBattleLootCommand>().

@@ -462,6 +462,11 @@ namespace Game.Tests
 			Assert.NotNull(home);
 			Assert.Equal(goldBefore + 500, gold.Amount);
 			Assert.Equal(1, Gunners(home));
+			// Every building fell, the headquarters too: the level's cell shows five stars.
+			home.injectionBinder.GetInstance<UIControllerNew>().Show(UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			var stars = HomeScreen("BattleSelection/SinglePlayerView/Levels").GetComponentInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>().transform.Find("Stars");
+			Assert.Equal(5, stars.Cast<UnityEngine.Transform>().Count(star => star.Find("Filled").gameObject.activeSelf));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

@@ -46,6 +46,9 @@ namespace jalnemex.strategy.http
 			}
 			else
 			{
+				// The device now stands for the account: leaving the connected state keeps this install's
+				// pending requests from going out under it before the reload connects as the account.
+				HttpModel.State = HttpState.Loaded;
 				LoginStatusSignal.Dispatch(true);
 			}
 		}

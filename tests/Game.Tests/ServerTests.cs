@@ -402,5 +402,44 @@ namespace Game.Tests
 			Assert.Equal(unshielded, Get<jalnemex.strategy.multiplayer.MultiplayerModel>().BattleEntry.opponentID);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
+
+		[Fact]
+		public void ALoginOnASecondInstallGoesOnAsTheAccountWhoseNameWalletAndBaseTheServerKeeps()
+		{
+			// Install A names itself, has 800 gold, moves a wall, sends them and registers an e-mail.
+			StartGame();
+			string account = Get<PlayerProfileModel>().ID;
+			Get<PlayerProfileModel>().Name = "Ingrid Vale";
+			Get<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount = 800;
+			Get<EntitySetModel>().EntityInstances[8].Coordinates = new UnityEngine.Vector2(30, 14);
+			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
+			Get<HttpUpdateHomesiteSignal>().Dispatch();
+			Get<PlayerProfileModel>().Email = "player@example.org";
+			Get<PlayerProfileModel>().Password = "secret";
+			Get<HttpRegister>().Dispatch();
+			player.Frames(3);
+
+			// Install B logs in with it: the home screen's settings, "already have an account", the login.
+			StartAnotherInstall();
+			Press(HomeScreen("Home/SettingsButton"));
+			Press(HomeScreen("Settings/AlreadyAccount"));
+			var login = HomeScreen("Login").GetComponent<jalnemex.strategy.scene.userInterface.LoginView>();
+			login.Email.text = "player@example.org";
+			login.Password.text = "secret";
+			Press(login.LoginButton.transform);
+			player.Frames(300);
+
+			main = (MainContext)player.ContextOf("Loading");
+			Assert.Equal("Ingrid Vale", Get<PlayerProfileModel>().Name);
+			Assert.Equal(800, Get<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount);
+			Assert.Equal(new UnityEngine.Vector2(30, 14), Get<EntitySetModel>().EntityInstances[8].Coordinates);
+			var form = new Dictionary<string, string> { { "validation", HttpModel.Validation }, { "Method", "get_player_profile" }, { "PlayerID", account } };
+			using (var client = new System.Net.Http.HttpClient())
+			{
+				var kept = LitJson.JsonMapper.ToObject(client.PostAsync(player.Server.Address, new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+				Assert.Equal("Ingrid Vale 800", kept["Name"] + " " + kept["Gold"]);
+			}
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
 	}
 }

@@ -510,11 +510,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheBattleLogWithADefenceShowsItsPlateAndNoEmptyLogText()
 		{
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
-			player = new GamePlayer(printed.Add);
-			player.Run(300);
-			var main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
-			main.injectionBinder.GetInstance<CreateDefenceLogSignal>().Dispatch(new LogMutableModel("Raider", " ", 1, 100, -5, true, 2, 0.25f, false, DateTime.UtcNow,
+			StartInstall(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			Main.injectionBinder.GetInstance<CreateDefenceLogSignal>().Dispatch(new LogMutableModel("Raider", " ", 1, 100, -5, true, 2, 0.25f, false, DateTime.UtcNow,
 				new Dictionary<EntityType, LogTroopModel>(), new Dictionary<CurrencyType, int> { { CurrencyType.Gold, 10 } }));
 
 			var ui = ((UnityEngine.GameObject)((MVCSContext)player.ContextOf("HomeSite")).contextView).transform.Find("UI/SafeArea");

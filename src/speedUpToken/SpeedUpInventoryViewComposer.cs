@@ -140,7 +140,7 @@ namespace jalnemex.strategy.speedUpToken
 							descriptionText = $"{"Time left to finish"} {infoViewImmutableModel.NameText} {"construction"}"; 
 							break;
 						case ContractType.Upgrade:
-							descriptionText = $"{"Time left to upgrade"} {infoViewImmutableModel.NameText} {"to Level"} {contract.TargetEntity}"; 
+							descriptionText = $"{"Time left to upgrade"} {infoViewImmutableModel.NameText} {"to Level"} {contract.TargetEntity + 1}"; 
 							break;
 					}
 					targetDescription.DescriptionText = descriptionText;

@@ -255,26 +255,35 @@ namespace Game.Tests
 		public void TheEntityInfoPopupShowsTheSelectedBuildingsStatisticsFromTheConfigs()
 		{
 			StartGame();
-			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
-			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
-			player.Frames(2);
+			// The menu's Info button of the tapped building, once the menu has faded in.
+			Transform OpenInfo(int entityID)
+			{
+				Tap(entityID);
+				player.Frames(30);
+				Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer").GetChild(0).GetComponent<Button>().onClick.Invoke();
+				player.Frames(2);
+				return Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			}
+			var info = OpenInfo(4);
 
-			// At its first opening the info's mediator fills the header and the statistics' mediator the rows.
-			var info = Opened("HomeSite", UserInterfaceStateType.EntityInfo).transform;
+			// The info's mediator fills the header and the statistics' mediator the rows.
 			Assert.Equal("Gold Storage Level 1", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
 			var rowsShown = info.Find("Statistics");
 			Assert.Equal("Hitpoints: 400", rowsShown.Find("Row0/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.Equal("Capacity: 600/1 500", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
 			Assert.False(rowsShown.Find("Row2").gameObject.activeSelf);
-
-			// Opened again, its close button returns to the entity menu.
-			Get<UIControllerNew>().Hide(UserInterfaceStateType.EntityInfo);
-			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.Info);
 			Assert.False(info.Find("_defenseStatistics").gameObject.activeSelf);
 			// Enabled under the scene, its description panel shows the building's description.
 			Assert.Equal("Stores gold", info.Find("Description/entityDescriptionText").GetComponent<TextMeshProUGUI>().text);
+			// Its close button returns to the entity menu.
 			Click(info, "closeButton");
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu }, Get<UIData>().ActivePopups);
+
+			// The kept screen, opened for the gold mine, shows the mine's own figures.
+			Assert.Same(info, OpenInfo(Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine)));
+			Assert.Equal("Gold Mine Level 1", info.Find("entityHeaderText").GetComponent<TextMeshProUGUI>().text);
+			Assert.Equal("Production rate: 200", rowsShown.Find("Row1/_statisticText").GetComponent<TextMeshProUGUI>().text);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]
 		public void SurrenderingEndsTheSinglePlayerBattleWhoseEndShowsTheResultAndReturnsHome()
@@ -321,14 +330,21 @@ namespace Game.Tests
 		{
 			StartGame();
 			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
-			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(4);
-			Get<jalnemex.strategy.entity.ConfirmSelectedEntityUpgradePurchaseSignal>().Dispatch();
-
-			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SpeedUp);
+			// The gold storage's upgrade, started from its menu's upgrade popup; the menu's SpeedUp opens the inventory.
+			Tap(4);
+			player.Frames(2);
+			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "upgradeButton");
+			player.Frames(2);
+			Enumerable.Range(0, buttons.childCount).Select(buttons.GetChild).First(b => b.gameObject.activeSelf && b.Find("Text")?.GetComponent<TextMeshProUGUI>().text == "SpeedUp").GetComponent<Button>().onClick.Invoke();
 			player.Frames(2);
 
-			// One panel a configured token: owned tokens are used, others bought.
+			// Its top panel names the level that the upgrade reaches.
 			var inventory = Opened("HomeSite", UserInterfaceStateType.SpeedUpTokenInventory).transform;
+			Assert.Equal("Time left to upgrade Gold Storage to Level 2", Text(inventory, "SpeedUpInventoryTopPanel/_descriptionTextField"));
+			// One panel a configured token: owned tokens are used, others bought.
 			Assert.Equal(new[] { true, true, true, false }, new[] { 0, 1, 2, 3 }.Select(i => inventory.Find("Panel" + i).gameObject.activeSelf));
 			Assert.Equal("5 minutes", inventory.Find("Panel1/NameText").GetComponent<TextMeshProUGUI>().text);
 			Assert.True(inventory.Find("Panel1/SpeedUpButton").gameObject.activeSelf);

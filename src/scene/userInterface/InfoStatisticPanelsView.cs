@@ -11,6 +11,13 @@ namespace jalnemex.strategy.scene.userInterface
     {
         [SerializeField] private UpgradeStatisticPanel[] _statisticPanels = default;
 
+        // Not self-managed, so its enabling reaches InfoStatisticPanelMediator each time the kept
+        // info screen opens.
+        public override bool SelfManaged
+        {
+            get { return false; }
+        }
+
         /// <summary>
         /// Panels beyond the data count are hidden; data beyond the panel count is dropped. The
         /// entries are pooled by the caller, so only their values are read here.

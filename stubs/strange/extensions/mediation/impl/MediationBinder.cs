@@ -1,7 +1,8 @@
 // Stand-in for StrangeIoC's MediationBinder. A view's AWAKE first registers the not yet registered views below
 // it (so views that skip their own registration still get mediated) and injects the view; then each mediator
 // bound to the view's type is added to its GameObject and injected (the view goes into its property of the view's
-// type, or the abstraction) before its Awake and OnEnable run, then told OnRegister. DESTROYED, ENABLED and DISABLED reach the same mediators.
+// type, or the abstraction) before its Awake and OnEnable run, then told OnRegister, and OnEnabled when the view is enabled then (its
+// own OnEnable came before it had a mediator). DESTROYED, ENABLED and DISABLED reach the same mediators.
 using System;
 using System.Collections.Generic;
 using strange.extensions.injector.api;
@@ -113,6 +114,10 @@ namespace strange.extensions.mediation.impl
 					injectionBinder.injector.Inject(added, values);
 				});
 				mediator.OnRegister();
+				if (view.enabled && view.gameObject.activeInHierarchy)
+				{
+					mediator.OnEnabled();
+				}
 			}
 		}
 

@@ -1,5 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
+	using jalnemex.core.collections;
 	using jalnemex.strategy.currency;
 	using jalnemex.strategy.entity;
 	using jalnemex.strategy.entity.laboratory;
@@ -23,7 +24,7 @@ namespace jalnemex.strategy.scene.userInterface
 		public EntityService EntityService { get; set; }
 
 		[Inject]
-		public EntityUpgradeSetModel EntityUpgradeSetModel { get; set; }
+		public EntityUpgradeService EntityUpgradeService { get; set; }
 
 		[Inject]
 		public CurrencySetModel CurrencySetModel { get; set; }
@@ -46,11 +47,11 @@ namespace jalnemex.strategy.scene.userInterface
 			if (selected != null)
 			{
 				int currentLevel = selected.Level;
-				var upgradeDescrption = EntityUpgradeSetModel.GetEntityUpgradeDescription(selected.Type);
+				var upgradeDescrption = EntityUpgradeService.GetUpgradeConfigEntry(selected.Type);
 				int hardCurrencyAmount = CurrencySetModel.GetCurrencyAmount(upgradeDescrption.CurrencyType);
-				// The displayed cost is the base price for the current level after research
+				// The displayed cost is the base price of the next level after research
 				// reductions. The affordability check uses this same reduced cost.
-				int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.GetUpgradePrice(currentLevel));
+				int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.Price.TryGet(currentLevel + 1));
 				bool maxLevelReached = upgradeDescrption.IsMaxLevelReached(currentLevel);
 
 				View.SetUpgradeCurrencyIcon(CurrencySetModel.GetIcon(upgradeDescrption.CurrencyType, false));

@@ -1,5 +1,6 @@
 namespace jalnemex.strategy.scene.userInterface
 {
+	using jalnemex.core.collections;
 	using jalnemex.strategy.entity;
 	using jalnemex.strategy.entity.laboratory;
 	using jalnemex.strategy.entity.upgrade;
@@ -26,12 +27,6 @@ namespace jalnemex.strategy.scene.userInterface
 		public EntityUpgradeService EntityUpgradeService { get; set; }
 		
 		[Inject]
-		public EntityMaxUpgradeSetModel EntityMaxUpgradeSetModel { get; set; }
-
-		[Inject]
-		public EntityUpgradeSetModel EntityUpgradeSetModel { get; set; }
-
-		[Inject]
 		public PurchaseModel PurchaseModel { get; set; }
 
 		[Inject]
@@ -47,10 +42,10 @@ namespace jalnemex.strategy.scene.userInterface
 
 			EntityMutableModel selected = EntityService.GetSelectedInstance();
 			int currentLevel = selected.Level;
-			var upgradeDescrption = EntityUpgradeSetModel.GetEntityUpgradeDescription(selected.Type);
-			int maxEntityLevel = upgradeDescrption.LevelMax;
-			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.GetUpgradePrice(selected.Level));
-			float upgradeTime = ResearchService.GetReducedConstructionTime(upgradeDescrption.GetUpgradeTimeInSeconds(selected.Level));
+			var upgradeDescrption = EntityUpgradeService.GetUpgradeConfigEntry(selected.Type);
+			int maxEntityLevel = upgradeDescrption.UpgradeCount;
+			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.Price.TryGet(selected.Level + 1));
+			float upgradeTime = ResearchService.GetReducedConstructionTime(upgradeDescrption.GetUpgradeTimeInSeconds(selected.Level + 1));
 			int costBuilding = PurchaseModel.GetCost(upgradeDescrption.CurrencyType, upgradeCost);
 			int costTime = TimeConversionSetModel.GetCurrencyAmountFromTimeInSeconds(upgradeTime);
 			// Both parts are in the currency returned by the conversions.
@@ -59,10 +54,8 @@ namespace jalnemex.strategy.scene.userInterface
 			
 			bool maxLevelReached = false;
 
-			var descriptionMax = EntityMaxUpgradeSetModel.Descriptions[selected.Type];
-
 			// The highest level reachable depends on the current headquarters level.
-			int maxAvailableLevel = descriptionMax.GetAvailableMaxUpgrade(EntityService.GetEntityInstanceLevel(EntityType.Headquarters));
+			int maxAvailableLevel = EntityUpgradeService.GetMaxAllowedLevel(selected.Type);
 			bool upgradeAvailable = selected.Level < maxAvailableLevel;
 
 			maxLevelReached = !upgradeAvailable;
@@ -70,7 +63,7 @@ namespace jalnemex.strategy.scene.userInterface
 			// Rounds up after the discount. For example, a total of 105 with a 0.1 discount gives
 			// ceil(94.5) = 95.
 			View.SetPrice(Mathf.CeilToInt(costTotal * (1f - upgradeDescrption.InstantDiscount)));
-			// currentLevel equals nextLevel only when the entity is already at LevelMax.
+			// currentLevel equals nextLevel only when the entity is already at UpgradeCount.
 			View.SetButtonVisible(currentLevel != nextLevel && !maxLevelReached);
 		}
 

@@ -243,12 +243,52 @@ namespace Game.Tests
 			Assert.NotNull(menu.GetComponent<EntityMenuMediator>());
 			Assert.Equal("Gold Storage <size=23>(Level 1)</size>", menu.transform.Find("entityNameText").GetComponent<TextMeshProUGUI>().text);
 			var buttons = menu.transform.Find("_buttonContainer");
-			Assert.Equal(new[] { "Info", "Upgrade", "UpgradeNow" }, new[] { 0, 1, 2 }.Select(i => buttons.GetChild(i).Find("Text").GetComponent<TextMeshProUGUI>().text));
+			Assert.Equal("Info", Text(buttons.GetChild(0), "Text"));
+			Assert.Equal(new[] { "UpgradeMenuButton(Clone)", "UpgradeNowMenuButton(Clone)" }, new[] { 1, 2 }.Select(i => buttons.GetChild(i).name));
 
 			// Info opens the entity info popup; Upgrade the upgrade popup.
 			buttons.GetChild(0).GetComponent<Button>().onClick.Invoke();
 			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
 			Assert.Equal(new[] { UserInterfaceStateType.EntityMenu, UserInterfaceStateType.EntityInfo, UserInterfaceStateType.EntityUpgrade }, Get<UIData>().ActivePopups);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void TheEntityMenusOwnButtonsShowTheStoragesUpgradePricesTheTreesRemovalPriceAndTheUpgradingStoragesFinishNowPrice()
+		{
+			StartGame();
+			var storage = Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[4];
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			Tap(4);
+			player.Frames(15);
+			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			Assert.Equal("Upgrade", Text(buttons.GetChild(1), "_actionText"));
+			Assert.Equal("300", Text(buttons.GetChild(1), "_upgradeButtonText"));
+			// The instant upgrade's ruby price, under the confirmation threshold, is what its button takes.
+			var price = int.Parse(Text(buttons.GetChild(2), "PriceText"));
+			var before = rubies.Amount;
+			buttons.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(1, storage.Level);
+			Assert.Equal(before - price, rubies.Amount);
+
+			Tap(7);
+			player.Frames(15);
+			Assert.Equal("Remove", Text(buttons.GetChild(1), "ActionText"));
+			Assert.Equal("100", Text(buttons.GetChild(1), "PriceText"));
+
+			// Once the storage upgrades, its finish-now button shows the price that it takes.
+			Tap(4);
+			player.Frames(15);
+			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "upgradeButton");
+			player.Frames(2);
+			Assert.Equal("Finish now!", Text(buttons.GetChild(2), "ActionText"));
+			price = int.Parse(Text(buttons.GetChild(2), "PriceText"));
+			before = rubies.Amount;
+			buttons.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			Assert.Equal(2, storage.Level);
+			Assert.Equal(before - price, rubies.Amount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]
@@ -574,15 +614,27 @@ namespace Game.Tests
 			var mine = Get<jalnemex.strategy.entity.EntityService>().GetFirstEntityID(jalnemex.strategy.entity.EntityType.GoldMine);
 			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
 			var before = rubies.Amount;
-			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(mine);
+			Tap(mine);
+			player.Frames(15);
+			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			Assert.Equal("10", Text(buttons.GetChild(4), "_costPanel/_costAmount"));
+			buttons.GetChild(4).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
 
-			var popup = MenuAction(EntityActionType.Boost, UserInterfaceStateType.EntityBoost);
+			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
 			Assert.Equal("10", Text(popup, "boostButtonText"));
 			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
 			Click(popup, "boostButton");
 			Assert.Equal(before - 10, rubies.Amount);
 			Assert.NotNull(Get<jalnemex.strategy.entity.boost.BoostService>().GetRecentBoostModelByID(mine));
 			Assert.DoesNotContain(UserInterfaceStateType.EntityBoost, Get<UIData>().ActivePopups);
+
+			// The boosted mine's menu counts the boost down on its button (a day's, its seconds left a float), which takes no second boost.
+			player.Frames(2);
+			var boost = buttons.GetChild(3);
+			Assert.Matches("^(23h|1d 0h)", Text(boost, "_timeLeftText"));
+			Assert.False(boost.Find("_costPanel").gameObject.activeSelf);
+			Assert.False(boost.GetComponent<Button>().interactable);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]

@@ -22,7 +22,7 @@ namespace jalnemex.strategy.scene.userInterface
         public EntityService EntityService { get; set; }
 
         [Inject]
-        public EntityBoostSetModel EntityBoostSetModel { get; set; }
+        public BoostService BoostService { get; set; }
 
         [Inject]
         public jalnemex.strategy.currency.CurrencySetModel CurrencySetModel { get; set; }
@@ -32,14 +32,14 @@ namespace jalnemex.strategy.scene.userInterface
             var entityModel = EntityService.GetSelectedInstance();
             if (entityModel != null)
             {
-                var entityBoostModel = EntityBoostSetModel.GetEntityBoostDescription(entityModel.Type);
+                var entityBoostModel = BoostService.GetEntityBoostDescription(entityModel.Type);
                 EntityType entityType = entityModel.Type;
                 // Counts only idle instances of this type; instances in other states do not count
                 // toward showing the button.
                 int numEntityType = EntitySetModel.GetEntityInstanceCountByTypeAndState(entityType, EntityStateType.Idle);
 
                 // set cost
-                View.SetBoostCost(EntityBoostSetModel.GetCombinedBoostCosts(entityType, EntitySetModel.EntityInstances), CurrencySetModel.GetIcon(entityBoostModel.CurrencyType));
+                View.SetBoostCost(BoostService.GetCombinedBoostCosts(entityType, EntitySetModel.EntityInstances), CurrencySetModel.GetIcon(entityBoostModel.CurrencyType));
                 // Boost-all is shown only when more than one idle instance exists; with one, the
                 // single boost button is enough.
                 View.UpdateBoostAllButtonVisibility(numEntityType > 1);

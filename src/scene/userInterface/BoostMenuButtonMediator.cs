@@ -1,3 +1,4 @@
+using jalnemex.core.collections;
 using jalnemex.strategy.localization;
 using jalnemex.strategy.scene.homesite;
 
@@ -22,7 +23,7 @@ namespace jalnemex.strategy.scene.userInterface
         public BoostMenuButtonView View { get; set; }
 
         [Inject]
-        public EntityBoostSetModel EntityBoostSetModel { get; set; }
+        public BoostService BoostService { get; set; }
         
         [Inject]
         public EntityService EntityService { get; set; }
@@ -41,10 +42,10 @@ namespace jalnemex.strategy.scene.userInterface
             var entityModel = EntityService.GetSelectedInstance();
             if (entityModel != null)
             {
-                var entityBoostModel = EntityBoostSetModel.GetEntityBoostDescription(entityModel.Type);
+                var entityBoostModel = BoostService.GetEntityBoostDescription(entityModel.Type);
                 // Cost depends on the entity level and is set even while boosting, so it is ready
                 // when the timer ends.
-                View.SetBoostCost(entityBoostModel.GetBoostCost(entityModel.Level), CurrencySetModel.GetIcon(entityBoostModel.CurrencyType));
+                View.SetBoostCost(entityBoostModel.Cost.TryGet(entityModel.Level), CurrencySetModel.GetIcon(entityBoostModel.CurrencyType));
 
                 if (entityModel.EntityState == EntityStateType.Boosting)
                 {
@@ -66,15 +67,15 @@ namespace jalnemex.strategy.scene.userInterface
 
         private void InitializeBoostTimer(int entityID, EntityType entityType)
         {
-            var boostInfo = EntityBoostSetModel.GetRecentBoostModelByID(entityID);
+            var boostInfo = BoostService.GetRecentBoostModelByID(entityID);
             if (boostInfo != null)
             {
-                var boostModel = EntityBoostSetModel.GetEntityBoostDescription(entityType);
+                var boostModel = BoostService.GetEntityBoostDescription(entityType);
                 if (boostModel != null)
                 {
                     // Remaining seconds come from the recent boost start and the boost duration
                     // for the type.
-                    var timeLeft = boostInfo.GetBoostDurationTimeLeftInSeconds(boostModel.TimeDuration);
+                    var timeLeft = BoostService.GetBoostTimeLeftSeconds(boostInfo, boostModel.TimeDuration);
                     if (timeLeft > 0)
                     {
                         View.SetBoostTimeLeft(timeLeft, TimeViewExtension);

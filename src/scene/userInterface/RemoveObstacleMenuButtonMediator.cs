@@ -2,6 +2,7 @@ using jalnemex.strategy.currency;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.entity.obstacle;
 using jalnemex.strategy.localization;
+using jalnemex.strategy.services;
 using strange.extensions.mediation.impl;
 using System;
 
@@ -34,17 +35,19 @@ namespace jalnemex.strategy.scene.userInterface
 		[Inject]
 		public CurrencySetModel CurrencySetModel { get; set; }
 
+		[Inject]
+		public ContractService ContractService { get; set; }
+
 		public override void OnRegister()
 		{
 			// Assumes an entity is selected. A null selection throws here.
-			int entityID = EntityService.GetSelectedInstance().ID;
-			var obstacleModel = ObstacleSetModel.GetObstacleModelByID(entityID);
+			var selected = EntityService.GetSelectedInstance();
 
-			if (obstacleModel != null)
+			if (ObstacleSetModel.EntityTypes.Contains(selected.Type))
 			{
-				// Only obstacles get a button state. Other entities leave the view as it was
-				// built.
-				SetRemoveButtonTextDependingOnState(obstacleModel.ID, obstacleModel.StateType);
+				// Only obstacles get a button state: removing while its removal contract runs, as
+				// the menu's action reads it. Other entities leave the view as it was built.
+				SetRemoveButtonTextDependingOnState(selected.ID, ContractService.GetFirstContractForEntity(selected.ID) != null ? ObstacleStateType.Removing : ObstacleStateType.Idle);
 			}
 
 			ObstacleEnteredStateSignal.AddListener(HandleObstacleEnteredStateSignal);

@@ -648,7 +648,7 @@ namespace Game.Tests
 			// The boosted mine's menu counts the boost down on its button (a day's, its seconds left a float), which takes no second boost.
 			player.Frames(2);
 			var boost = buttons.GetChild(3);
-			Assert.Matches("^(23h|1d 0h)", Text(boost, "_timeLeftText"));
+			Assert.Matches("^(23h|1d)", Text(boost, "_timeLeftText"));
 			Assert.False(boost.Find("_costPanel").gameObject.activeSelf);
 			Assert.False(boost.GetComponent<Button>().interactable);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));

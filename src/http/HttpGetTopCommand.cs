@@ -19,6 +19,10 @@ namespace jalnemex.strategy.http
 			/// It stays at -1 when the response has no playerIndex.
 			/// </summary>
 			public int playerIndex = -1;
+			/// <summary>
+			/// The current season's end, in milliseconds since 1970-01-01 UTC.
+			/// </summary>
+			public long seasonEnd;
 		}
 
 		[Inject]public LeagueModel LeagueModel {get;set;}
@@ -42,6 +46,7 @@ namespace jalnemex.strategy.http
 			Response response = JsonMapper.ToObject<Response>(www.downloadHandler.text);
 			LeagueModel.Top = response.top;
 			LeagueModel.TopPlayerIndex= response.playerIndex;
+			LeagueModel.SeasonEndTime = response.seasonEnd;
 			LeaderboardLoadedSignal.Dispatch();
 		}
 	}

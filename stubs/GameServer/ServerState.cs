@@ -30,6 +30,8 @@ namespace GameServerStandIn
 		/// <summary>Trophies at stake between equal players; each TrophyStep of difference moves one from the penalty to the reward.</summary>
 		private const int TrophyStake = 15, TrophyStep = 20;
 		private const int TopSize = 100;
+		/// <summary>A league season's length; seasons follow each other from 1970-01-01 UTC.</summary>
+		private const long SeasonMilliseconds = 7L * 24 * 3600 * 1000;
 		/// <summary>The name of a player who hasn't chosen one: the game's default, which its name quest and prompt look for.</summary>
 		private const string DefaultName = "Player";
 		private const int InviteOnly = 1;
@@ -588,7 +590,7 @@ namespace GameServerStandIn
 			return players.Values.OrderByDescending(player => player.Number("Trophies")).ThenBy(player => player.Created).ToList();
 		}
 
-		/// <summary>The players by trophies; RankPrev is the rank at the previous get_top.</summary>
+		/// <summary>The players by trophies, and the current season's end; RankPrev is the rank at the previous get_top.</summary>
 		private Reply GetTop(PlayerRecord player)
 		{
 			List<PlayerRecord> ranking = Ranking();
@@ -617,7 +619,8 @@ namespace GameServerStandIn
 			{
 				ranking[i].LastRank = i + 1;
 			}
-			return Ok(new JsonObject { ["top"] = top, ["playerIndex"] = playerIndex });
+			long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			return Ok(new JsonObject { ["top"] = top, ["playerIndex"] = playerIndex, ["seasonEnd"] = (now / SeasonMilliseconds + 1) * SeasonMilliseconds });
 		}
 
 		private static Reply Telemetry(PlayerRecord player, Dictionary<string, string> form)

@@ -137,7 +137,8 @@ namespace Game.Tests
 			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
 			player.Frames(3);
 
-			Get<HttpGetTopSignal>().Dispatch();
+			// The home screen's trophies button opens my league, which loads the top.
+			Press(HomeScreen("Home/TrophiesButton"));
 			player.Frames(3);
 
 			var league = Get<LeagueModel>();
@@ -145,6 +146,9 @@ namespace Game.Tests
 			Assert.Equal("Tester", league.Top[0].Name);
 			Assert.Equal(250, league.Top[0].Cups);
 			Assert.Equal(1, league.Top[0].Rank);
+			// The answer carries the season's end, whose time left my league shows.
+			Assert.InRange(league.SeasonEndTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), 1, 7L * 24 * 3600 * 1000);
+			Assert.Matches(@"^Season ends in: (\d+h )?\d+m$", HomeScreen("MyLeague").GetComponentInChildren<jalnemex.strategy.scene.userInterface.MyLeagueTopView>().SeasonEnds.text);
 		}
 
 		[Fact]

@@ -133,6 +133,8 @@ namespace jalnemex.strategy.scene.userInterface
 
 		private void HandleLoadedTop()
 		{
+			// The leaderboard's answer brings the season's end, which the league panel shows.
+			Setup();
 			View.ShowLoader(false);
 		}
 	}

@@ -369,10 +369,10 @@ namespace Game.Tests
 			player.Frames(2);
 		}
 
-		/// <summary>Starts another install, a player of its own, against this player's server.</summary>
-		private string StartAnotherInstall()
+		/// <summary>Starts another install (a new one, or the one at the given folder), a player of its own, against this player's server.</summary>
+		private string StartAnotherInstall(string persistentPath = null)
 		{
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add, player.Server);
 			player.Run(300);
 			main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
@@ -404,6 +404,45 @@ namespace Game.Tests
 			player.Frames(130);
 			Assert.NotNull(player.ContextOf("BattleSite"));
 			Assert.Equal(unshielded, Get<jalnemex.strategy.multiplayer.MultiplayerModel>().BattleEntry.opponentID);
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void ARaidThatFellsTheWholeBaseShowsItsDefenderTheEnemyRaidPopupAndATwentyHourShieldAtItsNextFocus()
+		{
+			StartGame();
+			string defender = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+			// Another install finds the defender through the battle selection and fells every building.
+			StartAnotherInstall();
+			((strange.extensions.context.impl.MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			Press(HomeScreen("BattleSelection/MultiplayerView/FindMatchButton"));
+			player.Frames(130);
+			var site = (strange.extensions.context.impl.MVCSContext)player.ContextOf("BattleSite");
+			site.injectionBinder.GetInstance<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
+			foreach (int id in site.injectionBinder.GetInstance<EntitySetModel>().EntityInstances.Keys.ToList())
+			{
+				var building = jalnemex.strategy.core.GameEntity.Building(id);
+				site.injectionBinder.GetInstance<jalnemex.strategy.entity.health.DamageEntitySignal>().Dispatch(building, site.injectionBinder.GetInstance<jalnemex.strategy.ai.GameEntityService>().GetMaxHealth(building));
+			}
+			// The end waits for the shots in flight; its screen's return button goes home.
+			player.Frames(50, 0.1f);
+			Press(((UnityEngine.GameObject)site.contextView).transform.Find("UI/SafeArea/BattleEnd/ReturnButton"));
+			// The result goes out from the home site, where the network updates every UpdateInterval.
+			player.Frames(40, 1f);
+
+			StartAnotherInstall(defender);
+			// The start asks for the raids with its first update; the regained focus applies them.
+			player.Frames(40, 1f);
+			UnityEngine.EngineLoop.SendApplicationFocus(false);
+			UnityEngine.EngineLoop.SendApplicationFocus(true);
+			player.Frames(2);
+
+			Assert.Equal(100f, Get<jalnemex.strategy.battleLog.BattleLogSetModel>().DefenseLogs.Last().Damage);
+			Assert.True(HomeScreen("EnemyRaid").gameObject.activeSelf);
+			var shield = Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance;
+			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Shield, shield.ShieldStateType);
+			Assert.InRange(shield.TimeLeft, TimeSpan.FromHours(19.9), TimeSpan.FromHours(20));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

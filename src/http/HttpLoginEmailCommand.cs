@@ -49,6 +49,8 @@ namespace jalnemex.strategy.http
 				// The device now stands for the account: leaving the connected state keeps this install's
 				// pending requests from going out under it before the reload connects as the account.
 				HttpModel.State = HttpState.Loaded;
+				// Saved before the status, whose success reloads the game from the saved profile.
+				SavePlayerProfileModelSignal.Dispatch();
 				LoginStatusSignal.Dispatch(true);
 			}
 		}

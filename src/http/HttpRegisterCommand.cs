@@ -1,5 +1,6 @@
 using jalnemex.strategy.http;
 using jalnemex.strategy.playerProfile;
+using jalnemex.strategy.playerProfile.controller;
 using LitJson;
 using strange.extensions.command.impl;
 using UnityEngine;
@@ -11,6 +12,7 @@ namespace jalnemex.strategy.http
 	public class HttpRegisterCommand : HttpBaseRequestCommand
 	{
 		[Inject] public RegisterStatusSignal RegisterStatusSignal { get; set; }
+		[Inject] public SavePlayerProfileModelSignal SavePlayerProfileModelSignal { get; set; }
 		
 		public override void Execute()
 		{
@@ -39,6 +41,8 @@ namespace jalnemex.strategy.http
 			}
 			else
 			{
+				// The registered e-mail and password are kept with the profile.
+				SavePlayerProfileModelSignal.Dispatch();
 				RegisterStatusSignal.Dispatch(true);
 			}
 		}

@@ -449,7 +449,8 @@ namespace Game.Tests
 		[Fact]
 		public void ALoginOnASecondInstallGoesOnAsTheAccountWhoseNameWalletAndBaseTheServerKeeps()
 		{
-			// Install A names itself, has 800 gold, moves a wall, sends them and registers an e-mail.
+			// Install A names itself, has 800 gold, moves a wall, sends them and registers an e-mail:
+			// the home screen's settings, "create account", the form.
 			StartGame();
 			string account = Get<PlayerProfileModel>().ID;
 			Get<PlayerProfileModel>().Name = "Ingrid Vale";
@@ -457,15 +458,24 @@ namespace Game.Tests
 			Get<EntitySetModel>().EntityInstances[8].Coordinates = new UnityEngine.Vector2(30, 14);
 			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
 			Get<HttpUpdateHomesiteSignal>().Dispatch();
-			Get<PlayerProfileModel>().Email = "player@example.org";
-			Get<PlayerProfileModel>().Password = "secret";
-			Get<HttpRegister>().Dispatch();
+			Press(HomeScreen("Home/SettingsButton"));
+			var settings = HomeScreen("Settings").GetComponent<jalnemex.strategy.scene.userInterface.SettingsView>();
+			Press(settings.CreateAccount.transform);
+			var create = HomeScreen("CreatesAccount").GetComponent<jalnemex.strategy.scene.userInterface.CreatesAccountView>();
+			create.RegisterEmail.text = "player@example.org";
+			create.RegisterPassword.text = create.RegisterPasswordRe.text = "secret";
+			Press(create.RegisterButton.transform);
 			player.Frames(3);
+			// The settings show the account, and a restart keeps its e-mail.
+			Assert.True(settings.LoggedInPanel.activeSelf);
+			Assert.False(settings.LoggedOutPanel.activeSelf);
+			StartAnotherInstall(Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH"));
+			Assert.Equal("player@example.org", Get<PlayerProfileModel>().Email);
 
 			// Install B logs in with it: the home screen's settings, "already have an account", the login.
 			StartAnotherInstall();
 			Press(HomeScreen("Home/SettingsButton"));
-			Press(HomeScreen("Settings/AlreadyAccount"));
+			Press(HomeScreen("Settings").GetComponent<jalnemex.strategy.scene.userInterface.SettingsView>().AlreadyAccount.transform);
 			var login = HomeScreen("Login").GetComponent<jalnemex.strategy.scene.userInterface.LoginView>();
 			login.Email.text = "player@example.org";
 			login.Password.text = "secret";
@@ -473,6 +483,8 @@ namespace Game.Tests
 			player.Frames(300);
 
 			main = (MainContext)player.ContextOf("Loading");
+			// The reload read the profile that the login saved, with the account's e-mail.
+			Assert.Equal("player@example.org", Get<PlayerProfileModel>().Email);
 			Assert.Equal("Ingrid Vale", Get<PlayerProfileModel>().Name);
 			Assert.Equal(800, Get<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount);
 			Assert.Equal(new UnityEngine.Vector2(30, 14), Get<EntitySetModel>().EntityInstances[8].Coordinates);

@@ -137,7 +137,8 @@ namespace Game.Tests
 			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
 			player.Frames(3);
 
-			Get<HttpGetTopSignal>().Dispatch();
+			// The home screen's trophies button opens my league, which loads the top.
+			Press(HomeScreen("Home/TrophiesButton"));
 			player.Frames(3);
 
 			var league = Get<LeagueModel>();
@@ -145,6 +146,9 @@ namespace Game.Tests
 			Assert.Equal("Tester", league.Top[0].Name);
 			Assert.Equal(250, league.Top[0].Cups);
 			Assert.Equal(1, league.Top[0].Rank);
+			// The answer carries the season's end, whose time left my league shows.
+			Assert.InRange(league.SeasonEndTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), 1, 7L * 24 * 3600 * 1000);
+			Assert.Matches(@"^Season ends in: (\d+h )?\d+m$", HomeScreen("MyLeague").GetComponentInChildren<jalnemex.strategy.scene.userInterface.MyLeagueTopView>().SeasonEnds.text);
 		}
 
 		[Fact]
@@ -365,10 +369,10 @@ namespace Game.Tests
 			player.Frames(2);
 		}
 
-		/// <summary>Starts another install, a player of its own, against this player's server.</summary>
-		private string StartAnotherInstall()
+		/// <summary>Starts another install (a new one, or the one at the given folder), a player of its own, against this player's server.</summary>
+		private string StartAnotherInstall(string persistentPath = null)
 		{
-			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+			Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", persistentPath ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 			player = new GamePlayer(printed.Add, player.Server);
 			player.Run(300);
 			main = (MainContext)player.LoadingRoot.GetComponent<MainContextView>().context;
@@ -404,9 +408,49 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ARaidThatFellsTheWholeBaseShowsItsDefenderTheEnemyRaidPopupAndATwentyHourShieldAtItsNextFocus()
+		{
+			StartGame();
+			string defender = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH");
+			// Another install finds the defender through the battle selection and fells every building.
+			StartAnotherInstall();
+			((strange.extensions.context.impl.MVCSContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			Press(HomeScreen("BattleSelection/MultiplayerView/FindMatchButton"));
+			player.Frames(130);
+			var site = (strange.extensions.context.impl.MVCSContext)player.ContextOf("BattleSite");
+			site.injectionBinder.GetInstance<jalnemex.strategy.army.controller.UnitSpawnedSignal>().Dispatch(1);
+			foreach (int id in site.injectionBinder.GetInstance<EntitySetModel>().EntityInstances.Keys.ToList())
+			{
+				var building = jalnemex.strategy.core.GameEntity.Building(id);
+				site.injectionBinder.GetInstance<jalnemex.strategy.entity.health.DamageEntitySignal>().Dispatch(building, site.injectionBinder.GetInstance<jalnemex.strategy.ai.GameEntityService>().GetMaxHealth(building));
+			}
+			// The end waits for the shots in flight; its screen's return button goes home.
+			player.Frames(50, 0.1f);
+			Press(((UnityEngine.GameObject)site.contextView).transform.Find("UI/SafeArea/BattleEnd/ReturnButton"));
+			// The result goes out from the home site, where the network updates every UpdateInterval.
+			player.Frames(40, 1f);
+
+			StartAnotherInstall(defender);
+			// The start asks for the raids with its first update; the regained focus applies them.
+			player.Frames(40, 1f);
+			UnityEngine.EngineLoop.SendApplicationFocus(false);
+			UnityEngine.EngineLoop.SendApplicationFocus(true);
+			player.Frames(2);
+
+			Assert.Equal(100f, Get<jalnemex.strategy.battleLog.BattleLogSetModel>().DefenseLogs.Last().Damage);
+			Assert.True(HomeScreen("EnemyRaid").gameObject.activeSelf);
+			var shield = Get<jalnemex.strategy.shield.ShieldSetModel>().ShieldInstance;
+			Assert.Equal(jalnemex.strategy.shield.ShieldStateType.Shield, shield.ShieldStateType);
+			Assert.InRange(shield.TimeLeft, TimeSpan.FromHours(19.9), TimeSpan.FromHours(20));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
 		public void ALoginOnASecondInstallGoesOnAsTheAccountWhoseNameWalletAndBaseTheServerKeeps()
 		{
-			// Install A names itself, has 800 gold, moves a wall, sends them and registers an e-mail.
+			// Install A names itself, has 800 gold, moves a wall, sends them and registers an e-mail:
+			// the home screen's settings, "create account", the form.
 			StartGame();
 			string account = Get<PlayerProfileModel>().ID;
 			Get<PlayerProfileModel>().Name = "Ingrid Vale";
@@ -414,15 +458,24 @@ namespace Game.Tests
 			Get<EntitySetModel>().EntityInstances[8].Coordinates = new UnityEngine.Vector2(30, 14);
 			Get<HttpUpdatePlayerProfileSignal>().Dispatch();
 			Get<HttpUpdateHomesiteSignal>().Dispatch();
-			Get<PlayerProfileModel>().Email = "player@example.org";
-			Get<PlayerProfileModel>().Password = "secret";
-			Get<HttpRegister>().Dispatch();
+			Press(HomeScreen("Home/SettingsButton"));
+			var settings = HomeScreen("Settings").GetComponent<jalnemex.strategy.scene.userInterface.SettingsView>();
+			Press(settings.CreateAccount.transform);
+			var create = HomeScreen("CreatesAccount").GetComponent<jalnemex.strategy.scene.userInterface.CreatesAccountView>();
+			create.RegisterEmail.text = "player@example.org";
+			create.RegisterPassword.text = create.RegisterPasswordRe.text = "secret";
+			Press(create.RegisterButton.transform);
 			player.Frames(3);
+			// The settings show the account, and a restart keeps its e-mail.
+			Assert.True(settings.LoggedInPanel.activeSelf);
+			Assert.False(settings.LoggedOutPanel.activeSelf);
+			StartAnotherInstall(Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH"));
+			Assert.Equal("player@example.org", Get<PlayerProfileModel>().Email);
 
 			// Install B logs in with it: the home screen's settings, "already have an account", the login.
 			StartAnotherInstall();
 			Press(HomeScreen("Home/SettingsButton"));
-			Press(HomeScreen("Settings/AlreadyAccount"));
+			Press(HomeScreen("Settings").GetComponent<jalnemex.strategy.scene.userInterface.SettingsView>().AlreadyAccount.transform);
 			var login = HomeScreen("Login").GetComponent<jalnemex.strategy.scene.userInterface.LoginView>();
 			login.Email.text = "player@example.org";
 			login.Password.text = "secret";
@@ -430,6 +483,8 @@ namespace Game.Tests
 			player.Frames(300);
 
 			main = (MainContext)player.ContextOf("Loading");
+			// The reload read the profile that the login saved, with the account's e-mail.
+			Assert.Equal("player@example.org", Get<PlayerProfileModel>().Email);
 			Assert.Equal("Ingrid Vale", Get<PlayerProfileModel>().Name);
 			Assert.Equal(800, Get<CurrencySetModel>().GetCurrencyInstanceByType(CurrencyType.Gold).Amount);
 			Assert.Equal(new UnityEngine.Vector2(30, 14), Get<EntitySetModel>().EntityInstances[8].Coordinates);

@@ -131,6 +131,16 @@ namespace Game.Tests
 			var contracts = new List<Contract>();
 			Get<ContractService>().GetTroopContracts(contracts);
 			Assert.Equal(12, contracts.Count);
+			// With the camps' room taken, the room left is hidden with its row's text, a waiting
+			// row's time with its fill, and the locked troop's price with its unlocked panel.
+			var train = button.transform.parent.parent;
+			Assert.False(train.Find("Queue/QueuRowTextTransform").gameObject.activeSelf);
+			Assert.False(train.Find("Queue/QueuRowTextTransform/QueuRowAmountLeft").gameObject.activeInHierarchy);
+			var waiting = train.GetComponentsInChildren<QueueItem>().Last().transform;
+			Assert.False(waiting.Find("_fillPanel").gameObject.activeSelf);
+			Assert.False(waiting.Find("_fillPanel/_timeTextField").gameObject.activeInHierarchy);
+			Assert.False(train.Find("Troop1/_unlockedTroopPanel").gameObject.activeSelf);
+			Assert.False(train.Find("Troop1/_unlockedTroopPanel/_priceTextField").gameObject.activeInHierarchy);
 
 			// The game is away for the whole queue's time.
 			Get<ContractService>().CheatTimeSpan = TimeSpan.FromSeconds(contracts.Sum(contract => contract.Duration) + 1);

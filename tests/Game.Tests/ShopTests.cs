@@ -368,6 +368,14 @@ namespace Game.Tests
 
 			Assert.Equal(90, Amount(CurrencyType.Ruby));
 			Assert.Equal(water + 500, Amount(CurrencyType.Water));
+
+			// The water's production and storage are shown on its tab only, hidden with their panel.
+			var production = shop.Find("AdditionalDescriptionPanel/ProductionPerHour").gameObject;
+			Assert.True(production.activeInHierarchy);
+			Click(shop, "SpeedUpTab");
+			player.Frames(2);
+			Assert.False(production.activeInHierarchy);
+			Assert.False(shop.Find("AdditionalDescriptionPanel/MaxStorage").gameObject.activeInHierarchy);
 			NoScriptFailed();
 		}
 

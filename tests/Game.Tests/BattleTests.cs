@@ -289,10 +289,14 @@ namespace Game.Tests
 		[Fact]
 		public void AnotherPlayersBaseFromTheServerIsFoughtAndItsLootAndTrophiesReachThePlayersModels()
 		{
-			FightAnotherPlayersBase();
+			string defenderPath = FightAnotherPlayersBase();
 			var battle = Get<BattleModel>();
 			var headquarters = GameEntity.Building(Get<EntityService>().GetFirstEntityID(EntityType.Headquarters));
 			Damage(headquarters.ID, 1f);
+			// Every other building falls too: the attack earns all five stars.
+			foreach (int id in Get<EntitySetModel>().EntityInstances.Keys.ToList())
+				Damage(id, 1f);
+			Assert.Equal(5, battle.EarnedStars);
 			// The battle's building mediator shows the fallen building as rubble.
 			Assert.Equal(jalnemex.strategy.entity.wall.AnimatorPartSettings.Rubble, Get<jalnemex.core.repositories.IUnindexedComponentRepository<jalnemex.strategy.buildings.GameEntityView, GameEntity>>().FindByKey(headquarters).ActivePattern);
 
@@ -321,6 +325,26 @@ namespace Game.Tests
 			Assert.Equal(battle.CupMaximum, Main.injectionBinder.GetInstance<jalnemex.strategy.player.PlayerModel>().League.Trophies);
 			Assert.Equal(goldBefore + loot, gold.GetCurrencyInstanceByType(CurrencyType.Gold).Amount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+
+			// The battle log's entry shows the five stars at the attacker and, once its focus brings the raid, at the defender.
+			Press(HomeScreen("Home/LogButton"));
+			Press(HomeScreen("BattleLog/AttackLogButton"));
+			Assert.Equal(5, FilledStars());
+			player.Frames(40, 1f);
+			StartInstall(defenderPath, player.Server);
+			player.Frames(40, 1f);
+			UnityEngine.EngineLoop.SendApplicationFocus(false);
+			UnityEngine.EngineLoop.SendApplicationFocus(true);
+			Press(HomeScreen("Home/LogButton"));
+			Assert.Equal(5, FilledStars());
+		}
+
+		/// <summary>The stars filled on the battle log's only plate, of the five that it holds.</summary>
+		private int FilledStars()
+		{
+			var stars = HomeScreen("BattleLog/LogContainer").GetComponentInChildren<LogPlate>().transform.Find("Stars");
+			Assert.Equal(5, stars.childCount);
+			return Enumerable.Range(0, stars.childCount).Count(i => stars.GetChild(i).Find("Filled").gameObject.activeSelf);
 		}
 
 		[Fact]
@@ -374,6 +398,10 @@ namespace Game.Tests
 			var levels = HomeScreen("BattleSelection/SinglePlayerView/Levels");
 			var cells = levels.GetComponentsInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>();
 			Assert.Equal(3, cells.Length);
+			// With no shield the match's shield cost is hidden with its panel.
+			var shieldCost = HomeScreen("BattleSelection/MultiplayerView/shieldPanel/shieldCost");
+			Assert.Equal("-0h", shieldCost.GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.False(shieldCost.gameObject.activeInHierarchy);
 			// The last unlocked level, the first, is selected: its attack button shows; a locked level can't be picked.
 			Assert.True(cells[0].transform.Find("AttackButton").gameObject.activeSelf);
 			Assert.True(cells[1].transform.Find("SelectionLocked").gameObject.activeSelf);

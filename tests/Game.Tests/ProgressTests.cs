@@ -415,6 +415,14 @@ namespace Game.Tests
 			var missions = root.Find("UI/SafeArea/Missions").GetComponent<jalnemex.strategy.scene.userInterface.MissionsView>();
 			Assert.Equal(jalnemex.strategy.scene.userInterface.MissionTabType.BaseQuests, missions.TabType);
 			Assert.True(missions.Content.transform.childCount > 0);
+
+			// A quest's row shows its rewards' screen; closed, the screen hides the quest's texts with it.
+			var task = missions.Content.GetComponentInChildren<jalnemex.strategy.scene.userInterface.MissionTask>();
+			task.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.Equal(task.TaskName.text, missions.RewardTaskName.text);
+			Assert.True(missions.RewardTaskName.gameObject.activeInHierarchy);
+			missions.RewardsScreenClose.onClick.Invoke();
+			Assert.False(missions.RewardTaskName.gameObject.activeInHierarchy || missions.RewardTaskDescription.gameObject.activeInHierarchy || missions.RewardsHolder.activeInHierarchy);
 			NoScriptFailed();
 		}
 

@@ -333,6 +333,7 @@ namespace Game.Tests
 
 			Assert.Equal(40, Amount(CurrencyType.Ruby));
 			Assert.False(button.Find("_costPanel").gameObject.activeSelf);
+			Assert.False(button.Find("_costPanel/_costAmount").gameObject.activeInHierarchy);
 			// A day's boost, its seconds left a float (within a few milliseconds a day reads whole).
 			Assert.Matches("^(23h|1d 0h)", button.Find("_timeLeftText").GetComponent<TMPro.TextMeshProUGUI>().text);
 		}

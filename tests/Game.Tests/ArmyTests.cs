@@ -131,6 +131,16 @@ namespace Game.Tests
 			var contracts = new List<Contract>();
 			Get<ContractService>().GetTroopContracts(contracts);
 			Assert.Equal(12, contracts.Count);
+			// With the camps' room taken, the room left is hidden with its row's text, a waiting
+			// row's time with its fill, and the locked troop's price with its unlocked panel.
+			var train = button.transform.parent.parent;
+			Assert.False(train.Find("Queue/QueuRowTextTransform").gameObject.activeSelf);
+			Assert.False(train.Find("Queue/QueuRowTextTransform/QueuRowAmountLeft").gameObject.activeInHierarchy);
+			var waiting = train.GetComponentsInChildren<QueueItem>().Last().transform;
+			Assert.False(waiting.Find("_fillPanel").gameObject.activeSelf);
+			Assert.False(waiting.Find("_fillPanel/_timeTextField").gameObject.activeInHierarchy);
+			Assert.False(train.Find("Troop1/_unlockedTroopPanel").gameObject.activeSelf);
+			Assert.False(train.Find("Troop1/_unlockedTroopPanel/_priceTextField").gameObject.activeInHierarchy);
 
 			// The game is away for the whole queue's time.
 			Get<ContractService>().CheatTimeSpan = TimeSpan.FromSeconds(contracts.Sum(contract => contract.Duration) + 1);
@@ -323,6 +333,7 @@ namespace Game.Tests
 
 			Assert.Equal(40, Amount(CurrencyType.Ruby));
 			Assert.False(button.Find("_costPanel").gameObject.activeSelf);
+			Assert.False(button.Find("_costPanel/_costAmount").gameObject.activeInHierarchy);
 			// A day's boost, its seconds left a float (within a few milliseconds a day reads whole).
 			Assert.Matches("^(23h|1d 0h)", button.Find("_timeLeftText").GetComponent<TMPro.TextMeshProUGUI>().text);
 		}

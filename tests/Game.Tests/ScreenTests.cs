@@ -832,7 +832,7 @@ namespace Game.Tests
 
 			// A panel a troop: the gunner, unlocked, priced for its next level.
 			var troops = Opened("HomeSite", UserInterfaceStateType.ArmyResearch).transform;
-			Assert.Equal("100", Text(troops, "Troop0/_priceTextField"));
+			Assert.Equal("100", Text(troops, "Troop0/_unlockedPanel/_priceTextField"));
 			Click(troops, "Troop0/_troopButton");
 			player.Frames(2);
 			var upgrade = Opened("HomeSite", UserInterfaceStateType.ArmyEntityUpgrade).transform;
@@ -1243,7 +1243,7 @@ namespace Game.Tests
 			Assert.True(quests.IsTaskDone(task.Id));
 			Assert.Equal(experience + 20, Get<jalnemex.strategy.experience.ExperienceSetModel>().Experience);
 			Assert.True(missions.Find("CompletedScreen").gameObject.activeSelf);
-			Assert.Equal(1, missions.Find("CompletedContent").childCount);
+			Assert.Equal(1, missions.Find("CompletedScreen/CompletedContent").childCount);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

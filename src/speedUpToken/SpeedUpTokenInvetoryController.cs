@@ -34,6 +34,11 @@ namespace jalnemex.strategy.speedUpToken
 			UpdateSpeedUpTokenTargetData.AddListener(UpdateViewData);
 		}
 
+		public void RemoveBindings()
+		{
+			UpdateSpeedUpTokenTargetData.RemoveListener(UpdateViewData);
+		}
+
 		public void ShowView()
 		{
 			// The first compose passes no update flag, so the delta starts at zero.

@@ -12,6 +12,7 @@ using jalnemex.strategy.purchases.controller;
 using jalnemex.strategy.scene.homesite;
 using jalnemex.strategy.scene.map;
 using jalnemex.strategy.services;
+using strange.extensions.context.impl;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
@@ -57,10 +58,11 @@ namespace Game.Tests
 		}
 
 		/// <summary>The screen point of a map tile's centre (coordinates, footprint size), through the site camera.</summary>
-		private Vector2 ScreenPoint(Vector2 coordinates, int size = 1)
+		private Vector2 ScreenPoint(Vector2 coordinates, int size = 1, MVCSContext site = null)
 		{
-			var camera = ((GameObject)context.contextView).transform.Find("Camera").GetComponent<Camera>();
-			var viewport = camera.WorldToViewportPoint(Get<MapService>().GetCenterPosition(coordinates, size));
+			site = site ?? context;
+			var camera = ((GameObject)site.contextView).transform.Find("Camera").GetComponent<Camera>();
+			var viewport = camera.WorldToViewportPoint(site.injectionBinder.GetInstance<MapService>().GetCenterPosition(coordinates, size));
 			return new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
 		}
 
@@ -120,6 +122,38 @@ namespace Game.Tests
 
 			Assert.False(Get<EntityService>().IsAnySelected());
 			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			AssertNoFailures();
+		}
+
+		[Fact]
+		public void AfterASinglePlayerBattleATapOnTheGroundStillClosesTheEntityMenu()
+		{
+			LoadBase();
+			// A gunner trained at home attacks the first level: dropped outside the red, it starts the battle, whose surrender's end returns home.
+			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 0 };
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(gunner);
+			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = gunner.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome });
+			Get<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
+			player.Frames(2);
+			Func<string, Transform> screens = scene => ((GameObject)player.ContextOf(scene).GetContextView()).transform.Find("UI/SafeArea");
+			Action<Transform> press = button => { Assert.True(button.gameObject.activeInHierarchy); button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); player.Frames(100); };
+			press(screens("HomeSite").Find("BattleSelection/SinglePlayerView/Levels").GetComponentInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>().transform.Find("AttackButton"));
+			press(screens("SinglePlayerBattleSite").Find("SinglePlayerBattle/BattleUnits/Content/UnitPanel1/_button"));
+			Tap(ScreenPoint(new Vector2(1, 1), 1, (MVCSContext)player.ContextOf("SinglePlayerBattleSite")));
+			press(screens("SinglePlayerBattleSite").Find("SinglePlayerBattle/EndBattleButton"));
+			press(screens("SinglePlayerBattleSite").Find("Surrender/_okayButton"));
+			press(screens("SinglePlayerBattleSite").Find("BattleEnd/ReturnButton"));
+			context = (HomeSiteContext)player.ContextOf("HomeSite");
+
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			var menu = screens("HomeSite").Find("EntityMenu/_buttonGroup").GetComponent<CanvasGroup>();
+			Assert.Equal(4, Get<EntitySetModel>().SelectedEntityID);
+			Assert.Equal(1f, menu.alpha);
+			Tap(ScreenPoint(new Vector2(30, 30)));
+			player.Frames(30);
+			Assert.False(Get<EntityService>().IsAnySelected());
+			Assert.Equal(0f, menu.alpha);
 			AssertNoFailures();
 		}
 

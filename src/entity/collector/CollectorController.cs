@@ -41,12 +41,19 @@ namespace jalnemex.strategy.entity.collector
         [PostConstruct]
         public void PostConstruct()
         {
-            // Listeners are added only here and never removed, so each signal reaches this
-            // instance for its whole lifetime.
+            // Listeners stay for the controller's lifetime; RemoveBindings detaches them.
             OffloadCollectorSignal.AddListener(OnCollectorCollect);
             OffloadSelectedCollectorSignal.AddListener(OnOffloadSelectedCollector);
             EntityBeganUpgradingSignal.AddListener(OnEntityBeganUpgrading);
             EntityPurchaseConfirmedSignal.AddListener(OnPurchaseConfirmed);
+        }
+
+        public void RemoveBindings()
+        {
+            OffloadCollectorSignal.RemoveListener(OnCollectorCollect);
+            OffloadSelectedCollectorSignal.RemoveListener(OnOffloadSelectedCollector);
+            EntityBeganUpgradingSignal.RemoveListener(OnEntityBeganUpgrading);
+            EntityPurchaseConfirmedSignal.RemoveListener(OnPurchaseConfirmed);
         }
         
         private void OnPurchaseConfirmed(int buildingID)

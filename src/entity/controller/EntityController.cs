@@ -104,7 +104,7 @@ namespace entity.controller
         public void PostConstruct()
         {
             // Every listener is added once here, so handlers run once per dispatch; adding them
-            // again elsewhere would run each handler twice.
+            // again elsewhere would run each handler twice. RemoveBindings detaches them.
             AddEntitySignal.AddListener(AddNew);
             SelectEntitySignal.AddListener(OnSelectEntity);
             EntityAddedSignal.AddListener(OnEntityAddedSignal);
@@ -119,6 +119,24 @@ namespace entity.controller
 	        entityRemovedSignal.AddListener(OnEntityRemoved);
 	        DeselectSelectedEntitiesSignal.AddListener(DeselectSelectedEntities);
 	        DeselectEntitiesSignal.AddListener(DeselectEntities);
+        }
+
+        public void RemoveBindings()
+        {
+            AddEntitySignal.RemoveListener(AddNew);
+            SelectEntitySignal.RemoveListener(OnSelectEntity);
+            EntityAddedSignal.RemoveListener(OnEntityAddedSignal);
+            EntityViewAddedSignal.RemoveListener(OnEntityViewAddedSignal);
+            DeselectEntitySignal.RemoveListener(DeselectEntity);
+            RemoveEntitySignal.RemoveListener(RemoveEntity);
+            RemoveEntityFromBuildersDockSignal.RemoveListener(RemoveEntityFromBuildersDock);
+	        EntityUpgradeCanceledSignal.RemoveListener(EntityUpgradeCanceled);
+	        EntityUpgradedSignal.RemoveListener(EntityUpgraded);
+	        UnlockArmyEntitiesSignal.RemoveListener(UnlockArmyEntities);
+	        EntityConstructedSignal.RemoveListener(EntityConstructed);
+	        entityRemovedSignal.RemoveListener(OnEntityRemoved);
+	        DeselectSelectedEntitiesSignal.RemoveListener(DeselectSelectedEntities);
+	        DeselectEntitiesSignal.RemoveListener(DeselectEntities);
         }
 
 	    /// <summary>

@@ -47,6 +47,12 @@ namespace jalnemex.strategy.entity.tumbstone
             EnemyRaidOccuredSignal.AddListener(AddTumbstones);
         }
 
+        public void RemoveBindings()
+        {
+            SelectEntitySignal.RemoveListener(OnSelectEntity);
+            EnemyRaidOccuredSignal.RemoveListener(AddTumbstones);
+        }
+
         private void OnSelectEntity(int id)
         {
             var type = EntityType.Tumbstone;

@@ -432,6 +432,9 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 			injectionBinder.CrossContextBinder.Unbind<CancelSpecialCurrencyPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EntityConstructionPuchaseConfirmedSignal>();
 
+			(injectionBinder.GetBinding<EntityController>().value as EntityController)?.RemoveBindings();
+			(injectionBinder.GetBinding<CollectorController>().value as CollectorController)?.RemoveBindings();
+
 			// Releases everything registered through smartBinder, including the UI GameObject, map
 			// model, services and selection signals, in one call.
 			smartBinder.UnbindAll ();

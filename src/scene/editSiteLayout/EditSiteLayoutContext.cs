@@ -373,6 +373,8 @@ namespace jalnemex.strategy.scene.editSiteLayout
 
 		protected void unmapBindings()
 		{
+			(injectionBinder.GetBinding<EntityController>().value as EntityController)?.RemoveBindings();
+			(injectionBinder.GetBinding<CollectorController>().value as CollectorController)?.RemoveBindings();
 			smartBinder.UnbindAll ();
 		}
 

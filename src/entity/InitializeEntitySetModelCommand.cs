@@ -23,6 +23,7 @@ namespace jalnemex.strategy.entity
             EntitySetModel.EntityDeselectionEnabled = true;
             EntitySetModel.EntitySelectionEnabled = true;
             EntitySetModel.EntityIsBeingMoved = false;
+            EntitySetModel.ClearSelectedEntityIDs();
             InitialiseEntityStateMachine();
             InitialiseEntityViewStateMachine();
         }

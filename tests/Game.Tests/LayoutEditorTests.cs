@@ -55,11 +55,13 @@ namespace Game.Tests
 			player.Frames(100);
 			Assert.Contains("scene loaded: EditDefaultLayout", printed);
 			Assert.Null(player.ContextOf("HomeSite"));
+			// The headquarters tapped in the editor is not selected at home.
+			Drag(player, "EditDefaultLayout", new Vector2(18, 18), new Vector2(18, 18));
 
 			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditDefaultLayout", printed);
-			Assert.NotNull(player.ContextOf("HomeSite"));
+			AssertTheHomeSiteAnswersItsOwnTaps(player);
 
 			// The level panel still opens the editor over the home site loaded again.
 			PressLevel(test, "Level 1");
@@ -204,10 +206,11 @@ namespace Game.Tests
 
 			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
-			// The player's base comes back as it was.
+			// The player's base comes back as it was, and the editor's selection has no say there.
 			var home = ((jalnemex.strategy.scene.homesite.HomeSiteContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<EntitySetModel>();
 			Assert.Equal(10, home.EntityInstances.Count);
 			Assert.Equal(new Vector2(18, 18), home.EntityInstances[1].Coordinates);
+			AssertTheHomeSiteAnswersItsOwnTaps(player);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
@@ -272,6 +275,30 @@ namespace Game.Tests
 			string playerID = (string)Ask(player, "login", "MPID", "another device")["PlayerID"];
 			var layout = LitJson.JsonMapper.ToObject((string)Ask(player, "get_player", "PlayerID", playerID)["Layout"]);
 			return Enumerable.Range(0, layout.Count).ToDictionary(i => (int)layout[i]["id"], i => (int)layout[i]["type"] + "@" + layout[i]["x"] + "," + layout[i]["y"]);
+		}
+
+		/// <summary>
+		/// On the home site: a drag from the headquarters, not tapped there, pans the map and moves nothing;
+		/// a tap on the gold storage opens its menu and a tap on the ground closes it.
+		/// </summary>
+		private static void AssertTheHomeSiteAnswersItsOwnTaps(GamePlayer player)
+		{
+			var entities = ((jalnemex.strategy.scene.homesite.HomeSiteContext)player.ContextOf("HomeSite")).injectionBinder.GetInstance<EntitySetModel>();
+			var camera = Root(player, "HomeSite").GetComponentInChildren<jalnemex.strategy.scene.site.SiteView>()._camera.transform;
+			var view = camera.position;
+			Drag(player, "HomeSite", new Vector2(18, 18), new Vector2(24, 30));
+			Assert.Equal(new Vector2(18, 18), entities.EntityInstances[1].Coordinates);
+			Assert.NotEqual(view, camera.position);
+
+			Drag(player, "HomeSite", new Vector2(18, 24), new Vector2(18, 24));
+			player.Frames(30);
+			var menu = Root(player, "HomeSite").Find("UI/SafeArea/EntityMenu/_buttonGroup").GetComponent<CanvasGroup>();
+			Assert.Equal(4, entities.SelectedEntityID);
+			Assert.Equal(1f, menu.alpha);
+			Drag(player, "HomeSite", new Vector2(30, 30), new Vector2(30, 30));
+			player.Frames(30);
+			Assert.Equal(-1, entities.SelectedEntityID);
+			Assert.Equal(0f, menu.alpha);
 		}
 
 		/// <summary>

@@ -1075,29 +1075,10 @@ namespace jalnemex.strategy.scene.homesite
 				contractsController.RemoveBindings ();
 			}
 
-			IInjectionBinding bb3 = injectionBinder.GetBinding<global::entity.controller.EntityController>();
-			global::entity.controller.EntityController entityController = bb3.value as global::entity.controller.EntityController;
-			if (entityController != null) {
-				entityController.RemoveBindings ();
-			}
-
-			IInjectionBinding bb4 = injectionBinder.GetBinding<jalnemex.strategy.entity.collector.CollectorController>();
-			jalnemex.strategy.entity.collector.CollectorController collectorController = bb4.value as jalnemex.strategy.entity.collector.CollectorController;
-			if (collectorController != null) {
-				collectorController.RemoveBindings ();
-			}
-
-			IInjectionBinding bb5 = injectionBinder.GetBinding<jalnemex.strategy.entity.tumbstone.TumbstoneController>();
-			jalnemex.strategy.entity.tumbstone.TumbstoneController tumbstoneController = bb5.value as jalnemex.strategy.entity.tumbstone.TumbstoneController;
-			if (tumbstoneController != null) {
-				tumbstoneController.RemoveBindings ();
-			}
-
-			IInjectionBinding bb6 = injectionBinder.GetBinding<jalnemex.strategy.speedUpToken.SpeedUpTokenInvetoryController>();
-			jalnemex.strategy.speedUpToken.SpeedUpTokenInvetoryController speedUpTokenInvetoryController = bb6.value as jalnemex.strategy.speedUpToken.SpeedUpTokenInvetoryController;
-			if (speedUpTokenInvetoryController != null) {
-				speedUpTokenInvetoryController.RemoveBindings ();
-			}
+			(injectionBinder.GetBinding<global::entity.controller.EntityController>().value as global::entity.controller.EntityController)?.RemoveBindings();
+			(injectionBinder.GetBinding<jalnemex.strategy.entity.collector.CollectorController>().value as jalnemex.strategy.entity.collector.CollectorController)?.RemoveBindings();
+			(injectionBinder.GetBinding<jalnemex.strategy.entity.tumbstone.TumbstoneController>().value as jalnemex.strategy.entity.tumbstone.TumbstoneController)?.RemoveBindings();
+			(injectionBinder.GetBinding<jalnemex.strategy.speedUpToken.SpeedUpTokenInvetoryController>().value as jalnemex.strategy.speedUpToken.SpeedUpTokenInvetoryController)?.RemoveBindings();
 
 			// The power binding is removed last, after both controllers have released their own
 			// bindings.

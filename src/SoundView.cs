@@ -16,13 +16,15 @@ namespace jalnemex.strategy
 
         public event Action<UISoundType> ButtonClicked;
 
-        protected virtual void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             InitializeSoundScripts();
         }
 
-        protected virtual void OnDisable()
+        protected override void OnDisable()
         {
+            base.OnDisable();
             for (int i = 0; i < soundScripts.Length; i++)
             {
                 if (soundScripts[i] != null)

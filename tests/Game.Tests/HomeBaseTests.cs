@@ -129,13 +129,19 @@ namespace Game.Tests
 		public void AfterASinglePlayerBattleATapOnTheGroundStillClosesTheEntityMenu()
 		{
 			LoadBase();
+			Func<string, Transform> screens = scene => ((GameObject)player.ContextOf(scene).GetContextView()).transform.Find("UI/SafeArea");
+			// The menu is opened at home and closed by a tap on the ground before the battle.
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			Assert.Equal(1f, screens("HomeSite").Find("EntityMenu/_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			Tap(ScreenPoint(new Vector2(30, 30)));
+			player.Frames(30);
 			// A gunner trained at home attacks the first level: dropped outside the red, it starts the battle, whose surrender's end returns home.
 			var gunner = new jalnemex.strategy.army.UnitTypeData { EntityType = EntityType.Gunner, Level = 0 };
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitTypeData>>().Add(gunner);
 			Get<jalnemex.core.repositories.ICrudRepository<jalnemex.strategy.army.UnitRuntimeData>>().Add(new jalnemex.strategy.army.UnitRuntimeData { EntityId = Get<UnitService>().GetModelByEntityType(EntityType.Gunner).ID, MutableEntityID = gunner.ID, UnitType = jalnemex.strategy.army.UnitType.PeacefulAtHome });
 			Get<jalnemex.strategy.scene.userInterface.UIControllerNew>().Show(jalnemex.strategy.scene.userInterface.UserInterfaceStateType.BattleSelection);
 			player.Frames(2);
-			Func<string, Transform> screens = scene => ((GameObject)player.ContextOf(scene).GetContextView()).transform.Find("UI/SafeArea");
 			Action<Transform> press = button => { Assert.True(button.gameObject.activeInHierarchy); button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); player.Frames(100); };
 			press(screens("HomeSite").Find("BattleSelection/SinglePlayerView/Levels").GetComponentInChildren<jalnemex.strategy.scene.userInterface.BattleSelectionLevel>().transform.Find("AttackButton"));
 			press(screens("SinglePlayerBattleSite").Find("SinglePlayerBattle/BattleUnits/Content/UnitPanel1/_button"));

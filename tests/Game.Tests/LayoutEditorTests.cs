@@ -38,6 +38,8 @@ namespace Game.Tests
 			var printed = new List<string>();
 			var player = StartWithTestScene(printed);
 			var test = Root(player, "Test");
+			// The menu is opened and closed at home before each editor.
+			AssertTheHomeSiteAnswersItsOwnTaps(player);
 
 			// A level of the single-player panel opens the site layout editor in place of the home site;
 			// level 2 holds a turret, whose behaviour the editor loads and the home site's frames must not run.
@@ -49,7 +51,7 @@ namespace Game.Tests
 			Press(test, "DebugPanelView/_openHomeSiteButton");
 			player.Frames(100);
 			Assert.Contains("scene unloaded: EditSiteLayout", printed);
-			Assert.NotNull(player.ContextOf("HomeSite"));
+			AssertTheHomeSiteAnswersItsOwnTaps(player);
 
 			Press(test, "DebugPanelView/_editLayoutButton");
 			player.Frames(100);

@@ -277,12 +277,7 @@ namespace Game.Tests
 			Assert.Equal("100", Text(buttons.GetChild(1), "PriceText"));
 
 			// Once the storage upgrades, its finish-now button shows the price that it takes.
-			Tap(4);
-			player.Frames(15);
-			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
-			player.Frames(2);
-			Click(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "upgradeButton");
-			player.Frames(2);
+			StartUpgradeFromTheMenu(4);
 			Assert.Equal("Finish now!", Text(buttons.GetChild(2), "ActionText"));
 			price = int.Parse(Text(buttons.GetChild(2), "PriceText"));
 			before = rubies.Amount;
@@ -371,15 +366,13 @@ namespace Game.Tests
 			StartGame();
 			Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1] = 0;
 			// The gold storage's upgrade, started from its menu's upgrade popup; the menu's SpeedUp opens the inventory.
-			Tap(4);
-			player.Frames(2);
-			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
-			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
-			player.Frames(2);
-			Click(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "upgradeButton");
-			player.Frames(2);
-			Enumerable.Range(0, buttons.childCount).Select(buttons.GetChild).First(b => b.gameObject.activeSelf && b.Find("Text")?.GetComponent<TextMeshProUGUI>().text == "SpeedUp").GetComponent<Button>().onClick.Invoke();
-			player.Frames(2);
+			var buttons = StartUpgradeFromTheMenu(4);
+			void PressSpeedUp()
+			{
+				Enumerable.Range(0, buttons.childCount).Select(buttons.GetChild).First(b => b.gameObject.activeSelf && b.Find("Text")?.GetComponent<TextMeshProUGUI>().text == "SpeedUp").GetComponent<Button>().onClick.Invoke();
+				player.Frames(2);
+			}
+			PressSpeedUp();
 
 			// Its top panel names the level that the upgrade reaches.
 			var inventory = Opened("HomeSite", UserInterfaceStateType.SpeedUpTokenInventory).transform;
@@ -394,6 +387,30 @@ namespace Game.Tests
 
 			Click(inventory, "CloseButton");
 			Assert.DoesNotContain(UserInterfaceStateType.SpeedUpTokenInventory, Get<UIData>().ActivePopups);
+
+			// Opened again for the gold mine's upgrade, once the storage's is finished, it names the mine.
+			buttons.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			StartUpgradeFromTheMenu(3);
+			PressSpeedUp();
+			Assert.Equal("Time left to upgrade Gold Mine to Level 2", Text(inventory, "SpeedUpInventoryTopPanel/_descriptionTextField"));
+			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		[Fact]
+		public void AnInstantUpgradeRebuildsTheOpenMenuForTheLevelReachedWithNoInstantUpgradePastTheAllowedLevel()
+		{
+			StartGame();
+			Tap(4);
+			player.Frames(15);
+			var menu = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform;
+			var buttons = menu.Find("_buttonContainer");
+			Assert.Equal("Upgrade now!", Text(buttons.GetChild(2), "ActionText"));
+			buttons.GetChild(2).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+
+			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", Text(menu, "entityNameText"));
+			Assert.Equal("700", Text(buttons.GetChild(1), "_upgradeButtonText"));
+			Assert.False(buttons.GetChild(2).gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 		[Fact]
@@ -633,11 +650,13 @@ namespace Game.Tests
 			Tap(mine);
 			player.Frames(15);
 			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			Assert.Equal(new[] { "Collect", "Boost", "Boost all" }, new[] { 3, 4, 5 }.Select(i => Text(buttons.GetChild(i), "ActionText")));
 			Assert.Equal("10", Text(buttons.GetChild(4), "_costPanel/_costAmount"));
 			buttons.GetChild(4).GetComponent<Button>().onClick.Invoke();
 			player.Frames(2);
 
 			var popup = Opened("HomeSite", UserInterfaceStateType.EntityBoost).transform;
+			Assert.Equal("Boost", Text(popup, "headerText"));
 			Assert.Equal("10", Text(popup, "boostButtonText"));
 			Assert.StartsWith("Boost the Gold Mine production speed by 2x for ", Text(popup, "descriptionText"));
 			Click(popup, "boostButton");
@@ -1086,7 +1105,11 @@ namespace Game.Tests
 			var entities = Get<jalnemex.strategy.entity.EntitySetModel>();
 			var gold = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Gold];
 			var before = gold.Amount;
-			Get<jalnemex.strategy.entity.SelectEntitySignal>().Dispatch(8);
+			Tap(8);
+			player.Frames(15);
+			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			Assert.Equal(new[] { "Select row", "Rotate row" }, new[] { 1, 2 }.Select(i => Text(buttons.GetChild(i), "ActionText")));
+			Assert.Equal("Upgrade row", Text(buttons.GetChild(4), "_actionText"));
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.SelectRow);
 
 			Get<PerformEntityMenuActionSignal>().Dispatch(EntityActionType.UpgradeRow);
@@ -1234,10 +1257,18 @@ namespace Game.Tests
 			player.Frames(2);
 
 			var missions = Opened("HomeSite", UserInterfaceStateType.Missions).transform;
+			// It opens on its list, under its tabs' names; a row's reward window opens and closes on its own.
+			Assert.Equal(new[] { "Quests", "Daily", "Special", "VIP" }, new[] { "Base", "Daily", "Special", "Vip" }.Select(tab => Text(missions, tab + "QuestsTab/Text")));
+			Assert.False(missions.Find("RewardsScreen").gameObject.activeSelf);
+			Assert.False(missions.Find("CompletedScreen").gameObject.activeSelf);
 			var content = missions.Find("Content");
 			var rows = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i)).ToList();
 			var completed = rows.FindIndex(t => t.name == "MissionCategory(Clone)" && t.Find("Name").GetComponent<TextMeshProUGUI>().text == MissionsView.CompletedCategoryId);
 			Assert.Equal(task.Name, rows[completed + 1].Find("TaskName").GetComponent<TextMeshProUGUI>().text);
+			Click(rows.First(row => row.Find("RewardButton")?.gameObject.activeSelf == true), "RewardButton");
+			Assert.True(missions.Find("RewardsScreen").gameObject.activeSelf);
+			Click(missions, "RewardsScreen/RewardsScreenClose");
+			Assert.False(missions.Find("RewardsScreen").gameObject.activeSelf);
 
 			Click(rows[completed + 1], "CollectButton");
 			Assert.True(quests.IsTaskDone(task.Id));
@@ -1362,6 +1393,19 @@ namespace Game.Tests
 			var alert = Assert.Single(root.Find("UI/SafeArea/Alerts").GetComponentsInChildren<AlertView>());
 			Assert.Equal("The Gold storage is full", alert.transform.Find("_messageTextField").GetComponent<TextMeshProUGUI>().text);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
+		}
+
+		/// <summary>Taps the building and starts its upgrade from its menu's upgrade popup; gives the menu's buttons.</summary>
+		private Transform StartUpgradeFromTheMenu(int entityID)
+		{
+			Tap(entityID);
+			player.Frames(15);
+			var buttons = Opened("HomeSite", UserInterfaceStateType.EntityMenu).transform.Find("_buttonContainer");
+			buttons.GetChild(1).GetComponent<Button>().onClick.Invoke();
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.EntityUpgrade).transform, "upgradeButton");
+			player.Frames(2);
+			return buttons;
 		}
 
 		/// <summary>A finger down on the entity in one frame and up in the next.</summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using jalnemex.strategy.entity;
 using jalnemex.strategy.purchases.controller;
 using strange.extensions.command.impl;
@@ -5,7 +6,8 @@ using strange.extensions.command.impl;
 namespace jalnemex.strategy.scene.userInterface
 {
     /// <summary>
-    /// Execute is empty, so dispatching this command currently changes no state.
+    /// Deselects the selected entity and closes every popup still open, so none stays listed in
+    /// UIData when its scene goes.
     /// </summary>
     public class CloseAllPopupsCommand : Command
     {
@@ -18,6 +20,12 @@ namespace jalnemex.strategy.scene.userInterface
 
         public override void Execute()
         {
+            DeselectSelectedEntitySignal.Dispatch();
+
+            foreach (var popup in UIController.UIData.ActivePopups.ToList())
+            {
+                UIController.Hide(popup);
+            }
         }
     }
 }

@@ -47,6 +47,9 @@ namespace jalnemex.strategy.scene.userInterface
         
         [Inject]
         public EntityEnteredStateSignal EntityEnteredStateSignal { get; set; }
+
+        [Inject]
+        public EntityUpgradedSignal EntityUpgradedSignal { get; set; }
         
         [Inject]
         public Tutorial Tutorial { get; set; }
@@ -60,6 +63,7 @@ namespace jalnemex.strategy.scene.userInterface
             EntityDeselectedSignal.AddListener(HandleEntityDeselected);
             EntitySelectedSignal.AddListener(HandleEntitySelected);
             EntityEnteredStateSignal.AddListener(HandleEntityEnteredState);
+            EntityUpgradedSignal.AddListener(HandleEntityUpgraded);
 
             // Builds the buttons once at registration without setting full data; a later selection
             // calls SetData.
@@ -71,6 +75,7 @@ namespace jalnemex.strategy.scene.userInterface
             EntityDeselectedSignal.RemoveListener(HandleEntityDeselected);
             EntitySelectedSignal.RemoveListener(HandleEntitySelected);
             EntityEnteredStateSignal.RemoveListener(HandleEntityEnteredState);
+            EntityUpgradedSignal.RemoveListener(HandleEntityUpgraded);
             
             View.MenuButtonClicked -= HandleButtonClicked;
             View.ButtonsInitialized -= HandleButtonsInitialized;
@@ -112,6 +117,14 @@ namespace jalnemex.strategy.scene.userInterface
             // Any state change rebuilds the actions without SetData, because the actions are keyed
             // by state.
             InitializeView(false);
+        }
+
+        private void HandleEntityUpgraded(int entityID)
+        {
+            // An instant upgrade leaves the state as it was, so the selected entity's new level and
+            // prices are rebuilt here.
+            if (entityID == EntityService.GetSelectedEntityID())
+                InitializeView(false);
         }
 
         private void HandleEntitySelected(int entityID)

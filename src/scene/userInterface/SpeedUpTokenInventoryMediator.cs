@@ -95,6 +95,28 @@ namespace jalnemex.strategy.scene.userInterface
             SpeedUpTokenService.GetTokenTypes(tokenTypes);
             View.SetSpeedUpPanelCount(tokenTypes.Count);
             View.SetSpeedUpPanelButtonCallbacks(tokenTypes);
+
+            // Every listener added here is removed in OnRemove. Keep the two lists matched, or
+            // handlers stay on signals after the popup closes.
+            EntityUpgradedSignal.AddListener(HandleEntityUpgradedSignal);
+            ResearchTypeUpgradedSignal.AddListener(HandleResearchTypeUpgradedSignal);
+            EntityConstructedSignal.AddListener(HandleEntityConstructedSignal);
+            EntityRemovedSignal.AddListener(HandleEntityRemovedSignal);
+            ObstacleRemovedSignal.AddListener(HandleObstacleRemovedSignal);
+            SpeedUpTokenChangedSignal.AddListener(HandleSpeedUpTokenChangedSignal);
+            SpeedUpTokenAddedSignal.AddListener(HandleSpeedUpTokenAddedSignal);
+            ContractStateChangedSignal.AddListener(OnContractStateChanged);
+        }
+
+        /// <summary>
+        /// The popup is kept between openings, so its panels and target are filled each time it
+        /// opens.
+        /// </summary>
+        public override void OnEnabled()
+        {
+            base.OnEnabled();
+
+            var tokenTypes = _tokenTypes;
             // With no target a token cannot be used at once, so every panel offers plain buying.
             bool onlyBuyAllowed = SpeedUpTokenService.GetTarget() == SpeedUpTargetType.None;
             for (int i = 0; i < tokenTypes.Count; ++i)
@@ -115,17 +137,6 @@ namespace jalnemex.strategy.scene.userInterface
                     onlyBuyAllowed ? "Buy" : "Buy & Use");
             }
 
-            // Every listener added here is removed in OnRemove. Keep the two lists matched, or
-            // handlers stay on signals after the popup closes.
-            EntityUpgradedSignal.AddListener(HandleEntityUpgradedSignal);
-            ResearchTypeUpgradedSignal.AddListener(HandleResearchTypeUpgradedSignal);
-            EntityConstructedSignal.AddListener(HandleEntityConstructedSignal);
-            EntityRemovedSignal.AddListener(HandleEntityRemovedSignal);
-            ObstacleRemovedSignal.AddListener(HandleObstacleRemovedSignal);
-            SpeedUpTokenChangedSignal.AddListener(HandleSpeedUpTokenChangedSignal);
-            SpeedUpTokenAddedSignal.AddListener(HandleSpeedUpTokenAddedSignal);
-            ContractStateChangedSignal.AddListener(OnContractStateChanged);
-            
             // With no target description the top panel is hidden and Update never sets a timer.
             var target = SpeedUpTokenService.GetTargetDescription();
             if (target != null)

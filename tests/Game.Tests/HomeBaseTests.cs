@@ -122,6 +122,16 @@ namespace Game.Tests
 
 			Assert.False(Get<EntityService>().IsAnySelected());
 			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+
+			// With a wall's row selected by its menu, the tap on the ground closes the menu too.
+			Tap(ScreenPointOf(8));
+			player.Frames(30);
+			menu.Find("_buttonContainer").GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.Equal(new[] { 8, 9, 10 }, Get<EntityService>().GetSelectedEntityIDs());
+			Tap(ScreenPoint(new Vector2(30, 30)));
+			player.Frames(30);
+			Assert.False(Get<EntityService>().IsAnySelected());
+			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
 			AssertNoFailures();
 		}
 

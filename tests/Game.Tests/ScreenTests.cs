@@ -393,6 +393,23 @@ namespace Game.Tests
 			StartUpgradeFromTheMenu(3);
 			PressSpeedUp();
 			Assert.Equal("Time left to upgrade Gold Mine to Level 2", Text(inventory, "SpeedUpInventoryTopPanel/_descriptionTextField"));
+
+			// Its "Buy & Use" uses the token that it buys on the mine, once.
+			var tokens = Get<jalnemex.strategy.speedUpToken.SpeedUpTokenSetModel>().Inventory;
+			var rubies = Get<jalnemex.strategy.currency.CurrencySetModel>().CurrencyInstances[jalnemex.strategy.currency.CurrencyType.Ruby];
+			var mine = Get<jalnemex.strategy.services.ContractService>().GetFirstContractForEntity(3);
+			var (endTime, before) = (mine.EndTime, rubies.Amount);
+			Click(inventory, "Panel0/BuyButton");
+			Assert.Equal((endTime.AddMinutes(-1), before - 1, 0), (mine.EndTime, rubies.Amount, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
+
+			// Once it is closed, a token bought in the item shop, with the mine still selected, stays in stock.
+			Click(inventory, "CloseButton");
+			Click(Opened("HomeSite", UserInterfaceStateType.Home).transform, "SpeedUpInventoryButton");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpTab");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpPanel/Token0/BuyButton");
+			Assert.Equal((endTime.AddMinutes(-1), 1), (mine.EndTime, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
@@ -410,6 +427,22 @@ namespace Game.Tests
 
 			Assert.Equal("Gold Storage <size=23>(Level 2)</size>", Text(menu, "entityNameText"));
 			Assert.Equal("700", Text(buttons.GetChild(1), "_upgradeButtonText"));
+			Assert.False(buttons.GetChild(2).gameObject.activeSelf);
+
+			// With the headquarters raised, the storage reaches its last level, where the menu has no instant upgrade, then and at its next opening.
+			foreach (var entityID in new[] { 1, 4 })
+			{
+				Tap(entityID);
+				player.Frames(15);
+				buttons.GetChild(2).GetComponent<Button>().onClick.Invoke();
+				player.Frames(2);
+			}
+			Assert.Equal(2, Get<jalnemex.strategy.entity.EntitySetModel>().EntityInstances[4].Level);
+			Assert.False(buttons.GetChild(2).gameObject.activeSelf);
+			Tap(1);
+			Tap(4);
+			player.Frames(15);
+			Assert.Equal("Gold Storage <size=23>(Level 3)</size>", Text(menu, "entityNameText"));
 			Assert.False(buttons.GetChild(2).gameObject.activeSelf);
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}

@@ -46,6 +46,9 @@ namespace jalnemex.strategy.scene.userInterface
         public EntityDeselectedSignal EntityDeselectedSignal { get; set; }
         
         [Inject]
+        public EntitiesDeselectedSignal EntitiesDeselectedSignal { get; set; }
+
+        [Inject]
         public EntityEnteredStateSignal EntityEnteredStateSignal { get; set; }
 
         [Inject]
@@ -61,6 +64,7 @@ namespace jalnemex.strategy.scene.userInterface
             View.ButtonClicked += HandleSound;
 
             EntityDeselectedSignal.AddListener(HandleEntityDeselected);
+            EntitiesDeselectedSignal.AddListener(HandleEntitiesDeselected);
             EntitySelectedSignal.AddListener(HandleEntitySelected);
             EntityEnteredStateSignal.AddListener(HandleEntityEnteredState);
             EntityUpgradedSignal.AddListener(HandleEntityUpgraded);
@@ -73,6 +77,7 @@ namespace jalnemex.strategy.scene.userInterface
         public override void OnRemove()
         {
             EntityDeselectedSignal.RemoveListener(HandleEntityDeselected);
+            EntitiesDeselectedSignal.RemoveListener(HandleEntitiesDeselected);
             EntitySelectedSignal.RemoveListener(HandleEntitySelected);
             EntityEnteredStateSignal.RemoveListener(HandleEntityEnteredState);
             EntityUpgradedSignal.RemoveListener(HandleEntityUpgraded);
@@ -110,6 +115,13 @@ namespace jalnemex.strategy.scene.userInterface
             RemoveHints();
             View.ToggleActive(false, false);
             View.SetDeselectedEntityID(entityID);
+        }
+
+        private void HandleEntitiesDeselected(System.Collections.Generic.List<int> entityIDs)
+        {
+            // A selected row, cleared by a tap, closes the menu as one deselected entity does.
+            RemoveHints();
+            View.ToggleActive(false, false);
         }
 
         private void HandleEntityEnteredState(int entityID, EntityStateType type)

@@ -24,6 +24,9 @@ namespace jalnemex.strategy.scene.userInterface
         public SpeedUpTokenService SpeedUpTokenService { get; set; }
 
         [Inject]
+        public SpeedUpTokenSetModel SpeedUpTokenSetModel { get; set; }
+
+        [Inject]
         public UIControllerNew UIController { get; set; }
 
         [Inject]
@@ -94,7 +97,6 @@ namespace jalnemex.strategy.scene.userInterface
             var tokenTypes = _tokenTypes;
             SpeedUpTokenService.GetTokenTypes(tokenTypes);
             View.SetSpeedUpPanelCount(tokenTypes.Count);
-            View.SetSpeedUpPanelButtonCallbacks(tokenTypes);
 
             // Every listener added here is removed in OnRemove. Keep the two lists matched, or
             // handlers stay on signals after the popup closes.
@@ -109,14 +111,15 @@ namespace jalnemex.strategy.scene.userInterface
         }
 
         /// <summary>
-        /// The popup is kept between openings, so its panels and target are filled each time it
-        /// opens.
+        /// The popup is kept between openings, so its panels, their button callbacks (which the
+        /// view removes as it hides) and its target are set each time it opens.
         /// </summary>
         public override void OnEnabled()
         {
             base.OnEnabled();
 
             var tokenTypes = _tokenTypes;
+            View.SetSpeedUpPanelButtonCallbacks(tokenTypes);
             // With no target a token cannot be used at once, so every panel offers plain buying.
             bool onlyBuyAllowed = SpeedUpTokenService.GetTarget() == SpeedUpTargetType.None;
             for (int i = 0; i < tokenTypes.Count; ++i)
@@ -154,6 +157,16 @@ namespace jalnemex.strategy.scene.userInterface
             {
                 View.HideTopPanel();
             }
+        }
+
+        /// <summary>
+        /// The target ends as the popup closes, so a token bought later (in the item shop) stays
+        /// in stock.
+        /// </summary>
+        public override void OnDisabled()
+        {
+            SpeedUpTokenSetModel.Target = SpeedUpTargetType.None;
+            base.OnDisabled();
         }
 
         /// <summary>

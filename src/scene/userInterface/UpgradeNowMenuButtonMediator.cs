@@ -44,12 +44,6 @@ namespace jalnemex.strategy.scene.userInterface
 			int currentLevel = selected.Level;
 			var upgradeDescrption = EntityUpgradeService.GetUpgradeConfigEntry(selected.Type);
 			int maxEntityLevel = upgradeDescrption.UpgradeCount;
-			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.Price.TryGet(selected.Level + 1));
-			float upgradeTime = ResearchService.GetReducedConstructionTime(upgradeDescrption.GetUpgradeTimeInSeconds(selected.Level + 1));
-			int costBuilding = PurchaseModel.GetCost(upgradeDescrption.CurrencyType, upgradeCost);
-			int costTime = TimeConversionSetModel.GetCurrencyAmountFromTimeInSeconds(upgradeTime);
-			// Both parts are in the currency returned by the conversions.
-			int costTotal = costTime + costBuilding;
 			int nextLevel = Mathf.Min(selected.Level + 1, maxEntityLevel);
 			
 			bool maxLevelReached = false;
@@ -60,11 +54,21 @@ namespace jalnemex.strategy.scene.userInterface
 
 			maxLevelReached = !upgradeAvailable;
 
+			// currentLevel equals nextLevel only when the entity is already at UpgradeCount.
+			View.SetButtonVisible(currentLevel != nextLevel && !maxLevelReached);
+			// A hidden button has no next level to price.
+			if (currentLevel == nextLevel || maxLevelReached)
+				return;
+
+			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.Price.TryGet(selected.Level + 1));
+			float upgradeTime = ResearchService.GetReducedConstructionTime(upgradeDescrption.GetUpgradeTimeInSeconds(selected.Level + 1));
+			int costBuilding = PurchaseModel.GetCost(upgradeDescrption.CurrencyType, upgradeCost);
+			int costTime = TimeConversionSetModel.GetCurrencyAmountFromTimeInSeconds(upgradeTime);
+			// Both parts are in the currency returned by the conversions.
+			int costTotal = costTime + costBuilding;
 			// Rounds up after the discount. For example, a total of 105 with a 0.1 discount gives
 			// ceil(94.5) = 95.
 			View.SetPrice(Mathf.CeilToInt(costTotal * (1f - upgradeDescrption.InstantDiscount)));
-			// currentLevel equals nextLevel only when the entity is already at UpgradeCount.
-			View.SetButtonVisible(currentLevel != nextLevel && !maxLevelReached);
 		}
 
 		public override void OnRemove()

@@ -55,9 +55,10 @@ namespace jalnemex.strategy.scene.userInterface
 			maxLevelReached = !upgradeAvailable;
 
 			// currentLevel equals nextLevel only when the entity is already at UpgradeCount.
-			View.SetButtonVisible(currentLevel != nextLevel && !maxLevelReached);
+			bool buttonVisible = currentLevel != nextLevel && !maxLevelReached;
+			View.SetButtonVisible(buttonVisible);
 			// A hidden button has no next level to price.
-			if (currentLevel == nextLevel || maxLevelReached)
+			if (!buttonVisible)
 				return;
 
 			int upgradeCost = ResearchService.GetReducedBuildingCost(upgradeDescrption.Price.TryGet(selected.Level + 1));

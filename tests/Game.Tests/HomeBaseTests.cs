@@ -123,15 +123,33 @@ namespace Game.Tests
 			Assert.False(Get<EntityService>().IsAnySelected());
 			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
 
-			// With a wall's row selected by its menu, the tap on the ground closes the menu too.
-			Tap(ScreenPointOf(8));
-			player.Frames(30);
-			menu.Find("_buttonContainer").GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			// With a wall's row selected by its menu, the tap on the ground closes the menu too; the wall, deselected
+			// before its row, then shows its own menu, as does the storage deselected before the next row.
+			var buttons = menu.Find("_buttonContainer");
+			foreach (var point in new[] { ScreenPointOf(8), ScreenPoint(new Vector2(30, 30)), ScreenPointOf(8) })
+			{
+				Tap(point);
+				player.Frames(30);
+			}
+			buttons.GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 			Assert.Equal(new[] { 8, 9, 10 }, Get<EntityService>().GetSelectedEntityIDs());
 			Tap(ScreenPoint(new Vector2(30, 30)));
 			player.Frames(30);
 			Assert.False(Get<EntityService>().IsAnySelected());
 			Assert.Equal(0f, menu.Find("_buttonGroup").GetComponent<CanvasGroup>().alpha);
+			Tap(ScreenPointOf(8));
+			player.Frames(30);
+			Assert.Equal((true, "Select row"), (buttons.GetChild(1).gameObject.activeSelf, buttons.GetChild(1).Find("ActionText").GetComponent<TMPro.TextMeshProUGUI>().text));
+
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			Tap(ScreenPointOf(8));
+			player.Frames(30);
+			buttons.GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Tap(ScreenPointOf(4));
+			player.Frames(30);
+			Assert.StartsWith("Gold Storage", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
+			Assert.Equal("300", buttons.GetChild(1).Find("_upgradeButtonText").GetComponent<TMPro.TextMeshProUGUI>().text);
 			AssertNoFailures();
 		}
 

@@ -402,6 +402,16 @@ namespace Game.Tests
 			Click(inventory, "Panel0/BuyButton");
 			Assert.Equal((endTime.AddMinutes(-1), before - 1, 0), (mine.EndTime, rubies.Amount, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
 
+			// With none of the five-minute tokens owned and too few rubies for one, its "Buy & Use" opens the item shop over
+			// the window; a one-minute token bought there (one owned) is used on the mine once.
+			(tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1], tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token2], rubies.Amount) = (1, 0, 2);
+			Click(inventory, "Panel1/BuyButton");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpTab");
+			player.Frames(2);
+			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpPanel/Token0/BuyButton");
+			Assert.Equal((endTime.AddMinutes(-2), 1, 1), (mine.EndTime, rubies.Amount, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
+
 			// Once it is closed, a token bought in the item shop, with the mine still selected, stays in stock.
 			Click(inventory, "CloseButton");
 			Click(Opened("HomeSite", UserInterfaceStateType.Home).transform, "SpeedUpInventoryButton");
@@ -409,7 +419,7 @@ namespace Game.Tests
 			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpTab");
 			player.Frames(2);
 			Click(Opened("HomeSite", UserInterfaceStateType.ItemShop).transform, "SpeedUpPanel/Token0/BuyButton");
-			Assert.Equal((endTime.AddMinutes(-1), 1), (mine.EndTime, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
+			Assert.Equal((endTime.AddMinutes(-2), 2), (mine.EndTime, tokens[jalnemex.strategy.speedUpToken.SpeedUpTokenType.Token1]));
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 

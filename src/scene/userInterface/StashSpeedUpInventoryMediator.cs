@@ -18,8 +18,8 @@ namespace jalnemex.strategy.scene.userInterface
     using UnityEngine;
 
     /// <summary>
-    /// Stash inventory of speed-up tokens. Buying opens a confirmation, and a token added while a
-    /// target is set is applied to it at once.
+    /// Stash inventory of speed-up tokens. Buying opens a confirmation; a token added while the
+    /// speed-up window has a target is applied by that window.
     /// </summary>
     public class StashSpeedUpInventoryMediator : Mediator
     {
@@ -49,9 +49,6 @@ namespace jalnemex.strategy.scene.userInterface
 
         [Inject]
         public SpeedUpTokenChangedSignal SpeedUpTokenChangedSignal { get; set; }
-
-        [Inject]
-        public SpeedUpTokenAddedSignal SpeedUpTokenAddedSignal { get; set; }
 
         [Inject]
         public RequestConfirmationPopupSignal RequestConfirmationPopupSignal { get; set; }
@@ -123,7 +120,6 @@ namespace jalnemex.strategy.scene.userInterface
             // Listeners are added after the initial fill, so no change events arrive during the
             // setup loop.
             SpeedUpTokenChangedSignal.AddListener(HandleSpeedUpTokenChangedSignal);
-            SpeedUpTokenAddedSignal.AddListener(HandleSpeedUpTokenAddedSignal);
 
             ListPool<SpeedUpTokenType>.Free(ref tokenTypes);
         }
@@ -131,22 +127,9 @@ namespace jalnemex.strategy.scene.userInterface
         public override void OnRemove()
         {
             SpeedUpTokenChangedSignal.RemoveListener(HandleSpeedUpTokenChangedSignal);
-            SpeedUpTokenAddedSignal.RemoveListener(HandleSpeedUpTokenAddedSignal);
             View.ButtonClicked -= HandleSound;
             View.BuyClicked -= OnBuyClicked;
             View.SpeedUpClicked -= OnSpeedUpClicked;
-        }
-
-        /// <summary>
-        /// A token bought while a target is set is spent on that target right away; with no target
-        /// it just stays in stock.
-        /// </summary>
-        private void HandleSpeedUpTokenAddedSignal(SpeedUpTokenType tokenType)
-        {
-            if (SpeedUpTokenService.GetTarget() != SpeedUpTargetType.None)
-            {
-                OnSpeedUpClicked(tokenType);        
-            }
         }
 
         private void HandleSpeedUpTokenChangedSignal(SpeedUpTokenType tokenType)

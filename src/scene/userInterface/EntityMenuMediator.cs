@@ -119,11 +119,9 @@ namespace jalnemex.strategy.scene.userInterface
 
         private void HandleEntitiesDeselected(System.Collections.Generic.List<int> entityIDs)
         {
-            // A selected row, cleared by a tap, closes the menu as one deselected entity does, and
-            // leaves no entity recorded, so the next selection rebuilds the row's buttons.
-            RemoveHints();
-            View.ToggleActive(false, false);
-            View.SetDeselectedEntityID(-1);
+            // A selected row, cleared by a tap, closes the menu as one deselected entity does, but
+            // records no entity (-1), so the next selection rebuilds the row's buttons.
+            HandleEntityDeselected(-1);
         }
 
         private void HandleEntityEnteredState(int entityID, EntityStateType type)

@@ -376,7 +376,17 @@ namespace Assets.Scripts.serialization.universal
                 return defaultValue;
             }
 
-            // Only string values are parsed here; a numeric JSON long falls through to the
+            if (jsonData.IsLong)
+            {
+                return (long) jsonData;
+            }
+
+            if (jsonData.IsInt)
+            {
+                return (int) jsonData;
+            }
+
+            // String values are parsed here; anything else falls through to the
             // default.
             if (jsonData.IsString && long.TryParse(jsonData.ToString(), out long i))
             {

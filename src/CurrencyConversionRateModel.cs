@@ -25,7 +25,7 @@ public class CurrencyConversionRateModel
     /// </summary>
     public int GetRate(int amount)
     {
-        return Rates.FirstOrDefault(x => x.Threshold < amount).Rate;
+        return Rates.FirstOrDefault(x => x.Threshold < amount)?.Rate ?? 0;
     }
 
 	/// <summary>

@@ -100,9 +100,9 @@ public class SpeedupTokenWindowMediator : UIMediator
     /// </summary>
     private void Update()
     {
-        // This reads EndTime without the null check SetViewData makes on the same description.
+        // A null description falls through to SetViewData, which leaves the view as it was.
         TargetDescription description = SpeedUpTokenService.GetTargetDescription();
-        if (description.EndTime.Subtract(DateTime.Now).TotalSeconds <= 0)
+        if (description != null && description.EndTime.Subtract(DateTime.Now).TotalSeconds <= 0)
         {
             HandleCloseButton();
         }

@@ -838,7 +838,8 @@ namespace jalnemex.strategy.ai
                         Walkables = walkables
                     });
                     if (!pathWasFound &&
-                        transition.Target == "RANDOM_BUILDER_WP")
+                        transition.Target == "RANDOM_BUILDER_WP" &&
+                        (walkables | NodeType.Building) != walkables)
                     {
                         walkables |= NodeType.Building;
                     }

@@ -472,8 +472,8 @@ namespace jalnemex.strategy.ai
       public MapModel MapModel { get; set; }
 
       /// <summary>
-      /// Coordinates are floored to a node index. The bounds test admits X == columns and Y ==
-      /// rows, which the array indexing below would reject.
+      /// Coordinates are floored to a node index. The bounds test rejects X == columns and Y ==
+      /// rows, which lie past the last node.
       /// </summary>
       public bool GetBuildingAtPosition( Coordinate coordinate, out GameEntity gameEntity )
       {
@@ -482,7 +482,7 @@ namespace jalnemex.strategy.ai
          int columns = PathSeekerModel.NodeSearchFieldMap.GetLength( 0 );
          int rows = PathSeekerModel.NodeSearchFieldMap.GetLength( 1 );
 
-         if ( coordinate.X < 0 || coordinate.X > columns || coordinate.Y < 0 || coordinate.Y > rows )
+         if ( coordinate.X < 0 || coordinate.X >= columns || coordinate.Y < 0 || coordinate.Y >= rows )
          {
             return false;
          }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Assets.Scripts.serialization.universal;
 using jalnemex.core.collections;
 using jalnemex.core.extensions;
@@ -77,7 +78,7 @@ namespace jalnemex.strategy.ai.targeting
                         // A pair is kept only when the number parses and the type name does not
                         // map to TargetType.None, so types and ammounts stay the same length and
                         // aligned by index.
-                        if (float.TryParse(multiplierString, out multiplier) && entityType != TargetType.None)
+                        if (float.TryParse(multiplierString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out multiplier) && entityType != TargetType.None)
                         {
                             types.Add(entityType);
                             ammounts.Add(multiplier);

@@ -400,8 +400,11 @@ namespace jalnemex.strategy.animation
                 {
                     var position = entityMutableModel.Coordinates;
                     var description = EntityService.GetEntityViewDescriptionByType(entityModel.Type);
-                    // The description is dereferenced here before the null check further down, so
-                    // every entity type that reaches this line needs a view description.
+                    // Without a view description there is no footprint, so no effect is resolved.
+                    if (description == null)
+                    {
+                        return GameConfigs.Get<AnimationModel>(animationType);
+                    }
                     worldCoordinates = MapService.GetPositionWithOffset(position, description.Size);
 
                     var boostDescription = BoostService.GetEntityBoostDescription(entityModel.Type);

@@ -223,7 +223,7 @@ namespace jalnemex.strategy.buildings {
         /// <summary>
         /// Parts from every selected building are collected into one list. Transforms are not
         /// collected here, so the tweener gets an empty transform list and only renderers. An id
-        /// without a view throws.
+        /// without a view is skipped.
         /// </summary>
         private void OnEntitiesSelected(List<int> ids) {
             var parts = ListPool<AnimatorPart>.Allocate();
@@ -233,6 +233,9 @@ namespace jalnemex.strategy.buildings {
             for(int i = 0; i < ids.Count; ++i) {
                 var id = ids[i];
                 var unit = BuildingViews.FindByKey(GameEntity.Building(id));
+                if(unit == null) {
+                    continue;
+                }
                 unit.GetSpriteAnimators(parts);
             }
             

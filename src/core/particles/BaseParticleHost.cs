@@ -58,11 +58,27 @@ namespace jalnemex.strategy.core.particles
 		}
 
 		/// <summary>
-		/// Only drops the view from the list; the id lookup keeps its entry.
+		/// Drops the view from the list and removes every id lookup entry that points to it.
 		/// </summary>
 		protected virtual void Remove(ProjectileView view)
 		{
 			Views.Remove(view);
+			List<int> keys = null;
+			foreach (var pair in Fascades)
+			{
+				if (pair.Value == view)
+				{
+					(keys ?? (keys = new List<int>())).Add(pair.Key);
+				}
+			}
+
+			if (keys != null)
+			{
+				for (int i = 0; i < keys.Count; i++)
+				{
+					Fascades.Remove(keys[i]);
+				}
+			}
 		}
 
 		protected abstract void DoSpawn(ProjectileView projectileView);

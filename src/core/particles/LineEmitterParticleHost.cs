@@ -133,9 +133,12 @@ namespace jalnemex.strategy.core.particles
 			}
 
 			Projectiles.Remove(fascade);
-			// Remove assumes DoSpawn created a TextureOffsetter for this fascade.
-			fascade.TextureOffsetter.Reset();
-			SharedPools.Default<TextureOffsetter>().Free(ref fascade.TextureOffsetter);
+			// DoSpawn creates a TextureOffsetter only when the line has a material.
+			if (fascade.TextureOffsetter != null)
+			{
+				fascade.TextureOffsetter.Reset();
+				SharedPools.Default<TextureOffsetter>().Free(ref fascade.TextureOffsetter);
+			}
 			SharedPools.Default<ProjectileViewFascade>().Free(ref fascade);
 
 			base.Remove(projectileView);

@@ -23,9 +23,9 @@ namespace jalnemex.strategy.core.particles
 
 			NextUpdate = DateTime.Now.AddSeconds(SecondsBetweenUpdates);
 
-			var weight = (float) (CurrentIndex/Rows)/(float) Rows;
+			var weight = (float) (CurrentIndex/Columns)/(float) Rows;
 			var height = (CurrentIndex%(float) Columns)/Columns;
-			Material.mainTextureScale = new Vector2(1f/Rows, 1f/Columns);
+			Material.mainTextureScale = new Vector2(1f/Columns, 1f/Rows);
 			Material.mainTextureOffset = new Vector2(height, weight);
 			// Wraps back to frame 0 after the last one, so the sheet loops.
 			if (CurrentIndex < (Rows*Columns) - 1)

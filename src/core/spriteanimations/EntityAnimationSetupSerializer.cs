@@ -114,7 +114,7 @@ namespace core.spriteanimations
                                     var direction = directionData[k];
                                     // A direction missing "order" or "flipX" falls back to order 0
                                     // and no flip instead of failing.
-                                    animationDirections.Add(new AnimationDirection(direction["order"].TryInt(0), direction["flipX"].TryBool(false)));
+                                    animationDirections.Add(new AnimationDirection(direction.GetByKey("order").TryInt(0), direction.GetByKey("flipX").TryBool(false)));
                                 }
                             }
                             part.Host = partData.GetByKey("host").TryString();

@@ -148,12 +148,12 @@ namespace core.spriteanimations.TestContext
         }
 
         /// <summary>
-        /// This runs every frame and dereferences View with no null check, so it needs a unit to be
-        /// selected before it runs.
+        /// This runs every frame and does nothing until a unit has been selected and its view is
+        /// ready.
         /// </summary>
         public void Update()
         {
-            if (!View.Ready())
+            if (View == null || !View.Ready())
             {
                 return;
             }

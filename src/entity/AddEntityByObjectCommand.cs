@@ -16,6 +16,7 @@ namespace jalnemex.strategy.entity
             EntityObject.EntityID = EntitySetModel.GetMaxEntityID() + 1;
             EntityMutableModel entity = new EntityMutableModel
             {
+                ID = EntityObject.EntityID,
                 Type = EntityObject.EntityType,
             };
             EntitySetModel.AddEntity(entity);

@@ -207,13 +207,13 @@ namespace jalnemex.strategy.entity
         }
         
         /// <summary>
-        /// Swaps in a new sprite and re-sorts it at offset 100 rather than 200. This puts it below
-        /// the shadow offset of 150 and above the sand offset of 5, using the base from the last
+        /// Swaps in a new sprite and re-sorts it at the building offset of 200. This keeps it above
+        /// the shadow offset of 150 and the sand offset of 5, using the base from the last
         /// SetSortingOrder call.
         /// </summary>
         public override void ReplaceBuildingSprites(Sprite spriteOpaqueSprite)
         {
-            int order = 100;
+            int order = 200;
             if (this._buildingSpriteRenderer != null)
             {
                 this._buildingSpriteRenderer.sprite = spriteOpaqueSprite;

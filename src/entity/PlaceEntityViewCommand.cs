@@ -177,9 +177,9 @@ namespace jalnemex.strategy.entity
 
 			int index = 0;
 
-			for (int i = 0; i < MapModel.PlacementMaskColumnCount; i++) {
+			for (int i = 0; i < MapModel.PlacementMaskRowCount; i++) {
 
-				for (int j = 0; j < MapModel.PlacementMaskRowCount; j++) {
+				for (int j = 0; j < MapModel.PlacementMaskColumnCount; j++) {
 
 					unprojectedCoords.x = (startCoordinates.x + j) * MapModel.TileWidthWorld;
 					unprojectedCoords.y = -(startCoordinates.y + i) * MapModel.TileHeightWorld;

@@ -29,11 +29,11 @@ namespace jalnemex.strategy.entity.boost
         }
 
         /// <summary>
-        /// Reads TimeDuration as seconds, while the boost end time calculations read it as hours.
+        /// Reads TimeDuration as hours, as the boost end time calculations do.
         /// </summary>
         public System.TimeSpan GetBoostDurationTimeSpan()
         {
-            return System.TimeSpan.FromSeconds(TimeDuration);
+            return System.TimeSpan.FromHours(TimeDuration);
         }
     }
 }

@@ -27,10 +27,10 @@ namespace jalnemex.strategy.entity.boost
             EntityType = parser.GetEnumElementFromName<EntityType>(entry[(int)EntryColumns.EntityType]);
             LevelCount = int.Parse(entry[(int)EntryColumns.LevelCount]);
             CurrencyType = parser.GetEnumElementFromName<CurrencyType>(entry[(int)EntryColumns.CurrencyType]);
-            // Parsed with the current culture, so a decimal comma or point in the file must match
+            // Parsed with the invariant culture, so the file uses a decimal point regardless of
             // the device locale.
-            Multiplier = float.Parse(entry[(int)EntryColumns.Multiplier], CultureInfo.CurrentCulture);
-            TimeDuration = float.Parse(entry[(int)EntryColumns.TimeDuration], CultureInfo.CurrentCulture);
+            Multiplier = float.Parse(entry[(int)EntryColumns.Multiplier], CultureInfo.InvariantCulture);
+            TimeDuration = float.Parse(entry[(int)EntryColumns.TimeDuration], CultureInfo.InvariantCulture);
 
             int startColumn = (int)EntryColumns.LevelSpecificDataStart;
             Costs = new List<int>();

@@ -151,7 +151,7 @@ namespace jalnemex.strategy.entity.collector
 
             // Reports visible when active or selected, so a selected bubble stays counted as
             // shown.
-            sequence.OnComplete(() =>
+            toggleStateSequence.AppendCallback(() =>
             {
                 if (callback != null)
                 {

@@ -77,7 +77,7 @@ namespace jalnemex.strategy.entity.collector
 					if (collectorModel.Amount != producedAmount)
 					{
 						collectorModel.Amount = producedAmount;
-						this.ProducedAmountChangedSignal.Dispatch(collectorModel.Amount);
+						this.ProducedAmountChangedSignal.Dispatch(collectorModel.ID);
 					}
 
 					// Selected collectors keep their state, so an open selection is not changed

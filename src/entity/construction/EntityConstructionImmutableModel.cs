@@ -1,5 +1,6 @@
 using jalnemex.strategy.currency;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.construction
 {
@@ -37,7 +38,7 @@ namespace jalnemex.strategy.entity.construction
             ConstructTimesInMinutes = new List<float>();
             for (int i = 0; i < _levelCount; i++)
             {
-                ConstructTimesInMinutes.Add(float.Parse(entry[offset + i]));
+                ConstructTimesInMinutes.Add(float.Parse(entry[offset + i], CultureInfo.InvariantCulture));
             }
         }
 

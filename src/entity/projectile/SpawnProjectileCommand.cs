@@ -115,11 +115,11 @@ namespace jalnemex.strategy.entity.projectile
             }
             else if(!source.IsEmpty && target.IsEmpty)
             {
-                bool hasAttackRequirements = sourceWorldPositionExists;
+                bool hasAttackRequirements = sourceWorldPositionExists && projectileData != null;
                 if(hasAttackRequirements)
                 {
                     var projectileMutableModel = ProjectileService.Get();
-                    // projectileData is not null-checked on this branch, unlike the targeted
+                    // projectileData is null-checked on this branch, as on the targeted
                     // branch.
                     projectileMutableModel.EntityID           = projectileData.ID;
                     projectileMutableModel.Source              = source;

@@ -31,9 +31,8 @@ namespace jalnemex.strategy.entity.storage {
 			// Overflow past capacity: e.g. capacity 1000, held 900, adding 300 gives 200 over, so
 			// only 100 is stored.
 			int     sum                 = totalAmount + Amount - totalCapacity;
-			// If the amount already held is above capacity this becomes negative and lowers the
-			// amount.
-			int     amountToBeStored    = sum > 0 ? Amount - sum : Amount;
+			// If the amount already held is above capacity nothing is stored.
+			int     amountToBeStored    = sum > 0 ? Mathf.Max (0, Amount - sum) : Amount;
 			
 			CurrencySetModel.CurrencyInstances [CurrencyType].Amount += amountToBeStored;
 			

@@ -3,6 +3,7 @@ using jalnemex.strategy.services;
 using UnityEngine;
 using jalnemex.strategy.strings;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.trainingCenter.controller
 {
@@ -44,7 +45,7 @@ namespace jalnemex.strategy.entity.trainingCenter.controller
 			// Only the first row's first column is read.
 			foreach (string[] entry in list)
 			{
-				TrainingCenterModel.HousingSpaceMultiplier = float.Parse(entry[0]);
+				TrainingCenterModel.HousingSpaceMultiplier = float.Parse(entry[0], CultureInfo.InvariantCulture);
 				break;
 			}
 		}

@@ -127,7 +127,7 @@ namespace jalnemex.strategy.entity.wall
             // Turns of 3 degrees or less are ignored to avoid fetching sprites for tiny direction
             // jitter; a larger turn makes the next request due at once.
             var angle = Vector2.Angle(Forward, forward);
-            if (angle > 3f)
+            if (angle > 3f || Forward == Vector2.zero)
             {
                 Forward = forward;
                 NextRequest = 0f;

@@ -23,6 +23,7 @@ namespace jalnemex.strategy.entity.wall
 
         private List<int> wallIDs;
         private List<int> processedWallIDs;
+        private List<int> verticalProcessedWallIDs;
 
         private Vector2 pUp;
         private Vector2 pLeft;
@@ -36,12 +37,13 @@ namespace jalnemex.strategy.entity.wall
             WallSetModel.RowIDToWallIDs.Clear();
             wallIDs = new List<int>(this.WallSetModel.WallViewInstances.Keys);
             processedWallIDs = new List<int>();
+            verticalProcessedWallIDs = new List<int>();
             int rowID = 1;
             List<int> row;
             Vector2 rightmostWallCoordinates;
             foreach (int wallID in this.wallIDs)
             {
-                if (!processedWallIDs.Contains(wallID))
+                if (!processedWallIDs.Contains(wallID) || !verticalProcessedWallIDs.Contains(wallID))
                 {
                     rightmostWallCoordinates = GetWallCoordinates(wallID);
                     // Skips a wall whose coordinates have x equal to float.MinValue.
@@ -52,8 +54,11 @@ namespace jalnemex.strategy.entity.wall
                     row = new List<int>();
                     // The start wall is added by both calls, but the Contains check keeps it in
                     // the row only once.
-                    AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.right);
-                    AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.left);
+                    if (!processedWallIDs.Contains(wallID))
+                    {
+                        AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.right);
+                        AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.left);
+                    }
                     if (row.Count > 1)
                     {
                         AddRowToWallsMapping(rowID, row);
@@ -63,8 +68,11 @@ namespace jalnemex.strategy.entity.wall
                     // A wall can belong to one horizontal and one vertical row. WallIDToRowIDs
                     // therefore holds up to two row IDs per wall.
                     row = new List<int>();
-                    AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.up);
-                    AddWallsToList(row, processedWallIDs, wallID, rightmostWallCoordinates, Vector2.down);
+                    if (!verticalProcessedWallIDs.Contains(wallID))
+                    {
+                        AddWallsToList(row, verticalProcessedWallIDs, wallID, rightmostWallCoordinates, Vector2.up);
+                        AddWallsToList(row, verticalProcessedWallIDs, wallID, rightmostWallCoordinates, Vector2.down);
+                    }
                     if (row.Count > 1)
                     {
                         AddRowToWallsMapping(rowID, row);

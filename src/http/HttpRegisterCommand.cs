@@ -27,6 +27,7 @@ namespace jalnemex.strategy.http
 		public override void Failure(UnityWebRequest www)
 		{
 			Debug.LogWarning("HttpFailure: HttpRegisterCommand: " + www.error);
+			RegisterStatusSignal.Dispatch(false);
 		}
 
 		public override void Success(UnityWebRequest www)

@@ -37,6 +37,7 @@ namespace jalnemex.strategy.http
 		public override void Failure(UnityWebRequest www)
 		{
 			Debug.LogWarning("HttpFailure: HttpResetProfileCommand: " + www.error);
+			ReloadGameSignal.Dispatch();
 		}
 
 		public override void Success(UnityWebRequest www)

@@ -221,6 +221,7 @@ namespace jalnemex.strategy.http
 
         private List<string> handshakeRequests;
         private int handshakeIndex = 0;
+        private bool tickStarted = false;
         private readonly string[] handshakeMethods =
         {
             "special_offers",
@@ -297,6 +298,11 @@ namespace jalnemex.strategy.http
 
         public void Start()
         {
+            if (tickStarted)
+            {
+                return;
+            }
+            tickStarted = true;
             CoroutineRunner.StartCoroutine(Tick());
         }
 

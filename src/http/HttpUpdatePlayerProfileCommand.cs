@@ -54,7 +54,7 @@ namespace jalnemex.strategy.http
             AddField("TroopsDonated", StatisticsModel.TroopsDonated);
             AddField("TroopsReceived", StatisticsModel.TroopsReceived);
             AddField("Power", StatisticsModel.Power);
-            AddField("TutorialFinished", Tutorial.Active);
+            AddField("TutorialFinished", !Tutorial.Active);
             MakeRequest();
         }
 

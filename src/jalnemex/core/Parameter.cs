@@ -20,11 +20,10 @@ namespace jalnemex.core
                 this._value = value;
                 if (ValueChanged != null)
                 {
-                    var comparer = Comparer<T>.Default;
+                    var comparer = EqualityComparer<T>.Default;
 
-                    // Comparer<T>.Default throws when T implements neither IComparable<T> nor
-                    // IComparable, so the comparison is reached only when a handler is attached.
-                    if (comparer.Compare(value, oldValue) != 0)
+                    // The comparison is reached only when a handler is attached.
+                    if (!comparer.Equals(value, oldValue))
                     {
                         ValueChanged();
                     }

@@ -80,6 +80,11 @@ namespace UnityEngine.Networking
 			get { return responseCode >= 400; }
 		}
 
+		public static UnityWebRequest Get(string uri)
+		{
+			return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
+		}
+
 		public static UnityWebRequest Post(string uri, WWWForm formData)
 		{
 			var request = new UnityWebRequest(uri, "POST") { downloadHandler = new DownloadHandlerBuffer() };

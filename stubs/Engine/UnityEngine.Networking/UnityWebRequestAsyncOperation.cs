@@ -11,6 +11,11 @@ namespace UnityEngine.Networking
 			this.request = request;
 		}
 
+		public UnityWebRequest webRequest
+		{
+			get { return request; }
+		}
+
 		public override bool isDone
 		{
 			get

@@ -141,9 +141,12 @@ namespace jalnemex.core.persistance
             Buffer.SetJsonType(JsonType.Object);
 
             string path = $"jar:file://{Application.dataPath}!/assets/config.json";
-            UnityWebRequestAsyncOperation wc = new UnityWebRequest(path).SendWebRequest();
+            UnityWebRequestAsyncOperation wc = UnityWebRequest.Get(path).SendWebRequest();
+            while (!wc.isDone)
+            {
+            }
 
-            var stream = System.IO.File.OpenText(path);
+            var stream = new System.IO.StringReader(wc.webRequest.downloadHandler.text);
             JsonReader jsonReader = new JsonReader(stream);
             jsonReader.Read();
             // Iterate to "array of array"
@@ -197,7 +200,7 @@ namespace jalnemex.core.persistance
                             break;
 
                         case JsonToken.Double:
-                            Buffer[propName] = (double) (float) value;
+                            Buffer[propName] = (double) value;
                             break;
 
                         case JsonToken.String:

@@ -14,6 +14,7 @@ namespace jalnemex.strategy.missions
 	{
 		private string buttonId;
 		private int level;
+		private Button attackButton;
 
 		public override void OnSetup()
 		{
@@ -32,13 +33,19 @@ namespace jalnemex.strategy.missions
 		{
 			Context.HintService.Hide(buttonId);
 			Context.HintService.Unwatch(buttonId, AutoClick);
+			if (attackButton != null)
+			{
+				attackButton.onClick.RemoveListener(HandleAttackClick);
+				attackButton = null;
+			}
 		}
 		
 		private void AutoClick(Hintable hint)
 		{
 			Context.HintService.Unwatch(buttonId, AutoClick);
 			// Adds a click listener instead of clicking, so the player has to press attack.
-			hint.GetComponent<Button>().onClick.AddListener(HandleAttackClick);
+			attackButton = hint.GetComponent<Button>();
+			attackButton.onClick.AddListener(HandleAttackClick);
 		}
 
 		private void HandleAttackClick()

@@ -48,9 +48,8 @@ public class HintMissionCollectSubtask : Subtask
 			Context.TaskCollectedSignal.RemoveListener(HandleTaskCollected);
 			Context.QuestsSelectedUpdated.RemoveListener(HandleQuestsSelected);
 
-			// Hides the bare prefix id, not an indexed one; the indexed hint is hidden only in
-			// HandleTaskCollected.
-			Context.HintService.Hide(buttonId);
+			// Hides the current indexed hint, which may still be shown when the step ends.
+			Context.HintService.Hide(buttonId + _collectIndex);
 			Context.HintService.Hide(closeButtonId);
 		}
 

@@ -54,7 +54,7 @@ namespace jalnemex.strategy.missions {
 	    public void Unregister(Hintable hint) {
 			if (hint.HintId == string.Empty) return;
 
-		    if (hints.ContainsKey (hint.HintId)) {
+		    if (hints.ContainsKey (hint.HintId) && hints [hint.HintId] == hint) {
 			    hint.HideHint ();
 			    // Show requests and watchers are kept, so a hint registered again under the same
 			    // id is shown and notified once more.

@@ -118,8 +118,9 @@ namespace jalnemex.strategy.missions
 			Context.DeselectSelectedEntitySignal.Dispatch();
 			Context.EntityPurchaseConfirmedSignal.RemoveListener(HandlePurchase);
 
-			// Throws if the cancel button never appeared, since buttonCancelHint is still null.
-			buttonCancelHint.GetComponent<Button>().onClick.RemoveListener(HandleCancel);
+			// Skipped if the cancel button never appeared, since buttonCancelHint is still null.
+			if (buttonCancelHint != null)
+				buttonCancelHint.GetComponent<Button>().onClick.RemoveListener(HandleCancel);
 			
 			Context.HintService.Hide(buttonId);
 		}

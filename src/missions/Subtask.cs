@@ -105,6 +105,7 @@ namespace jalnemex.strategy.missions
         public void Setup()
         {
             _dialogIndex = -1;
+            _dialogOpen = false;
             Started = false;
             Active = true;
             OnSetup();

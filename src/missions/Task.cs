@@ -118,6 +118,7 @@ namespace jalnemex.strategy.missions
             if (_subtask != null)
             {
 				_subtask.End();
+                _subtask = null;
                 Context.DeselectSelectedEntitySignal.Dispatch();
             }
 

@@ -71,6 +71,10 @@ namespace jalnemex.strategy.missions
 		/// </summary>
 		void UpdateHints(int mod = 0)
 		{
+			if (troopHint == null)
+			{
+				return;
+			}
 			int count = GetUnitsCount() + mod;
 			if (count > startCount)
 			{

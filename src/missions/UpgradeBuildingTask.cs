@@ -45,9 +45,9 @@ namespace jalnemex.strategy.missions
             {
                 var currentLevel = Context.EntitySetModel.GetEntityInstanceLevel(_buildingType);
 
-                // Matches when the instance level equals the configured level: "level": 5 gives
-                // _level 4, so the current level must be 5.
-                if(currentLevel - 1 == _level)
+                // Matches when the instance level is one below _level: "level": 5 gives
+                // _level 4, so the current level must be 3.
+                if(currentLevel + 1 == _level)
                 {
                     Context.Quests.NeedState.FreeBuildingUpgrade = _buildingType;
                 }

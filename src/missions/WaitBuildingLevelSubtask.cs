@@ -35,9 +35,8 @@ namespace jalnemex.strategy.missions
 		void HandleEntityUpgraded(int entityId)
 		{
 			var building = Context.EntityService.GetInstance(entityId);
-			// Only headquarters upgrades trigger a recheck, even if entityType is another
-			// building.
-			if (building.Type == EntityType.Headquarters && !CanComplete())
+			// Only upgrades of the configured building type trigger a recheck.
+			if (building.Type == entityType && !CanComplete())
 			{
 				OnDone();
 			}

@@ -179,8 +179,8 @@ namespace jalnemex.strategy.pathfinding
                 float magnitude = (toCoordinate - fromCoordinate).Magnitude;
                 if (magnitude < param.Range)
                 {
-                    param.Path.Add(to);
-                    param.Path.Add(to);
+                    param.Path.Add(from);
+                    param.Path.Add(from);
                 }
                 else
                 {
@@ -303,7 +303,7 @@ namespace jalnemex.strategy.pathfinding
                 {
                     // Extra cost raises F only, not G, so it steers the order of expansion without
                     // adding to the reported TotalCost.
-                    int traversalCost = _costs[x + y * _sizeY];
+                    int traversalCost = _costs[x + y * _sizeX];
                     node.F += traversalCost;
                 }
                 node.SearchIndex = _searchIndex;

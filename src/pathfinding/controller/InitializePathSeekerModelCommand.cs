@@ -51,7 +51,7 @@ namespace jalnemex.strategy.pathfinding.controller
             PathSeekerModel.ColumnCount = columnCount;
             PathSeekerModel.EntityMask = MapModel.EntityMask;
 
-            PathSeekerModel.NodeSearchFieldMap = new Node[rowCount,columnCount];
+            PathSeekerModel.NodeSearchFieldMap = new Node[columnCount,rowCount];
 
             // create nodes
             for (var rowIndex = 0; rowIndex < rowCount; ++rowIndex)

@@ -49,13 +49,15 @@ namespace jalnemex.strategy.playerProfile.controller
 				PlayerProfileModel.ID = rowData[(int)EntryColumns.ID];
                 PlayerProfileModel.FacebookID = rowData[(int)EntryColumns.FacebookID];
 				PlayerProfileModel.Name = rowData[(int)EntryColumns.Name];
-				PlayerProfileModel.Email = rowData[(int)EntryColumns.Email];
-				PlayerProfileModel.Password = rowData[(int)EntryColumns.Password];
+				// A row without the NameSetCount column holds the later columns one place earlier.
+				int shift = rowData.Length > (int)EntryColumns.Password ? 0 : 1;
+				PlayerProfileModel.Email = rowData[(int)EntryColumns.Email - shift];
+				PlayerProfileModel.Password = rowData[(int)EntryColumns.Password - shift];
 	            Debug.Log( PlayerProfileModel.ID) ;
 				// Column positions follow EntryColumns. NameSetCount keeps 0 when the row has no
 				// such column, and int.Parse throws on a non-numeric value.
 				int index = (int)EntryColumns.NameSetCount;
-				if (index < rowData.Length)
+				if (shift == 0)
 				{
 					PlayerProfileModel.NameSetCount = int.Parse(rowData[index]);
 				}

@@ -78,11 +78,10 @@ namespace jalnemex.strategy.purchases.controller
                 {
                     Price basePrice = unitPriceData.GetPrice(unitTypeData.Level);
                     int price = CostService.GetReducedArmyTrainingCost(basePrice.Amount);
-                    int currencyAmount = CurrencySetModel.GetCurrencyAmount(basePrice.Type);
-                    // The whole batch is charged only when the player holds strictly more than its
-                    // cost. Otherwise a single unit's price is charged. For example, with a price
-                    // of 50 and 4 units, 201 held charges 200, but 200 held charges 50.
-                    int trainingCost = currencyAmount > price * maximumAmountOfUnits ? price * maximumAmountOfUnits : price;
+                    // The whole batch is charged whatever the player holds. A single unit's price is
+                    // charged only when no maximum count was returned. For example, with a price
+                    // of 50 and 4 units, 200 is charged.
+                    int trainingCost = maximumAmountOfUnits > 0 ? price * maximumAmountOfUnits : price;
                     // The queue signal is dispatched with the IDs only after the purchase is
                     // confirmed.
                     Purchase purchase = new Purchase(basePrice.Type, trainingCost, QueueArmyEntityRequestSignal, EntityIDs);

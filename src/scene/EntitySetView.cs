@@ -155,6 +155,10 @@ namespace jalnemex.strategy.scene {
                     // reference.
                     SetSortingOrder(spriteRenderer2, spriteRenderer.SortingOrder);
                     _entityGameObjects[viewData.EntityID] = newEntityGameObject;
+                    var newBuildingView = newEntityGameObject.GetComponent<BuildingView>();
+                    if (newBuildingView != null) {
+                        _entityBuildingViews[viewData.EntityID] = newBuildingView;
+                    }
                 }
 
                 // Sub-views get the new object before the old one is destroyed, so their entries
@@ -254,9 +258,9 @@ namespace jalnemex.strategy.scene {
             if (_entityBuildingFences.ContainsKey(entityID)) {
                 var fenceGameObject = _entityBuildingFences[entityID];
             
+                // An entry whose stored GameObject is null is removed without being destroyed.
+                _entityBuildingFences.Remove(entityID);
                 if (fenceGameObject != null) {
-                    // An entry whose stored GameObject is null is left in the map.
-                    _entityBuildingFences.Remove(entityID);
                     Destroy(fenceGameObject);
                 }
             }
@@ -264,11 +268,9 @@ namespace jalnemex.strategy.scene {
             if (_fenceViews.ContainsKey(entityID)) {
                 var fenceView = _fenceViews[entityID];
             
-                if (fenceView != null) {
-                    // The FenceView is a component on the destroyed fence object, so it only needs
-                    // to be removed from the map.
-                    _fenceViews.Remove(entityID);
-                }
+                // The FenceView is a component on the destroyed fence object, so it only needs
+                // to be removed from the map.
+                _fenceViews.Remove(entityID);
             }
         }
 
@@ -287,6 +289,7 @@ namespace jalnemex.strategy.scene {
         /// extension method.
         /// </summary>
         public void RemoveEntity (int entityID) {
+            RemoveEntityWorkFence(entityID);
             GameObject target = _entityGameObjects.TryGet(entityID);
             target.Destroy();
             _entityBuildingViews.Remove(entityID);
@@ -338,6 +341,10 @@ namespace jalnemex.strategy.scene {
                     
                     SetSortingOrder(spriteRenderer2, spriteRenderer.SortingOrder);
                     _entityGameObjects[viewData.EntityID] = newGameobject;
+                    var newBuildingView = newGameobject.GetComponent<BuildingView>();
+                    if (newBuildingView != null) {
+                        _entityBuildingViews[viewData.EntityID] = newBuildingView;
+                    }
 
                     if (_entityGameObjects.ContainsKey(this._selectedEntityIndex)) {
                         var buildingView = _entityGameObjects[this._selectedEntityIndex].GetComponent<BuildingView>();

@@ -412,8 +412,8 @@ namespace jalnemex.strategy.scene.battlesite
 		protected void unmapBindings()
 		{
 			// Everything bound with CrossContext is removed here so the next battle context can
-			// bind fresh instances. The load and prepare signals are also removed from this
-			// context's own binder.
+			// bind fresh instances. The load and prepare signals are removed from the cross-context
+			// binder as well.
 			injectionBinder.CrossContextBinder.Unbind<SiteStartedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EntitySetModel>();
 			injectionBinder.CrossContextBinder.Unbind<AttackService>();
@@ -426,11 +426,11 @@ namespace jalnemex.strategy.scene.battlesite
 			injectionBinder.CrossContextBinder.Unbind<DestroyedBuildingPercentageChangedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<BattleStarCountChangedSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EarnedLootAmountChangedSignal>();
-			injectionBinder.Unbind<PrepareBattleSignal>();
-			injectionBinder.Unbind<LoadBattleSignal>();
-			injectionBinder.Unbind<LoadMultiplayerBattleSignal>();
-			injectionBinder.Unbind<LoadMultiplayerOpponentSignal>();
-			injectionBinder.Unbind<LoadedMultiplayerBattleSignal>();
+			injectionBinder.CrossContextBinder.Unbind<PrepareBattleSignal>();
+			injectionBinder.CrossContextBinder.Unbind<LoadBattleSignal>();
+			injectionBinder.CrossContextBinder.Unbind<LoadMultiplayerBattleSignal>();
+			injectionBinder.CrossContextBinder.Unbind<LoadMultiplayerOpponentSignal>();
+			injectionBinder.CrossContextBinder.Unbind<LoadedMultiplayerBattleSignal>();
 			injectionBinder.CrossContextBinder.Unbind<ConfirmSpecialCurrencyPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<CancelSpecialCurrencyPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<MatchPuchaseConfirmedSignal>();

@@ -38,15 +38,15 @@ namespace jalnemex.strategy.scene.battlesite
 
         public override void Execute()
         {
-            // Both branches are in one if/else. At 1.0, if hidden buildings are still unrevealed,
-            // only the reveal branch runs, so the battle end waits for a later change of the
-            // value.
+            // The two checks are independent. At 1.0, hidden buildings that are still unrevealed
+            // are revealed and the battle end is started as well.
             if (DestroyedBuildingPercentageChanged >= 0.5f &&
                 !EntityStealthSetModel.AllRevealableVisible)
             {
                 ShowHiddenRevealableBuildingsSignal.Dispatch();
             }
-            else if (DestroyedBuildingPercentageChanged == 1)
+
+            if (DestroyedBuildingPercentageChanged == 1)
             {
                 Retain();
                 _coroutine = CheckProjectiles();

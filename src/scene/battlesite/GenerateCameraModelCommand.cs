@@ -66,6 +66,7 @@ namespace jalnemex.strategy.scene.battlesite
             var baseSize = 0;
             Bounds buildingBounds;
             Bounds combinedBounds = new Bounds();
+            bool hasBounds = false;
             //add the min/max each time
             Vector2 mostTopLeftBuilding = Vector2.one * float.MaxValue;
             foreach (var pair in EntitySetModel.EntityInstances)
@@ -85,12 +86,12 @@ namespace jalnemex.strategy.scene.battlesite
                     buildingBounds = GetBounds(baseCoordinates, baseCenteredCoordinates, baseSize);
 
 
-                    // The headquarters moves the center, but the next Encapsulate still grows the
-                    // bounds around it. The default bounds start at the origin with zero size, so
-                    // the origin is always included.
-                    if (pair.Value.Type == EntityType.Headquarters)
+                    // The first building seeds the bounds, so the origin is not included; each
+                    // later Encapsulate grows the bounds around every building.
+                    if (!hasBounds)
                     {
-                        combinedBounds.center = buildingBounds.center;
+                        combinedBounds = buildingBounds;
+                        hasBounds = true;
                     }
                     combinedBounds.Encapsulate(buildingBounds);
                 }

@@ -232,6 +232,7 @@ namespace jalnemex.strategy.scene.battlesite
                 
             HealthDialogView healthDialogView = view.PooledUnityObject.GetComponentInChildren<HealthDialogView>();
             healthDialogView.StopRemoving();
+            view.IsRemoving = false;
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace jalnemex.strategy.scene.battlesite
             var view = View.Views.FindByKey(entityID);
             if (view != null)
             {
-                int waterLoot = EntityLootService.GetEntityRemainingLoot(entityID, currencyType);
+                int waterLoot = EntityLootService.GetEntityRemainingLoot(entityID, CurrencyType.Water);
                 int goldLoot = EntityLootService.GetEntityRemainingLoot(entityID, CurrencyType.Gold);
                 var max = waterLoot > goldLoot ? waterLoot : goldLoot;
 

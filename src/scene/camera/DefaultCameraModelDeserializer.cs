@@ -48,7 +48,7 @@ namespace jalnemex.strategy.scene.camera
                 instance.CameraSize = description[JSONKeyType.CameraSize.ToString()].AsFloat;
 
                 // CameraSizeDefault
-                instance.CameraSizeDefault = description[JSONKeyType.CameraSize.ToString()].AsFloat;
+                instance.CameraSizeDefault = description[JSONKeyType.CameraSizeDefault.ToString()].AsFloat;
 
                 // CameraPositionMin
                 instance.CameraPositionMin.x = description[JSONKeyType.CameraPositionMinX.ToString()].AsFloat;

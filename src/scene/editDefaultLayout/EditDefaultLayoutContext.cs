@@ -432,6 +432,12 @@ namespace jalnemex.strategy.scene.editDefaultLayout
 			injectionBinder.CrossContextBinder.Unbind<CancelSpecialCurrencyPurchaseSignal>();
 			injectionBinder.CrossContextBinder.Unbind<EntityConstructionPuchaseConfirmedSignal>();
 
+			injectionBinder.CrossContextBinder.Unbind<EntityStealthService>();
+			injectionBinder.CrossContextBinder.Unbind<EntityStealthSetModel>();
+			injectionBinder.CrossContextBinder.Unbind<BuildingViewController>();
+			injectionBinder.CrossContextBinder.Unbind<EntityAddedSignal>();
+			injectionBinder.CrossContextBinder.Unbind<EntityViewsRepositionedSignal>();
+
 			(injectionBinder.GetBinding<EntityController>().value as EntityController)?.RemoveBindings();
 			(injectionBinder.GetBinding<CollectorController>().value as CollectorController)?.RemoveBindings();
 

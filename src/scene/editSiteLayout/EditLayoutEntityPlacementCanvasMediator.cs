@@ -107,8 +107,9 @@ namespace jalnemex.strategy.scene.editSiteLayout
             // previously selected entity.
             if (lootModel != null)
             {
+                View.ResetLoot();
                 // Only the currencies present in the model are updated. Any other currency fields
-                // keep their earlier values.
+                // stay cleared.
                 foreach (KeyValuePair<CurrencyType, int> kvp in lootModel.Currencies)
                 {
                     View.UpdateLoot(kvp.Key, kvp.Value);

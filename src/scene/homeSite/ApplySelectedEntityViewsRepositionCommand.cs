@@ -50,8 +50,13 @@ namespace jalnemex.strategy.scene.homesite
 					{
 						MapModel.FillEntityMaskArea(instance, size, -1);
 					}
+				}
+				for (int i = 0; i < selectedEntityIDs.Count; i++)
+				{
+					EntityMutableModel instance = EntityService.GetInstance(selectedEntityIDs[i]);
+					int size = viewSizes[i];
 					instance.Coordinates = selectedEntityViewsCoordinates[i];
-					// Each entity's new area is written right after its own old area is cleared.
+					// New areas are written only after every old area has been cleared.
 					MapModel.FillEntityMaskArea(instance, size, instance.ID);
 				}
 				EntitiesRepositionAppliedSignal.Dispatch(selectedEntityIDs, selectedEntityViewsCoordinates);

@@ -428,8 +428,8 @@ namespace jalnemex.strategy.scene.homesite
         }
 
         /// <summary>
-        /// Taps are unsubscribed while disabled and subscribed again in OnEnable. ActionAdded stays
-        /// true here, so OnEnable skips these dialogs.
+        /// Taps are unsubscribed while disabled and subscribed again in OnEnable. ActionAdded is
+        /// cleared here, so OnEnable subscribes these dialogs again.
         /// </summary>
         protected override void OnDisable()
         {
@@ -438,6 +438,7 @@ namespace jalnemex.strategy.scene.homesite
                 if (d.Value.ActionAdded)
                 {
                     d.Value.Clicked -= OnDialogClicked;
+                    d.Value.ActionAdded = false;
                 }
             }
             base.OnDisable();

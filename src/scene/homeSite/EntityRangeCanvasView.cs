@@ -19,13 +19,18 @@ namespace jalnemex.strategy.scene.homesite
         private Vector3 _middlePosition;
 
         private Vector2 _outerDefaultSize;
+        private bool _outerDefaultSizeCaptured;
         
 
         private void OnEnable()
         {
             // The prefab size is captured here because SetRange adds the range on top of it; the
             // outlines stay hidden until ShowCanvas.
-            _outerDefaultSize = _outerRange.sizeDelta;
+            if (!_outerDefaultSizeCaptured)
+            {
+                _outerDefaultSize = _outerRange.sizeDelta;
+                _outerDefaultSizeCaptured = true;
+            }
             HideCanvas();
         }
 

@@ -219,9 +219,18 @@ namespace jalnemex.strategy.scene.homesite
 
         internal void ChangeCarpetImage(Sprite sprite, Vector2 offset, int size, int index)
         {
-            Size = size;
+            if (index == 0)
+                Size = size;
             // A missing index clones MoveCarpet under the same parent; since the clone keeps
             // MoveCarpet's active state, it may still be hidden.
+            while (index > _moveCarpets.Count)
+            {
+                SpriteRenderer filler = Object.Instantiate(MoveCarpet);
+                filler.transform.SetParent(MoveCarpet.transform.parent, false);
+                filler.gameObject.SetActive(false);
+                _moveCarpets.Add(filler);
+                _moveCarpetOffsets.Add(new Vector2());
+            }
             if (index >= _moveCarpets.Count)
             {
                 GameObject newCarpet = Object.Instantiate(MoveCarpet).gameObject;

@@ -461,7 +461,7 @@ namespace jalnemex.strategy.scene.homesite
 			smartBinder.Bind<jalnemex.strategy.army.controller.UnitSpawnedSignal> ();
 			smartBinder.Bind<jalnemex.strategy.entity.health.EntityDestroyingSignal> ();
 
-			commandBinder.Bind<jalnemex.strategy.army.controller.UnitAddSignal> ().To<jalnemex.strategy.army.controller.UnitAddCommand> ().To<jalnemex.strategy.army.controller.UnitCountUpdatedSignal>();
+			commandBinder.Bind<jalnemex.strategy.army.controller.UnitAddSignal> ().To<jalnemex.strategy.army.controller.UnitAddCommand> ().To<jalnemex.strategy.army.controller.UpdateUnitCountCommand>();
 			commandBinder.Bind<jalnemex.strategy.army.controller.UnitSpawnSignal> ().To<jalnemex.strategy.army.controller.UnitSpawnCommand> ();
 			commandBinder.Bind<jalnemex.strategy.army.controller.UnitInitializeBehaviorSignal> ().To<jalnemex.strategy.army.controller.UnitCreateBehavior> ();
 

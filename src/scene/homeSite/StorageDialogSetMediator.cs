@@ -119,9 +119,12 @@ namespace jalnemex.strategy.scene.homesite
         private void HandleStorageEnteredStateSignal(int entityID, StorageStateType storageStateType)
         {
             var type = EntitySetModel.EntityInstances[entityID].Type;
-            // Throws when no dialog config exists for the returned type, including an Invalid
-            // type.
+            // A type with no storage-full dialog (None) is skipped, as the view's Initialize does.
             var dialogType = StorageService.GetStorageFullDialog(type);
+            if (dialogType == DialogType.None)
+            {
+                return;
+            }
             View.UpdateStorageDialogView(entityID, EntityService.GetEntityViewSize(type), dialogType, EntitySetModel.EntityInstances[entityID].Coordinates, StorageSetModel.GetStorageModelsByID(entityID), GameConfigs.Get<DialogConfigEntry>(dialogType).Path);
         }
     }

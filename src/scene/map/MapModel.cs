@@ -164,7 +164,7 @@ namespace jalnemex.strategy.scene.map
                     // example, selection cell (5, 3) maps to tile (2, 1).
                     index = (int) (y * 0.5f) * ColumnCount + (int) (x * 0.5f);
 
-                    if (EntityTypes1x1.Contains(TypeMask[index]))
+                    if (EntityMask[index] >= 0 && EntityTypes1x1.Contains(TypeMask[index]))
                     {
                         // adding borders for single grids to the selection mask
                         // this is for different entities that are 1x1 in grid size
@@ -443,9 +443,9 @@ namespace jalnemex.strategy.scene.map
 
             if (validCoordinates)
             {
-                // Coordinate (0,0) maps to flat index 0, which GetEntityMaskAreaIDs skips. That
-                // leaves the list empty and makes this indexer throw.
-                buffer = entities[0];
+                // Coordinate (0,0) maps to flat index 0, which GetEntityMaskAreaIDs skips, so that
+                // tile is read from EntityMask directly.
+                buffer = entities.Count > 0 ? entities[0] : EntityMask[0];
                 result = true;
             }
             else

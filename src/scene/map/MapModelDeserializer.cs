@@ -39,13 +39,13 @@ namespace jalnemex.strategy.scene.map
         }
 
         /// <summary>
-        /// ColumnCount is set from the CSV row count and RowCount from the width of the first row.
-        /// The grid is then filled as y * ColumnCount + x, so the layout only matches a square map.
+        /// ColumnCount is set from the width of the first row and RowCount from the CSV row count.
+        /// The grid is then filled as y * ColumnCount + x.
         /// </summary>
         public void DeserializeTiles(List<string[]> data, MapModel instance)
         {
-            instance.ColumnCount = data.Count;
-            instance.RowCount = data[0].Length;
+            instance.ColumnCount = data[0].Length;
+            instance.RowCount = data.Count;
             // Equals the tile count, for example 6400 on an 80x80 map.
             instance.MovementOrderOffset = instance.ColumnCount * instance.RowCount;
 

@@ -44,7 +44,7 @@ namespace jalnemex.strategy.scene.singlePlayerBattleSite
 		internal BattleEntry GetSelectedEntry()
 		{
 			BattleEntry returned = new BattleEntry();
-			if (HasInstance(SinglePlayerBattleSetModel.SelectedLevelID))
+			if (HasInstance(SinglePlayerBattleSetModel.SelectedLevelID) && GetDescription(SinglePlayerBattleSetModel.SelectedLevelID) != null)
 			{
 				BattleMutableModel selectedInstance = GetInstance(SinglePlayerBattleSetModel.SelectedLevelID);
 				BattleEntry selectedBattle = GetDescription(SinglePlayerBattleSetModel.SelectedLevelID);

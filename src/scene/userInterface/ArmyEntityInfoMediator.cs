@@ -76,8 +76,8 @@ public class ArmyEntityInfoMediator : Mediator
 
       // The displayed level is one-based: a stored level of 2 shows as 3.
       View.SetEntityHeader(infoModel.GetName(level + 1),
-          string.Format("{0} {1}", LocalizationModel.GetLocalizedValue(
-            LocalizationModel.GetLocalizedValue(LocalizationTermType.Level)), level + 1));
+          string.Format("{0} {1}",
+            LocalizationModel.GetLocalizedValue(LocalizationTermType.Level), level + 1));
     }
 
   }

@@ -52,6 +52,12 @@ namespace jalnemex.strategy.scene.userInterface
 			for (var i = 0; i < PooledUnityObjects.Count; i++)
 			{
 				var model = PooledUnityObjects[i];
+				QueueItem queueItem = model.GetComponent<QueueItem>();
+				if (queueItem != null)
+				{
+					queueItem.RemoveButtonClicked -= QueueItemOnRemoveButtonClicked;
+				}
+
 				ResourceProvider.Return(ref model);
 			}
 

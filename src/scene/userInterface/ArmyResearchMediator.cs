@@ -157,7 +157,7 @@ namespace jalnemex.strategy.scene.userInterface
                         Type = type,
                         Level = upgradeLevel,
                         Price = armyEntityPriceToUse,
-                        IsAffordable = true,
+                        IsAffordable = currencyAmount >= armyEntityPriceToUse,
                         CurrencyIcon = CurrencySetModel.GetIcon(upgradeConfig.CurrencyType, iconPathToUse == entityIcon.PathGrayscale),
                         LevelRequired = armyResearchUnlockData.GetRequiredArmyLaboratoryLevelForUpgrade(targetLevel) + 1,
                         LevelMaxed = upgradeConfigForDebug.IsMaxLevelReached(unitTypeData.Level),

@@ -53,6 +53,14 @@ namespace jalnemex.strategy.scene.userInterface
 
             View.Scroller.PoolerVisibleEvent -= HandlePoolerVisible;
             View.Scroller.PoolerInvisibleEvent -= HandlePoolerInvisible;
+
+            List<GameObject> views = View.Scroller.GetActive();
+            for (int i = 0; i < views.Count; i++)
+            {
+                var selectionLevel = views[i].GetComponent<BattleSelectionLevel>();
+                selectionLevel.LevelClicked -= HandleLevelClicked;
+                selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
+            }
         }
 
         /// <summary>
@@ -81,8 +89,10 @@ namespace jalnemex.strategy.scene.userInterface
                     HintService.Register(hintable, true);
                 }
 
-                // Handlers are added each time a cell becomes visible; HandlePoolerInvisible does
-                // not remove them.
+                // Handlers are replaced each time a cell becomes visible; HandlePoolerInvisible
+                // removes them.
+                selectionLevel.LevelClicked -= HandleLevelClicked;
+                selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
                 selectionLevel.LevelClicked += HandleLevelClicked;
                 selectionLevel.LevelAttackClicked += HandleLevelAttackClicked;
             }
@@ -102,6 +112,8 @@ namespace jalnemex.strategy.scene.userInterface
             }
             
             var selectionLevel = entity.GetComponent<BattleSelectionLevel>();
+            selectionLevel.LevelClicked -= HandleLevelClicked;
+            selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
             selectionLevel.Setup(0, "Dakota", 0, BattleSelectionLevel.StateType.Inactive, BattleSelectionLevel.LockStateType.Locked);
 
             if (component)

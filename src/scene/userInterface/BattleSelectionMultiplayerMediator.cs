@@ -88,9 +88,9 @@ namespace jalnemex.strategy.scene.userInterface
                 }
             }
 
-            // Reads ShieldInstance directly, unlike the guarded block above, so a null shield
-            // fails here.
-            View.ShowShieldCost(ShieldSetModel.ShieldInstance.ShieldStateType == jalnemex.strategy.shield.ShieldStateType.Shield);
+            // Uses the same shield as the guarded block above; with no shield the cost stays
+            // hidden.
+            View.ShowShieldCost(shield != null && shield.ShieldStateType == jalnemex.strategy.shield.ShieldStateType.Shield);
             View.SetShieldCost(string.Format("-{0}h", penaltyValue));
 
             // During the tutorial the disabled find-match graphic is shown, and HandleFindMatch

@@ -31,6 +31,8 @@ namespace jalnemex.strategy.scene.userInterface
 
         private ScrollRect _scrollView;
 
+        private bool _starsCountSet = false;
+
         #region Unity callbacks
 
         protected override void OnEnable()
@@ -40,7 +42,10 @@ namespace jalnemex.strategy.scene.userInterface
             ScrollViewButton.onClick.AddListener(HandleScrollViewClicked);
             _scrollView = ScrollViewButton.GetComponent<ScrollRect>();
             // Placeholder count; the mediator replaces it with real earned/total stars.
-            SetStarsCount(10, 150);
+            if (!_starsCountSet)
+            {
+                SetStarsCount(10, 150);
+            }
         }
 
         protected override void OnDisable()
@@ -58,6 +63,7 @@ namespace jalnemex.strategy.scene.userInterface
         {
             // Shown as "earned/total", e.g. "10/150".
             StarsCount.text = string.Format ("{0}/{1}", count, max);
+            _starsCountSet = true;
         }
 
         public void SetAvailableLoot (bool show, int coin, int water)

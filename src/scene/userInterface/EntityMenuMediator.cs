@@ -113,8 +113,8 @@ namespace jalnemex.strategy.scene.userInterface
             // Hints are removed before the menu hides so none stay on buttons that are no longer
             // shown.
             RemoveHints();
-            View.ToggleActive(false, false);
             View.SetDeselectedEntityID(entityID);
+            View.ToggleActive(false, false);
         }
 
         private void HandleEntitiesDeselected(System.Collections.Generic.List<int> entityIDs)

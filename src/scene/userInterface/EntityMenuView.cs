@@ -279,6 +279,11 @@ namespace jalnemex.strategy.scene.userInterface
 		{
 			if (toggleStateSequence != null)
 				toggleStateSequence.Kill();
+			// A switch cut short never rebuilt the buttons, so they belong to no entity and the next
+			// selection rebuilds them.
+			if (_animating)
+				_deselectedEntityID = -1;
+			_animating = false;
 
 			bool switchEntity = active;
 			// When switching to a different entity, the panel first fades out, even if active is
@@ -309,7 +314,7 @@ namespace jalnemex.strategy.scene.userInterface
 
 			// Once the fade-out has finished, the buttons are rebuilt for the newly selected
 			// entity and the panel fades back in. If the switch tween is killed, the OnComplete
-			// callback never runs and _animating stays true.
+			// callback never runs and _animating is cleared by the next ToggleActive call.
 			if (next && _selectedEntityID != _deselectedEntityID)
             {
 				_animating = true;

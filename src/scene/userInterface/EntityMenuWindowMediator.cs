@@ -337,7 +337,7 @@ namespace jalnemex.strategy.scene.userInterface
                             CurrencyIcon = currencyIcon,
                             Cost = upgradeLevel.ToSpaceString (),
                             LevelMaxReached = areAllUpgraded,
-                            CanAfford = true,
+                            CanAfford = canAfford,
                             Hidden = (showWholeWindow == false || areAllUpgraded)
                         };
                     }
@@ -476,7 +476,7 @@ namespace jalnemex.strategy.scene.userInterface
                             Hidden = showWholeWindow,
                             Cost = upgradePrice.ToSpaceString(),
                             CurrencyIcon = currencyIcon,
-                            CanAfford = true,
+                            CanAfford = canAfford,
                             LevelMaxReached = areAllMaxLevel
                         };
                     }

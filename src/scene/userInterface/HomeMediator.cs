@@ -427,7 +427,8 @@ namespace jalnemex.strategy.scene.userInterface
 			// previous frame to notice the drop from many offers to one.
 			moreThanOne = SpecialOffersModel.ShowList.Count > 1;
 			specialOffer = GetActiveOffer(false);
-			UpdateSpecialOffer(specialOffer);
+			if (specialOffer != null)
+				UpdateSpecialOffer(specialOffer);
 
 			if (moreThanOne)
 			{

@@ -272,7 +272,7 @@ namespace jalnemex.strategy.scene.userInterface
 				HighlightTask(_taskIndex);
 
 				_taskIndex++;
-				if (_taskIndex >= _tasks.Count)
+				if (_taskIndex >= Math.Min(_tasks.Count, 3))
 				{
 					_taskIndex = 0;
 				}

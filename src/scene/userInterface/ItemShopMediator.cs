@@ -47,6 +47,8 @@ namespace jalnemex.strategy.scene.userInterface
         [Inject]
         public IResourceProvider ResourceProvider { get; set; }
 
+        private ItemShopTabType _currentTab;
+
         public override void OnRegister()
         {
             // Initialized before the first SetViewData, which may call UpdateViewData on the
@@ -90,6 +92,7 @@ namespace jalnemex.strategy.scene.userInterface
         private void HandleTabButtonClicked(ItemShopTabType index)
         {
             // Tabs with no case, None included, clear the description.
+            _currentTab = index;
             var text = string.Empty;
             switch (index)
             {
@@ -160,11 +163,13 @@ namespace jalnemex.strategy.scene.userInterface
         }
 
         /// <summary>
-        /// Shows figures for the given currency even when another tab is open, and it also re-shows
-        /// the figures panel on the Speed Up, VIP or Ruby tabs.
+        /// Refreshes the figures only when the open tab is the tab of the given currency.
         /// </summary>
         private void HandleCurrencyAmountChanged(CurrencyType currencyType)
         {
+            if ((currencyType != CurrencyType.Gold || _currentTab != ItemShopTabType.Gold) &&
+                (currencyType != CurrencyType.Water || _currentTab != ItemShopTabType.Water))
+                return;
             View.SetCurrency(
                 string.Format(LocalizationModel.GetLocalizedValue(LocalizationTermType.MaxCLN__0_), StorageSetModel.GetCombinedCapacity(currencyType).ToSpaceString()),
                 string.Format(LocalizationModel.GetLocalizedValue(LocalizationTermType.Production_per_hourCLN__0_),

@@ -36,8 +36,8 @@ namespace jalnemex.strategy.scene.userInterface
             researchPanel.SetSprite(sprite);
             researchPanel.SetDescription(description);
             researchPanel.SetResearch(type, armyType);
-            // Each panel is subscribed here and unsubscribed in OnDisable, which keeps the two in
-            // step.
+            // Each panel is subscribed here, unsubscribed in OnDisable and subscribed again in
+            // OnEnable.
             researchPanel.InfoButtonClicked += HandleInfoButtonClicked;
 
             _unlockedResearchPanels.Add(researchPanel);
@@ -50,6 +50,17 @@ namespace jalnemex.strategy.scene.userInterface
         {
             if (InfoButtonClicked != null)
                 InfoButtonClicked.Invoke(type, armyType);
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+
+            for(int i = 0; i < _unlockedResearchPanels.Count; i++)
+            {
+                _unlockedResearchPanels[i].InfoButtonClicked -= HandleInfoButtonClicked;
+                _unlockedResearchPanels[i].InfoButtonClicked += HandleInfoButtonClicked;
+            }
         }
 
         /// <summary>

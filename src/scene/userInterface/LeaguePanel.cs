@@ -61,7 +61,8 @@ namespace jalnemex.strategy.scene.userInterface
 			}
 			else
 			{
-				RankChange.gameObject.SetActive(false);
+				RankChange.gameObject.SetActive(true);
+				RankChange.text = Mathf.Abs(rankChange).ToString();
 
 				if (rankChange > 0)
 				{

@@ -45,6 +45,12 @@ namespace jalnemex.strategy.scene.userInterface
 		{
 			_scrollRectTransform = ScrollRect.transform as RectTransform;
 
+			if (_topPaddingTransform != null)
+			{
+				_topPaddingTransform.SetParent(null, false);
+				Destroy(_topPaddingTransform.gameObject);
+			}
+
 			var children = 0;
 			foreach (Transform child in Content.transform)
 			{
@@ -65,7 +71,7 @@ namespace jalnemex.strategy.scene.userInterface
 			}
 
 			_dataIndexMin = 0;
-			_dataIndexMax = children - 1;
+			_dataIndexMax = Mathf.Min(children, MaxItems) - 1;
 
 			// The spacer is added after the rows are counted and starts at zero height; from here
 			// on the first data row is child 1.

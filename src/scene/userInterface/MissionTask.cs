@@ -98,7 +98,7 @@ namespace jalnemex.strategy.scene.userInterface
             StartButton.onClick.AddListener(HandleStartButton);
             
             TaskName.text = data.Task.Name;
-            TaskDescription.text = data.Task.Name;
+            TaskDescription.text = data.Task.Description;
             StartButtonDuration.text = TimeViewExtension.Default.DisplayTime(TimeSpan.FromSeconds(task.Duration), 0, false, false);
             
             Icon.sprite = data.Icon;

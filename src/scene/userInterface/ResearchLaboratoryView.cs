@@ -48,9 +48,18 @@ namespace jalnemex.strategy.scene.userInterface
 		{
 			base.OnEnable();
 
-			// Rebuilt on every enable, so panels made while enabled before are no longer tracked
-			// and a later SetViewData instantiates new ones beside them.
-			_researchPanels = new Dictionary<ResearchType, ResearchItemPanel>();
+			// Created on the first enable; on later enables the kept panels are hooked again.
+			if (_researchPanels == null)
+			{
+				_researchPanels = new Dictionary<ResearchType, ResearchItemPanel>();
+			}
+			else
+			{
+				foreach (var item in _researchPanels)
+				{
+					item.Value.ResearchButtonClicked += HandleResearchButtonClicked;
+				}
+			}
 
 			_closeButton.onClick.AddListener(OnCloseButtonClicked);
 			_backgroundButton.onClick.AddListener(OnCloseButtonClicked);
@@ -63,7 +72,7 @@ namespace jalnemex.strategy.scene.userInterface
 			if (_researchPanels != null)
 			{
 				// Only panels still in the dictionary are unhooked; the dictionary itself stays
-				// filled until the next enable replaces it.
+				// filled so the next enable hooks them again.
 				foreach (var item in _researchPanels) 
 				{
 					item.Value.ResearchButtonClicked -= HandleResearchButtonClicked;

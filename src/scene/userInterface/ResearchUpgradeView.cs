@@ -179,10 +179,13 @@ namespace jalnemex.strategy.scene.userInterface
 			((UnityEvent)speedUpButton.onClick).AddListener(OnSpeedUpButtonClicked);
 			// The completed overlay starts hidden on every enable.
 			UpgradeCompletedState(state: false);
-			// The row list is recreated on each enable, so rows instantiated earlier under
-			// improvementContainer are no longer tracked and a later SetImprovementDescriptions
-			// call creates new ones.
-			researchImprovementPanels = new List<ResearchItemLevelPanel>();
+			// The row list is created on the first enable and kept, so rows instantiated earlier
+			// under improvementContainer stay tracked and a later SetImprovementDescriptions
+			// call reuses them.
+			if (researchImprovementPanels == null)
+			{
+				researchImprovementPanels = new List<ResearchItemLevelPanel>();
+			}
 		}
 
 		protected override void OnDisable()

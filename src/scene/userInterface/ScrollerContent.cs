@@ -208,6 +208,7 @@ namespace jalnemex.strategy.scene.userInterface
                 if (TryCreateChild(next))
                 {
                     _cellMax = next;
+                    return true;
                 }
             }
             else
@@ -284,9 +285,9 @@ namespace jalnemex.strategy.scene.userInterface
         }
         
         /// <summary>
-        /// Resets the whole visible set. Every active instance is returned to the pool, but stays
-        /// parented and raises no invisible event, then all placeholders are tested again from
-        /// scratch.
+        /// Resets the whole visible set. Every active instance is returned to the pool and
+        /// reparented to PoolHolder, but raises no invisible event, then all placeholders are
+        /// tested again from scratch.
         /// </summary>
         public void ScrollTo(float positionY)
         {
@@ -302,6 +303,7 @@ namespace jalnemex.strategy.scene.userInterface
                 scroller.Active = false;
                 _pool.Add(item);
                 _poolActive.Remove(item);
+                item.transform.SetParent(PoolHolder, false);
             }
 
             // With zero threshold the max point is pulled down by one cell height. Both points

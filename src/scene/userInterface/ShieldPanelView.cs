@@ -30,12 +30,13 @@ namespace jalnemex.strategy.scene.userInterface
 		{
 			_shieldButton.onClick.AddListener(this.OnShieldButtonClicked);
 			_shieldShopButton.onClick.AddListener(this.OnShopButtonClicked);
+			if (CoroutineActive)
+				StartCoroutine(UpdateEverySecond());
 		}
 
 		/// <summary>
-		/// StopAllCoroutines also ends the tick here, but CoroutineActive stays true, so
-		/// LaunchCoroutine will not restart it after re-enabling until EndCoroutine resets the
-		/// flag.
+		/// StopAllCoroutines also ends the tick here; CoroutineActive stays true, so OnEnable
+		/// restarts the tick after re-enabling.
 		/// </summary>
 		private void OnDisable()
 		{

@@ -27,13 +27,19 @@ namespace jalnemex.strategy.scene.userInterface {
         public event Action CloseButtonClicked;
 
 		/// <summary>
-		/// Entity button handlers are attached in CreateButtons, not here, so a disable and
-		/// re-enable leaves them detached.
+		/// Entity button handlers are attached in CreateButtons and attached again here after
+		/// a disable and re-enable.
 		/// </summary>
 		private void OnEnable() {
             Debug.Log("OnEnable");
 			this.menuButton.onClick.AddListener(this.OnMenuButtonClicked);
             this.closeButton.onClick.AddListener(this.OnCloseButtonClicked);
+            if(this.buttons != null) {
+                for(int i = 0; i < this.buttons.Count; i++) {
+                    this.buttons[i].Clicked -= this.OnEntityButtonClicked;
+                    this.buttons[i].Clicked += this.OnEntityButtonClicked;
+                }
+            }
 		}
 
 		private void OnDisable() {

@@ -164,7 +164,7 @@ namespace jalnemex.strategy.scene.userInterface
         {
             CurrencyIcon.sprite = currencyIcon;
             Cost.text = value.ToSpaceString();
-            Cost.color = Cost.color;
+            Cost.color = cantAfford ? NotEnoughMoneyColor : Cost.color;
         }
 
         public void SetBuildTime(string buildTime)

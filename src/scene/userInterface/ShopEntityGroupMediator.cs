@@ -82,9 +82,9 @@ namespace jalnemex.strategy.scene.userInterface
                     int bScore = 0;
                     // A score of 1 marks a type that cannot be built now: it is not yet unlocked,
                     // it is fully built, or it is at the current headquarters cap.
-                    if (entityMaxCounts[a] == 0 || entityCounts[a] >= entityMaxTotalCounts[a] || entityCounts[a] >= entityMaxCounts[a])
+                    if (!entityMaxCounts.ContainsKey(a) || entityMaxCounts[a] == 0 || entityCounts[a] >= entityMaxTotalCounts[a] || entityCounts[a] >= entityMaxCounts[a])
                         aScore = 1;
-                    if (entityMaxCounts[b] == 0 || entityCounts[b] >= entityMaxTotalCounts[b] || entityCounts[b] >= entityMaxCounts[b])
+                    if (!entityMaxCounts.ContainsKey(b) || entityMaxCounts[b] == 0 || entityCounts[b] >= entityMaxTotalCounts[b] || entityCounts[b] >= entityMaxCounts[b])
                         bScore = 1;
 
                     return aScore.CompareTo(bScore);

@@ -128,11 +128,11 @@ namespace jalnemex.strategy.scene.userInterface
         }
 
         /// <summary>
-        /// Shrinks the scroll area from the bottom to make room for the top panel.
+        /// Shrinks the scroll area from the top to make room for the top panel.
         /// </summary>
         public void ShowTopPanel()
         {
-            _scrollViewRect.offsetMin = new Vector2(_scrollViewRect.offsetMin.x, _scrollPanelYDefault);
+            _scrollViewRect.offsetMax = new Vector2(_scrollViewRect.offsetMax.x, _scrollPanelYDefault);
             this.SpeedUpInventoryTopPanel.gameObject.SetActive(true);
         }
 

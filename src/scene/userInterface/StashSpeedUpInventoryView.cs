@@ -46,7 +46,10 @@ namespace jalnemex.strategy.scene.userInterface
                     // The closure captures the loop-local type, so each panel reports its own
                     // token type.
                     _speedUpPanelBuyActions[i] = () => { OnBuyClicked(type); };
-                    _speedUpPanels[i].BuyClicked += _speedUpPanelBuyActions[i];
+                    if (isActiveAndEnabled)
+                    {
+                        _speedUpPanels[i].BuyClicked += _speedUpPanelBuyActions[i];
+                    }
 
                     if (_speedUpPanelSpeedUpActions[i] != null)
                     {
@@ -54,7 +57,10 @@ namespace jalnemex.strategy.scene.userInterface
                     }
 
                     _speedUpPanelSpeedUpActions[i] = () => { OnSpeedUpClicked(type); };
-                    _speedUpPanels[i].SpeedUpClicked += _speedUpPanelSpeedUpActions[i];
+                    if (isActiveAndEnabled)
+                    {
+                        _speedUpPanels[i].SpeedUpClicked += _speedUpPanelSpeedUpActions[i];
+                    }
                 }
             }
         }

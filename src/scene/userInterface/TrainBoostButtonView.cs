@@ -43,6 +43,11 @@ namespace jalnemex.strategy.scene.userInterface
 			base.OnEnable();
 			
 			_boostButton.onClick.AddListener(OnBoostButtonClicked);
+
+			if (_coroutine == null && _timeViewExtension != null && boostTimeLeft > 0)
+			{
+				_coroutine = StartCoroutine(UpdateEverySecond());
+			}
 		}
 
 		protected override void OnDisable()
@@ -50,8 +55,7 @@ namespace jalnemex.strategy.scene.userInterface
 			base.OnDisable();
 			
 			_boostButton.onClick.RemoveListener(OnBoostButtonClicked);
-			// Disabling stops the countdown; enabling does not restart it, so the mediator has to
-			// set it again.
+			// Disabling stops the countdown; enabling restarts it while time is left.
 			InvalidateCoroutine();
 		}
 

@@ -61,6 +61,7 @@ namespace jalnemex.strategy.scene.userInterface {
             for (int i = 0; i < datas.Count; i++) {
                 QueueItem.ViewData viewData = datas[i];
                 SimpleTroopPanel troopPanel = ReadyTroops[i];
+                troopPanel.gameObject.SetActive(true);
                 troopPanel.Initialize(viewData);
                 troopPanel.InitializeTimeMap(_timeMap);
                 troopPanel.SetRemoveButtonActive(_editabilityEnabled);

@@ -135,7 +135,7 @@ namespace jalnemex.strategy.scene.userInterface
 
             CoroutineRunner.StopCoroutine(UnloadScreen(_screen));
 
-            Release();
+            DestroyObject();
         }
 
         private void AnimationCallback()

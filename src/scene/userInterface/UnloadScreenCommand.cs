@@ -110,8 +110,7 @@ namespace jalnemex.strategy.scene.userInterface
                 return;
             }
 
-            // A NonDestroyable screen is left as it is, still active, because this command never
-            // hides it.
+            // A NonDestroyable screen is kept and only deactivated, so that it can be reused.
             if (!NonDestroyable.Contains(screenName))
             {
                 GameObject obj = screen.gameObject;
@@ -125,6 +124,10 @@ namespace jalnemex.strategy.scene.userInterface
                 // Destruction is deferred to the end of the frame, unlike the popup command's
                 // immediate buffer.
                 GameObject.Destroy(obj);
+            }
+            else
+            {
+                screen.gameObject.SetActive(false);
             }
         }
     }

@@ -141,11 +141,10 @@ namespace jalnemex.strategy.scene.userInterface
 
             foreach (var unlockedResearch in unlockedResearches)
             {
-                // Meeting this research type ends the whole fill, so later research entries and
-                // all troop-level rows are skipped, not just this one.
+                // This research type gets no row; only this entry is skipped.
                 if (unlockedResearch.Key == ResearchType.AllianceDonations)
                 {
-                    return;
+                    continue;
                 }
 
                 ResearchImprovementImmutableModel improvementConfig = ResearchService.GetImprovementDescriptions(unlockedResearch.Key);

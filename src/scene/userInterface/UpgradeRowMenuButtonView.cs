@@ -22,6 +22,10 @@ namespace jalnemex.strategy.scene.userInterface
 		[SerializeField]
 		private Color _notEnoughFunds;
 
+		private Color _affordableColor;
+
+		private bool _hasAffordableColor;
+
 		protected override void OnEnable()
 		{
 			base.OnEnable();
@@ -45,9 +49,14 @@ namespace jalnemex.strategy.scene.userInterface
 
 		internal void SetCanAfford(bool canAfford)
 		{
-			// Affordable keeps the existing color, so the warning color is never reset by this
-			// method.
-			_upgradeButtonText.color = canAfford ? _upgradeButtonText.color : _notEnoughFunds;
+			// Affordable restores the text color that was in place before the first call.
+			if (!_hasAffordableColor)
+			{
+				_affordableColor = _upgradeButtonText.color;
+				_hasAffordableColor = true;
+			}
+
+			_upgradeButtonText.color = canAfford ? _affordableColor : _notEnoughFunds;
 		}
 
 		internal void SetCurrencyIcon(Sprite sprite)

@@ -172,8 +172,8 @@ namespace jalnemex.strategy.scene.userInterface
             _popupStateMachine.CreateUndirectedTransition(noStates, UserInterfaceCommandType.ToAttackLog, new[] { UserInterfaceStateType.AttackLog }, UserInterfaceCommandType.CloseAttackLog);
             // The attack and defence logs can switch straight into each other in both directions.
             // This edge pairs with the ToDefenceLog and ToAttackLog buttons in the log mediators.
-            _popupStateMachine.CreateUndirectedTransition(new[] { UserInterfaceStateType.DefenceLog }, UserInterfaceCommandType.ToAttackLog, new[] { UserInterfaceStateType.AttackLog }, UserInterfaceCommandType.CloseAttackLog);
-            _popupStateMachine.CreateUndirectedTransition(new[] { UserInterfaceStateType.AttackLog }, UserInterfaceCommandType.ToDefenceLog, new[] { UserInterfaceStateType.DefenceLog }, UserInterfaceCommandType.CloseDefenceLog);
+            _popupStateMachine.CreateDirectedTransition(new[] { UserInterfaceStateType.DefenceLog }, UserInterfaceCommandType.ToAttackLog, new[] { UserInterfaceStateType.AttackLog });
+            _popupStateMachine.CreateDirectedTransition(new[] { UserInterfaceStateType.AttackLog }, UserInterfaceCommandType.ToDefenceLog, new[] { UserInterfaceStateType.DefenceLog });
 
             _popupStateMachine.CreateUndirectedTransition(noStates, UserInterfaceCommandType.ToMyLeague, new[] { UserInterfaceStateType.MyLeague }, UserInterfaceCommandType.CloseMyLeague);
             _popupStateMachine.CreateUndirectedTransition(noStates, UserInterfaceCommandType.ToProfile, new[] { UserInterfaceStateType.Profile }, UserInterfaceCommandType.CloseProfile);

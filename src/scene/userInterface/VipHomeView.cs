@@ -182,6 +182,7 @@ namespace jalnemex.strategy.scene.userInterface
                 if (TryCreateChild(i))
                 {
                     _cellMax = i;
+                    return true;
                 }
             }
             else

@@ -271,8 +271,8 @@ namespace jalnemex.strategy.services
                     var found = false;
                     // The target footprint's weights are zeroed during the search so the building
                     // does not block its own approach, then restored. Every footprint cell gets
-                    // back the weight of its first cell; a footprint of 2 at (4,6) writes indices
-                    // 4..5 on rows 6..7 back to the value at 4 + 6 * ColumnCount.
+                    // back its own weight; a footprint of 2 at (4,6) writes indices 4..5 on rows
+                    // 6..7 back to the values they held before the search.
                     if (costs != null)
                     {
                         var model = EntityService.GetInstance(targetReponse.Target.ID);
@@ -280,12 +280,14 @@ namespace jalnemex.strategy.services
                         var z = (int)model.Coordinates.y;
                         var tmpx = (int)model.Coordinates.x + entitySize;
                         var tmpz = (int)model.Coordinates.y + entitySize;
-                        var tmp = costs[x + z * MapModel.ColumnCount];
+                        var saved = new List<int>();
+                        var restoreIndex = 0;
                         for (var dz = z; dz < tmpz; dz++)
                         {
                             for (var dx = x; dx < tmpx; dx++)
                             {
                                 var index = dx + dz * MapModel.ColumnCount;
+                                saved.Add(costs[index]);
                                 costs[index] = 0;
                             }
                         }
@@ -298,7 +300,7 @@ namespace jalnemex.strategy.services
                             for (var dx = x; dx < tmpx; dx++)
                             {
                                 var index = dx + dz * MapModel.ColumnCount;
-                                costs[index] = tmp;
+                                costs[index] = saved[restoreIndex++];
                             }
                         }
                     }

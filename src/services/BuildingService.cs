@@ -180,7 +180,7 @@ namespace jalnemex.strategy.services
 
             ListPool<int>.Free(ref buildings);
 
-            return selectedNode != null ? new Coordinate(selectedNode.X, selectedNode.Y) : Coordinate.Empty;
+            return selectedNode != null && selectedNode.Walkable ? new Coordinate(selectedNode.X, selectedNode.Y) : Coordinate.Empty;
         }
 
         /// <summary>

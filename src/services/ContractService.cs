@@ -478,15 +478,18 @@ namespace jalnemex.strategy.services
 			
 			alltroopContracts.Sort(ContractCreatedComparerAscending.Default);
 
+			bool found = false;
 			for (int i = 0; i < alltroopContracts.Count; i++) {
 				Contract troopContract = alltroopContracts[i];
 
                 // The group always starts at the contract with the given id. Contracts that come
                 // before it are skipped, even if they share its target.
-                if (troopContract.ID != contract.ID)
+                if (!found && troopContract.ID != contract.ID)
                     continue;
 
-				buffer.Add(troopContract);
+				if (!found)
+					buffer.Add(troopContract);
+				found = true;
 
 				Contract nextContract = null;
 				if (alltroopContracts.Count > i + 1)

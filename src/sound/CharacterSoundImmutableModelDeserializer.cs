@@ -36,7 +36,7 @@ namespace jalnemex.strategy.sound {
                 var model = new CharacterSoundImmutableModel(entityType) {
                     Type = EnumParser.GetEnumElementFromName<CharacterSoundType>(entry[(int) EntryColumns.CharacterSoundType]),
                     Path = entry[(int) EntryColumns.Path],
-                    Volume = float.Parse(entry[(int) EntryColumns.Volume]),
+                    Volume = float.Parse(entry[(int) EntryColumns.Volume], System.Globalization.CultureInfo.InvariantCulture),
                     Repeat = bool.Parse(entry[(int) EntryColumns.Repeat]),
                 };
                 list.Add(model);

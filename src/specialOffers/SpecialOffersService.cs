@@ -408,6 +408,7 @@ namespace jalnemex.strategy.specialOffers
             else if (offer.ValidUntil > DateTime.Now)
             {
                 PlayerService.Model.SpecialOffers.Add(id, offer.ValidUntil);
+                offer.Active = true;
                 if (offer.Type == SpecialOfferType.General)
                 {
                     Telemetry.SpecialOfferStarted(offer.StoreIdentifier);

@@ -209,8 +209,8 @@ namespace jalnemex.strategy.vip.view
             // Two probe points are tested, one shifted by _thresholdMin and one by _thresholdMax,
             // and the cell counts as visible if either lies inside the bounds rect.
             Vector2 _position = position;
-            position.y -= _thresholdMin;
-            _position.y += _thresholdMax;
+            position.x -= _thresholdMin;
+            _position.x += _thresholdMax;
 
             if (_bounderiesTransform.rect.Contains(position) || _bounderiesTransform.rect.Contains(_position))
             {
@@ -262,8 +262,8 @@ namespace jalnemex.strategy.vip.view
             Vector2 position = _scrollRectTransform.transform.InverseTransformPoint(child.transform.position);
 
             Vector2 _position = position;
-            position.y -= _thresholdMin;
-            _position.y += _thresholdMax;
+            position.x -= _thresholdMin;
+            _position.x += _thresholdMax;
 
             if (_bounderiesTransform.rect.Contains(position) || _bounderiesTransform.rect.Contains(_position))
             {
@@ -346,8 +346,8 @@ namespace jalnemex.strategy.vip.view
                 Vector2 position = _scrollRectTransform.transform.InverseTransformPoint(_children[i].transform.position);
 
                 Vector2 _position = position;
-                position.y -= _thresholdMin;
-                _position.y += _thresholdMax;
+                position.x -= _thresholdMin;
+                _position.x += _thresholdMax;
 
                 if (bounderies.Contains(position) || bounderies.Contains(_position))
                 {

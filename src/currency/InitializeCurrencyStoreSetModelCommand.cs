@@ -3,6 +3,7 @@ using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
 using strange.extensions.command.impl;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.currency
 {
@@ -69,7 +70,7 @@ namespace jalnemex.strategy.currency
                 var storeId = entry[(int) EntryColumns.StoreIdentifier];
                 var name = entry[(int) EntryColumns.Name];
                 int value = int.Parse(entry[(int) EntryColumns.Value]);
-                float cost = float.Parse(entry[(int) EntryColumns.Cost]);
+                float cost = float.Parse(entry[(int) EntryColumns.Cost], CultureInfo.InvariantCulture);
                 StoreImmutableModel description = new StoreImmutableModel(id, storeId, name, currencyType, value, cost, entry[(int) EntryColumns.Path]);
 
                 //added primary keys as they wont be changed

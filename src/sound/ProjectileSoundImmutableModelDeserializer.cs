@@ -2,6 +2,7 @@ using jalnemex.strategy.entity;
 using jalnemex.strategy.serialization;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.sound {
     /// <summary>
@@ -37,7 +38,7 @@ namespace jalnemex.strategy.sound {
                     Type = EnumParser.GetEnumElementFromName<ProjectileSoundType>(entry[(int) EntryColumns.ProjectileSoundType])
 ,
                     Path = entry[(int) EntryColumns.Path],
-                    Volume = float.Parse(entry[(int) EntryColumns.Volume]),
+                    Volume = float.Parse(entry[(int) EntryColumns.Volume], CultureInfo.InvariantCulture),
                     Repeat = bool.Parse(entry[(int) EntryColumns.Repeat]),
                 };
                 list.Add(model);

@@ -1,6 +1,7 @@
 using jalnemex.strategy.serialization;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.sound {
     /// <summary>
@@ -38,8 +39,8 @@ namespace jalnemex.strategy.sound {
                 var uiSoundType = EnumParser.GetEnumElementFromName<UISoundType>(entry[(int) EntryColumns.UISoundType]);
                 var model = new SoundImmutableModel(uiSoundType) {
                     Path = entry[(int) EntryColumns.Path],
-                    Volume = float.Parse(entry[(int) EntryColumns.Volume]),
-                    TonedDownVolume = float.Parse(entry[(int) EntryColumns.TonedDownVolume]),
+                    Volume = float.Parse(entry[(int) EntryColumns.Volume], CultureInfo.InvariantCulture),
+                    TonedDownVolume = float.Parse(entry[(int) EntryColumns.TonedDownVolume], CultureInfo.InvariantCulture),
                     Repeat = bool.Parse(entry[(int) EntryColumns.Repeat]),
                     Override = bool.Parse(entry[(int) EntryColumns.Override]),
                 };

@@ -5,6 +5,7 @@ namespace jalnemex.strategy.starBonus
     using jalnemex.strategy.services;
     using jalnemex.strategy.strings;
     using strange.extensions.command.impl;
+    using System.Globalization;
 
     /// <summary>
     /// Builds the star bonus model from its description (a header, then one row
@@ -40,7 +41,7 @@ namespace jalnemex.strategy.starBonus
             List<string[]> description = CSVFileParserService.GetRowDataListFromDataString(ResourceLoaderService.LoadFile(ResourceType.StarBonusDescription), true);
             var row = description[0];
             StarBonusModel.StarThreshold = int.Parse(row[(int)DescriptionColumns.StarThreshold]);
-            StarBonusModel.CooldownHours = float.Parse(row[(int)DescriptionColumns.CooldownHours]);
+            StarBonusModel.CooldownHours = float.Parse(row[(int)DescriptionColumns.CooldownHours], CultureInfo.InvariantCulture);
             int bufferCount = int.Parse(row[(int)DescriptionColumns.BufferCount]);
 
             List<string[]> saved = CSVFileParserService.GetRowDataListFromDataString(ResourceLoaderService.LoadFile(ResourceType.StarBonusModel), false);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using jalnemex.strategy.currency;
 using strange.extensions.command.impl;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.builder
 {
@@ -59,9 +60,8 @@ namespace jalnemex.strategy.entity.builder
 				int count = int.Parse(row[(int)EntryColumns.Count]);
 				CurrencyType currencyType = EnumParser.GetEnumElementFromName<CurrencyType>(row[(int)EntryColumns.CurrencyType]);
 				int price = int.Parse(row[(int)EntryColumns.Price]);
-				// float.Parse follows the current culture, so a decimal time must match its
-				// separator.
-				float time = float.Parse(row[(int)EntryColumns.Time]);
+				// Parsed with the invariant culture, so a decimal time uses a point on any device.
+				float time = float.Parse(row[(int)EntryColumns.Time], CultureInfo.InvariantCulture);
 
 				BuilderImmutableModel builderModel = new BuilderImmutableModel(price, currencyType, time);
 

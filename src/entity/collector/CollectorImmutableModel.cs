@@ -3,6 +3,7 @@ using jalnemex.strategy.currency;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.collector
 {
@@ -44,7 +45,7 @@ namespace jalnemex.strategy.entity.collector
             ProductionRates = new List<float>();
             for (int i = 0; i < LevelCount; i++)
             {
-                ProductionRates.Add(float.Parse(entry[offset + i]));
+                ProductionRates.Add(float.Parse(entry[offset + i], CultureInfo.InvariantCulture));
             }
 
             offset = offset + LevelCount;
@@ -52,7 +53,7 @@ namespace jalnemex.strategy.entity.collector
             CollectionThresholds = new List<float>();
             for (int i = 0; i < LevelCount; i++)
             {
-                CollectionThresholds.Add(float.Parse(entry[offset + i]));
+                CollectionThresholds.Add(float.Parse(entry[offset + i], CultureInfo.InvariantCulture));
             }
             InitialiseStateMachine();
         }

@@ -5,6 +5,7 @@ using jalnemex.strategy.services;
 using jalnemex.strategy.strings;
 using strange.extensions.command.impl;
 using UnityEngine;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.laboratory {
 	/// <summary>
@@ -110,7 +111,7 @@ namespace jalnemex.strategy.entity.laboratory {
 				ResearchType researchType = EnumParser.GetEnumElementFromName<ResearchType>(entry[(int)CostEntryColumns.ResearchType]);
 				ResearchCostImmutableModel model = new ResearchCostImmutableModel { Type = researchType };
 
-				model.InstantDiscount = float.Parse(entry[(int)CostEntryColumns.InstantDiscount]);
+				model.InstantDiscount = float.Parse(entry[(int)CostEntryColumns.InstantDiscount], CultureInfo.InvariantCulture);
 				int levelCount = int.Parse(entry[(int)CostEntryColumns.LevelCount]);
 				model.CurrencyType = EnumParser.GetEnumElementFromName<CurrencyType>(entry[(int)CostEntryColumns.CurrencyType]);
 				int prestartOffset = (int)CostEntryColumns.LevelSpecificDataStart;
@@ -132,7 +133,7 @@ namespace jalnemex.strategy.entity.laboratory {
 				float f;
 
                 for (int i = 0; i < levelCount; i++) {
-					f = float.Parse(entry[timesOffset + i]);
+					f = float.Parse(entry[timesOffset + i], CultureInfo.InvariantCulture);
 					timesInMinutes.Add(f);
 				}
 
@@ -159,7 +160,7 @@ namespace jalnemex.strategy.entity.laboratory {
 				float v;
 
                 for (int i = 0; i < levelCount; i++) {
-					v = float.Parse(entry[offset + i]);
+					v = float.Parse(entry[offset + i], CultureInfo.InvariantCulture);
 					levels.Add(i);
 					improvements.Add(v);
 				}

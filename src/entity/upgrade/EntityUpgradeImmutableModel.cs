@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace jalnemex.strategy.entity.upgrade
 {
@@ -45,10 +46,9 @@ namespace jalnemex.strategy.entity.upgrade
 			EntityType = parser.GetEnumElementFromName<EntityType>(entry[(int)EntryColumns.EntityType]);
 			LevelCount = int.Parse(entry[(int)EntryColumns.LevelCount]);
 			CurrencyType = parser.GetEnumElementFromName<currency.CurrencyType>(entry[(int)EntryColumns.CurrencyType]);
-			// float.Parse follows the current culture, so decimal separators in the CSV must match
-			// it.
-			RefundedPart = float.Parse(entry[(int)EntryColumns.RefundedPart]);
-            InstantDiscount = float.Parse(entry[(int)EntryColumns.InstantDiscount]);
+			// Parsed with the invariant culture, so decimals in the CSV use a point on any device.
+			RefundedPart = float.Parse(entry[(int)EntryColumns.RefundedPart], CultureInfo.InvariantCulture);
+            InstantDiscount = float.Parse(entry[(int)EntryColumns.InstantDiscount], CultureInfo.InvariantCulture);
 
             int startValueIndex = (int)EntryColumns.LevelSpecificDataStart;
 			UpgradePrices = new List<int>();
@@ -63,7 +63,7 @@ namespace jalnemex.strategy.entity.upgrade
             UpgradeTimesInMinutes = new List<float>();
             for (int i = 0; i < LevelCount; ++i)
             {
-                UpgradeTimesInMinutes.Add(float.Parse(entry[startValueIndex + i]));
+                UpgradeTimesInMinutes.Add(float.Parse(entry[startValueIndex + i], CultureInfo.InvariantCulture));
             }
 		}
         #endregion // Constructor

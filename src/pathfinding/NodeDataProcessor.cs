@@ -95,7 +95,7 @@ namespace jalnemex.strategy.pathfinding
 
         /// <summary>
         /// Up to eight neighbours in the order marked 1 to 8; tiles on the map edge get fewer. X is
-        /// bounded by RowCount and Y by ColumnCount.
+        /// bounded by ColumnCount and Y by RowCount.
         /// </summary>
         public List<Node> GetNeighborNodes(Node node)
         {
@@ -110,7 +110,7 @@ namespace jalnemex.strategy.pathfinding
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x, y - 1]);
             }
-            if (x < PathSeekerModel.RowCount - 1 && y > 0) //3
+            if (x < PathSeekerModel.ColumnCount - 1 && y > 0) //3
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x + 1, y - 1]);
             }
@@ -118,19 +118,19 @@ namespace jalnemex.strategy.pathfinding
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x - 1, y]);
             }
-            if (x < PathSeekerModel.RowCount - 1) //5
+            if (x < PathSeekerModel.ColumnCount - 1) //5
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x + 1, y]);
             }
-            if (x > 0 && y < PathSeekerModel.ColumnCount - 1) //6
+            if (x > 0 && y < PathSeekerModel.RowCount - 1) //6
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x - 1, y + 1]);
             }
-            if (y < PathSeekerModel.ColumnCount - 1) //7
+            if (y < PathSeekerModel.RowCount - 1) //7
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x, y + 1]);
             }
-            if (x < PathSeekerModel.RowCount - 1 && y < PathSeekerModel.ColumnCount - 1) //8
+            if (x < PathSeekerModel.ColumnCount - 1 && y < PathSeekerModel.RowCount - 1) //8
             {
                 retValue.Add(PathSeekerModel.NodeSearchFieldMap[x + 1, y + 1]);
             }

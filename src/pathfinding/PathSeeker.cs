@@ -262,7 +262,7 @@ namespace jalnemex.strategy.pathfinding
             {
                 TryAddNeighbor(x, y - 1, parentNode);
             }
-            if (x < pathSeekerModel.RowCount - 1 && y > 0) //3
+            if (x < pathSeekerModel.ColumnCount - 1 && y > 0) //3
             {
                 TryAddNeighbor(x + 1, y - 1, parentNode);
             }
@@ -270,19 +270,19 @@ namespace jalnemex.strategy.pathfinding
             {
                 TryAddNeighbor(x - 1, y, parentNode);
             }
-            if (x < pathSeekerModel.RowCount - 1) //5
+            if (x < pathSeekerModel.ColumnCount - 1) //5
             {
                 TryAddNeighbor(x + 1, y, parentNode);
             }
-            if (x > 0 && y < pathSeekerModel.ColumnCount - 1) //6
+            if (x > 0 && y < pathSeekerModel.RowCount - 1) //6
             {
                 TryAddNeighbor(x - 1, y + 1, parentNode);
             }
-            if (y < pathSeekerModel.ColumnCount - 1) //7
+            if (y < pathSeekerModel.RowCount - 1) //7
             {
                 TryAddNeighbor(x, y + 1, parentNode);
             }
-            if (x < pathSeekerModel.RowCount - 1 && y < pathSeekerModel.ColumnCount - 1) //8
+            if (x < pathSeekerModel.ColumnCount - 1 && y < pathSeekerModel.RowCount - 1) //8
             {
                 TryAddNeighbor(x + 1, y + 1, parentNode);
             }

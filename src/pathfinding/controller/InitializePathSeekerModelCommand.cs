@@ -45,7 +45,7 @@ namespace jalnemex.strategy.pathfinding.controller
             int columnCount = MapModel.ColumnCount;
 
             // Must run after the MapModel dimensions are known.
-            PathSeeker.Setup( rowCount, columnCount);
+            PathSeeker.Setup( columnCount, rowCount);
 		
             PathSeekerModel.RowCount = rowCount;
             PathSeekerModel.ColumnCount = columnCount;

@@ -270,9 +270,7 @@ namespace jalnemex.strategy.scene.userInterface
                 View.SetPower(
                     this.PowerService.GetEntityPowerAtLevel(armyEntityType, level));
 
-                // Affordability is always shown as true here, even though playerCurrencyAmount is
-                // computed.
-                View.SetUpgradePriceCanAfford(true);
+                View.SetUpgradePriceCanAfford(playerCurrencyAmount >= entityUpgradePrice);
                 // Normal research needs an idle laboratory and room under the laboratory cap.
                 // Instant only checks the cap.
                 View.SetUpgradeButtonInteractable(!levelMaxReached && !researchInProgress);

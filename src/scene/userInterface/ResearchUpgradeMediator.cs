@@ -428,7 +428,7 @@ namespace jalnemex.strategy.scene.userInterface
 			View.SetDescription(LocalizationModel.GetLocalizedValue(info.Description));
 			View.SetIcon(info.IconPath);
 			View.SetPriceInactive(isBlockedByLab);
-			View.SetCanAfford(true);
+			View.SetCanAfford(currencyAmount >= price);
 			// The normal upgrade is disabled while any lab is researching, but instant upgrade
 			// stays available unless the topic is lab-blocked.
 			View.SetUpgradeButtonInteractable(!isBlockedByLab && !isAnyLabIsResearching);

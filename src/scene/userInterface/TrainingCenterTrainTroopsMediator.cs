@@ -143,8 +143,8 @@ namespace jalnemex.strategy.scene.userInterface {
                     bool unitNotToBig = housingSpaceInUse + unitTypeHousingSpace <= totalHousingSpace;
                     string panelActivityFlavorIcon = unitNotToBig ? entityIconSetData.Path : entityIconSetData.PathGrayscale;
                     Price price = unitPriceData.GetPrice(unitLevel);
-                    // The shown price is the reduced training cost, while the currency amount read
-                    // below is not used.
+                    // The shown price is the reduced training cost, which the currency amount read
+                    // below must cover for the price to show as affordable.
                     int reducedPriceInt = CostService.GetReducedArmyTrainingCost(price.Amount);
                     int currencyAmount = CurrencySetModel.GetCurrencyAmount(price.Type);
                     // The currency icon is grayed out when the unit does not fit, matching the
@@ -156,7 +156,7 @@ namespace jalnemex.strategy.scene.userInterface {
                         Icon = AtlasHelper.GetSprite(panelActivityFlavorIcon),
                         CurrencyIcon = currencyIcon,
                         Price = reducedPriceInt,
-                        IsAffordable = true,
+                        IsAffordable = currencyAmount >= reducedPriceInt,
                         Type = entityType,
                         Active = unitNotToBig
                     };

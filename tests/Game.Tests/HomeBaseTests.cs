@@ -150,6 +150,16 @@ namespace Game.Tests
 			player.Frames(30);
 			Assert.StartsWith("Gold Storage", menu.Find("entityNameText").GetComponent<TMPro.TextMeshProUGUI>().text);
 			Assert.Equal("300", buttons.GetChild(1).Find("_upgradeButtonText").GetComponent<TMPro.TextMeshProUGUI>().text);
+
+			// A tap on the ground while the menu still fades out to switch to the wall leaves the wall's menu, tapped
+			// again, answering its buttons.
+			foreach (var point in new[] { ScreenPointOf(8), ScreenPoint(new Vector2(30, 30)), ScreenPointOf(8) })
+			{
+				Tap(point);
+			}
+			player.Frames(30);
+			buttons.GetChild(1).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.Equal(new[] { 8, 9, 10 }, Get<EntityService>().GetSelectedEntityIDs());
 			AssertNoFailures();
 		}
 

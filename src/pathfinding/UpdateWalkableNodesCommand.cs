@@ -126,15 +126,15 @@ namespace jalnemex.strategy.pathfinding
             {
                 for (int j = 0; j < size; j++)
                 {
-                    int num = i * size + j;
+                    int nodeIndex = i * size + j;
                     // A type with no map, or with a map shorter than size squared, adds nothing
                     // for the missing cells.
-                    if (entityWalkableNodeMap.ContainsKey(entityType) && entityWalkableNodeMap[entityType].Length > num)
+                    if (entityWalkableNodeMap.ContainsKey(entityType) && entityWalkableNodeMap[entityType].Length > nodeIndex)
                     {
-                        int num2 = Mathf.FloorToInt((position.y + (float)i) * (float)PathSeekerModel.ColumnCount + (position.x + (float)j));
-                        if (entityWalkableNodeMap[entityType][num] == 1)
+                        int tileID = Mathf.FloorToInt((position.y + i) * PathSeekerModel.ColumnCount + (position.x + j));
+                        if (entityWalkableNodeMap[entityType][nodeIndex] == 1)
                         {
-                            tileIDs.Add(num2);
+                            tileIDs.Add(tileID);
                         }
                     }
                 }

@@ -36,9 +36,9 @@ namespace jalnemex.strategy.ai.targeting
 			var inputAltitude = input.TargetData.TargetType & TargetType.AnyAltitude;
 			// Example: if the kinds overlap but the altitudes share no bit, the target is
 			// rejected.
-			var flag = (ownTarget & inputTarget) != 0;
-			var flag2 = (ownAltitude & inputAltitude) != 0;			
-			return flag && flag2;
+			var targetMatches = (ownTarget & inputTarget) != 0;
+			var altitudeMatches = (ownAltitude & inputAltitude) != 0;			
+			return targetMatches && altitudeMatches;
 		}
 	}
 }

@@ -278,8 +278,8 @@ namespace jalnemex.strategy.entity.collector
         {
             // Rounded down and capped, e.g. 120 per hour over 2.5 hours gives 300, limited to
             // capacity 250 gives 250.
-            var num = Mathf.FloorToInt(productionRate * timeInHours);
-            return Mathf.Min(num, capacity);
+            var producedAmount = Mathf.FloorToInt(productionRate * timeInHours);
+            return Mathf.Min(producedAmount, capacity);
         }
 
         /// <summary>

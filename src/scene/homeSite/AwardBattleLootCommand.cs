@@ -86,23 +86,23 @@ namespace jalnemex.strategy.scene.homesite
 				List<string[]> rowDataListFromDataString = CSVFileParserService.GetRowDataListFromDataString(text);
 				// Gold and water are required. An empty row list, a short row or unparsable text
 				// throws here, and the file is then left as it was.
-				int num = int.Parse(rowDataListFromDataString[0][0]);
-				int num2 = int.Parse(rowDataListFromDataString[0][1]);
-				int num3 = ((rowDataListFromDataString[0].Length > 2) ? int.Parse(rowDataListFromDataString[0][2]) : 0);
-				int num4 = ((rowDataListFromDataString[0].Length > 3) ? int.Parse(rowDataListFromDataString[0][3]) : 0);
-				bool flag = ((rowDataListFromDataString[0].Length > 4) ? bool.Parse(rowDataListFromDataString[0][4]) : false);
-				float num5 = ((rowDataListFromDataString[0].Length > 5) ? float.Parse(rowDataListFromDataString[0][5]) : 0f);
-				int num6 = ((rowDataListFromDataString[0].Length > 6) ? int.Parse(rowDataListFromDataString[0][6]) : 0);
-				bool flag2 = ((rowDataListFromDataString[0].Length > 7) ? bool.Parse(rowDataListFromDataString[0][7]) : false);
+				int earnedGold = int.Parse(rowDataListFromDataString[0][0]);
+				int earnedWater = int.Parse(rowDataListFromDataString[0][1]);
+				int earnedCups = ((rowDataListFromDataString[0].Length > 2) ? int.Parse(rowDataListFromDataString[0][2]) : 0);
+				int earnedStars = ((rowDataListFromDataString[0].Length > 3) ? int.Parse(rowDataListFromDataString[0][3]) : 0);
+				bool isVictorious = ((rowDataListFromDataString[0].Length > 4) ? bool.Parse(rowDataListFromDataString[0][4]) : false);
+				float destroyedBuildingPercentage = ((rowDataListFromDataString[0].Length > 5) ? float.Parse(rowDataListFromDataString[0][5]) : 0f);
+				int earnedExperience = ((rowDataListFromDataString[0].Length > 6) ? int.Parse(rowDataListFromDataString[0][6]) : 0);
+				bool isMultiplayerBattle = ((rowDataListFromDataString[0].Length > 7) ? bool.Parse(rowDataListFromDataString[0][7]) : false);
 				// Only a victory adds league rewards and counts toward win statistics and
 				// achievements.
-				if (flag)
+				if (isVictorious)
 				{
 					PlayerLeagueModel playerLeague = LeagueService.GetPlayerLeague();
 					List<Price> list = ListPool<Price>.Allocate();
 					// The destroyed-building percentage is passed along with the current league
 					// when the reward list is built.
-					LeagueService.GetAdjustedRewards(playerLeague.Current, list, num5);
+					LeagueService.GetAdjustedRewards(playerLeague.Current, list, destroyedBuildingPercentage);
 					// Only gold and water rewards are added to the loot. Other currency types in
 					// the list are ignored.
 					for (int i = 0; i < list.Count; i++)
@@ -111,54 +111,54 @@ namespace jalnemex.strategy.scene.homesite
 						switch (price.Type)
 						{
 						case CurrencyType.Water:
-							num2 += price.Amount;
+							earnedWater += price.Amount;
 							break;
 						case CurrencyType.Gold:
-							num += price.Amount;
+							earnedGold += price.Amount;
 							break;
 						}
 					}
 					// The list came from the pool, so it is handed back once the loop is done.
 					ListPool<Price>.Free(ref list);
 					StatisticsModel.AttacksWon++;
-					if (flag2)
+					if (isMultiplayerBattle)
 					{
 						// Only multiplayer wins add a star-bonus star.
 						IncreaseStarBonusStarCountSignal.Dispatch(1);
 					}
-					int num7 = 0;
-					if (flag2)
+					int battlesWon = 0;
+					if (isMultiplayerBattle)
 					{
 						StatisticsModel.MpBattleWon++;
-						num7 = StatisticsModel.MpBattleWon;
+						battlesWon = StatisticsModel.MpBattleWon;
 					}
 					else
 					{
 						StatisticsModel.SpBattleWon++;
-						num7 = StatisticsModel.SpBattleWon;
+						battlesWon = StatisticsModel.SpBattleWon;
 					}
-					// Passes the win count for the kind of battle just won. The flag is true for
-					// single-player.
-					GPAchievementService.BattleVictoryCountChanged(num7, !flag2);
+					// Passes the win count for the kind of battle just won. The second argument is true
+					// for single-player.
+					GPAchievementService.BattleVictoryCountChanged(battlesWon, !isMultiplayerBattle);
 				}
 				// Storing happens even for zero amounts. The animation below plays only for
 				// positive ones.
-				StoreCurrencySignal.Dispatch(num, CurrencyType.Gold);
-				StoreCurrencySignal.Dispatch(num2, CurrencyType.Water);
-				if (num > 0)
+				StoreCurrencySignal.Dispatch(earnedGold, CurrencyType.Gold);
+				StoreCurrencySignal.Dispatch(earnedWater, CurrencyType.Water);
+				if (earnedGold > 0)
 				{
 					AwardBattleCurrencyAnimationSignal.Dispatch(CurrencyType.Gold);
 				}
-				if (num2 > 0)
+				if (earnedWater > 0)
 				{
 					AwardBattleCurrencyAnimationSignal.Dispatch(CurrencyType.Water);
 				}
 				// Trophies are always dispatched, while experience is sent only when it is
 				// positive.
-				AddTrophiesSignal.Dispatch(num3);
-				if (num6 > 0)
+				AddTrophiesSignal.Dispatch(earnedCups);
+				if (earnedExperience > 0)
 				{
-					AddExperienceSignal.Dispatch(num6);
+					AddExperienceSignal.Dispatch(earnedExperience);
 				}
 			}
 			ResourceSaverService.SaverFileString(jalnemex.strategy.strings.ResourceType.BattleModel, string.Empty);

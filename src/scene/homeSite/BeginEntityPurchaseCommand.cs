@@ -37,8 +37,8 @@ namespace jalnemex.strategy.scene.homesite
 			int entityInstanceLevel = EntitySetModel.GetEntityInstanceLevel(EntityType.Headquarters);
 			// The allowance is the cumulative count up to the headquarters level. With no config
 			// entry it is 0, so no purchase starts.
-			int num = ((entityCountDescription != null) ? entityCountDescription.Counts.GetCummulativeUpTo(entityInstanceLevel) : 0);
-			if (entityInstanceCount < num)
+			int allowedCount = ((entityCountDescription != null) ? entityCountDescription.Counts.GetCummulativeUpTo(entityInstanceLevel) : 0);
+			if (entityInstanceCount < allowedCount)
 			{
 				// An unfinished purchase is cancelled first, so only one pending building exists.
 				if (PurchaseModel.Purchasing)

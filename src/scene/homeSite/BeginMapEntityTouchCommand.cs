@@ -27,16 +27,16 @@ namespace jalnemex.strategy.scene.homesite
 
 		public override void Execute()
 		{
-			Vector2 vector = MapService.ConvertWorldToMapTileCoordinates(WorldPosition);
-			int num = -1;
+			Vector2 tileCoordinates = MapService.ConvertWorldToMapTileCoordinates(WorldPosition);
+			int touchedEntityID = -1;
 			// Selected view tiles are checked first, so a dragged selection wins over the entity
 			// still on the map beneath it.
-			int num2 = mapModel.SelectedEntityTileCoordinates.IndexOf(vector);
-			if (num2 > -1)
+			int selectedTileIndex = mapModel.SelectedEntityTileCoordinates.IndexOf(tileCoordinates);
+			if (selectedTileIndex > -1)
 			{
-				num = mapModel.SelectedEntityTileIDs[num2];
+				touchedEntityID = mapModel.SelectedEntityTileIDs[selectedTileIndex];
 			}
-			if (num == -1)
+			if (touchedEntityID == -1)
 			{
 				EntityMutableModel selectedInstance = EntityService.GetSelectedInstance();
 				// For a selected 1x1 entity, a press on any of the eight surrounding tiles also
@@ -44,31 +44,31 @@ namespace jalnemex.strategy.scene.homesite
 				if (selectedInstance != null && MapModel.EntityTypes1x1.Contains((int)selectedInstance.Type))
 				{
 					Vector2 selectedViewCoordinates = EntityService.GetSelectedViewCoordinates(selectedInstance.ID);
-					if (ShouldSelectSameEntity(selectedViewCoordinates, vector))
+					if (ShouldSelectSameEntity(selectedViewCoordinates, tileCoordinates))
 					{
-						num = selectedInstance.ID;
+						touchedEntityID = selectedInstance.ID;
 					}
 				}
 			}
-			if (num == -1)
+			if (touchedEntityID == -1)
 			{
-				num = MapService.GetEntityIDAtWorldPosition(WorldPosition);
+				touchedEntityID = MapService.GetEntityIDAtWorldPosition(WorldPosition);
 			}
 			// -1 is stored as is and means no entity was touched.
-			EntitySetModel.TouchedEntityID = num;
-			if (num > -1)
+			EntitySetModel.TouchedEntityID = touchedEntityID;
+			if (touchedEntityID > -1)
 			{
 				if (!EntityService.IsMultiSelected())
 				{
 					// Keeps the grip point during the drag. For example, a touch at (5,7) on a
 					// view at (4,6) gives an offset of (1,1).
-					mapModel.TouchedEntityTileOffset = vector - (EntityService.IsSelected(num) ? EntityService.GetSelectedEntityViewCoordinates() : EntityService.GetViewCoordinates(num));
+					mapModel.TouchedEntityTileOffset = tileCoordinates - (EntityService.IsSelected(touchedEntityID) ? EntityService.GetSelectedEntityViewCoordinates() : EntityService.GetViewCoordinates(touchedEntityID));
 				}
 				else
 				{
 					// In multi-selection the offset is always measured from the selected view
 					// coordinates, whichever entity was hit.
-					mapModel.TouchedEntityTileOffset = vector - EntityService.GetSelectedEntityViewCoordinates();
+					mapModel.TouchedEntityTileOffset = tileCoordinates - EntityService.GetSelectedEntityViewCoordinates();
 				}
 			}
 		}

@@ -39,7 +39,7 @@ namespace jalnemex.strategy.scene.homesite
 				return;
 			}
 			CurrencyType currencyType = CurrencyType.None;
-			int num = 0;
+			int price = 0;
 			if (selectedInstance.Type == EntityType.BuildersDock)
 			{
 				int entityInstanceCount = EntityService.GetEntityInstanceCount(selectedInstance.Type);
@@ -48,17 +48,17 @@ namespace jalnemex.strategy.scene.homesite
 				BuilderConfigEntry builderConfigEntry = GameConfigs.Get<BuilderConfigEntry>(entityInstanceCount - 1);
 				currencyType = builderConfigEntry.CurrencyType;
 				// The builder-dock price is used as configured, without the CostService reduction.
-				num = builderConfigEntry.Price;
+				price = builderConfigEntry.Price;
 			}
 			else
 			{
 				ConstructionConfigEntry constructionConfigEntry = GameConfigs.Get<ConstructionConfigEntry>(selectedInstance.Type);
-				int num2 = constructionConfigEntry.Price;
+				int constructionPrice = constructionConfigEntry.Price;
 				currencyType = constructionConfigEntry.CurrencyType;
 				// All other buildings pay the reduced cost of their configured price.
-				num = CostService.GetReducedBuildingCost(num2);
+				price = CostService.GetReducedBuildingCost(constructionPrice);
 			}
-			Purchase purchase = new Purchase(currencyType, num, EntityConstructionPuchaseConfirmedSignal, selectedInstance.ID);
+			Purchase purchase = new Purchase(currencyType, price, EntityConstructionPuchaseConfirmedSignal, selectedInstance.ID);
 			PurchaseController.Purchase(purchase);
 		}
 	}

@@ -192,10 +192,10 @@ namespace jalnemex.strategy.scene.userInterface
 			for (int i = 0; i < _buttons.Length; i++)
 			{
 				// Copies the loop index so that each closure keeps its own button index.
-				int num = i;
+				int buttonIndex = i;
 				_buttons[i].onClick.AddListener(delegate
 				{
-					HandleButtonClicked(num);
+					HandleButtonClicked(buttonIndex);
 				});
 			}
 

@@ -175,28 +175,28 @@ namespace jalnemex.strategy.scene.userInterface
 		/// A count of zero hides the badge rather than showing "0"; negative counts are shown as
 		/// text.
 		/// </summary>
-		public void SetNewLogsText(int num)
+		public void SetNewLogsText(int count)
 		{
-			if (num == 0)
+			if (count == 0)
 			{
 				NewLogPanel.SetActive(false);
 			}
 			else
 			{
-				NewLogsText.text = num.ToString();
+				NewLogsText.text = count.ToString();
 				NewLogPanel.SetActive(true);
 			}
 		}
 
-		public void SetNewEntitiesText(int num)
+		public void SetNewEntitiesText(int count)
 		{
-			if (num == 0)
+			if (count == 0)
 			{
 				NewEntitiesPanel.SetActive(false);
 			}
 			else
 			{
-				NewEntitiesText.text = num.ToString();
+				NewEntitiesText.text = count.ToString();
 				NewEntitiesPanel.SetActive(true);
 			}
 		}

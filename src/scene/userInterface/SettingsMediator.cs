@@ -110,16 +110,16 @@ namespace jalnemex.strategy.scene.userInterface
 		private void UpdateData()
 		{
 			// A null or empty email counts as logged out.
-			bool flag = PlayerProfileModel.Email != null && PlayerProfileModel.Email.Length > 0;
+			bool loggedIn = PlayerProfileModel.Email != null && PlayerProfileModel.Email.Length > 0;
 			string descriptionText = "Create Dune Wars Account to play on multiple devices";
-			if (flag)
+			if (loggedIn)
 			{
 				descriptionText = $"You are Logged in Dune Wars Account with email: {PlayerProfileModel.Email}";
 			}
 			// A refresh also closes any open logout confirmation.
 			View.LogoutConfirmation.SetActive(false);
-			View.LoggedOutPanel.SetActive(!flag);
-			View.LoggedInPanel.SetActive(flag);
+			View.LoggedOutPanel.SetActive(!loggedIn);
+			View.LoggedInPanel.SetActive(loggedIn);
 			View.SetAccountDescription(descriptionText);
 		}
 

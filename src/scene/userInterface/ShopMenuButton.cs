@@ -38,11 +38,11 @@ public class ShopMenuButton : MonoBehaviour {
     /// <summary>
     /// Zero hides the badge; any other value, negative included, is shown as text.
     /// </summary>
-    public void SetNewEntitiesText(int num) {
-        if(num == 0){
+    public void SetNewEntitiesText(int count) {
+        if(count == 0){
             _newPanel.SetActive(false);
         } else {
-            _newText.text = num.ToString();
+            _newText.text = count.ToString();
             _newPanel.SetActive(true);
         }
     }

@@ -534,7 +534,7 @@ namespace Game.Tests
 			Assert.Empty(logs.AttackLogs);
 		}
 
-		// --- Issue 30: the battle log's screen ---
+		// --- The battle log's screen ---
 		[Fact]
 		public void TheBattleLogWithADefenceShowsItsPlateAndNoEmptyLogText()
 		{

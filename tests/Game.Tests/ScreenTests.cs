@@ -614,7 +614,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
-		// --- Second pass (issue 11, files A to L): battle selection, level panel, army, research, item shop, leagues, accounts ---
+		// --- Battle selection, level panel, army, research, item shop, leagues, accounts ---
 		private static string Text(Transform root, string path) => root.Find(path).GetComponent<TextMeshProUGUI>().text;
 
 		private static void Click(Transform root, string path) => root.Find(path).GetComponent<Button>().onClick.Invoke();
@@ -975,7 +975,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
-		// Part 2 of the screens (issue 12: files M to Z and the VIP views).
+		// --- The other screens and the VIP views ---
 
 		[Fact]
 		public void TheShieldShopSellsAShieldThroughItsConfirmationAndThenShowsItCoolingDown()
@@ -1391,7 +1391,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
-		// --- Issue 25: the screens' own parts ---
+		// --- The screens' own parts ---
 		[Fact]
 		public void TheHomeScreensTopBarShowsTheCurrenciesAndItsButtonsOpenTheItemShopOnRubiesShieldInfoVipHomeAndTheResourceShop()
 		{
@@ -1548,7 +1548,7 @@ namespace Game.Tests
 			Assert.DoesNotContain(printed, line => line.StartsWith("script failed"));
 		}
 
-		// --- Issue 30: the localization terms ---
+		// --- The localization terms ---
 		[Fact]
 		public void TheShippedTermsGiveTheCurrencyHintsTheOwnedCountsAndTheUpgradeHeaderTheirValues()
 		{

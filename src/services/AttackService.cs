@@ -280,7 +280,7 @@ namespace jalnemex.strategy.services
                         var z = (int)model.Coordinates.y;
                         var tmpx = (int)model.Coordinates.x + entitySize;
                         var tmpz = (int)model.Coordinates.y + entitySize;
-                        var saved = new List<int>();
+                        var saved = ListPool<int>.Allocate();
                         var restoreIndex = 0;
                         for (var dz = z; dz < tmpz; dz++)
                         {
@@ -303,6 +303,7 @@ namespace jalnemex.strategy.services
                                 costs[index] = saved[restoreIndex++];
                             }
                         }
+                        ListPool<int>.Free(ref saved);
                     }
                     else
                     {

@@ -63,22 +63,20 @@ namespace jalnemex.strategy.core.particles
 		protected virtual void Remove(ProjectileView view)
 		{
 			Views.Remove(view);
-			List<int> keys = null;
+			var keys = ListPool<int>.Allocate();
 			foreach (var pair in Fascades)
 			{
 				if (pair.Value == view)
 				{
-					(keys ?? (keys = new List<int>())).Add(pair.Key);
+					keys.Add(pair.Key);
 				}
 			}
 
-			if (keys != null)
+			for (int i = 0; i < keys.Count; i++)
 			{
-				for (int i = 0; i < keys.Count; i++)
-				{
-					Fascades.Remove(keys[i]);
-				}
+				Fascades.Remove(keys[i]);
 			}
+			ListPool<int>.Free(ref keys);
 		}
 
 		protected abstract void DoSpawn(ProjectileView projectileView);

@@ -57,10 +57,14 @@ namespace jalnemex.strategy.scene.userInterface
             List<GameObject> views = View.Scroller.GetActive();
             for (int i = 0; i < views.Count; i++)
             {
-                var selectionLevel = views[i].GetComponent<BattleSelectionLevel>();
-                selectionLevel.LevelClicked -= HandleLevelClicked;
-                selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
+                RemoveClickHandlers(views[i].GetComponent<BattleSelectionLevel>());
             }
+        }
+
+        private void RemoveClickHandlers(BattleSelectionLevel selectionLevel)
+        {
+            selectionLevel.LevelClicked -= HandleLevelClicked;
+            selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
         }
 
         /// <summary>
@@ -91,8 +95,7 @@ namespace jalnemex.strategy.scene.userInterface
 
                 // Handlers are replaced each time a cell becomes visible; HandlePoolerInvisible
                 // removes them.
-                selectionLevel.LevelClicked -= HandleLevelClicked;
-                selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
+                RemoveClickHandlers(selectionLevel);
                 selectionLevel.LevelClicked += HandleLevelClicked;
                 selectionLevel.LevelAttackClicked += HandleLevelAttackClicked;
             }
@@ -112,8 +115,7 @@ namespace jalnemex.strategy.scene.userInterface
             }
             
             var selectionLevel = entity.GetComponent<BattleSelectionLevel>();
-            selectionLevel.LevelClicked -= HandleLevelClicked;
-            selectionLevel.LevelAttackClicked -= HandleLevelAttackClicked;
+            RemoveClickHandlers(selectionLevel);
             selectionLevel.Setup(0, "Dakota", 0, BattleSelectionLevel.StateType.Inactive, BattleSelectionLevel.LockStateType.Locked);
 
             if (component)

@@ -29,6 +29,10 @@ namespace jalnemex.strategy.entity
                 Vector2 pivotViewCoordinates = EntitySetModel.SelectedEntityViewsCoordinates[0];
                 Vector2 newViewCoordinates = Vector2.zero;
 
+                // The row's tiles are marked again from the pivot's, as the row's drag does.
+                MapModel.ClearSelectedEntityTiles();
+                MapModel.FillSelectedEntityTiles(pivotViewCoordinates, EntityService.GetViewSize(EntitySetModel.SelectedEntityIDs[0]), EntitySetModel.SelectedEntityIDs[0]);
+
                 for (int i = 1; i < EntitySetModel.SelectedEntityIDs.Count; i++)
                 {
                     int entityID = EntitySetModel.SelectedEntityIDs[i];

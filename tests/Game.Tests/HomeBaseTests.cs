@@ -164,6 +164,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TwoFingersPanTheCameraAndTheFingerLeftDownDragsItOn()
+		{
+			LoadBase();
+			var camera = ((GameObject)context.contextView).transform.Find("Camera").GetComponent<Camera>();
+			Func<Vector2, Vector2> round = point => new Vector2(Mathf.Round(point.x), Mathf.Round(point.y));
+			Vector2 first = round(ScreenPoint(new Vector2(18, 20))), second = round(ScreenPoint(new Vector2(22, 20))), shift = new Vector2(0, -40);
+			Input.Touch(new Touch { fingerId = 0, position = first, phase = TouchPhase.Began });
+			player.Frames(1);
+			Vector3 grabbed = camera.ScreenToWorldPoint(second);
+			Input.Touch(new Touch { fingerId = 0, position = first, phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = second, phase = TouchPhase.Began });
+			player.Frames(1);
+			Input.Touch(new Touch { fingerId = 0, position = first + shift, phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = second + shift, phase = TouchPhase.Moved });
+			player.Frames(1);
+			Assert.True((grabbed - camera.ScreenToWorldPoint(second + shift)).magnitude < 0.01f);
+
+			// The first finger lifts; the second drags on, keeping the map's point that it grabbed.
+			Input.Touch(new Touch { fingerId = 0, position = first + shift, phase = TouchPhase.Ended }, new Touch { fingerId = 1, position = second + shift, phase = TouchPhase.Moved });
+			player.Frames(1);
+			Input.Touch(new Touch { fingerId = 1, position = second + 2 * shift, phase = TouchPhase.Moved });
+			player.Frames(1);
+			Input.Touch(new Touch { fingerId = 1, position = second + 2 * shift, phase = TouchPhase.Ended });
+			player.Frames(1);
+			Assert.True((grabbed - camera.ScreenToWorldPoint(second + 2 * shift)).magnitude < 0.01f);
+			AssertNoFailures();
+		}
+
+		[Fact]
 		public void AfterASinglePlayerBattleATapOnTheGroundStillClosesTheEntityMenu()
 		{
 			LoadBase();
@@ -605,6 +632,14 @@ namespace Game.Tests
 			Assert.Equal(new Vector2(30, 10), Entity(8).Coordinates);
 			Assert.Equal(new Vector2(30, 11), Entity(9).Coordinates);
 			Assert.Equal(new Vector2(30, 12), Entity(10).Coordinates);
+			// The row's old tiles are ground again: a drag from the last wall's old tile pans the camera and leaves the row.
+			Input.Touch(new Touch { position = ScreenPoint(new Vector2(32, 10)), phase = TouchPhase.Began });
+			player.Frames(1);
+			Input.Touch(new Touch { position = ScreenPoint(new Vector2(32, 16)), phase = TouchPhase.Moved });
+			player.Frames(1);
+			Input.Touch(new Touch { position = ScreenPoint(new Vector2(32, 16)), phase = TouchPhase.Ended });
+			player.Frames(1);
+			Assert.Equal(new Vector2(30, 10), Entity(8).Coordinates);
 
 			Get<jalnemex.strategy.entity.wall.UpgradeSelectedWallRowSignal>().Dispatch();
 			Assert.Equal(1000 - 3 * 100, Amount(CurrencyType.Gold));

@@ -124,14 +124,14 @@ namespace jalnemex.strategy.scene.camera
                 // start point.
                 if (_touch0.phase == TouchPhase.Ended)
                 {
-                    CameraModel.DragBeginPosition = CameraModel.ZoomBeginWorldPositions[0];
-                    CameraModel.DragFingerID = _touch0.fingerId;
+                    CameraModel.DragBeginPosition = CameraModel.ZoomBeginWorldPositions[1];
+                    CameraModel.DragFingerID = _touch1.fingerId;
                 }
 
                 if (_touch1.phase == TouchPhase.Ended)
                 {
-                    CameraModel.DragBeginPosition = CameraModel.ZoomBeginWorldPositions[1];
-                    CameraModel.DragFingerID = _touch1.fingerId;
+                    CameraModel.DragBeginPosition = CameraModel.ZoomBeginWorldPositions[0];
+                    CameraModel.DragFingerID = _touch0.fingerId;
                 }
             }
         }

@@ -266,14 +266,12 @@ namespace jalnemex.strategy.http
 
 		private void LoadSinglePlayer(string text)
 		{
-			// Local battle definitions are loaded first so that instances exist before the
-			// server's progress overwrites them.
+			// Local battle definitions are loaded first; the server's progress overwrites the
+			// saved instances, and the battles that it leaves out are created after it.
 			var singlePlayerBattlesData = ResourceLoaderService.LoadFile(ResourceType.SinglePlayerBattleModels);
 			var singlePlayerBattlesDescriptionData = ResourceLoaderService.LoadFile(ResourceType.SinglePlayerBattleDescriptions);
 			SinglePlayerBattleService.DeserializeBattleInstances(singlePlayerBattlesData);
 			SinglePlayerBattleService.DeserializeBattleDescriptions(singlePlayerBattlesDescriptionData);
-			SinglePlayerBattleService.CreateMissingBattleInstances();
-			SinglePlayerBattleService.CalculateLastUnlocked();
 			
 			var response = JsonMapper.ToObject<SinglePlayerResponse>(text);
 			if (response != null && response.SinglePlayer != null)
@@ -285,6 +283,8 @@ namespace jalnemex.strategy.http
 					SinglePlayerBattleSetModel.Instances.Add(battleInstance.ID, battleInstance);
 				}
 			}
+			SinglePlayerBattleService.CreateMissingBattleInstances();
+			SinglePlayerBattleService.CalculateLastUnlocked();
 		}
 
 		void LoadContracts(JsonData jsonData)

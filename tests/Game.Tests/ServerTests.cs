@@ -201,9 +201,20 @@ namespace Game.Tests
 			contracts.Clear();
 			research.Update(new ResearchMutableModel { Type = ResearchType.ArmyCampCapacity, Level = 0 });
 			Get<VipStatusModel>().Level = 0;
+			// The server's single-player progress covers the battles played; the others are made locked beside it.
+			var form = new Dictionary<string, string> { { "validation", HttpModel.Validation }, { "Method", "update_single_player" }, { "PlayerID", Get<PlayerProfileModel>().ID },
+				{ "SinglePlayer", "[{\"ID\":1,\"StarsEarned\":3,\"Locked\":false},{\"ID\":2,\"StarsEarned\":0,\"Locked\":false}]" } };
+			using (var client = new System.Net.Http.HttpClient())
+			{
+				client.PostAsync(player.Server.Address, new System.Net.Http.FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+			}
 
 			Get<HttpGetPlayer>().Dispatch();
 			player.Frames(3);
+			var battles = Get<jalnemex.strategy.scene.singlePlayerBattleSite.SinglePlayerBattleSetModel>();
+			Assert.Equal(new[] { 1, 2, 3 }, battles.Instances.Keys.OrderBy(id => id));
+			Assert.True(battles.Instances[3].Locked);
+			Assert.Equal(2, battles.LastUnlockedLevelID);
 			Assert.Equal(ContractState.Running, contracts.GetByID(9).State);
 			contracts.Clear();
 			Get<HttpGetContracts>().Dispatch();

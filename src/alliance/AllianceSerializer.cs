@@ -184,10 +184,11 @@ namespace jalnemex.strategy.alliance
         }
 
         /// <summary>
-        /// Appends to the list without clearing it, so reusing a model duplicates members.
+        /// Replaces the list's members, so a model filled again holds each member once.
         /// </summary>
         public static void Deserialize(JsonData memberData, List<AllianceMember> members)
         {
+            members.Clear();
             for (int i = 0; i < memberData.Count; i++)
             {
                 var member = memberData[i];

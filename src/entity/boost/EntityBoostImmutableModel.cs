@@ -51,8 +51,8 @@ namespace jalnemex.strategy.entity.boost
 
         public TimeSpan GetBoostDurationTimeSpan()
         {
-            // Reads TimeDuration as seconds.
-            return TimeSpan.FromSeconds(TimeDuration);
+            // Reads TimeDuration as hours, as the boost's end time does.
+            return TimeSpan.FromHours(TimeDuration);
         }
 
         public int GetBoostCost(int level)

@@ -97,15 +97,15 @@ namespace jalnemex.strategy.entity.collector
                         // empty or this currency has no currency instance.
                         if (producedAmount > 0 && CurrencyModel.CurrencyInstances.ContainsKey(currencyType))
                         {
+                            // The production just added to ProducedAmount is counted from now on,
+                            // also when the storage is full, so it is not added again.
+                            collectorModel.CollectionTimestamp = System.DateTime.Now;
                             int currencyCapacity = StorageSetModel.GetCombinedCapacity(currencyType);
                             int currencyAmount = CurrencyModel.GetCurrencyAmount(currencyType);
                             // When storage is already at or over capacity, the collector is left
-                            // unchanged apart from the recomputed ProducedAmount.
+                            // unchanged apart from the recomputed ProducedAmount and timestamp.
                             if (currencyAmount < currencyCapacity)
                             {
-                                // The timestamp is reset only when something is actually stored,
-                                // so production keeps counting from the last real offload.
-                                collectorModel.CollectionTimestamp = System.DateTime.Now;
                                 //under storage capacity
                                 if (currencyAmount + producedAmount <= currencyCapacity)
                                 {

@@ -16,7 +16,7 @@ namespace jalnemex.strategy.entity.health {
         [Inject] public TypeableSetModelDeserializer<EntityHealthImmutableModel> immutableDeserializer { get; set; }
 
         public EntityHealthSetModel Deserialize(string[] data) {
-            var setModel = new EntityHealthSetModel();
+            var setModel = new EntityHealthSetModel { Instances = new Dictionary<GameEntity, EntityHealthMutableModel>(new GameEntityEqualityComparer()) };
             Deserialize(data, setModel);
             return setModel;
         }

@@ -11,8 +11,8 @@ namespace jalnemex.strategy.entity.obstacle
         }
 
         /// <summary>
-        /// The keys must match the data headers exactly, including spaces. A missing price or
-        /// refund reads as 0.
+        /// The keys must match the data headers exactly, including spaces. A missing price,
+        /// refund or removal time reads as 0.
         /// </summary>
         public ObstacleImmutableModel Deserialize(JsonData jsonData)
         {
@@ -23,7 +23,7 @@ namespace jalnemex.strategy.entity.obstacle
                 DialogType = jsonData.StringtoEnum<DialogType>("DialogType"),
                 RemovalPrice = jsonData.GetByKey("Removal price").TryInt(0),
                 RefundedAmount = jsonData.GetByKey("Redunded amount").TryInt(0),
-                RemovalTimeInSeconds = jsonData.GetByKey("Redunded amount").TryFloat(),
+                RemovalTimeInSeconds = jsonData.GetByKey("Removal time").TryFloat(),
             };
             return result;        }
     }

@@ -18,10 +18,12 @@ namespace jalnemex.strategy.scene.userInterface
 
         protected override void Awake()
         {
-            base.Awake();
-
+            // Filled before base.Awake registers the view, as the mediator sets the starting
+            // amounts on register.
             for (int i = 0; i < currencyPanels.Length; i++)
                 earnedLootPanels.Add(currencyPanels[i].CurrencyType, currencyPanels[i].Panel);
+
+            base.Awake();
         }
 
         internal void SetMaxEarnedLoot(CurrencyType currencyType, int maxEarnedLoot)

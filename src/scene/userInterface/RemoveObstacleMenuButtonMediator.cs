@@ -60,9 +60,9 @@ namespace jalnemex.strategy.scene.userInterface
 
 		public void HandleObstacleEnteredStateSignal(int entityID, ObstacleStateType stateType)
 		{
-			// This handler reacts to every obstacle's state change, not only the selected one, so
-			// the text shown may belong to the obstacle that changed.
-			SetRemoveButtonTextDependingOnState(entityID, stateType);
+			// Every obstacle's state change arrives here; only the selected one's is shown.
+			if (EntityService.IsSelected(entityID))
+				SetRemoveButtonTextDependingOnState(entityID, stateType);
 		}
 
 		public void SetRemoveButtonTextDependingOnState(int entityID, ObstacleStateType stateType)
